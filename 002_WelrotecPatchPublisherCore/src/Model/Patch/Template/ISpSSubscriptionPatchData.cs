@@ -1,0 +1,14 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+
+namespace Welrotec.PatchPublisher.Core.Model.Patch.Template
+{
+    public interface ISpsSubscriptionPatchData
+    {
+        /// <summary>
+        /// Serialized under subscription_data, the same key the VPM variant uses.
+        /// </summary>
+        [JsonProperty("subscription_data")]
+        SpsSubscribePatchData SpsSubscribePatchData { get; set; }
+    }
+}

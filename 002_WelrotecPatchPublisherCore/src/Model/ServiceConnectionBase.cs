@@ -1,0 +1,9 @@
+using System;
+
+namespace Welrotec.PatchPublisher.Core.Model
+{
+    public class ServiceConnectionBase
+    {
+        public Type ClassType { get; set; }
+    }
+}

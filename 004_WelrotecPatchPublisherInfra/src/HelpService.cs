@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+namespace Welrotec.PatchPublisher.Infra
+{
+    public class HelpService
+    {
+        /// <summary>
+        /// Reads the help file path from the machine-wide key for this version; if the key or value
+        /// is missing, an empty path is passed to Help.ShowHelp.
+        /// </summary>
+        public static void ShowHelp(string KeyName, string topic)
+        {
+            var helFilePath = string.Empty;
+            var registryLocation = @"Software\Welrotec\PatchPublisher\7.33";
+            using (var openSubKey = Registry.LocalMachine.OpenSubKey(registryLocation))
+            {
+                if (openSubKey != null)
+                {
+                    helFilePath = (string)openSubKey.GetValue(KeyName);
+                }
+            }
+            Help.ShowHelp(null, helFilePath, HelpNavigator.Topic, topic);
+        }
+    }
+}

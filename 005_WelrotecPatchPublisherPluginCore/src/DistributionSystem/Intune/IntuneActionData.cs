@@ -1,0 +1,35 @@
+using System;
+using System.Threading;
+using Welrotec.PatchPublisher.Core;
+using Welrotec.PatchPublisher.Core.Cache;
+using Welrotec.PatchPublisher.Core.Model;
+using Welrotec.PatchPublisher.Core.Settings;
+using Welrotec.PatchPublisher.Plugin.Core.Utilities;
+using Newtonsoft.Json.Linq;
+
+namespace Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune
+{
+	/// <summary>
+	/// Holds the same inputs as the other targets' action data, with nothing added.
+	/// </summary>
+	public class IntuneActionData : IActionData
+	{
+		public IFileCacheEntry File { get; set; }
+		public string Data { get; }
+		public Guid TransactionId { get; }
+		public CancellationToken CancellationToken { get; }
+		public Action<string> ProgressReport { get; }
+		public IntuneActionData(IFileCacheEntry file,
+										string data,
+										Guid transactionId,
+										CancellationToken token,
+										Action<string> progressReport)
+		{
+			File = file;
+			Data = data;
+			TransactionId = transactionId;
+			CancellationToken = token;
+			ProgressReport = progressReport;
+		}
+	}
+}

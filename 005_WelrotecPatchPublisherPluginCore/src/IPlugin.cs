@@ -1,0 +1,9 @@
+namespace Welrotec.PatchPublisher.Plugin.Core {
+
+	public interface IPlugin
+	{
+		string Name { get; }
+
+		string PluginId { get; }
+	}
+}

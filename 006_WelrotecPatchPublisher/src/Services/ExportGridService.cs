@@ -1,0 +1,39 @@
+using DevExpress.XtraGrid.Views.Grid;
+using Welrotec.PatchPublisher.Controls.Core;
+using System.Windows.Forms;
+
+namespace Welrotec.PatchPublisher.Services
+{
+    /// <summary>
+    /// Exports grids to CSV in a folder the user picks.
+    /// </summary>
+    public class ExportGridService
+    {
+        public static void ExportGridData(ASGridControl gridControl, string fileName)
+        {
+            FolderBrowserDialog oOpenFileDialog = new FolderBrowserDialog();
+            if (oOpenFileDialog.ShowDialog() == DialogResult.OK)
+            {
+                // The folder and file name are joined with no separator, so fileName must begin
+                // with a path separator or the file lands beside the folder.
+                var filePath = $"{oOpenFileDialog.SelectedPath}{fileName}";
+                // Nothing is written when the dialog is cancelled.
+                gridControl.ExportToCsv(filePath);
+            }
+        }
+
+
+        /// <summary>
+        /// Same as ExportGridData but for a bare GridView.
+        /// </summary>
+        public static void ExportGridViewData(GridView gridControl, string fileName)
+        {
+            FolderBrowserDialog oOpenFileDialog = new FolderBrowserDialog();
+            if (oOpenFileDialog.ShowDialog() == DialogResult.OK)
+            {
+                var filePath = $"{oOpenFileDialog.SelectedPath}{fileName}";
+                gridControl.ExportToCsv(filePath);
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Welrotec.PatchPublisher.SvmService {
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class ServiceEndPointContext {
+    }
+}

@@ -1,0 +1,18 @@
+using System.Diagnostics.Tracing;
+
+namespace Welrotec.PatchPublisher.Daemon
+{
+    /// <summary>
+    /// Accepts events but writes nothing.
+    /// </summary>
+    internal sealed class EtwEventListener: ConfiguredEventListener
+    {
+        public EtwEventListener(EventLevel level) : base(level)
+        {
+        }
+
+        protected override void WriteCore(EventWrittenEventArgs eventData, string message)
+        {
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Diagnostics;
+using System.Diagnostics.Tracing;
+
+namespace Welrotec.PatchPublisher.Daemon
+{
+    internal sealed class EventLogListener : ConfiguredEventListener
+    {
+        private readonly EventLog log;
+
+        public EventLogListener(EventLevel level)
+            : base(level)
+        {
+            // Creating an event source needs administrative rights, so this can throw on the first
+            // run under a restricted account.
+            if (!EventLog.Exists("Welrotec SVM Patch") || !EventLog.SourceExists("Welrotec Patch Publisher Daemon"))
+                EventLog.CreateEventSource("Welrotec Patch Publisher Daemon", "Welrotec SVM Patch");
+
+            log = new EventLog("Welrotec SVM Patch") {Source = "Welrotec Patch Publisher Daemon"};
+        }
+
+        protected override void WriteCore(EventWrittenEventArgs eventData, string message)
+        {
+            if (log != null)
+            {
+                // Event log has no critical or verbose types, so Critical maps to Error and
+                // Verbose to Information.
+                var type = eventData.Level switch
+                {
+                    EventLevel.Critical => EventLogEntryType.Error,
+                    EventLevel.Error => EventLogEntryType.Error,
+                    EventLevel.Warning => EventLogEntryType.Warning,
+                    EventLevel.Informational => EventLogEntryType.Information,
+                    EventLevel.Verbose => EventLogEntryType.Information,
+                    _ => EventLogEntryType.Information
+                };
+                // The event id is passed as the event log entry id, so it must fit the range that
+                // WriteEntry accepts.
+                log.WriteEntry(message, type, eventData.EventId);
+            }
+        }
+    }
+}

@@ -1,0 +1,123 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Welrotec.PatchPublisher.Core;
+using Welrotec.PatchPublisher.Core.Settings;
+using Welrotec.PatchPublisher.Logging.Logging;
+using Welrotec.PatchPublisher.Plugin.Core;
+using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem;
+using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune;
+using IntuneMacPlugin.Extensions;
+using IntuneMacPlugin.PublishClient;
+using IntuneMacPlugin.Provider;
+using Welrotec.PatchPublisher.Core.Model;
+using System.Text;
+
+namespace IntuneMacPlugin
+{
+    /// <summary>
+    /// Plugin entry point that publishes a macOS package to Intune and turns the outcome into a
+    /// plugin result.
+    /// </summary>
+    public class IntuneMacPlugin : BasePlugin, IMacDistributionPlugin, ISupportAssignmentGroups
+    {
+        private const string Name = "IntuneMacPlugin";
+        /// <summary>
+        /// Identifier passed to the base plugin; changing it makes the host treat this as a
+        /// different plugin.
+        /// </summary>
+        public const string IntuneMacPluginGuid = "323517ba-caf0-447e-9878-97ad3dbfc0fb";
+        public const string ModuleName = "Intune Mac Distribution Plugin";
+
+        public IntuneMacPlugin() : base(Name, IntuneMacPluginGuid)
+        {
+        }
+
+        public async Task<Response<IPluginResult>> Publish(
+            IDistributionSystemData connection, 
+            IActionData actionData, 
+            IPatchPublisherSettings settings)
+        {
+            // A wrong action data type yields null from the cast, which ThrowIfNull then reports.
+            var data = actionData as IntuneActionData;
+            data.ThrowIfNull("Invalid data to publish");
+            Logger.Info($"Started publishing application : {data.File.OriginalName} to Intune server.");
+            // The publish client authenticates and publishes synchronously, so the work runs on a
+            // pool thread to keep the caller free.
+            var publishAppResponse = await Task.Run(() =>
+            {
+                var intuneAppPublisher = new IntuneMacPublishClient(connection.ToIntuneDeploymentData());
+                return intuneAppPublisher.PublishPackage(data.Data, data.File.LocalPath, Path.GetExtension(data.File.OriginalName));
+            });
+
+            var result = new IntuneResult
+            {
+                PackageId = publishAppResponse.ApplicationId,
+                Error = GetErrorMessage(publishAppResponse.ErrorMessage, publishAppResponse.ErrorCode)
+            };
+
+            return new Response<IPluginResult>(result);
+        }
+
+        /// <summary>
+        /// Joins the error code and the sanitized message. When both are empty, the result is empty
+        /// and no error is reported.
+        /// </summary>
+        public string GetErrorMessage(string errorMessage, string errorCode)
+        {
+            StringBuilder sb = new StringBuilder();
+            if (!string.IsNullOrEmpty(errorCode))
+            {
+                // No separator is added between the code and the message, so they appear run
+                // together.
+                sb.Append($"Error Code :{errorCode}");
+            }
+
+            if (!string.IsNullOrEmpty(errorMessage))
+            {
+                sb.Append(GetSanitizedErrorMessage(errorMessage));
+            }
+
+            string output = sb.ToString();
+            return !string.IsNullOrEmpty(output) ? output : String.Empty;
+        }
+
+        /// <summary>
+        /// This method is a work around to retrieve the proper error message to the final PatchError XML report.
+        /// We have to parse the error string to retrieve the proper error message.
+        /// </summary>
+        /// <param name="errorMessage"> Error Message to be sanitised</param>
+        /// <returns></returns>
+        private string GetSanitizedErrorMessage(string errorMessage)
+        {
+            if (String.IsNullOrEmpty(errorMessage))
+            {
+                return String.Empty;
+            }
+
+            // Returns the first line that holds a JSON "Message" key, with the key included, or
+            // the whole text if no such line exists.
+            string mapKeyMessage = "\"Message\": ";
+            try
+            {
+                StringReader sr = new StringReader(errorMessage);
+                // Read() consumes one character before each ReadLine(), so the first character of
+                // every line is dropped before the match is tested.
+                while (sr.Read()!=-1)
+                {
+                    var line = sr.ReadLine();
+                    if (line != null && line.Contains(mapKeyMessage))
+                    {
+                        return line;
+                    }
+                }
+            }
+            catch
+            {
+                return errorMessage;
+            }
+            
+            return errorMessage;
+        }
+    }
+}
