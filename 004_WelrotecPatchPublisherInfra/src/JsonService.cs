@@ -12,7 +12,7 @@ namespace Welrotec.PatchPublisher.Infra
         /// <summary>
         /// Output is indented and uses camelCase names by default.
         /// </summary>
-        public string Serialize<T>(T value, JsonNamingStrategy strategy = JsonNamingStrategy.CamelCaseNamingStrategy)
+        public string Serialize<T>(T value, JsonNamingStrategy strategy = JsonNamingStrategy.CamelCase)
         {
             var resolver = new DefaultContractResolver()
             {
@@ -54,11 +54,11 @@ namespace Welrotec.PatchPublisher.Infra
         {
             switch (strategy)
             {
-                case JsonNamingStrategy.CamelCaseNamingStrategy:
+                case JsonNamingStrategy.CamelCase:
                     return new CamelCaseNamingStrategy();
-                case JsonNamingStrategy.KebabCaseNamingStrategy:
+                case JsonNamingStrategy.Kebab:
                     return new KebabCaseNamingStrategy();
-                case JsonNamingStrategy.SnakeCaseNamingStrategy:
+                case JsonNamingStrategy.Snake:
                     return new SnakeCaseNamingStrategy();
                 default:
                     return new DefaultNamingStrategy();

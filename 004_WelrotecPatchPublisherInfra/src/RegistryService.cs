@@ -137,13 +137,13 @@ namespace Welrotec.PatchPublisher.Infra
                 var regRootAttribute = new RegRootAttribute(RegistryHive.LocalMachine, rootKey);
                 using (var baseKey = RegistryKey.OpenBaseKey(regRootAttribute.Hive, regRootAttribute.View))
                 {
-                    using (var rootKey = baseKey.OpenSubKey(regRootAttribute.Key))
+                    using (var subKey = baseKey.OpenSubKey(regRootAttribute.Key))
                     {
                         var ht = new Dictionary<string, object>();
 
                         foreach (string name in names)
                         {
-                            ht.Add(name, rootKey?.GetValue(name));
+                            ht.Add(name, subKey?.GetValue(name));
                         }
 
                         return ht;

@@ -66,7 +66,7 @@ namespace Welrotec.PatchPublisher.Infra
                 // AggregateException and is caught below.
                 Task.Run(() =>
                 {
-                    var serializedData = jsonService.Serialize(settings, JsonNamingStrategy.CamelCaseNamingStrategy);
+                    var serializedData = jsonService.Serialize(settings, JsonNamingStrategy.CamelCase);
                     fileService.WriteJsonToDisk(AppLocator.SettingsLocation, serializedData);
 
                 }).Wait();

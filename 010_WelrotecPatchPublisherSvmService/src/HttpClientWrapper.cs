@@ -3,7 +3,7 @@ using Welrotec.PatchPublisher.Core.Extensions;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Core.Responses;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.SvmService.Constants;
 using Welrotec.PatchPublisher.SvmService.Extensions;
 using Newtonsoft.Json;

@@ -10,7 +10,7 @@ using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Core.Settings.Internal;
 using Welrotec.PatchPublisher.Core.SVM;
 using Welrotec.PatchPublisher.Core.Utilities;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.Plugin.Core;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.ConfigMgr;

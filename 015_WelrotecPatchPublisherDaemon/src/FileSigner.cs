@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Signing;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using System.Collections.Generic;

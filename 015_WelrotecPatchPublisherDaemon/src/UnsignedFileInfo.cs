@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Signing;
 using System.Collections.Generic;
 using Welrotec.PatchPublisher.Core.Cache;
 using Newtonsoft.Json;

@@ -3,7 +3,7 @@ using System.IO;
 using System.Threading.Tasks;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.Plugin.Core;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune;

@@ -25,7 +25,7 @@ namespace Welrotec.PatchPublisher.Core.Extensions
         /// <param name="plainText"></param>
         /// <param name="passPhrase"></param>
         /// <returns></returns>
-        public static string Encrypt(string plainText, string passPhrase)
+        public static string Encrypt(this string plainText, string passPhrase)
         {
             if (string.IsNullOrEmpty(plainText))
             {
@@ -90,7 +90,7 @@ namespace Welrotec.PatchPublisher.Core.Extensions
         /// <param name="cipherText"></param>
         /// <param name="passPhrase"></param>
         /// <returns></returns>
-        public static string Decrypt(string cipherText, string passPhrase)
+        public static string Decrypt(this string cipherText, string passPhrase)
         {
             if (string.IsNullOrEmpty(cipherText))
             {

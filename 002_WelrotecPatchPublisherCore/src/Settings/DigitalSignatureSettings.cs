@@ -1,5 +1,5 @@
 using Welrotec.PatchPublisher.Core.Model.Signing;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Newtonsoft.Json;
 using System;
 using System.IO;

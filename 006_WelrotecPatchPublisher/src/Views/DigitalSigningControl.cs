@@ -8,7 +8,7 @@ using Welrotec.PatchPublisher.Controller.Services.Signing;
 using Welrotec.PatchPublisher.Views.DigitalSignature;
 using Welrotec.PatchPublisher.ViewModels;
 using Welrotec.PatchPublisher.Logging;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.Core.Settings;
 
 namespace Welrotec.PatchPublisher.Views

@@ -50,7 +50,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks
                 try
                 {
                     // An empty serialization counts as a failure and nothing is written.
-                    var serializedResult = new JsonService().Serialize<IPatchPublisherSettings>(settings, JsonNamingStrategy.SnakeCase);
+                    var serializedResult = new JsonService().Serialize<IPatchPublisherSettings>(settings, JsonNamingStrategy.Snake);
 
                     if (string.IsNullOrEmpty(serializedResult))
                     {

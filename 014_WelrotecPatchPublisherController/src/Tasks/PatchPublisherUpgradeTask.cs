@@ -123,7 +123,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks
 
                 var patchPublisherSettings = new PatchPublisherSettings(null).MapPatchPublisherSettings(nameObjectPairs);
 
-                var serializedResult = new JsonService().Serialize<IPatchPublisherSettings>(patchPublisherSettings, JsonNamingStrategy.SnakeCase);
+                var serializedResult = new JsonService().Serialize<IPatchPublisherSettings>(patchPublisherSettings, JsonNamingStrategy.Snake);
 
                 // Settings are written as snake_case JSON named patchpublisher.json in the
                 // executing assembly's folder.

@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Daemon.Serialization;
@@ -9,7 +10,7 @@ namespace Welrotec.PatchPublisher.Daemon.Extensions
     public static class TaskDataExtensions
     {
 
-        public static IDistributionSystem GetTargetSystemByConnectionName(this PublishPackageTaskData taskData, IPatchPublisherSettings settings)
+        public static IDistributionSystem GetTargetSystemByConnectionName(this SvmPackagePublishData taskData, IPatchPublisherSettings settings)
         {
            // The comparison is exact and case-sensitive, and null is returned when no system has
            // the task's connection name.

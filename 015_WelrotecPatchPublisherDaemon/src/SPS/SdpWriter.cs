@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Svm;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,7 +56,7 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
         /// Parses version strings only when the parsed versions are absent; a failed parse leaves
         /// them null, and the rule builders throw on that later.
         /// </summary>
-        public IFileCacheEntry BuildSdp(IFileCacheEntry packageFile, TaskResponse task, PublishPackageTaskData config)
+        public IFileCacheEntry BuildSdp(IFileCacheEntry packageFile, TaskResponse task, SvmPackagePublishData config)
         {
             // Handle version from the server
             if (config.PatchedVersion == null)
@@ -325,10 +326,10 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
         private class SpsMetadata
         {
             public readonly IFileCacheEntry File;
-            public readonly PublishPackageTaskData Config;
+            public readonly SvmPackagePublishData Config;
             public readonly DateTimeOffset CreationDate;
 
-            public SpsMetadata(IFileCacheEntry packageFile, PublishPackageTaskData config)
+            public SpsMetadata(IFileCacheEntry packageFile, SvmPackagePublishData config)
             {
                 File = packageFile;
                 Config = config;

@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Svm;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +65,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
                     catch (WsusObjectNotFoundException) { }
                 }
 
-                var publishData = new PublishPackageTaskData()
+                var publishData = new SvmPackagePublishData()
                 {
                     ProductId = "29837",
                     PackageGuid = agentPackageGuid,

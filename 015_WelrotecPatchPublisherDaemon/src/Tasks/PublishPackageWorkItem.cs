@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Constants;
 using Welrotec.PatchPublisher.Core.Extensions;
@@ -39,7 +40,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 	/// </summary>
 	internal class PublishPackageWorkItem : DaemonWorkItem
 	{
-		private readonly PublishPackageTaskData data;
+		private readonly SvmPackagePublishData data;
 
 		public PublishPackageWorkItem(TaskResponse response)
 			: base(response)
@@ -98,7 +99,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 		/// <summary>
 		/// Publishes the package to the configured WSUS server.
 		/// </summary>
-		public static async Task<TaskResult> PublishToWsusAsync(IServiceProvider services, TaskResponse task, PublishPackageTaskData data, WsusDistributionSystem distributionSystem = null)
+		public static async Task<TaskResult> PublishToWsusAsync(IServiceProvider services, TaskResponse task, SvmPackagePublishData data, WsusDistributionSystem distributionSystem = null)
 		{
 			ValidatePackage(data);
 			// A package with no vendor patch module id is handled as an SPS package throughout;
@@ -176,7 +177,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 				DaemonTaskStatus.Complete);
 		}
 
-		private static IFileCacheEntry CreateSdpFile(IServiceProvider services, TaskResponse task, PublishPackageTaskData data, IFileCacheEntry file)
+		private static IFileCacheEntry CreateSdpFile(IServiceProvider services, TaskResponse task, SvmPackagePublishData data, IFileCacheEntry file)
 		{
 			var wsus = services.GetService<IWsusApi>();
 			try
@@ -542,7 +543,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
             return await fi.PublishPackageAsync(config, file, JsonConvert.SerializeObject(data), data.ConnectionName);
         }
 
-        internal static void ValidatePackage(PublishPackageTaskData data)
+        internal static void ValidatePackage(SvmPackagePublishData data)
 		{
 			var hasTemplate = !string.IsNullOrEmpty(data.TemplateId);
 			var hasVpm = !string.IsNullOrEmpty(data.VendorPatchModuleId);
@@ -564,7 +565,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 		private static async Task<IFileCacheEntry> GetPackageFile(
 			IServiceProvider services, 
 			TaskResponse task, 
-			PublishPackageTaskData data,
+			SvmPackagePublishData data,
 			IFileCache cache,
 			bool externalSigning,
 			bool bSpsPackage,
@@ -639,7 +640,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 		/// Caches a downloaded package, downloading from the URI if necessary.
 		/// </summary>
 		public static async Task<IFileCacheEntry> CachePackageAsync(IServiceProvider services, TaskResponse task,
-			 PublishPackageTaskData data)
+			 SvmPackagePublishData data)
 		{
 			if (!string.IsNullOrWhiteSpace(data.PackageLocalPath))
 			{

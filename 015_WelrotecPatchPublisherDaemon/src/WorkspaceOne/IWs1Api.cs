@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Core.Utilities;
@@ -19,7 +20,7 @@ namespace Welrotec.PatchPublisher.Daemon.WorkspaceOne
     /// </summary>
     public interface IWs1Api
     {
-        WorkSpaceOneAppData BuildApplicationData(IFileCacheEntry file, PublishPackageTaskData taskData);
+        WorkSpaceOneAppData BuildApplicationData(IFileCacheEntry file, SvmPackagePublishData taskData);
 
         Task<String> FindApplicationAsync(String bundleId, String appVersion);
         Task<TaskResult> UpdateApplicationAsync(String appId, WorkSpaceOneAppData appData);

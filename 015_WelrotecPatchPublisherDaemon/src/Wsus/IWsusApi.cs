@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Core.Settings.Wsus;
@@ -41,8 +42,8 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
         IFileCacheEntry CreateSdpFile(
             IFileCacheEntry file,
             TaskResponse task,
-            PublishPackageTaskData config);
-        Task<IPackageInfo> PublishPackageAsync(IFileCacheEntry packageFile, IFileCacheEntry sdpFile, PublishPackageTaskData config);
+            SvmPackagePublishData config);
+        Task<IPackageInfo> PublishPackageAsync(IFileCacheEntry packageFile, IFileCacheEntry sdpFile, SvmPackagePublishData config);
 
         /// <summary>
         /// By default, the package folder is also deleted.

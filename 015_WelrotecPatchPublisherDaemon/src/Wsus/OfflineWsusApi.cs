@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Controller;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Daemon.Cache;
@@ -37,7 +38,7 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
         /// Writes the publish settings as a .sdp.json file in the file cache, keyed by task and
         /// package guid, instead of building a real SDP.
         /// </summary>
-        public IFileCacheEntry CreateSdpFile(IFileCacheEntry file, TaskResponse task, PublishPackageTaskData data)
+        public IFileCacheEntry CreateSdpFile(IFileCacheEntry file, TaskResponse task, SvmPackagePublishData data)
             => services
                 .GetService<IFileCache>()
                 .AllocateFile(new FileCacheOptions(null, task.TaskId, data.PackageGuid, data.PackageGuid + ".sdp.json"),
@@ -55,7 +56,7 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
 
         public IEnumerable<UpdateData> GetUpdates(UpdateSources wsusUpdateOptions) => throw new OfflineException();
 
-        public Task<IPackageInfo> PublishPackageAsync(IFileCacheEntry packageFile, IFileCacheEntry sdpFile, PublishPackageTaskData config) => throw new OfflineException();
+        public Task<IPackageInfo> PublishPackageAsync(IFileCacheEntry packageFile, IFileCacheEntry sdpFile, SvmPackagePublishData config) => throw new OfflineException();
 
         public void SetPackageApproval(Guid updateId, int revisionNumber, IEnumerable<string> targetGroups, out IDictionary<string, string> approvedGroups, out List<string> missingGroups, DateTime deadline = default(DateTime)) => throw new OfflineException();
 

@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Controller;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Cache;
@@ -157,7 +158,7 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
             return fileOrDirectory;
         }
 
-        public IFileCacheEntry CreateSdpFile(IFileCacheEntry packageFile, TaskResponse task, PublishPackageTaskData config)
+        public IFileCacheEntry CreateSdpFile(IFileCacheEntry packageFile, TaskResponse task, SvmPackagePublishData config)
         {
             const int MB = 1024 * 1024;
             DaemonLogger.Log.Trace($"CreateSdpFile({packageFile.SourceUri})");
@@ -178,7 +179,7 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
         }
 
 
-        public async Task<IPackageInfo> PublishPackageAsync(IFileCacheEntry packageFile, IFileCacheEntry sdpFile, PublishPackageTaskData config)
+        public async Task<IPackageInfo> PublishPackageAsync(IFileCacheEntry packageFile, IFileCacheEntry sdpFile, SvmPackagePublishData config)
         {
           
             var settings = _services.GetService<IPatchPublisherSettings>();

@@ -5,7 +5,7 @@ using IntuneMacPlugin.Extensions;
 using System.Collections.Generic;
 using System.Linq;
 using IntuneMacPlugin.Lob.MacOS;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 
 namespace IntuneMacPlugin.PublishClient
 {

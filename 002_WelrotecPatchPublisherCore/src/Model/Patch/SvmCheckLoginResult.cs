@@ -1,4 +1,3 @@
-using Welrotec.PatchPublisher.Core.Model.Patch.SpsMeta;
 using Newtonsoft.Json;
 
 namespace Welrotec.PatchPublisher.Core.Model.Patch

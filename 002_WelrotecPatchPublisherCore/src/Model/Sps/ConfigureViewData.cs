@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Welrotec.PatchPublisher.Core.Model.Sps
+namespace Welrotec.PatchPublisher.Core.Model.Patch
 {
     /// <summary>
     /// Settings for the configuration view, keyed by the service's mixed-style names. Every value

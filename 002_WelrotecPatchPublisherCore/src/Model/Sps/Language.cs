@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Welrotec.PatchPublisher.Core.Model.Sps
+namespace Welrotec.PatchPublisher.Core.Model.Patch
 {
     /// <summary>
     /// Language option shown in a checked list; Name and DisplayName are fixed when the object is

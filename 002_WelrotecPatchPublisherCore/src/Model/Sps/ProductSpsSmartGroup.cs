@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Welrotec.PatchPublisher.Core.Model.Sps
+namespace Welrotec.PatchPublisher.Core.Model.Patch
 {
     /// <summary>
     /// Smart group row from the service; every field is text, including the editable flag and the

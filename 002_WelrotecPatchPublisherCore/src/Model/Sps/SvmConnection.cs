@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Welrotec.PatchPublisher.Core.Model.Sps
+namespace Welrotec.PatchPublisher.Core.Model.Patch
 {
     /// <summary>
     /// Named connection whose integer id is what ConnectionIds in the wizard data holds.

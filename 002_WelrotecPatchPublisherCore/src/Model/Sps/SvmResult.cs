@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Welrotec.PatchPublisher.Core.Model.Sps
+namespace Welrotec.PatchPublisher.Core.Model.Patch
 {
     public class SvmResult
     {

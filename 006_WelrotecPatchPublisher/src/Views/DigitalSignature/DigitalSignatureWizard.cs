@@ -210,7 +210,7 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
                     _configuration.SigningType = SigningType.Standard;
                     // CertificateType is written only for Standard signing. For None and Custom,
                     // the value already in _configuration is kept.
-                    _configuration.CertificateType = radioPfxFile.Checked ? CertificateType.PfxFile : CertificateType.CertStore;
+                    _configuration.CertificateType = radioPfxFile.Checked ? CertificateType.PfxFile : CertificateType.CertificateStore;
                     Logging.Logger.Info($"[DigitalSignatureWizard] Signing type set to: Standard, Certificate type: {_configuration.CertificateType}");
                 }
                 else if (radioCustom.Checked)
@@ -231,7 +231,7 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
                             Logging.Logger.Info("[DigitalSignatureWizard] Saving PFX certificate configuration");
                             _pfxPanel.SaveConfiguration(_configuration);
                         }
-                        else if (_configuration.CertificateType == CertificateType.CertStore)
+                        else if (_configuration.CertificateType == CertificateType.CertificateStore)
                         {
                             Logging.Logger.Info("[DigitalSignatureWizard] Saving Certificate Store configuration");
                             _certStorePanel.SaveConfiguration(_configuration);
@@ -427,7 +427,7 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
                 testConfig.SigningType = SigningType.Standard;
                 // This mirrors the field mapping in SaveConfiguration, so the test checks the same
                 // values a save would write. The two methods must be kept in step.
-                testConfig.CertificateType = radioPfxFile.Checked ? CertificateType.PfxFile : CertificateType.CertStore;
+                testConfig.CertificateType = radioPfxFile.Checked ? CertificateType.PfxFile : CertificateType.CertificateStore;
 
                 if (radioPfxFile.Checked)
                 {

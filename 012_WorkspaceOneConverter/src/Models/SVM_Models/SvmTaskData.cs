@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Extensions;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

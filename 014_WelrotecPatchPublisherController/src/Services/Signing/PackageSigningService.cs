@@ -64,7 +64,7 @@ namespace Welrotec.PatchPublisher.Controller.Services.Signing
             }
 
             // Check if signing is enabled
-            if (config.SigningType == SigningType.Disabled)
+            if (config.SigningType == SigningType.None)
             {
                 // Disabled is checked before the signature check so a disabled configuration never
                 // touches the file or SignTool.
@@ -89,11 +89,11 @@ namespace Welrotec.PatchPublisher.Controller.Services.Signing
             }
 
             // Perform signing based on type
-            if (config.SigningType == SigningType.SignTool)
+            if (config.SigningType == SigningType.Standard)
             {
                 return await SignWithSignToolAsync(packagePath, config);
             }
-            else if (config.SigningType == SigningType.CustomScript)
+            else if (config.SigningType == SigningType.Custom)
             {
                 return await SignWithCustomScriptAsync(packagePath, config);
             }
@@ -135,7 +135,7 @@ namespace Welrotec.PatchPublisher.Controller.Services.Signing
             }
 
             // Additional validation based on signing type
-            if (config.SigningType == SigningType.SignTool)
+            if (config.SigningType == SigningType.Standard)
             {
                 // Check if SignTool is available
                 if (!_signToolService.IsSignToolAvailable())
@@ -146,7 +146,7 @@ namespace Welrotec.PatchPublisher.Controller.Services.Signing
                 }
 
                 // Validate certificate if PFX or CertificateStore
-                if (config.CertificateType == CertificateType.File)
+                if (config.CertificateType == CertificateType.PfxFile)
                 {
                     // For a file certificate, the path and password are checked together by the
                     // certificate service, which supplies the error text.
@@ -155,7 +155,7 @@ namespace Welrotec.PatchPublisher.Controller.Services.Signing
                         return (false, pfxError);
                     }
                 }
-                else if (config.CertificateType == CertificateType.Store)
+                else if (config.CertificateType == CertificateType.CertificateStore)
                 {
                     // A store certificate must exist, have a private key, and be inside its
                     // validity window at local time now.

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem;
 
 namespace Welrotec.PatchPublisher.Controller.Tasks.DistributionSystemTasks

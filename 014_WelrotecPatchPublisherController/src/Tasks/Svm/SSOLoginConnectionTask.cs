@@ -4,7 +4,7 @@ using Welrotec.PatchPublisher.Core.Contexts;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Newtonsoft.Json;
 using System;
 using System.Net.Http;

@@ -2,7 +2,7 @@ using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.SvmService;
 using System;
 using System.Net.Http;

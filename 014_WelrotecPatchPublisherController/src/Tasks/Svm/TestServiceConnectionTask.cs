@@ -1,7 +1,7 @@
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Contexts;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.SvmService;
 using System;
 using System.Net.Http;

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Contexts.AdminStudio;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.SvmService;
 
 namespace Welrotec.PatchPublisher.Controller.Tasks.Svm

@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.API.Distribution;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Cache;
@@ -58,7 +59,7 @@ namespace Welrotec.PatchPublisher.Daemon.DistributionSystems.ConfgiMgr
             return TaskResult.FromData(response.Error.Exception, DaemonTaskStatus.Failed);
         }
 
-        private List<IPackageData> LoadPackagePublishData(PublishPackageTaskData packageData)
+        private List<IPackageData> LoadPackagePublishData(SvmPackagePublishData packageData)
         {
             return null;
         }

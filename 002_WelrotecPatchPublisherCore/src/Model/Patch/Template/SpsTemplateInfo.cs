@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using System;
 using System.Xml;
-using Welrotec.PatchPublisher.Core.Cryptography;
 // ReSharper disable RedundantUsingDirective
 using System.Xml.Serialization;
 

@@ -1,4 +1,3 @@
-using Welrotec.PatchPublisher.Core.Cryptography;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

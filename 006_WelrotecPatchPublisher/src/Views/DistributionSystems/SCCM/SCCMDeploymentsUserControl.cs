@@ -9,7 +9,7 @@ using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Extensions;
-using Welrotec.PatchPublisher.Logging.Logging;
+using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.Services;
 using ConfigManagerPlugin.AdminService;
 using ConfigManagerPlugin.AdminService.Models;

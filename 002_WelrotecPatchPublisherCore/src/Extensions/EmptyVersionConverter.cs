@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using System;
 
-namespace WorkspaceOneConverter.Models.SVM_Models
+namespace Welrotec.PatchPublisher.Core.Extensions
 {
 	/// <summary>
 	/// Maps empty strings to a null Version in both directions.
