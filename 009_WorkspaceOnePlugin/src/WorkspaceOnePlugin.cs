@@ -222,6 +222,53 @@ namespace WorkspaceOnePlugin
 				await PublishPackageAsync(publisher, connectionData, data?.File, appData, settings));
 		}
 
+		/// <summary>
+		/// Assigns an application that is already published (packageId: its Uuid, as Publish
+		/// returns it in Ws1Result.Uuid) to smart groups, the same assignment rule Publish sends.
+		/// The included groups handed in (GroupId: smart group uuid) replace the connection's
+		/// smart groups; with none handed in, the connection's groups are used. Excluded groups
+		/// are not part of the rule. Failures come back in Error with Data null.
+		/// </summary>
+		public async Task<Response<IPluginResult>> Approve(IDistributionSystemDataManaged data, Guid packageId, List<Welrotec.PatchPublisher.Core.Model.Intune.IntuneAssignmentsModel> actionData, IPatchPublisherSettings settings)
+		{
+			try
+			{
+				var connectionData = data.ToWorkSpaceOneConnectionData();
+				var groups = (actionData ?? new List<Welrotec.PatchPublisher.Core.Model.Intune.IntuneAssignmentsModel>())
+					.Where(g => g.GroupIncludeExclude == 1 && !string.IsNullOrEmpty(g.GroupId)).ToList();
+				if (groups.Count > 0)
+				{
+					connectionData.SmartGroupIds = string.Join(",", groups.Select(g => g.GroupId));
+					connectionData.SmartGroups = string.Join(",", groups.Select(g => string.IsNullOrEmpty(g.GroupName) ? g.GroupId : g.GroupName));
+				}
+				if (Utilities.IsNullOrEmpty(connectionData.SmartGroups) || Utilities.IsNullOrEmpty(connectionData.SmartGroupIds))
+					throw new WorkspaceOneSystemException("No smart groups to assign the application to in Workspace ONE.");
+
+				Logging.Logger.Info("Adding assignment groups to application in Workspace ONE. (Uuid: '" + packageId + "', Groups: '" + connectionData.SmartGroups + "')");
+				var publisher = new WorkSpaceOnePublisher(null);
+				var smartGroupName = connectionData.SmartGroups.Replace(",", "-") + "_SVM Assignment";
+				var response = await Task.Run(() => publisher.UpdateApplicationAssignment(connectionData, packageId.ToString(), smartGroupName, settings));
+				// As in Publish, only 202 Accepted counts as success.
+				if (response.StatusCode != HttpStatusCode.Accepted)
+					throw new WorkspaceOneSystemException("Failed to assign smart groups to application in Workspace ONE. " + response.Error?.Message);
+				Logging.Logger.Info("Successfully assigned smart groups to application in Workspace ONE.");
+
+				return new Response<IPluginResult>(new Ws1Result
+				{
+					Server = connectionData.ServerUrl.Host,
+					LocationGroupId = connectionData.OrganizationGroupId,
+					Uuid = packageId.ToString()
+				});
+			}
+			catch (Exception ex)
+			{
+				return new Response<IPluginResult>(null)
+				{
+					Error = new Welrotec.PatchPublisher.Core.Error { Exception = ex, Message = ex.Message }
+				};
+			}
+		}
+
 		public async Task<string> FindApplicationAsync(WorkSpaceOnePublisher publisher, WorkspaceOneDistributionSystem connectionData, string bundleId, string appVersion, IPatchPublisherSettings settings)
 		{
 			Logging.Logger.Info("Searching for application in Workspace ONE. (Bundle Id: '" + bundleId + "', Version: '" + appVersion + "')");

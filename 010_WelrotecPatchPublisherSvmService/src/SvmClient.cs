@@ -906,7 +906,7 @@ namespace Welrotec.PatchPublisher.SvmService
 
             using (var response = await client.RetryGetAsync(requestContext.GetPatchInfoUrlByType(uriBuilder), GetJoinedDomain()))
             {
-                var result = new JsonService().Deserialize<JObject>(response.Content.ReadAsStringAsync().Result)
+                var result = new Infra.JsonService().Deserialize<JObject>(response.Content.ReadAsStringAsync().Result)
                     .ConvertToData<T>();
                 result.ThrowIfNull(MessageConstants.SvmResponseError);
 
@@ -974,7 +974,7 @@ namespace Welrotec.PatchPublisher.SvmService
 
         public async Task<Response<IFileCacheEntry>> DownloadFiles(ISvmFileDownloadContext fileDownloadContext)
         {
-            var options = new FileCacheOptions("SampleTaskId", new Guid("0c7d6a7c-77d9-4708-ba60-4c34ebdf7a1d"), fileDownloadContext.DownloadUri, CacheConflict.UseCache);
+            var options = new FileCacheOptions("SampleTaskId", new Guid("0c7d6a7c-77d9-4708-ba60-4c34ebdf7a1d"), fileDownloadContext.DownloadUri, CacheConflict.Reuse);
             if (options.Uri == null)
             {
                 throw new ArgumentException(nameof(options.Uri) + " must not be null");
@@ -1073,10 +1073,10 @@ namespace Welrotec.PatchPublisher.SvmService
                     return new Response<bool>(result.Success);
                 }
                 Logging.Logging.Logger.Info(result.Message);
-                if (!result.Success && result.ErrorCode == SvmConnectionErrorCode.ConnectionIDMissing && !retry)
+                if (!result.Success && result.ErrorCode == SvmConnectionErrorCode.ConnectionDoesNotExists && !retry)
                 {
                     Logging.Logging.Logger.Info("Adding connection details to SVM");
-                    connectionContext.ActionType = SvmConnectionActionType.Add;
+                    connectionContext.ActionType = SvmConnectionActionType.AddNew;
                     return await AddOrEditConnection(connectionContext, true);
                 }
                 return new Response<bool>(response.IsSuccessStatusCode);

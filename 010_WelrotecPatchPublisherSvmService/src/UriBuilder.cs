@@ -12,7 +12,6 @@ using Welrotec.PatchPublisher.SvmService.Extensions;
 using Welrotec.PatchPublisher.Core.Contexts.Svm;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch.Vpm;
-using Welrotec.PatchPublisher.Core.Model.Upk;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 
 namespace Welrotec.PatchPublisher.SvmService
@@ -67,7 +66,7 @@ namespace Welrotec.PatchPublisher.SvmService
         internal string BuildPackageRequestUri(ByopPackageRequestContext context)
         {
             // get the service connection based on servicetype
-            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudioConnection);
+            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudio);
 
             // The host comes from the first service connection of type AdminStudioConnection, and
             // the settings must hold one. The five context values are placed into the template as
@@ -107,7 +106,7 @@ namespace Welrotec.PatchPublisher.SvmService
         {
 
             // get the service connection based on servicetype
-            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudioConnection);
+            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudio);
 
             // The create uri carries only the host. The directory data travels elsewhere in the
             // request.
@@ -122,7 +121,7 @@ namespace Welrotec.PatchPublisher.SvmService
         {
 
             // get the service connection based on servicetype
-            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudioConnection);
+            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudio);
 
             // The template receives only the host, so the directory id is not placed in this uri.
             return String.Format(UriConstants.MonitoredDirectoryUpdateUriTemplate, serviceConnection.HostName);
@@ -135,7 +134,7 @@ namespace Welrotec.PatchPublisher.SvmService
         internal string BuildMonitoredDirectoryGetUri(string monitoredDirectoryId)
         {
             // get the service connection based on servicetype
-            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudioConnection);
+            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudio);
 
             // The id is inserted as given, so any characters that need escaping must already be
             // escaped by the caller.
@@ -149,7 +148,7 @@ namespace Welrotec.PatchPublisher.SvmService
         internal string BuildMonitoredDirectoryDeleteUri(string monitoredDirectoryId)
         {
             // get the service connection based on servicetype
-            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudioConnection);
+            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudio);
 
             // The host is looked up again on every call, so a change to the service connections
             // takes effect at once.
@@ -194,7 +193,7 @@ namespace Welrotec.PatchPublisher.SvmService
             {
                 // This case casts to SvmTemplateDataRequestContext, so a context of another class
                 // with this request type throws InvalidCastException.
-                case SvmDataRequestType.GetPatchTemplateInfo:
+                case SvmDataRequestType.TemplateDetail:
                     return String.Format(UriConstants.GetPatchTemplateInfoUriTemplate,
                         settings.SvmServer.AbsoluteUri, settings.SvmToken,
                         ((SvmTemplateDataRequestContext)requestContext).TemplateId);               
@@ -731,7 +730,7 @@ namespace Welrotec.PatchPublisher.SvmService
         internal string BuildGetPackageStatusDetailsUri(string packageRequestId)
         {
             // get the service connection based on servicetype
-            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudioConnection);
+            var serviceConnection = (settings as IPatchPublisherSettings).ServiceConnections.FirstOrDefault(x => x.ServiceType == ServiceConnectionType.AdminStudio);
 
             // The package request id is inserted as given.
             return String.Format(UriConstants.PackageStatusDetailsUriTemplate, serviceConnection.HostName, packageRequestId);

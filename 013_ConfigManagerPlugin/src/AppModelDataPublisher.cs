@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using ConfigManagerPlugin.Constants;
 using ConfigManagerExtension;
 using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Plugin.Core;

@@ -551,7 +551,7 @@ namespace ConfigManagerPlugin
             bool isExe = svmData?.ApplicationName?.EndsWith(".exe", StringComparison.OrdinalIgnoreCase) == true;
             var isAlwaysInstallable = svmData?.AlwaysInstallable ?? false;
 
-            if (svmData != null && svmData.PackageType == SpsPackageType.SpsUninstall)
+            if (svmData != null && svmData.PackageType == SpsPackageType.Uninstall)
             {
                 return DetectionScriptType.SpsUninstall;
             }

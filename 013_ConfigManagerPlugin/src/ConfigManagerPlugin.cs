@@ -4,13 +4,12 @@ using ConfigManagerPlugin.Converter;
 using ConfigManagerPlugin.Extensions;
 using ConfigManagerPlugin.Models;
 using Welrotec.PatchPublisher.Core;
+using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Core.Settings.Internal;
-using Welrotec.PatchPublisher.Core.SVM;
 using Welrotec.PatchPublisher.Core.Utilities;
-using static Welrotec.PatchPublisher.Logging.Logging;
+using Logging = Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.Plugin.Core;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.ConfigMgr;
@@ -21,7 +20,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using static Welrotec.PatchPublisher.Core.Constants;
+using static Welrotec.PatchPublisher.Core.Constants.Constants;
 
 namespace ConfigManagerPlugin
 {
@@ -132,9 +131,9 @@ namespace ConfigManagerPlugin
                     // Use Windows authentication (default credentials)
                     Logging.Logger.Info("Using Windows authentication (default credentials)");
                     authContext = new AdminServiceAuthContext(
-                        server: deploymentCredentials.Server,
+                        serverUrl: deploymentCredentials.Server,
                         useDefaultCredentials: true,
-                        useHttps: deploymentCredentials.UseSecureConnection
+                        useSecureConnection: deploymentCredentials.UseSecureConnection
                     );
                 }
                 else
@@ -142,10 +141,10 @@ namespace ConfigManagerPlugin
                     // Use server authentication (username/password)
                     Logging.Logger.Info("Using server authentication (username/password)");
                     authContext = new AdminServiceAuthContext(
-                        server: deploymentCredentials.Server,
-                        userName: deploymentCredentials.UserName,
+                        serverUrl: deploymentCredentials.Server,
+                        username: deploymentCredentials.UserName,
                         password: deploymentCredentials.Password,
-                        useHttps: deploymentCredentials.UseSecureConnection
+                        useSecureConnection: deploymentCredentials.UseSecureConnection
                     );
                 }
 
@@ -532,9 +531,9 @@ namespace ConfigManagerPlugin
                     // Use Windows authentication (default credentials)
                     Logging.Logger.Info("Testing connection with Windows authentication (default credentials)");
                     authContext = new AdminServiceAuthContext(
-                        server: deploymentCredentials.Server,
+                        serverUrl: deploymentCredentials.Server,
                         useDefaultCredentials: true,
-                        useHttps: deploymentCredentials.UseSecureConnection
+                        useSecureConnection: deploymentCredentials.UseSecureConnection
                     );
                 }
                 else
@@ -542,10 +541,10 @@ namespace ConfigManagerPlugin
                     // Use server authentication (username/password)
                     Logging.Logger.Info("Testing connection with server authentication (username/password)");
                     authContext = new AdminServiceAuthContext(
-                        server: deploymentCredentials.Server,
-                        userName: deploymentCredentials.UserName,
+                        serverUrl: deploymentCredentials.Server,
+                        username: deploymentCredentials.UserName,
                         password: deploymentCredentials.Password,
-                        useHttps: deploymentCredentials.UseSecureConnection
+                        useSecureConnection: deploymentCredentials.UseSecureConnection
                     );
                 }
 

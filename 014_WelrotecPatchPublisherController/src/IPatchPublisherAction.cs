@@ -2,14 +2,12 @@ using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Contexts;
 using Welrotec.PatchPublisher.Core.Contexts.Svm;
 using Welrotec.PatchPublisher.Core.Model;
-using Welrotec.PatchPublisher.Core.Native;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem;
 using Microsoft.UpdateServices.Administration;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
-using Welrotec.PatchPublisher.Core.Settings.BuildPublisher;
 
 namespace Welrotec.PatchPublisher.Controller
 {

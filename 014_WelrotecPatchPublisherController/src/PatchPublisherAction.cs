@@ -140,7 +140,7 @@ namespace Welrotec.PatchPublisher.Controller
                 // A new connection is added; an existing one is updated under its old name, so a
                 // rename can still find the previous entry.
                 return await new SaveConnectionToSvmTask().ExecuteTaskAsync(connectionContext.DistributionSystem, settings, connectionContext.IsNewConnection
-                        ? SvmConnectionActionType.Add : SvmConnectionActionType.Update, connectionContext.OldConnectionName, ReportMessage);
+                        ? SvmConnectionActionType.AddNew : SvmConnectionActionType.Update, connectionContext.OldConnectionName, ReportMessage);
             }
 
             ReportMessage($"Connection to {connectionContext.DistributionSystem.DistributionType.GetEnumDescription()} failed.");

@@ -126,7 +126,7 @@ namespace Welrotec.PatchPublisher.Core.Settings
         /// The daemon will update the Last Poll time (returned by <see cref="SvmLastPolled" />).
         /// </para>
         /// </summary>
-        void OverrideSvmPoll(string tag, TimeSpan? delay, TimeSpan? cumulativeMaxDelay = null);
+        void OverrideSvmPoll(string tag, TimeSpan? delay = null, TimeSpan? cumulativeMaxDelay = null);
 
         /// <summary>
         /// Time at which the SVM server was last polled

@@ -1,6 +1,5 @@
 using Welrotec.PatchPublisher.Controller.Actions.Signing;
 using Welrotec.PatchPublisher.Core;
-using Welrotec.PatchPublisher.Core.Framework;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Logging;
 using System;

@@ -1,4 +1,3 @@
-using Welrotec.PatchPublisher.API.Svm.Internal;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Contexts;

@@ -6,7 +6,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Linq;
 using System.Security.Cryptography.X509Certificates;
-using WorkspaceOnePlugin.Constants;
+using static WorkspaceOnePlugin.Constants;
 
 namespace WorkspaceOnePlugin.Extensions
 {

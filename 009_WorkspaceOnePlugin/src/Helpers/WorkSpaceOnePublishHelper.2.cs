@@ -3,7 +3,6 @@ using System.IO;
 using System.Threading;
 using Welrotec.PatchPublisher.Core.Model.Ws1;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Plugin.Core.Networking;
 using WorkspaceOnePlugin.Extensions;
 using Newtonsoft.Json;
 using WorkspaceOneConverter.Models.WorkSpaceOne;

@@ -1,7 +1,6 @@
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
 using Welrotec.PatchPublisher.Core.Infra;
 using Welrotec.PatchPublisher.Core.Model.Patch;
-using Welrotec.PatchPublisher.Core.Model.Svm.Patch;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Infra;
 using Welrotec.PatchPublisher.Logging;
@@ -75,7 +74,7 @@ namespace Welrotec.PatchPublisher.SvmService.Extensions
             {
                 try
                 {
-                    var settingsInJson = ((IJsonService)new JsonService()).Serialize(settings, JsonNamingStrategy.None);
+                    var settingsInJson = ((IJsonService)new Infra.JsonService()).Serialize(settings, JsonNamingStrategy.None);
 
                     // An empty serialization result is treated as a failure so an empty file never
                     // replaces the existing settings.
@@ -95,6 +94,11 @@ namespace Welrotec.PatchPublisher.SvmService.Extensions
                 }
             });
         }
+
+        /// <summary>
+        /// The reply object read as T.
+        /// </summary>
+        public static T ConvertToData<T>(this Newtonsoft.Json.Linq.JObject data) => data == null ? default : data.ToObject<T>();
 
         /// <summary>
         /// Reads the whole body into memory, gunzipping it when the Content-Encoding says gzip,

@@ -19,21 +19,21 @@ namespace Welrotec.PatchPublisher.SvmService.Extensions
         {
             switch (requestContext.PatchInfoRequestType)
             {
-                case Core.Contexts.Svm.Patch.PatchInfoRequestType.GetPackageInfoUrl:
-                    if (requestContext.PatchViewType == Core.Model.Patch.PatchViewType.SPS)
+                case Core.Contexts.Svm.Patch.PatchInfoRequestType.PackageInfo:
+                    if (requestContext.PatchViewType == Core.Model.Patch.PatchViewType.Sps)
                         return uriBuilder.BuildSpsPackageInfoUri(requestContext);
                     else
                         return uriBuilder.BuildVpmPackageInfoUri(requestContext);
                 // Install parameters and scripts are always built with the SPS form, whatever the
                 // view type.
-                case Core.Contexts.Svm.Patch.PatchInfoRequestType.GetInstallParamsUri:
+                case Core.Contexts.Svm.Patch.PatchInfoRequestType.InstallParamInfo:
                     return uriBuilder.BuildSpsInstallerParamUri(requestContext);
-                case Core.Contexts.Svm.Patch.PatchInfoRequestType.GetFileDefPathsUri:
-                    if (requestContext.PatchViewType == Core.Model.Patch.PatchViewType.SPS)
+                case Core.Contexts.Svm.Patch.PatchInfoRequestType.FileDefPath:
+                    if (requestContext.PatchViewType == Core.Model.Patch.PatchViewType.Sps)
                         return uriBuilder.BuildSpsFileDefPathsUri(requestContext);
                     else
                         return uriBuilder.BuildVpmFileDefPathsUri(requestContext);
-                case Core.Contexts.Svm.Patch.PatchInfoRequestType.GetScriptUri:
+                case Core.Contexts.Svm.Patch.PatchInfoRequestType.SpsScript:
                     return uriBuilder.BuildSpsScriptUri(requestContext);
                 default:
                     return string.Empty;
@@ -48,31 +48,31 @@ namespace Welrotec.PatchPublisher.SvmService.Extensions
         {
             switch (requestContext.ViewType)
             {
-                case PatchViewType.SPS:
+                case PatchViewType.Sps:
                     return uriBuilder.BuildGetPatchListUri(requestContext);
 
-                case PatchViewType.VPM:
+                case PatchViewType.Vpm:
                     return uriBuilder.BuildGetVendorPatchListUri(requestContext);
 
-                case PatchViewType.TEMPLATE:
+                case PatchViewType.Template:
                     return uriBuilder.BuildGetPatchTemplateListUri(requestContext);
 
-                case PatchViewType.BYO:
+                case PatchViewType.Byop:
                     return uriBuilder.BuildGetByoPatchListUri(requestContext);
 
-                case PatchViewType.DEPLOYMENTSTATUS:
+                case PatchViewType.PatchDeploymentStatus:
                     return uriBuilder.BuildGetPatchDeploymentStatusListUri(requestContext);
 
-                case PatchViewType.VPMSUBSCRIPTION:
+                case PatchViewType.VpmPatchInformation:
                     return uriBuilder.BuildGetVpmPatchSubscriptionDetailsUri(requestContext);
 
-                case PatchViewType.SPSSUBSCRIPTION:
+                case PatchViewType.SpsPatchInformation:
                     return uriBuilder.BuildGetSpsPatchSubscriptionDetailsUri(requestContext);
 
-                case PatchViewType.CUSTOM:
+                case PatchViewType.CustomScanRules:
                     return uriBuilder.BuildGetCustomScanRulesDetailsUri(requestContext);
 
-                case PatchViewType.HOST:
+                case PatchViewType.Host:
                     return uriBuilder.BuildGetHostListUri(requestContext);
 
                 default:
@@ -87,10 +87,10 @@ namespace Welrotec.PatchPublisher.SvmService.Extensions
         {
             switch (requestContext.ViewType)
             {
-                case PatchViewType.SPS:
+                case PatchViewType.Sps:
                     return uriBuilder.BuildStoreViewUri();
 
-                case PatchViewType.VPM:
+                case PatchViewType.Vpm:
                     return uriBuilder.BuildVpmPackageViewUri();
 
                 default:

@@ -1,4 +1,4 @@
-namespace ConfigManagerPlugin.Constants
+namespace ConfigManagerPlugin
 {
     /// <summary>
     /// Constants used by the utilities in this library that have no better home.

@@ -120,9 +120,9 @@ namespace Welrotec.PatchPublisher.Controller.Extensions
 
             // The stored name is parsed as AuthenticationType, while its default comes from
             // AuthorizationType, so the default only parses if that enum has a member with the
-            // same name. Any type other than Password takes the certificate path.
-            var authType = (AuthenticationType)Enum.Parse(typeof(AuthenticationType), ConvertToValue<string>(regValues, "Ws1AuthType", AuthorizationType.None.ToString()));
-            if (authType == AuthenticationType.Password)
+            // same name. Any type other than Basic takes the certificate path.
+            var authType = (AuthenticationType)Enum.Parse(typeof(AuthenticationType), ConvertToValue<string>(regValues, "Ws1AuthType", AuthorizationType.Basic.ToString()));
+            if (authType == AuthenticationType.Basic)
             {
                 var ws1Basic = new BasicWorkspaceOneConnectionData("WorkspaceOne Connection 1", new Uri(server), string.Empty, // UserR1BasicNtlmAuth
                         ConvertToValue<string>(regValues, "Ws1UserName", string.Empty),

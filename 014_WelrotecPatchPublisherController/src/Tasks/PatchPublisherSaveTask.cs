@@ -6,7 +6,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks
     using Core.Infra;
     using Core.Settings;
     using Infra;
-    using Logging.Logging;
+    using static Welrotec.PatchPublisher.Logging.Logging;
 
     /// <summary>
     /// SaveTask class have all the logic to save the patch publisher settings

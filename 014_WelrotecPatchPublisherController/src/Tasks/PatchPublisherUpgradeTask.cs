@@ -10,7 +10,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks
     using Core.Upgrade;
     using Extensions;
     using Infra;
-    using Logging.Logging;
+    using static Welrotec.PatchPublisher.Logging.Logging;
     using Newtonsoft.Json;
 
     /// <summary>

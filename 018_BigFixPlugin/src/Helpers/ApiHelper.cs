@@ -11,6 +11,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using BigFixPlugin.Extensions;
 
 namespace BigFixPlugin.Helpers
 {

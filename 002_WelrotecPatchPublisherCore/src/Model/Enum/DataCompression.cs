@@ -8,6 +8,7 @@ namespace Welrotec.PatchPublisher.Core.Model.Enum
         /// None is zero, so a default value means uncompressed data.
         /// </summary>
         None = 0,
-        GZip = 1
+        GZip = 1,
+        Bz2 = 2
     }
 }

@@ -6,6 +6,7 @@ namespace Welrotec.PatchPublisher.Core.Model.SPS
     public enum PublishType
     {
         Package,
-        Template
+        Template,
+        Update
     }
 }

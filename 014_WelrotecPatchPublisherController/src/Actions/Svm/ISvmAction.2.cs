@@ -15,7 +15,7 @@ namespace Welrotec.PatchPublisher.Controller.Actions.Svm
     /// Calls to the vulnerability service, each taking the publisher settings that hold the service
     /// connection; every result comes back wrapped in a Response rather than as a bare value.
     /// </summary>
-    internal interface ISvmAction
+    public partial interface ISvmAction
     {
         /// <summary>
         /// Paged patch grid rows; the caller picks the row type through T.

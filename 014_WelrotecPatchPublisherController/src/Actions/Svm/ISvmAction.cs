@@ -12,7 +12,7 @@ namespace Welrotec.PatchPublisher.Controller.Actions.Svm
     /// <summary>
     /// Interface Svm Action.
     /// </summary>
-    public interface ISvmAction
+    public partial interface ISvmAction
     {
     }
 }

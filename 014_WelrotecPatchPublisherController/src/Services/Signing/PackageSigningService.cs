@@ -5,7 +5,7 @@ namespace Welrotec.PatchPublisher.Controller.Services.Signing
     using System.Threading.Tasks;
     using Core.Model.Signing;
     using Core.Services.Signing;
-    using Logging.Logging;
+    using static Welrotec.PatchPublisher.Logging.Logging;
 
     /// <summary>
     /// Main service for orchestrating package signing operations

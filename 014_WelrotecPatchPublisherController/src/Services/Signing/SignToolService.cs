@@ -6,7 +6,7 @@ namespace Welrotec.PatchPublisher.Controller.Services.Signing
     using System.Threading.Tasks;
     using Core.Model.Signing;
     using Core.Services.Signing;
-    using Logging.Logging;
+    using static Welrotec.PatchPublisher.Logging.Logging;
     using System.IO;
 
     /// <summary>

@@ -7,7 +7,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
     using Core;
     using Core.Contexts.Svm;
     using Core.Settings;
-    using Logging.Logging;
+    using static Welrotec.PatchPublisher.Logging.Logging;
 
     /// <summary>
     /// Deletes the connection details in SVM and reports progress through the given callback.

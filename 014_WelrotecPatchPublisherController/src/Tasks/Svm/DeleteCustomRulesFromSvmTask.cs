@@ -7,7 +7,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
     using Core;
     using Core.Model.Patch;
     using Core.Settings;
-    using Logging.Logging;
+    using static Welrotec.PatchPublisher.Logging.Logging;
 
     /// <summary>
     /// Deletes custom rule data in SVM; the type parameter T is unused and the result is always an

@@ -7,7 +7,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
     using Core;
     using Core.Model.Patch;
     using Core.Settings;
-    using Logging.Logging;
+    using static Welrotec.PatchPublisher.Logging.Logging;
 
     /// <summary>
     /// Deletes patch template data in SVM and returns the client's response typed as T.

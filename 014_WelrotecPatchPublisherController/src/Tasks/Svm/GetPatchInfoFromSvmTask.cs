@@ -42,9 +42,9 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 
 				Response<T> result;
 
-				// CreateSps requests go to the installer parameter endpoint; all other types use
+				// Installer parameter requests go to their own endpoint; all other types use
 				// patch info.
-				if (requestContext.PatchInfoRequestType == PatchInfoRequestType.CreateSps)
+				if (requestContext.PatchInfoRequestType == PatchInfoRequestType.InstallParamInfo)
 				{
 					result = await manager.GetSpsInstallerParamFromSvm<T>(requestContext);
 				}

@@ -93,7 +93,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 					reportMessage("Service restarted successfully. Polling for tasks now...");
 					// ExecuteCommand blocks, so it runs on a worker thread to keep the caller
 					// responsive.
-					await Task.Run(() => service.ExecuteCommand((int)ServiceCtrlMsgTypeEx.PollTasksNow));
+					await Task.Run(() => service.ExecuteCommand((int)CustomCommand.PollTasksNow));
 					reportMessage("Tasks polled successfully.");
 					return new Response<bool>(true);
 				}

@@ -1,5 +1,4 @@
 using Welrotec.PatchPublisher.Core;
-using Welrotec.PatchPublisher.Core.Cloud;
 using Welrotec.PatchPublisher.Core.Contexts;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
 using Welrotec.PatchPublisher.Core.Model.Patch;

@@ -83,7 +83,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 				}
 				// For non-Intune systems the credential fields keep whatever an earlier Intune
 				// save on this instance left.
-				return await manager.AddOrEditConnection(new ConnectionRequestContext { Data = new ConnectionRequestData(data.ConnectionName, clientId, tenantId, clientSecret, appCategory, data.DistributionType, intuneGroupsMasterList, data.ConnectionName, 0), ActionType = SvmConnectionActionType.EDIT }, false);
+				return await manager.AddOrEditConnection(new ConnectionRequestContext { Data = new ConnectionRequestData(data.ConnectionName, clientId, tenantId, clientSecret, appCategory, data.DistributionType, intuneGroupsMasterList, data.ConnectionName, 0), ActionType = SvmConnectionActionType.Update }, false);
 			}
 			catch (Exception ex)
 			{
@@ -99,7 +99,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 				var svmClient = new SvmClient(settings, new CancellationToken());
 				// An edit must address the stored record by its old name, because the connection
 				// may have been renamed.
-				var connectionName = actionType == SvmConnectionActionType.EDIT ? oldConnectionName : data.ConnectionName;
+				var connectionName = actionType == SvmConnectionActionType.Update ? oldConnectionName : data.ConnectionName;
 				if (data.DistributionType == DistributionSystemType.Intune)
 				{
 					clientId = Encryptor.EncryptForServer(((IntuneDistributionSystem)data).ClientId, PassPhrase);
@@ -146,7 +146,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 			{
 				// The code is cast straight from the error data; a value of another type throws
 				// and becomes a failed response.
-				if (result.Error?.Data != null && result.Error.Data.TryGetValue("ErrorCode", out var errorCode) && errorCode != null && (SvmConnectionErrorCode)errorCode == SvmConnectionErrorCode.DaemonNotRegistered)
+				if (result.Error?.Data != null && result.Error.Data.TryGetValue("ErrorCode", out var errorCode) && errorCode != null && (SvmConnectionErrorCode)errorCode == SvmConnectionErrorCode.DaemonDoesNotExists)
 				{
 					reportMessage("Patch Publisher is not registered with SVM.");
 					reportMessage("Registering Patch Publisher tool. This might take a while...");

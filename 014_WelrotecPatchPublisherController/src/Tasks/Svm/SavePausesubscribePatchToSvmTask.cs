@@ -34,7 +34,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             {
                 // Failures are logged and returned as an Error with null data instead of being
                 // thrown.
-                Logger.LogException(ex);
+                Logging.Logging.Logger.LogException(ex);
                 return new Response<SvmSubscriptionResult>(null)
                 {
                     Error = new Error

@@ -50,7 +50,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 				}
 
 				reportMessage("Executing the command: PollTasksNow");
-				await Task.Run(() => service.ExecuteCommand((int)ServiceCtrlMsgTypeEx.PollTasksNow));
+				await Task.Run(() => service.ExecuteCommand((int)CustomCommand.PollTasksNow));
 			}
 			catch (Exception ex)
 			{

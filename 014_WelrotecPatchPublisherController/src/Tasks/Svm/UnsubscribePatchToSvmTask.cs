@@ -55,7 +55,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             }
             catch (Exception ex)
             {
-                Logger.LogException(ex);
+                Logging.Logging.Logger.LogException(ex);
                 return new Response<bool>(false)
                 {
                     Error = new Error
