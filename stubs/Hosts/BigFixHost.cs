@@ -40,7 +40,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         public void Map(HostServer server)
         {
             server.Map("GET", "/api/login", r => Authorized(r, () => HostResponse.Text("ok")));
-            server.Map("GET", "/api/sites", r => Authorized(r, ListSites));
+            server.Map("GET", "/api/sites", r => Authorized(r, () => ListSites(r)));
             server.Map("POST", "/api/upload", r => Authorized(r, () => Upload(r)));
             server.Map("POST", "/api/fixlet/custom/{site}", r => Authorized(r, () => CreateFixlet(r)));
             server.Map("GET", "/Uploads/{sha1}/{name}", Download);
@@ -69,7 +69,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             return refused;
         }
 
-        private HostResponse ListSites()
+        private HostResponse ListSites(HostRequest r)
         {
             lock (sync)
             {
@@ -78,7 +78,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 {
                     var type = site.S("type") ?? "CustomSite";
                     root.Add(new XElement(type,
-                        new XAttribute("Resource", "/api/site/" + SitePath(type) + "/" + Uri.EscapeDataString(site.S("name"))),
+                        new XAttribute("Resource", r.BaseUrl + "api/site/" + SitePath(type) + "/" + Uri.EscapeDataString(site.S("name"))),
                         new XElement("Name", site.S("name"))));
                 }
                 return Answer(root);

@@ -31,6 +31,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         public int BigFixPort { get; set; }
         /// <summary>ConfigMgr AdminService (013's plug-in); 0 picks a free port.</summary>
         public int ConfigMgrPort { get; set; }
+        /// <summary>Tanium REST API (019's plug-in); 0 picks a free port.</summary>
+        public int TaniumPort { get; set; }
         /// <summary>Seed folder; default: data/ beside Hosts.exe.</summary>
         public string DataDir { get; set; }
         /// <summary>When set, state is read from here at start (if present) and written here after each change.</summary>
@@ -61,6 +63,10 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         public string ConfigMgrServer => ConfigMgrPort > 0 ? $"127.0.0.1:{ConfigMgrPort}" : null;
         /// <summary>The SVM server address as the tool's settings hold it (ends in a slash).</summary>
         public Uri SvmUri => SvmPort > 0 ? new Uri($"http://127.0.0.1:{SvmPort}/") : null;
+        public TaniumHost Tanium { get; internal set; }
+        public int TaniumPort { get; internal set; } = -1;
+        /// <summary>The Tanium server address as a connection holds it.</summary>
+        public Uri TaniumUri => TaniumPort > 0 ? new Uri($"http://127.0.0.1:{TaniumPort}/") : null;
         public IReadOnlyList<HostServer> Servers => servers;
         internal void Add(HostServer server) => servers.Add(server);
         public void Stop() { foreach (var s in servers) s.Dispose(); servers.Clear(); }
@@ -140,6 +146,15 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                     server.Start();
                     hosts.Add(server);
                     hosts.ConfigMgrPort = server.Port;
+                }
+                if (options.TaniumPort >= 0)
+                {
+                    var server = new HostServer("tanium", options.TaniumPort) { Verbose = options.Verbose };
+                    hosts.Tanium = new TaniumHost(new DataStore(dataDir, options.SaveDir, "tanium"), options.SaveDir);
+                    hosts.Tanium.Map(server);
+                    server.Start();
+                    hosts.Add(server);
+                    hosts.TaniumPort = server.Port;
                 }
                 return hosts;
             }
@@ -520,7 +535,11 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
     /// <summary>Small helpers for reading loosely typed JSON records.</summary>
     internal static class J
     {
-        public static string S(this JToken t, string name) => t?[name]?.Type == JTokenType.Null ? null : t?[name]?.ToString();
+        public static string S(this JToken t, string name)
+        {
+            var v = t?[name];
+            return v == null || v.Type == JTokenType.Null || (v is JValue jv && jv.Value == null) ? null : v.ToString();
+        }
         public static int I(this JToken t, string name, int fallback = 0) => int.TryParse(t.S(name), out var v) ? v : fallback;
         public static bool B(this JToken t, string name)
         {

@@ -19,6 +19,9 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 {
                     case "--svm-port": options.SvmPort = int.Parse(Next()); break;
                     case "--adminstudio-port": options.AdminStudioPort = int.Parse(Next()); break;
+                    case "--bigfix-port": options.BigFixPort = int.Parse(Next()); break;
+                    case "--workspaceone-port": options.WorkspaceOnePort = int.Parse(Next()); break;
+                    case "--tanium-port": options.TaniumPort = int.Parse(Next()); break;
                     case "--data": options.DataDir = Next(); break;
                     case "--save": options.SaveDir = Next(); break;
                     case "--verbose": options.Verbose = true; break;

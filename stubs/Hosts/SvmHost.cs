@@ -268,7 +268,6 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var uid = refreshTokens[token]?.ToString() ?? UserByUid(token)?.S("uid");
             if (uid == null)
                 return Unauthorized("The refresh or account token is not valid.");
-            refreshTokens.Remove(token);
             var body = r.Json as JObject;
             var guid = body?.S("machine_guid");
             var daemon = string.IsNullOrEmpty(guid) ? null : RegisterDaemon(guid, body.S("hostname"), body.S("name"), null, "auth", uid, null);
@@ -1187,13 +1186,15 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var found = Installations(p.S("product_id")).Where(i => !string.IsNullOrEmpty(i.Result.S("path")))
                 .GroupBy(i => i.Result.S("path"), StringComparer.OrdinalIgnoreCase).ToDictionary(g => g.Key, g => g.Count(), StringComparer.OrdinalIgnoreCase);
             var rows = new List<JObject>();
+            var matched = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             foreach (var fp in (p["file_paths"] as JArray ?? new JArray()).OfType<JObject>())
             {
-                var count = found.Where(f => f.Key.EndsWith(System.IO.Path.GetFileName(fp.S("path") ?? ""), StringComparison.OrdinalIgnoreCase)).Sum(f => f.Value);
-                rows.Add(new JObject { ["path"] = fp.S("path"), ["checked"] = "1", ["count"] = count.ToString(), ["csidl"] = fp["csidl"]?.DeepClone() ?? new JArray() });
+                var hits = found.Where(f => PathMatches(fp.S("path"), f.Key)).ToList();
+                foreach (var h in hits) matched.Add(h.Key);
+                rows.Add(new JObject { ["path"] = fp.S("path"), ["checked"] = "1", ["count"] = hits.Sum(h => h.Value).ToString(), ["csidl"] = fp["csidl"]?.DeepClone() ?? new JArray() });
             }
             if (!J.Flag(r.Q("isRelevant")))
-                foreach (var f in found.Where(f => rows.All(x => !string.Equals(x.S("path"), f.Key, StringComparison.OrdinalIgnoreCase))))
+                foreach (var f in found.Where(f => !matched.Contains(f.Key)))
                     rows.Add(new JObject { ["path"] = f.Key, ["checked"] = "0", ["count"] = f.Value.ToString(), ["csidl"] = new JArray() });
             return HostResponse.Json(new JObject
             {
@@ -1204,6 +1205,28 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["special_version"] = p.S("special_version") ?? "",
                 ["rows"] = new JArray(rows)
             });
+        }
+
+        private static readonly Dictionary<string, string> FolderMarks = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["%PROGRAMFILES%"] = @":\Program Files\",
+            ["%PROGRAMFILES(X86)%"] = @":\Program Files (x86)\",
+            ["%LOCALAPPDATA%"] = @"\AppData\Local\",
+            ["%APPDATA%"] = @"\AppData\Roaming\",
+            ["%SYSTEMROOT%"] = @":\Windows\",
+            ["%USERPROFILE%"] = @":\Users\"
+        };
+
+        /// <summary>Whether a path found on a host is the defined path: same remainder after the folder variable, found under that folder.</summary>
+        private static bool PathMatches(string defined, string found)
+        {
+            if (string.IsNullOrEmpty(defined) || string.IsNullOrEmpty(found)) return false;
+            var end = defined.StartsWith("%") ? defined.IndexOf('%', 1) : -1;
+            if (end < 0) return string.Equals(defined, found, StringComparison.OrdinalIgnoreCase);
+            var variable = defined.Substring(0, end + 1);
+            var rest = defined.Substring(end + 1);
+            return found.EndsWith(rest, StringComparison.OrdinalIgnoreCase) &&
+                (!FolderMarks.TryGetValue(variable, out var mark) || found.IndexOf(mark, StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         private HostResponse InstallParams(HostRequest r)
