@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils;
@@ -214,6 +215,25 @@ namespace DevExpress.StubSupport
     /// <summary>Reads a named member of a row object (property, DataRowView column or dictionary key).</summary>
     public static class Members
     {
+        /// <summary>The list behind a data source (IListSource, DataSet table by member, or the list itself).</summary>
+        public static IList GetList(object dataSource, string dataMember = null)
+        {
+            if (dataSource is System.Data.DataSet ds) return string.IsNullOrEmpty(dataMember) ? (ds.Tables.Count > 0 ? ds.Tables[0].DefaultView : null) : ds.Tables[dataMember]?.DefaultView;
+            if (dataSource is IListSource ls) return ls.GetList();
+            return dataSource as IList;
+        }
+        /// <summary>The properties of the items of a data source.</summary>
+        public static PropertyDescriptorCollection ItemProperties(object dataSource, string dataMember = null)
+        {
+            var list = GetList(dataSource, dataMember);
+            if (list is ITypedList tl) return tl.GetItemProperties(null);
+            var t = list?.GetType() ?? dataSource?.GetType();
+            var elem = t == null ? null : t.IsArray ? t.GetElementType()
+                : t.GetInterfaces().Concat(new[] { t }).Where(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(System.Collections.Generic.IEnumerable<>)).Select(i => i.GetGenericArguments()[0]).FirstOrDefault();
+            if (elem != null && elem != typeof(object)) return TypeDescriptor.GetProperties(elem);
+            if (list != null && list.Count > 0 && list[0] != null) return TypeDescriptor.GetProperties(list[0]);
+            return new PropertyDescriptorCollection(new PropertyDescriptor[0]);
+        }
         public static object Get(object row, string name)
         {
             if (row == null) return null;

@@ -41,6 +41,7 @@ namespace DevExpress.XtraEditors
     public enum RadioGroupItemsLayout { Default, Columns, Flow }
     public enum FindMode { Default, Always, FindClick }
     public enum FormBorderEffect { Default, None, Shadow, Glow }
+    public enum FormShowMode { Default, AfterInitialization }
     public enum ShowButtonMode { Default, ShowAlways, ShowForFocusedRow, ShowForFocusedCell, ShowOnlyInEditor }
 
     /// <summary>Something that gives editors a common look (a LayoutControl is one).</summary>
@@ -495,7 +496,7 @@ namespace DevExpress.XtraEditors
         }
         public CheckState CheckState { get => Checked ? CheckState.Checked : CheckState.Unchecked; set => Checked = value == CheckState.Checked; }
         protected override void ShowValue() { Syncing = true; try { Box.Checked = Checked; } finally { Syncing = false; } }
-        public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
+        public override string Text { get => Properties.Caption ?? ""; set => Properties.Caption = value; }
         protected internal override void OnPropertiesChanged()
         {
             base.OnPropertiesChanged();
@@ -794,6 +795,14 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
         public FormBorderEffect FormBorderEffect { get; set; }
         public bool ShowMdiChildCaptionInParentTitle { get; set; }
+        /// <summary>AfterInitialization keeps the form transparent until its Load handlers have run.</summary>
+        protected virtual FormShowMode ShowMode => FormShowMode.Default;
+        protected override void OnLoad(EventArgs e)
+        {
+            bool hide = ShowMode == FormShowMode.AfterInitialization && Opacity >= 1;
+            if (hide) Opacity = 0;
+            try { base.OnLoad(e); } finally { if (hide) Opacity = 1; }
+        }
     }
 
     /// <summary>A SplitContainer with DevExpress names for its splitter settings.</summary>
