@@ -1,13 +1,13 @@
 using System.IO;
 using Newtonsoft.Json;
 
-namespace Welrotec.PatchPublisher.Daemon
+namespace Welrotec.PatchPublisher.Infra
 {
     /// <summary>
     /// Base for settings kept as one JSON file; a missing file or folder yields the default
     /// contents instead.
     /// </summary>
-    internal abstract class PersistConfig
+    public abstract class PersistConfig
     {
         protected string ConfigFile;
         protected string ConfigDir;

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Security.Cryptography;
 
-namespace Welrotec.PatchPublisher.Daemon
+namespace Welrotec.PatchPublisher.Infra
 {
     /// <summary>
     /// Contains utility functions to calculate hashes for streams. Will dispose of the stream when done.
@@ -13,7 +13,7 @@ namespace Welrotec.PatchPublisher.Daemon
         /// Returns uppercase hex with no dashes, for example "0A1B..." from BitConverter, and
         /// disposes the stream, which the caller must not use afterwards.
         /// </summary>
-        public static string GetHash<T>(Stream data)
+        public static string GetHash<T>(this Stream data)
             where T : HashAlgorithm, new()
         {
             var hash = new T();
@@ -23,17 +23,17 @@ namespace Welrotec.PatchPublisher.Daemon
             }
         }
 
-        public static string GetSha1Hash(Stream data)
+        public static string GetSha1Hash(this Stream data)
         {
             return GetHash<SHA1CryptoServiceProvider>(data);
         }
 
-        public static string GetSha256Hash(Stream data)
+        public static string GetSha256Hash(this Stream data)
         {
             return GetHash<SHA256CryptoServiceProvider>(data);
         }
 
-        public static string GetMd5Hash(Stream data)
+        public static string GetMd5Hash(this Stream data)
         {
             return GetHash<MD5CryptoServiceProvider>(data);
         }

@@ -974,7 +974,7 @@ namespace Welrotec.PatchPublisher.SvmService
 
         public async Task<Response<IFileCacheEntry>> DownloadFiles(ISvmFileDownloadContext fileDownloadContext)
         {
-            var options = new FileCacheOptions("SampleTaskId", new Guid("0c7d6a7c-77d9-4708-ba60-4c34ebdf7a1d"), fileDownloadContext.DownloadUri, CacheConflict.Reuse);
+            var options = new FileCacheOptions(new Uri(fileDownloadContext.DownloadUri), "SampleTaskId", new Guid("0c7d6a7c-77d9-4708-ba60-4c34ebdf7a1d"), conflict: CacheConflict.Reuse);
             if (options.Uri == null)
             {
                 throw new ArgumentException(nameof(options.Uri) + " must not be null");

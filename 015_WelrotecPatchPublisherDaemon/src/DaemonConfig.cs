@@ -4,16 +4,11 @@ using System.Diagnostics.Tracing;
 using System.ServiceProcess;
 using System.Threading.Tasks;
 using Welrotec.PatchPublisher.Core;
-using Welrotec.PatchPublisher.Core.CrossHelpers;
 using Welrotec.PatchPublisher.Core.CustomAttributes;
-using Welrotec.PatchPublisher.Core.Distribution;
-using Welrotec.PatchPublisher.Core.Enums;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Enum;
-using Welrotec.PatchPublisher.Daemon.IO;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using Welrotec.PatchPublisher.Extensions;
-using Welrotec.PatchPublisher.IO;
 using Microsoft.Win32;
 
 namespace Welrotec.PatchPublisher.Daemon

@@ -1,6 +1,3 @@
-using Welrotec.PatchPublisher.Core.CrossHelpers;
-using Welrotec.PatchPublisher.Core.Distribution;
-using Welrotec.PatchPublisher.Core.Enums;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using Newtonsoft.Json;

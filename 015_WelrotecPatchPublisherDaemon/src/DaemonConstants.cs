@@ -1,11 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using Welrotec.PatchPublisher.Core.CrossHelpers;
-using Welrotec.PatchPublisher.Core.Distribution;
-using Welrotec.PatchPublisher.Core.Enums;
-using Welrotec.PatchPublisher.Core.Evaluate;
-using Welrotec.PatchPublisher.Core.Intune.ApiClient;
 using Welrotec.PatchPublisher.Core.Model;
 
 namespace Welrotec.PatchPublisher.Daemon

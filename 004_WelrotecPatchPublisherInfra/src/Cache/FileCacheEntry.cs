@@ -5,16 +5,26 @@ using System.Threading.Tasks;
 using System.IO;
 using System.Security.Cryptography;
 using Welrotec.PatchPublisher.Core.Cache;
-using Welrotec.PatchPublisher.Daemon.Model;
+using Welrotec.PatchPublisher.Logging;
 using System.Threading;
 using System.Net.Http;
 using Welrotec.PatchPublisher.Core.Utilities;
 
-namespace Welrotec.PatchPublisher.Daemon.Cache
+namespace Welrotec.PatchPublisher.Infra.Cache
 {
+    /// <summary>
+    /// A file in the local file cache (downloaded, copied or built), with its hashes and whether it
+    /// carries a trusted signature. Used by the SVM client, the controller and the daemon's cache.
+    /// </summary>
     [JsonObject]
-    internal class DaemonFileCacheEntry : IFileCacheEntry
+    public class FileCacheEntry : IFileCacheEntry
     {
+        /// <summary>
+        /// Folder under which entries are made; the daemon's cache points it at its own root.
+        /// </summary>
+        public static string CacheRoot { get; set; } = Path.Combine(
+            Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Welrotec Software", "SVM Patch", "SVMPatch Cache");
+
         public Guid? Category { get; set; }
 
         public string TaskId { get; set; }
@@ -44,10 +54,10 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
 
         // Only used by JSON deserialization
         [JsonConstructor]
-        private DaemonFileCacheEntry() { }
+        private FileCacheEntry() { }
 
         // Create a client path
-        private DaemonFileCacheEntry(string taskId, Guid? category, string originalName, Uri sourceUri = null, String subfolder = null)
+        public FileCacheEntry(string taskId, Guid? category, string originalName, Uri sourceUri = null, String subfolder = null)
         {
             Category = category;
             TaskId = taskId;
@@ -57,7 +67,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
             // The path is built as root, then category, then subfolder, then file name. A file
             // name or subfolder holding ".." or a rooted path can move it, so it is checked below
             // before any folder is created.
-            LocalPath = DaemonFileCache.CacheRoot;
+            LocalPath = CacheRoot;
 
             if (category.HasValue)
                 LocalPath = Path.Combine(LocalPath, category.Value.ToString());
@@ -75,9 +85,9 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
 
             // When category is null, ToString gives an empty string and this creates the cache
             // root itself.
-            Directory.CreateDirectory(Path.Combine(DaemonFileCache.CacheRoot, category.ToString()));
+            Directory.CreateDirectory(Path.Combine(CacheRoot, category.ToString()));
             if (!String.IsNullOrEmpty(subfolder))
-                Directory.CreateDirectory(Path.Combine(DaemonFileCache.CacheRoot, category.ToString(), subfolder));
+                Directory.CreateDirectory(Path.Combine(CacheRoot, category.ToString(), subfolder));
 
             SubFolder = subfolder;
         }
@@ -86,7 +96,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
         {
             // An empty cache root counts as the current directory. Adding one trailing separator
             // stops a sibling such as "cache2" from passing as a prefix of "cache".
-            var root = Path.GetFullPath(String.IsNullOrEmpty(DaemonFileCache.CacheRoot) ? "." : DaemonFileCache.CacheRoot);
+            var root = Path.GetFullPath(String.IsNullOrEmpty(CacheRoot) ? "." : CacheRoot);
             root = root.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar) + Path.DirectorySeparatorChar;
             // Compared without regard to case, to match Windows paths.
             return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
@@ -98,14 +108,14 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
         /// Saves a response that has already been received into the cache. A non-success status is
         /// logged and thrown before any file is made.
         /// </summary>
-        public static async Task<DaemonFileCacheEntry> DownloadAsync(HttpResponseMessage response, FileCacheOptions options, CancellationToken cancel)
+        public static async Task<FileCacheEntry> DownloadAsync(HttpResponseMessage response, FileCacheOptions options, CancellationToken cancel)
         {
             if (options.Uri == null)
                 throw new ArgumentException("options.Uri must not be null");
 
             if (!response.IsSuccessStatusCode)
             {
-                DaemonLogger.Log.FileDownloadError((int) response.StatusCode, options.Uri.ToString());
+                Logger.Log.Error($"File download error {(int) response.StatusCode} for {options.Uri}");
                 throw new FileCacheException($"Error {(int) response.StatusCode} downloading {options.Uri}");
             }
 
@@ -117,13 +127,13 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
             var length = response.Content.Headers.ContentLength ?? 0;
             if (length > Int32.MaxValue)
             {
-                DaemonLogger.Log.FileDownloadTooLarge(options.Uri.ToString(), length);
+                Logger.Log.Error($"File at {options.Uri} too large to cache ({length} bytes)");
                 throw new FileCacheException($"Url {options.Uri} too large to cache ({length} bytes).");
             }
 
-            DaemonLogger.Log.FileDownloadBegins(name, length, options.Uri.ToString());
+            Logger.Log.Info($"File download begins: {name} ({length} bytes) from {options.Uri}");
 
-            var entry = new DaemonFileCacheEntry(options.TaskId, options.Category, name, options.Uri, options.SubFolder);
+            var entry = new FileCacheEntry(options.TaskId, options.Category, name, options.Uri, options.SubFolder);
 
             var src = await response.Content.ReadAsStreamAsync();
             using (var dest = File.Open(entry.LocalPath, FileMode.Create))
@@ -134,7 +144,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
                 await src.CopyToAsync(dest, sizeInMb, cancel);
             }
 
-            DaemonLogger.Log.FileDownloadComplete(name, options.Uri.ToString());
+            Logger.Log.Info($"File download complete: {name} from {options.Uri}");
 
             // Hashing and the signature check read the whole file, so they run off the calling
             // thread.
@@ -147,7 +157,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
         /// Copies a file named by a local or UNC URI into the cache. The file name is always the
         /// last URI segment; options.FileName is not used here.
         /// </summary>
-        public static async Task<DaemonFileCacheEntry> DownloadAsyncLocalFile(FileCacheOptions options, CancellationToken cancel)
+        public static async Task<FileCacheEntry> DownloadAsyncLocalFile(FileCacheOptions options, CancellationToken cancel)
         {
             Int64 filelength = 0;
 
@@ -169,16 +179,16 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
             }
             catch (Exception ex)
             {
-                DaemonLogger.Log.FileDownloadBegins("Error: "+ex.Message, filelength, options.Uri.LocalPath.ToString());
+                Logger.Log.Error($"Cannot inspect {options.Uri.LocalPath}: {ex.Message}");
             }
 
             if (filelength > Int32.MaxValue)
             {
-                DaemonLogger.Log.FileDownloadTooLarge(options.Uri.LocalPath.ToString(), filelength);
+                Logger.Log.Error($"File at {options.Uri.LocalPath} too large to cache ({filelength} bytes)");
                 throw new FileCacheException($"Url {options.Uri.LocalPath} too large to cache ({filelength} bytes).");
             }
 
-            var entry = new DaemonFileCacheEntry(options.TaskId, options.Category, name, options.Uri, options.SubFolder);
+            var entry = new FileCacheEntry(options.TaskId, options.Category, name, options.Uri, options.SubFolder);
 
             // When the source is missing or the copy fails, this only logs. Completion is still
             // logged and hashing is still attempted on the cache path.
@@ -187,21 +197,21 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
                 if (File.Exists(options.Uri.LocalPath))
                 {                   
                     File.Copy(options.Uri.LocalPath, entry.LocalPath, true);
-                    DaemonLogger.Log.FileDownloadStatus($"FILE COPY COMPLETE.",options.Uri.LocalPath,entry.LocalPath , filelength, options.Uri.LocalPath.ToString());
+                    Logger.Log.Info($"File copy complete: {options.Uri.LocalPath} to {entry.LocalPath} ({filelength} bytes)");
                 }
                 else
                 {                   
-                    DaemonLogger.Log.FileDownloadError(1, options.Uri.ToString());                   
+                    Logger.Log.Error($"File to copy not found: {options.Uri}");
                 }
                     
              
             }
             catch (Exception ex)
             {
-                DaemonLogger.Log.FileDownloadBegins($" File COPY EXCEPTION. {ex.Message}", filelength, options.Uri.LocalPath.ToString());
+                Logger.Log.Error($"File copy of {options.Uri.LocalPath} failed: {ex.Message}");
             }
 
-            DaemonLogger.Log.FileDownloadComplete(name, options.Uri.LocalPath.ToString());
+            Logger.Log.Info($"File download complete: {name} from {options.Uri.LocalPath}");
 
             await Task.Run(entry.InitCacheEntry);
 
@@ -213,12 +223,12 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
         /// computed from what it wrote, so populate must have closed the file by the time it
         /// returns.
         /// </summary>
-        internal static DaemonFileCacheEntry AllocateFile(FileCacheOptions options, Action<IFileCacheEntry> populate)
+        public static FileCacheEntry AllocateFile(FileCacheOptions options, Action<IFileCacheEntry> populate)
         {
             if (options.FileName == null)
                 throw new ArgumentException("FileName must not be null");
 
-            var entry = new DaemonFileCacheEntry(options.TaskId, options.Category, options.FileName, null, options.SubFolder);
+            var entry = new FileCacheEntry(options.TaskId, options.Category, options.FileName, null, options.SubFolder);
 
             populate(entry);
 
@@ -227,12 +237,12 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
             return entry;
         }
 
-        internal static async Task<DaemonFileCacheEntry> AllocateFileAsync(FileCacheOptions options, Func<IFileCacheEntry, Task> populateAsync)
+        public static async Task<FileCacheEntry> AllocateFileAsync(FileCacheOptions options, Func<IFileCacheEntry, Task> populateAsync)
         {
             if (options.FileName == null)
                 throw new ArgumentException("FileName must not be null");
 
-            var entry = new DaemonFileCacheEntry(options.TaskId, options.Category, options.FileName, null, options.SubFolder);
+            var entry = new FileCacheEntry(options.TaskId, options.Category, options.FileName, null, options.SubFolder);
 
             await populateAsync(entry);
 
@@ -246,7 +256,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
         /// returns Success; any other result, such as an untrusted root or an expired certificate,
         /// counts as unsigned.
         /// </summary>
-        private void InitCacheEntry()
+        public void InitCacheEntry()
         {
             Sha1Hash = File.Open(LocalPath, FileMode.Open).GetSha1Hash();
             Sha256Hash = File.Open(LocalPath, FileMode.Open).GetSha256Hash();

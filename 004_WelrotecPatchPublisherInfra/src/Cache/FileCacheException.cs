@@ -1,14 +1,14 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Welrotec.PatchPublisher.Daemon.Model
+namespace Welrotec.PatchPublisher.Infra.Cache
 {
     /// <summary>
     /// The protected constructor lets the exception be rebuilt when it is deserialized, which is
     /// what the Serializable attribute relies on.
     /// </summary>
     [Serializable]
-    internal class FileCacheException : Exception
+    public class FileCacheException : Exception
     {
         public FileCacheException()
         {

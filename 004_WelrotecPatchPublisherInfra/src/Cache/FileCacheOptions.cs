@@ -2,7 +2,7 @@ using System;
 using Welrotec.PatchPublisher.Core.Contexts;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 
-namespace Welrotec.PatchPublisher.Daemon.Model
+namespace Welrotec.PatchPublisher.Infra.Cache
 {
     public struct FileCacheOptions
     {

@@ -73,7 +73,7 @@ namespace Interop
     /// <summary>
     /// The result codes of WinVerifyTrust. Only Success counts as signed.
     /// </summary>
-    internal enum WinVerifyTrustResult : uint
+    public enum WinVerifyTrustResult : uint
     {
         Success = 0,
         /// <summary>

@@ -4,7 +4,6 @@ using Welrotec.PatchPublisher.Core.Exceptions;
 using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Infra.Cache;
 using Welrotec.PatchPublisher.Core.Constants;
-using Welrotec.PatchPublisher.Core.Helpers;
 using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Logging;
 
@@ -16,6 +15,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
+
+using ProcessorArchitecture = Welrotec.PatchPublisher.Core.Model.SPS.ProcessorArchitecture;
 
 namespace Welrotec.PatchPublisher.Controller.SPS
 {
@@ -56,7 +57,7 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             string vendor = config.VendorName ?? "Galmevik";
 
             // Custom naming replaces both names for every package type except custom packages.
-            if (config.UseCustomNaming && Meta.Config.SpsPackageType != SpsPackageType.CustomPackage)
+            if (config.UseCustomNaming && Meta.Config.SpsPackageType != SpsPackageType.Custom)
             {
                 vendor = "Galmevik";
                 //Product name would eventually be set by galmevik with the product id.
@@ -69,16 +70,16 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             OrRule processorRules = packageRules.Add(new OrRule());
 
             // x86 and Both add the Intel processor rule.
-            if (config.PackageSystem == SpsPackageArchitecture.x86 || config.PackageSystem == SpsPackageArchitecture.Both)
+            if (config.PackageSystem == SpsPackageArchitecture.only32 || config.PackageSystem == SpsPackageArchitecture.both32and64)
             {
-                processorRules.Add(new ProcessorRule { Architecture = ProcessorArchitecture.IntelBased });
+                processorRules.Add(new ProcessorRule { Architecture = ProcessorArchitecture.x86 });
             }
-            //Only a few products were previously published for SpsPackageArchitecture.x64 returning false for x64 architecture (ref #373011)
-            if (config.PackageSystem == SpsPackageArchitecture.x64 || config.PackageSystem == SpsPackageArchitecture.Both || config.PackageSystem == SpsPackageArchitecture.x86)
+            //Only a few products were previously published for SpsPackageArchitecture.only64 returning false for x64 architecture (ref #373011)
+            if (config.PackageSystem == SpsPackageArchitecture.only64 || config.PackageSystem == SpsPackageArchitecture.both32and64 || config.PackageSystem == SpsPackageArchitecture.only32)
             {
                 // x86 also adds the AMD64 rule, so x86 packages apply to 64-bit machines as well;
                 // only Both and x86 get two entries.
-                processorRules.Add(new ProcessorRule { Architecture = ProcessorArchitecture.AmdX64 });
+                processorRules.Add(new ProcessorRule { Architecture = ProcessorArchitecture.amd64 });
             }
 
             // Add language exclusions
@@ -119,8 +120,8 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             );
 
             // Create Filecache entry (Sdp in place of Input)
-            var cacheOptions = new FileCacheOptions(TaskId: taskId, Category: null, FileName: config.PackageGuid + ".sdp", CacheConflict: Core.Model.Enum.CacheConflict.KeepBoth,
-                                                    MaxAge: 3, TimeAlive: 0.5);
+            var cacheOptions = new FileCacheOptions(taskId, null, config.PackageGuid + ".sdp", Core.Model.Enum.CacheConflict.Rename,
+                                                    maxAttempts: 3, initialRetryDelaySeconds: 0.5);
 
             var outCacheEntry = new FileCacheEntry(cacheOptions.TaskId, cacheOptions.Category, cacheOptions.FileName, cacheOptions.Uri, cacheOptions.SubFolder);
 
@@ -283,7 +284,7 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             }
             item.IsInstalledApplicabilityRule = CreateInstalledRule().ToString();
             // Custom packages without a ProductId get no superseded rule.
-            if (Meta.Config.SpsPackageType != SpsPackageType.CustomPackage || (Meta.Config.ProductId != null))
+            if (Meta.Config.SpsPackageType != SpsPackageType.Custom || (Meta.Config.ProductId != null))
             {
                 item.IsSupersededApplicabilityRule = CreateSupersededRule().ToString();
             }
@@ -304,7 +305,7 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             }
 
             // Applicability metadata, don't know why we should do this
-            if (Meta.Config.SpecialHandlerIds.Contains(SpecialHandler.SCCM009))
+            if (Meta.Config.SpecialHandlerIds.Contains(SpecialHandler.SimplifyLanguages))
             {
                 // This replaces that exact language list with the single code 1053; any other list
                 // is left as it is.
@@ -312,7 +313,7 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             }
 
             // Specific to exe, not used anymore (MSI not used anymore).
-            if (Meta.Config.SpecialHandlerIds.Contains(SpecialHandler.SCCM011) && cmdItem != null)
+            if (Meta.Config.SpecialHandlerIds.Contains(SpecialHandler.RebootRequired) && cmdItem != null)
             {
                 IList<ReturnCode> returnCodes = cmdItem?.ReturnCodes;
                 // The cmdItem null check in the condition above guarantees returnCodes is not
@@ -360,7 +361,7 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             {
                 if (Meta.Config.PatchedVersion == null)
                 {
-                    if (Meta.Config.SpsPackageType != SpsPackageType.CustomPackage || (Meta.Config.ProductId != null))
+                    if (Meta.Config.SpsPackageType != SpsPackageType.Custom || (Meta.Config.ProductId != null))
                     {
                         throw new SdpException("Cannot create installed rule: no version information available");
                     }

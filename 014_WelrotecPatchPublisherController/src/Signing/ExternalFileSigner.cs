@@ -7,6 +7,7 @@ using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Infra;
 using Welrotec.PatchPublisher.Core.Infra.Signing;
 using Welrotec.PatchPublisher.Core.Model.Signing;
+using Welrotec.PatchPublisher.Infra;
 
 using Interop;
 using Microsoft.Deployment.Compression;

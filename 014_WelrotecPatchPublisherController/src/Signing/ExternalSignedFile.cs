@@ -3,11 +3,12 @@ using System.IO;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Infra;
+using Welrotec.PatchPublisher.Core.Infra.Signing;
 
 using Microsoft.Deployment.Compression.Cab;
 using Newtonsoft.Json;
 
-namespace Welrotec.PatchPublisher.Daemon
+namespace Welrotec.PatchPublisher.Controller.Signing
 {
     /// <summary>
     /// Identifies a signed CAB by its path and the pending entry's Id and TaskId.

@@ -2,15 +2,16 @@ using Welrotec.PatchPublisher.Core.Model.Signing;
 using System.Collections.Generic;
 using Welrotec.PatchPublisher.Core.Cache;
 using Newtonsoft.Json;
+using Welrotec.PatchPublisher.Core.Infra.Signing;
 
-namespace Welrotec.PatchPublisher.Daemon
+namespace Welrotec.PatchPublisher.Controller.Signing
 {
     /// <summary>
     /// Serialized with short keys; "out" holds the intermediate path and "in" the final directory,
     /// so renaming a key breaks reading files already written.
     /// </summary>
     [JsonObject]
-    internal class UnsignedFileInfo : IPendingSignedFile
+    public class UnsignedFileInfo : IPendingSignedFile
     {
         [JsonProperty("id")]
         public string Id { get; }

@@ -2,7 +2,6 @@ using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Utilities;
 using Welrotec.PatchPublisher.Daemon.Model;
 using System.Threading.Tasks;
-using static Welrotec.PatchPublisher.Daemon.WSAPI;
 
 namespace Welrotec.PatchPublisher.Daemon.BigFix
 {

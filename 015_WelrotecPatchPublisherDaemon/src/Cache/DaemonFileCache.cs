@@ -7,6 +7,8 @@ using System.IO;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Daemon.Model;
+using Welrotec.PatchPublisher.Infra;
+using Welrotec.PatchPublisher.Infra.Cache;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Daemon.Extensions;
 using System.Threading;
@@ -17,8 +19,9 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
     {
         private const string Http = "http";
 
-        public static string CacheRoot = DaemonConstants.SvmCacheDir;
-        protected static string CacheJson = Path.Combine(CacheRoot, "cache.json");
+        // The entries are made under FileCacheEntry.CacheRoot; this cache keeps it at its own root.
+        public static string CacheRoot { get => FileCacheEntry.CacheRoot; set => FileCacheEntry.CacheRoot = value; }
+        protected static string CacheJson = Path.Combine(CacheRoot = DaemonConstants.SvmCacheDir, "cache.json");
 
         private IServiceProvider Services;
         private HttpClient Client;
@@ -29,7 +32,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
         {
         }
 
-        private Dictionary<string, DaemonFileCacheEntry> CachedEntries = new Dictionary<string, DaemonFileCacheEntry>();
+        private Dictionary<string, FileCacheEntry> CachedEntries = new Dictionary<string, FileCacheEntry>();
 
         protected DaemonFileCache(IServiceProvider services, string alternateRoot)
             : base(Path.Combine(alternateRoot ?? CacheRoot, "cache.json"), "[]")
@@ -67,7 +70,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
         private void LoadCache()
         {
             var missing = 0;
-            foreach (var file in LoadConfig<List<DaemonFileCacheEntry>>())
+            foreach (var file in LoadConfig<List<FileCacheEntry>>())
             {
                 if (!File.Exists(file.LocalPath))
                 {
@@ -86,7 +89,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
             SaveConfig(AllCachedFiles);
         }
 
-        private IEnumerable<DaemonFileCacheEntry> AllCachedFiles => CachedEntries.Values;
+        private IEnumerable<FileCacheEntry> AllCachedFiles => CachedEntries.Values;
 
         #region Local files
 
@@ -98,7 +101,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
             var cached = CheckCache(options);
             if (cached != null) return cached;
 
-            var file = DaemonFileCacheEntry.AllocateFile(options, populate);
+            var file = FileCacheEntry.AllocateFile(options, populate);
 
             AddCacheEntry(file);
 
@@ -113,17 +116,17 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
             var cached = CheckCache(options);
             if (cached != null) return cached;
 
-            var file = await DaemonFileCacheEntry.AllocateFileAsync(options, populateAsync);
+            var file = await FileCacheEntry.AllocateFileAsync(options, populateAsync);
 
             AddCacheEntry(file);
 
             return file;
         }
 
-        private DaemonFileCacheEntry CheckCache(FileCacheOptions options)
+        private FileCacheEntry CheckCache(FileCacheOptions options)
         {
             var key = string.Format("{0}{1}*{2}", options.Category, options.SubFolder?.Insert(0, @"*"), options.Uri?.ToString() ?? options.FileName);
-            DaemonFileCacheEntry cached;
+            FileCacheEntry cached;
             if (CachedEntries.TryGetValue(key, out cached))
             {
                 if (options.Conflict == CacheConflict.Throw)
@@ -169,7 +172,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
                             continue;
                         }
 
-                        entry = await DaemonFileCacheEntry.DownloadAsync(response, options, cancel);
+                        entry = await FileCacheEntry.DownloadAsync(response, options, cancel);
 
                         if (entry == null)
                             break;
@@ -178,7 +181,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
                         break;
                     }
 
-                    entry = await DaemonFileCacheEntry.DownloadAsyncLocalFile(options, cancel);
+                    entry = await FileCacheEntry.DownloadAsyncLocalFile(options, cancel);
 
                     if (entry == null)
                         break;
@@ -190,7 +193,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
             return entry;
         }
 
-        private void AddCacheEntry(DaemonFileCacheEntry entry)
+        private void AddCacheEntry(FileCacheEntry entry)
         {
             CachedEntries.Add(entry.CacheKey, entry);
             if (entry.SourceUri != null)
@@ -224,7 +227,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
 
         public void Remove(IFileCacheEntry entry)
         {
-            var daemonEntry = (DaemonFileCacheEntry)entry;
+            var daemonEntry = (FileCacheEntry)entry;
 
             if (daemonEntry.WasDeleted) return;
             daemonEntry.WasDeleted = true;
@@ -242,7 +245,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
                 UtilityFunctions.Catching<IOException>(() => Directory.Delete(parent));
             }
 
-            CachedEntries.Remove(((DaemonFileCacheEntry)entry).CacheKey);
+            CachedEntries.Remove(((FileCacheEntry)entry).CacheKey);
             SaveCache();
         }
 

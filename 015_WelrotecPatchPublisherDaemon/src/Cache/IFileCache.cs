@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using Welrotec.PatchPublisher.Daemon.Model;
+using Welrotec.PatchPublisher.Infra.Cache;
 using Welrotec.PatchPublisher.Core.Cache;
 
 namespace Welrotec.PatchPublisher.Daemon.Cache

@@ -1,4 +1,5 @@
 using Welrotec.PatchPublisher.Logging;
+using Welrotec.PatchPublisher.Infra;
 using Microsoft.UpdateServices.Administration;
 using Microsoft.Win32;
 using Newtonsoft.Json;

@@ -7,7 +7,6 @@ using Welrotec.PatchPublisher.Daemon.Serialization;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using static Welrotec.PatchPublisher.Daemon.WSAPI;
 using Welrotec.PatchPublisher.Core.Settings;
 
 namespace Welrotec.PatchPublisher.Daemon.Intune

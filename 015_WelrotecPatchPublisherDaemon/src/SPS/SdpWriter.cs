@@ -5,15 +5,17 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
-using Welrotec.Patch.Daemon.SPS;
+using Welrotec.PatchPublisher.Controller.SPS;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Daemon.Cache;
 using Welrotec.PatchPublisher.Daemon.Model;
+using Welrotec.PatchPublisher.Infra.Cache;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using Microsoft.Deployment.Compression;
 using Microsoft.Deployment.Compression.Cab;
 using Microsoft.UpdateServices.Administration;
+using ProcessorArchitecture = Welrotec.PatchPublisher.Core.Model.SPS.ProcessorArchitecture;
 
 namespace Welrotec.PatchPublisher.Daemon.SPS
 {

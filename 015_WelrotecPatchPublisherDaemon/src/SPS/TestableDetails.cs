@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using System;
 using System.Collections.Generic;
@@ -16,11 +17,11 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
         /// Builds the applicability rule: any path (OR) whose version is in the range [minVersion,
         /// patchedVersion).
         /// </summary>
-        internal static Patch.Daemon.SPS.Rule CreateInstallableRule(string extension, string packageName, IEnumerable<SpsPackagePath> packagePaths, Version patchedVersion, Version minVersion)
+        internal static global::Welrotec.PatchPublisher.Controller.SPS.Rule CreateInstallableRule(string extension, string packageName, IEnumerable<SpsPackagePath> packagePaths, Version patchedVersion, Version minVersion)
         {
             // Each path adds one or more AND branches to this OR; if no paths are given it ends up
             // with no children.
-            var rule = new global::Welrotec.Patch.Daemon.SPS.OrRule();
+            var rule = new global::Welrotec.PatchPublisher.Controller.SPS.OrRule();
             foreach (var pathTemp in packagePaths)
             {
                 var path = pathTemp;
@@ -40,11 +41,11 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                 // min 1.0 and patched 2.0 match 1.5 but not 2.0.
                 if (!pathHasCsidls && !pathHasRegsz)
                 {
-                    var fileRule = rule.Add(new global::Welrotec.Patch.Daemon.SPS.AndRule());
-                    fileRule.Add(new global::Welrotec.Patch.Daemon.SPS.FileVersionRule(path.PathData,
-                        global::Welrotec.Patch.Daemon.SPS.Comparison.GreaterThanOrEqualTo, minVersion));
-                    fileRule.Add(new global::Welrotec.Patch.Daemon.SPS.FileVersionRule(path.PathData,
-                        global::Welrotec.Patch.Daemon.SPS.Comparison.LessThan, patchedVersion));
+                    var fileRule = rule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.AndRule());
+                    fileRule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.FileVersionRule(path.PathData,
+                        global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.GreaterThanOrEqualTo, minVersion));
+                    fileRule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.FileVersionRule(path.PathData,
+                        global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.LessThan, patchedVersion));
                 }
                 else
                 {
@@ -54,18 +55,18 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                     {
                         foreach (var csidlValue in path.PathCsidls)
                         {
-                            var fileCsidlRule = rule.Add(new global::Welrotec.Patch.Daemon.SPS.AndRule());
-                            fileCsidlRule.Add(new global::Welrotec.Patch.Daemon.SPS.FileVersionCsidlRule(path.PathData,
-                                global::Welrotec.Patch.Daemon.SPS.Comparison.GreaterThanOrEqualTo, minVersion, csidlValue));
-                            fileCsidlRule.Add(new global::Welrotec.Patch.Daemon.SPS.FileVersionCsidlRule(path.PathData,
-                                global::Welrotec.Patch.Daemon.SPS.Comparison.LessThan, patchedVersion, csidlValue));
+                            var fileCsidlRule = rule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.AndRule());
+                            fileCsidlRule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.FileVersionCsidlRule(path.PathData,
+                                global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.GreaterThanOrEqualTo, minVersion, csidlValue));
+                            fileCsidlRule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.FileVersionCsidlRule(path.PathData,
+                                global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.LessThan, patchedVersion, csidlValue));
                         }
                     }
                     // The registry branch is built apart and added only if both constructors
                     // succeed.
                     if (pathHasRegsz)
                     {
-                        var fileRegszRule = new global::Welrotec.Patch.Daemon.SPS.AndRule();
+                        var fileRegszRule = new global::Welrotec.PatchPublisher.Controller.SPS.AndRule();
                         // A NotSupportedException from either rule drops only the registry branch
                         // for this path; the others are kept.
                         try
@@ -74,17 +75,17 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                             // the registry string itself is read as the version.
                             if (!string.IsNullOrEmpty(path.PathData))
                             {
-                                fileRegszRule.Add( new global::Welrotec.Patch.Daemon.SPS.FileVersionRegszRule(path.PathData, path.Registry.Key, path.Registry.Value,
-                                    path.Registry.Key64, global::Welrotec.Patch.Daemon.SPS.Comparison.GreaterThanOrEqualTo, minVersion));
-                                fileRegszRule.Add(new global::Welrotec.Patch.Daemon.SPS.FileVersionRegszRule(path.PathData, path.Registry.Key, path.Registry.Value,
-                                    path.Registry.Key64, global::Welrotec.Patch.Daemon.SPS.Comparison.LessThan, patchedVersion));
+                                fileRegszRule.Add( new global::Welrotec.PatchPublisher.Controller.SPS.FileVersionRegszRule(path.PathData, path.Registry.Key, path.Registry.Value,
+                                    path.Registry.Key64, global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.GreaterThanOrEqualTo, minVersion));
+                                fileRegszRule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.FileVersionRegszRule(path.PathData, path.Registry.Key, path.Registry.Value,
+                                    path.Registry.Key64, global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.LessThan, patchedVersion));
                             }
                             else
                             {
-                                fileRegszRule.Add(new global::Welrotec.Patch.Daemon.SPS.RegSzToVersionRule(path.Registry.Key, path.Registry.Value,
-                                    path.Registry.Key64, global::Welrotec.Patch.Daemon.SPS.Comparison.GreaterThanOrEqualTo, minVersion));
-                                fileRegszRule.Add(new global::Welrotec.Patch.Daemon.SPS.RegSzToVersionRule(path.Registry.Key, path.Registry.Value,
-                                    path.Registry.Key64, global::Welrotec.Patch.Daemon.SPS.Comparison.LessThan, patchedVersion));
+                                fileRegszRule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.RegSzToVersionRule(path.Registry.Key, path.Registry.Value,
+                                    path.Registry.Key64, global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.GreaterThanOrEqualTo, minVersion));
+                                fileRegszRule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.RegSzToVersionRule(path.Registry.Key, path.Registry.Value,
+                                    path.Registry.Key64, global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.LessThan, patchedVersion));
                             }
                             rule.Add(fileRegszRule);
                         }
@@ -107,15 +108,15 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
             // Installer applicability rule.
             if (extension == ".msp")
             {
-                var mspRule = new global::Welrotec.Patch.Daemon.SPS.AndRule();
-                mspRule.Add(new global::Welrotec.Patch.Daemon.SPS.MsiPatchInstallableRule());
+                var mspRule = new global::Welrotec.PatchPublisher.Controller.SPS.AndRule();
+                mspRule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.MsiPatchInstallableRule());
                 mspRule.Add(rule);
                 return mspRule;
             }
             else if (extension == ".msi")
             {
-                var msiRule = new global::Welrotec.Patch.Daemon.SPS.AndRule();
-                msiRule.Add(new global::Welrotec.Patch.Daemon.SPS.MsiApplicationInstallableRule());
+                var msiRule = new global::Welrotec.PatchPublisher.Controller.SPS.AndRule();
+                msiRule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.MsiApplicationInstallableRule());
                 msiRule.Add(rule);
                 return msiRule;
             }
@@ -129,22 +130,22 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
         /// Only the extension is used; packageName, packagePaths and patchedVersion do not affect
         /// the result.
         /// </summary>
-        internal static Patch.Daemon.SPS.Rule CreateInstalledRule(string extension, string packageName, IEnumerable<SpsPackagePath> packagePaths,
+        internal static global::Welrotec.PatchPublisher.Controller.SPS.Rule CreateInstalledRule(string extension, string packageName, IEnumerable<SpsPackagePath> packagePaths,
             Version patchedVersion)
         {
             if (extension == ".msp")
             {
-                return new global::Welrotec.Patch.Daemon.SPS.MsiPatchInstalledRule();
+                return new global::Welrotec.PatchPublisher.Controller.SPS.MsiPatchInstalledRule();
             }
             else if (extension == ".msi")
             {
-                return new global::Welrotec.Patch.Daemon.SPS.MsiApplicationInstalledRule();
+                return new global::Welrotec.PatchPublisher.Controller.SPS.MsiApplicationInstalledRule();
             }
             else
             {
                 // Anything other than .msp or .msi uses InstalledOnceRule; the comparison is
                 // case-sensitive, so ".MSI" lands here.
-                return new global::Welrotec.Patch.Daemon.SPS.InstalledOnceRule();
+                return new global::Welrotec.PatchPublisher.Controller.SPS.InstalledOnceRule();
             }
         }
 
@@ -152,18 +153,18 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
         /// Superseded when any check shows a version strictly above patchedVersion, or when the
         /// Windows Installer rule for the type matches.
         /// </summary>
-        internal static Patch.Daemon.SPS.Rule CreateSupersededRule(string extension, string packageName, IEnumerable<SpsPackagePath> packagePaths,
+        internal static global::Welrotec.PatchPublisher.Controller.SPS.Rule CreateSupersededRule(string extension, string packageName, IEnumerable<SpsPackagePath> packagePaths,
             Version patchedVersion)
         {
             // For other extensions, and with no paths, this OR may end up with no children.
-            var rule = new global::Welrotec.Patch.Daemon.SPS.OrRule();
+            var rule = new global::Welrotec.PatchPublisher.Controller.SPS.OrRule();
             if (extension == ".msp")
             {
-                rule.Add(new global::Welrotec.Patch.Daemon.SPS.MsiPatchSupersededRule());
+                rule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.MsiPatchSupersededRule());
             }
             else if (extension == ".msi")
             {
-                rule.Add(new global::Welrotec.Patch.Daemon.SPS.MsiApplicationSupersededRule());
+                rule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.MsiApplicationSupersededRule());
             }
             foreach (var pathTemp in packagePaths)
             {
@@ -180,8 +181,8 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                 {
                     // Strictly greater: a file at exactly patchedVersion counts as installed, not
                     // superseded.
-                    rule.Add(new global::Welrotec.Patch.Daemon.SPS.FileVersionRule(path.PathData,
-                        global::Welrotec.Patch.Daemon.SPS.Comparison.GreaterThan, patchedVersion));
+                    rule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.FileVersionRule(path.PathData,
+                        global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.GreaterThan, patchedVersion));
                 }
                 else
                 {
@@ -189,8 +190,8 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                     {
                         foreach (var csidlValue in path.PathCsidls)
                         {
-                            rule.Add(new global::Welrotec.Patch.Daemon.SPS.FileVersionCsidlRule(path.PathData,
-                                global::Welrotec.Patch.Daemon.SPS.Comparison.GreaterThan, patchedVersion, csidlValue));
+                            rule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.FileVersionCsidlRule(path.PathData,
+                                global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.GreaterThan, patchedVersion, csidlValue));
                         }
                     }
                     if (pathHasRegsz)
@@ -198,10 +199,10 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                         // Unlike the installable rule, a NotSupportedException here is not caught
                         // and ends the call.
                         rule.Add(!string.IsNullOrEmpty(path.PathData) ?
-                            new global::Welrotec.Patch.Daemon.SPS.FileVersionRegszRule(path.PathData, path.Registry.Key, path.Registry.Value,
-                                path.Registry.Key64, global::Welrotec.Patch.Daemon.SPS.Comparison.GreaterThan, patchedVersion) as global::Welrotec.Patch.Daemon.SPS.Rule:
-                            new global::Welrotec.Patch.Daemon.SPS.RegSzToVersionRule(path.Registry.Key, path.Registry.Value,
-                                path.Registry.Key64, global::Welrotec.Patch.Daemon.SPS.Comparison.GreaterThan, patchedVersion));
+                            new global::Welrotec.PatchPublisher.Controller.SPS.FileVersionRegszRule(path.PathData, path.Registry.Key, path.Registry.Value,
+                                path.Registry.Key64, global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.GreaterThan, patchedVersion) as global::Welrotec.PatchPublisher.Controller.SPS.Rule:
+                            new global::Welrotec.PatchPublisher.Controller.SPS.RegSzToVersionRule(path.Registry.Key, path.Registry.Value,
+                                path.Registry.Key64, global::Welrotec.PatchPublisher.Core.Model.SPS.Comparison.GreaterThan, patchedVersion));
                     }
                     // Both branches were added above; this only logs the mixed path.
                     if (pathHasCsidls && pathHasRegsz)

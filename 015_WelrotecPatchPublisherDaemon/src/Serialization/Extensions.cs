@@ -1,5 +1,4 @@
 using System;
-using Welrotec.PatchPublisher.Core.Model.Cms;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Daemon.Wsus;

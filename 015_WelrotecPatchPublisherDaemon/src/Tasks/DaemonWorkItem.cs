@@ -3,6 +3,7 @@ using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Daemon.Cache;
 using Welrotec.PatchPublisher.Daemon.Model;
+using Welrotec.PatchPublisher.Infra.Cache;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using Welrotec.PatchPublisher.Daemon.Svm;
 using Newtonsoft.Json;
@@ -98,11 +99,11 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
                 {
                     if (e.GetType() == typeof(WorkException))
                     {
-                        Support.DaemonLogger.Log.TaskGarbled(taskData.TaskId, e.Message);
+                        DaemonLogger.Log.TaskGarbled(taskData.TaskId, e.Message);
                     }
                     else
                     {
-                        Support.DaemonLogger.Log.TaskGarbled(taskData.TaskId, e);
+                        DaemonLogger.Log.TaskGarbled(taskData.TaskId, e);
                     }
                     // We were unable to parse this task, so report it as failed.
                     await svm.UpdateTaskAsync(taskData, DaemonTaskStatus.Failed, e.Message);
@@ -114,20 +115,20 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
                     continue;
                 }
 
-                Support.DaemonLogger.Log.Trace($"Processing response {task.Id} of type {task.Type} ({task.GetType().Name})");
+                DaemonLogger.Log.Trace($"Processing response {task.Id} of type {task.Type} ({task.GetType().Name})");
 
                 var unknown = task as UnknownWorkItem;
 
                 if (unknown != null)
                 {
-                    Support.DaemonLogger.Log.TaskUnknown(task.Id, task.Response.RawTaskType);
+                    DaemonLogger.Log.TaskUnknown(task.Id, task.Response.RawTaskType);
                     try
                     {
                         await svm.UpdateTaskAsync(taskData, DaemonTaskStatus.Failed, "unsupported");
                     }
                     catch (SvmApiException e)
                     {
-                        Support.DaemonLogger.Log.ApiFailedDuringTasks(e);
+                        DaemonLogger.Log.ApiFailedDuringTasks(e);
                     }
 
                     if (config.StopTasksOnFailure)
@@ -140,14 +141,14 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 
                 try
                 {
-                    Support.DaemonLogger.Log.TaskExecuting(task.Id, task.Type);
+                    DaemonLogger.Log.TaskExecuting(task.Id, task.Type);
                     var result = await task.ExecuteAsync(services);
-                    Support.DaemonLogger.Log.TaskComplete(task.Id, result.Status);
+                    DaemonLogger.Log.TaskComplete(task.Id, result.Status);
                     await svm.UpdateTaskAsync(taskData, result.Status, result.Data, reason: result.Reason);
                 }
                 catch (WorkException e)
                 {
-                    Support.DaemonLogger.Log.TaskFailed(task.Id, e);
+                    DaemonLogger.Log.TaskFailed(task.Id, e);
                     await svm.UpdateTaskAsync(taskData, DaemonTaskStatus.Failed, e.Message);
                     if (config.StopTasksOnFailure)
                     {
@@ -160,7 +161,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
                 }
                 catch (Exception e)
                 {
-                    Support.DaemonLogger.Log.TaskFaulted(task.Id, e);
+                    DaemonLogger.Log.TaskFaulted(task.Id, e);
                     await svm.UpdateTaskAsync(taskData, DaemonTaskStatus.Failed, new {message = e.Message, exception = e.GetType().Name}, DataCompression.None, "faulted");
                     if (config.StopTasksOnFailure)
                     {
@@ -265,7 +266,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 
         protected static void BuildSpsFile(IServiceProvider services, string spsBuildPath, string taskId, Guid packageId, string script, SpsScriptType? scriptType, IFileCacheEntry file, IEnumerable<IFileCacheEntry> additionalFiles)
         {
-            Support.DaemonLogger.Log.SpsBuilding(spsBuildPath);
+            DaemonLogger.Log.SpsBuilding(spsBuildPath);
             var cache = services.GetService<IFileCache>();
             var spsScript = cache.AllocateFile(new FileCacheOptions(taskId, packageId, SpsUtility.ScriptFile(scriptType), cacheConflict: CacheConflict.Rename),
                                             f => File.WriteAllText(f.LocalPath, script));

@@ -31,7 +31,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
             }
             catch (WsusObjectNotFoundException e)
             {
-                Support.DaemonLogger.Log.PackageNotFound(wsus.ServerName, data.PackageId, data.PackageRevision);
+                DaemonLogger.Log.PackageNotFound(wsus.ServerName, data.PackageId, data.PackageRevision);
                 return TaskResult.FromException(e, DaemonTaskStatus.Failed);
             }
         }

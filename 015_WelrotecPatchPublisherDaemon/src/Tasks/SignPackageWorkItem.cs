@@ -4,6 +4,7 @@ using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Daemon.Cache;
 using Welrotec.PatchPublisher.Daemon.Extensions;
 using Welrotec.PatchPublisher.Daemon.Model;
+using Welrotec.PatchPublisher.Infra.Cache;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using Welrotec.PatchPublisher.Daemon.Svm;
 using Microsoft.Deployment.Compression.Cab;

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 
 using Welrotec.PatchPublisher.Daemon.Cache;
 using Welrotec.PatchPublisher.Daemon.Model;
+using Welrotec.PatchPublisher.Infra.Cache;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 
 namespace Welrotec.PatchPublisher.Daemon.Tasks

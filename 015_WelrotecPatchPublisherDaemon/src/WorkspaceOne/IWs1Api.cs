@@ -10,7 +10,6 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using WorkspaceOneConverter;
 using WorkspaceOneConverter.Models.WorkSpaceOne;
-using WorkspaceOneConverter.WebServices;
 
 namespace Welrotec.PatchPublisher.Daemon.WorkspaceOne
 {

@@ -7,8 +7,6 @@ using System.Threading.Tasks;
 using System.Web;
 using WorkspaceOneConverter;
 using WorkspaceOneConverter.Models.WorkSpaceOne;
-using WorkspaceOneConverter.WebServices;
-using static Welrotec.PatchPublisher.Daemon.WSAPI;
 
 namespace Welrotec.PatchPublisher.Daemon.WorkspaceOne
 {

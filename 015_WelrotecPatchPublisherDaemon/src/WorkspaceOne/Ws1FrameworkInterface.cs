@@ -9,7 +9,6 @@ using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Ws1;
 using System;
 using System.Threading.Tasks;
 using Welrotec.PatchPublisher.Core.Cache;
-using DaemonLogger = Welrotec.PatchPublisher.Daemon.Support.DaemonLogger;
 
 namespace Welrotec.PatchPublisher.Daemon.WorkspaceOne
 {

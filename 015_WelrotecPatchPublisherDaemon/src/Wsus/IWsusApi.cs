@@ -1,7 +1,6 @@
 using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Core.Model.Enum;
-using Welrotec.PatchPublisher.Core.Settings.Wsus;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using Welrotec.PatchPublisher.Daemon.Model;
 using Microsoft.UpdateServices.Administration;

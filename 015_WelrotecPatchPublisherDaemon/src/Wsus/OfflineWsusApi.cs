@@ -3,6 +3,7 @@ using Welrotec.PatchPublisher.Controller;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Daemon.Cache;
 using Welrotec.PatchPublisher.Daemon.Model;
+using Welrotec.PatchPublisher.Infra.Cache;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using Microsoft.UpdateServices.Administration;
 using Newtonsoft.Json;

@@ -7,7 +7,6 @@ using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Daemon.Cache;
 using Welrotec.PatchPublisher.Daemon.Extensions;
 using Welrotec.PatchPublisher.Daemon.Model;
-using Welrotec.PatchPublisher.Daemon.Plugin;
 using Welrotec.PatchPublisher.Daemon.SPS;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using Microsoft.UpdateServices.Administration;

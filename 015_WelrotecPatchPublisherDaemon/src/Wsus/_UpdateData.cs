@@ -1,4 +1,3 @@
-using Welrotec.PatchPublisher.Daemon.Logging;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,6 +7,8 @@ namespace Welrotec.PatchPublisher.Core.Model.Enum
         /// </summary>
         Exception = 0,
         Reuse = 1,
-        Replace = 2
+        Replace = 2,
+        Allow = 3,
+        Rename = 4
     }
 }

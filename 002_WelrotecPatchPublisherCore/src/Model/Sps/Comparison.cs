@@ -1,12 +1,13 @@
 namespace Welrotec.PatchPublisher.Core.Model.SPS
 {
     /// <summary>
-    /// There is no equality member, only less-than, greater-than and greater-than-or-equal.
+    /// Less-than, greater-than, greater-than-or-equal and equal.
     /// </summary>
     public enum Comparison
     {
         LessThan = 0,
         GreaterThan = 1,
-        GreaterThanOrEqualTo = 2
+        GreaterThanOrEqualTo = 2,
+        Equal = 3
     }
 }

@@ -20,6 +20,7 @@ namespace Welrotec.PatchPublisher.Core.Model.SPS
         Custom = 4,
 
         [Description("Template")]
-        Template = 5
+        Template = 5,
+        VendorPatch = 6
     }
 }

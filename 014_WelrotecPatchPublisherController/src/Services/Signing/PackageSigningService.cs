@@ -119,7 +119,7 @@ namespace Welrotec.PatchPublisher.Controller.Services.Signing
         /// <summary>
         /// Validates signing configuration before attempting to sign
         /// </summary>
-        public (bool isValid, string error) ValidateConfiguration(SigningConfiguration config)
+        public (bool isValid, string errorMessage) ValidateConfiguration(SigningConfiguration config)
         {
             if (config == null)
             {

@@ -2,7 +2,6 @@ using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Settings;
 using System.Net.Mime;
 using System.Threading.Tasks;
-using static Welrotec.PatchPublisher.Daemon.WSAPI;
 
 namespace Welrotec.PatchPublisher.Daemon.DistributionSystems.ConfgiMgr
 {

@@ -4,7 +4,6 @@ using Welrotec.PatchPublisher.Core.Responses;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Core.Utilities;
 using System.Threading.Tasks;
-using static Welrotec.PatchPublisher.Daemon.WSAPI;
 
 namespace Welrotec.PatchPublisher.Daemon.DistributionSystems.Tanium
 {
