@@ -94,7 +94,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var container = new XElement(edm + "EntityContainer", new XAttribute("Name", "Container"),
                 Classes.Keys.Concat(new[] { "SMS_Identification" }).Select(c =>
                     new XElement(edm + "EntitySet", new XAttribute("Name", c), new XAttribute("EntityType", "AdminService." + c))));
-            var doc = new XDocument(new XElement(edmx + "Edmx", new XAttribute("Version", "4.0"), new XAttribute(XNamespace.Xmlns + "edmx", edmx),
+            var doc = new XDocument(new XDeclaration("1.0", "utf-8", null), new XElement(edmx + "Edmx", new XAttribute("Version", "4.0"), new XAttribute(XNamespace.Xmlns + "edmx", edmx),
                 new XElement(edmx + "DataServices", new XElement(edm + "Schema", new XAttribute("Namespace", "AdminService"), container))));
             return HostResponse.Xml(doc.Declaration + doc.ToString());
         }
@@ -223,7 +223,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var select = r.Q("$select");
             var fields = string.IsNullOrWhiteSpace(select) ? null : select.Split(',').Select(s => s.Trim()).ToList();
             var value = new JArray(list.Select(o => fields == null ? o.DeepClone()
-                : new JObject(fields.Select(f => o.Property(f, StringComparison.OrdinalIgnoreCase)).Where(p => p != null).Select(p => new JProperty(p.Name, p.Value.DeepClone()))))); 
+                : new JObject(fields.Select(f => o.Property(f, StringComparison.OrdinalIgnoreCase)).Where(p => p != null).Select(p => new JProperty(p.Name, p.Value.DeepClone())))));
             var body = new JObject();
             if (J.Flag(r.Q("$count"))) body["@odata.count"] = total;
             body["value"] = value;
@@ -265,7 +265,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             foreach (var old in revisions) old["IsLatest"] = false;
             var app = (JObject)sent.DeepClone();
             app.Remove("@odata.context");
-            app["CI_ID"] = NextNumber(Applications, "CI_ID", 16777216);
+            app["CI_ID"] = NextNumber("CI_ID", Applications, "CI_ID", 16777216);
             if (string.IsNullOrEmpty(app.S("CI_UniqueID"))) app["CI_UniqueID"] = model;
             app["SDMPackageVersion"] = revisions.Count == 0 ? 1 : revisions.Max(a => a.I("SDMPackageVersion")) + 1;
             app["IsLatest"] = true;
@@ -279,10 +279,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             if (contents.Count > 0 && !ContentPackages.OfType<JObject>().Any(p => string.Equals(p.S("SecurityKey"), model, StringComparison.OrdinalIgnoreCase)))
             {
                 var siteCode = Site.S("SiteCode") ?? "XYZ";
-                var next = ContentPackages.OfType<JObject>().Select(p => p.S("PackageID") ?? "")
-                    .Where(id => id.StartsWith(siteCode, StringComparison.OrdinalIgnoreCase))
-                    .Select(id => int.TryParse(id.Substring(siteCode.Length), NumberStyles.HexNumber, null, out var n) ? n : 0)
-                    .DefaultIfEmpty(0).Max() + 1;
+                var next = NextNumber("PackageID", new JArray(), "PackageID", 1);
                 var packageId = siteCode + next.ToString("X" + Math.Max(1, 8 - siteCode.Length));
                 ContentPackages.Add(new JObject
                 {
@@ -296,8 +293,15 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             return answer;
         }
 
-        private static int NextNumber(JArray rows, string prop, int start) =>
-            Math.Max(start, rows.OfType<JObject>().Select(o => o.I(prop)).DefaultIfEmpty(0).Max() + 1);
+        /// <summary>The next id of a kind; ids are never handed out twice, also after a delete.</summary>
+        private int NextNumber(string kind, JArray rows, string prop, int start)
+        {
+            var counters = store.Object("counters");
+            var next = Math.Max(Math.Max(start, counters.I(kind) + 1), rows.OfType<JObject>().Select(o => o.I(prop)).DefaultIfEmpty(0).Max() + 1);
+            counters[kind] = next;
+            store.Save("counters");
+            return next;
+        }
 
         private bool HasDeployment(int ciId) =>
             Assignments.OfType<JObject>().Any(a => (a["AssignedCIs"] as JArray)?.Any(c => c.Type == JTokenType.Integer && (int)c == ciId) == true);
@@ -361,7 +365,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 if (app.B("IsExpired")) return Fail(400, $"Application CI_ID {ci} is retired");
             }
             var assignment = (JObject)sent.DeepClone();
-            assignment["AssignmentID"] = NextNumber(Assignments, "AssignmentID", 16777216);
+            assignment["AssignmentID"] = NextNumber("AssignmentID", Assignments, "AssignmentID", 16777216);
             assignment["CollectionName"] = collection.S("Name");
             assignment["CreationTime"] = DateTime.UtcNow;
             Assignments.Add(assignment);

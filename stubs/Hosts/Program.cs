@@ -22,6 +22,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                     case "--bigfix-port": options.BigFixPort = int.Parse(Next()); break;
                     case "--workspaceone-port": options.WorkspaceOnePort = int.Parse(Next()); break;
                     case "--tanium-port": options.TaniumPort = int.Parse(Next()); break;
+                    case "--configmgr-port": options.ConfigMgrPort = int.Parse(Next()); break;
                     case "--data": options.DataDir = Next(); break;
                     case "--save": options.SaveDir = Next(); break;
                     case "--verbose": options.Verbose = true; break;
