@@ -36,7 +36,7 @@ namespace TaniumPlugin
         /// <summary>
         /// Error describing error from API
         /// </summary>
-        Error Error { get; set; }
+        TaniumError Error { get; set; }
 
         /// <summary>
         /// Organization Group Id in string format will be available only for CreateOrUpdateApplicationAssignment

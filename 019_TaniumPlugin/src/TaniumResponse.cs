@@ -11,7 +11,7 @@ namespace TaniumPlugin
         {
             // Error is created up front so callers can set or read its fields without a null
             // check, even on success.
-            this.Error = new Error();
+            this.Error = new TaniumError();
         }
 
         public string TaniumPackageId { get; set; }
@@ -22,12 +22,12 @@ namespace TaniumPlugin
         public XDocument XmlData { get; set; }
         public HttpStatusCode StatusCode { get; set; }
         public bool IsSuccess { get; set; }
-        public Error Error { get; set; }
+        public TaniumError Error { get; set; }
         public string OrganizationUuid { get; set; }
         public string ApplicationUuid { get; set; }
     }
 
-    public class Error
+    public class TaniumError
     {
         public Exception Exception { get; set; }
         /// <summary>

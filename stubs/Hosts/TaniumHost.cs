@@ -31,6 +31,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 : Path.Combine(saveDir, "tanium", "files");
         }
 
+        /// <summary>Where the uploaded bytes are kept, one file per temp file id.</summary>
+        public string FileDir => fileDir;
         /// <summary>Records { id, name, token, computer_group_ids: [ids the user may target] }.</summary>
         public JArray Users => store.Array("users");
         /// <summary>Records { id, name }.</summary>

@@ -125,7 +125,7 @@ namespace TaniumPlugin.Converter
         /// <value>
         /// The arp regex.
         /// </value>
-        [JsonProperty("arp_regex", NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("arl_regex", NullValueHandling = NullValueHandling.Ignore)]
         public string ArpRegex { get; set; }
 
         /// <summary>

@@ -66,7 +66,7 @@ namespace TaniumPlugin.Extensions
         {
             // Script packages keep the plain display name; other packages get the current local
             // time and zone name appended, so each run gives a new name.
-            if (svmData.PackageType.Equals(SpsPackageType.SPS_PACKAGE_TYPE_SCRIPT))
+            if (svmData.PackageType.Equals(SpsPackageType.AgentDeployment))
             {
                 return displayName;
             }
@@ -82,9 +82,9 @@ namespace TaniumPlugin.Extensions
 
         internal static string GetProductVendor(Converter.SvmData svmData)
         {
-            // bool.Parse throws when GalmevikCustomNaming is not "True" or "False", and ToLower
+            // bool.Parse throws when SecuniaCustomNaming is not "True" or "False", and ToLower
             // throws when Publisher is null.
-            if (bool.Parse(svmData.GalmevikCustomNaming) || svmData.Publisher.ToLower().Contains("unknown"))
+            if (bool.Parse(svmData.SecuniaCustomNaming) || svmData.Publisher.ToLower().Contains("unknown"))
             {
                 return "Welrotec";
             }
@@ -368,7 +368,7 @@ namespace TaniumPlugin.Extensions
             {
                 // For script packages an installed-application-version filter always targets this
                 // fixed agent name instead of the ARP regex it was given.
-                if (svmData.PackageType.Equals(SpsPackageType.SPS_PACKAGE_TYPE_SCRIPT) && field.Equals(Enum.FilterField.InstalledApplicationVersion))
+                if (svmData.PackageType.Equals(SpsPackageType.AgentDeployment) && field.Equals(Enum.FilterField.InstalledApplicationVersion))
                 {
                     return "^Welrotec Software Corporate Software Inspector Agent$";
                 }

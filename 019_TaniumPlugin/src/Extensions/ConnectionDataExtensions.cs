@@ -3,10 +3,9 @@ using System.Net.Http;
 using Welrotec.PatchPublisher.Core.Model.Tanium;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Tanium;
-using Welrotec.PatchPublisher.Plugin.Core.Settings;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using TaniumPlugin.Constants;
+using static TaniumPlugin.Constants;
 using TaniumPlugin.Converter;
 using TaniumPlugin.Models;
 
