@@ -313,7 +313,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         }
     }
 
-    /// <summary>One request, read whole: query (last value of a repeated key wins), headers, and a body already undone from gzip, deflate, bzip2 or base64.</summary>
+    /// <summary>One request, read whole: query (last value of a repeated key wins), headers, and a body already undone from the compression its Content-Encoding names.</summary>
     public sealed class HostRequest
     {
         private JToken json;
@@ -418,33 +418,16 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             }
         }
 
-        /// <summary>Undoes the compressions the clients may use: by Content-Encoding, else by the data's first bytes; a base64 text that decodes to one of them is undone too.</summary>
+        /// <summary>Undoes the compression that the request's Content-Encoding names (gzip, bzip2, deflate).</summary>
         internal static byte[] Decode(byte[] data, string contentEncoding)
         {
-            if (data.Length == 0) return data;
             var enc = (contentEncoding ?? "").ToLowerInvariant();
-            try
-            {
-                if (enc.Contains("gzip") || IsGzip(data)) return Decode(Inflate(new GZipStream(new MemoryStream(data), CompressionMode.Decompress)), null);
-                if (enc.Contains("bz") || IsBzip2(data)) return Decode(Inflate(new BZip2InputStream(new MemoryStream(data))), null);
-                if (enc.Contains("deflate")) return Inflate(new DeflateStream(new MemoryStream(data), CompressionMode.Decompress));
-            }
-            catch (Exception)
-            {
-                return data;
-            }
-            // GZip-in-base64 bodies: "H4sI" is base64 of the gzip header, "QlpoO"/"QlpI" of "BZh".
-            var text = Encoding.ASCII.GetString(data, 0, Math.Min(data.Length, 8)).Trim('"');
-            if (text.StartsWith("H4sI") || text.StartsWith("Qlpo"))
-            {
-                try { return Decode(Convert.FromBase64String(Encoding.ASCII.GetString(data).Trim().Trim('"')), null); }
-                catch (FormatException) { }
-            }
+            if (data.Length == 0) return data;
+            if (enc.Contains("gzip")) return Inflate(new GZipStream(new MemoryStream(data), CompressionMode.Decompress));
+            if (enc.Contains("bz")) return Inflate(new BZip2InputStream(new MemoryStream(data)));
+            if (enc.Contains("deflate")) return Inflate(new DeflateStream(new MemoryStream(data), CompressionMode.Decompress));
             return data;
         }
-
-        private static bool IsGzip(byte[] d) => d.Length > 2 && d[0] == 0x1f && d[1] == 0x8b;
-        private static bool IsBzip2(byte[] d) => d.Length > 3 && d[0] == (byte)'B' && d[1] == (byte)'Z' && d[2] == (byte)'h';
 
         private static byte[] Inflate(Stream s)
         {
