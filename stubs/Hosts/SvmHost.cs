@@ -1840,7 +1840,13 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var hasFile = record != null && (kind == "vpm" ? record.I("has_download") == 1 : record.S("file") != null);
             if (!hasFile)
                 return HostResponse.Json(new JObject { ["success"] = false, ["message"] = $"No file for {kind} {id}." }, 404);
-            return HostResponse.File(FileBytes(kind, id), kind == "vpm" ? record.S("filename") : record.S("file"));
+            var name = kind == "vpm" ? record.S("filename") : record.S("file");
+            var file = HostResponse.File(FileBytes(kind, id), name);
+            // The clients take ContentDisposition.FileName as it stands (quotes included), so a
+            // name that is a plain token goes unquoted, as the header allows.
+            if (name.All(c => c > ' ' && c < 127 && "\"()<>@,;:\\/[]?={}".IndexOf(c) < 0))
+                file.Headers["Content-Disposition"] = "attachment; filename=" + name;
+            return file;
         }
 
         private static string Hash(HashAlgorithm algorithm, byte[] data)
