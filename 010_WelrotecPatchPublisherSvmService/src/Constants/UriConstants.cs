@@ -163,7 +163,11 @@ namespace Welrotec.PatchPublisher.SvmService.Constants
 
         internal static string GetVPMAllLanguageUriTemplate = "{0}sccm/api/?uid={1}&action=vpm_package&which=getlangs";
 
-        internal static string SvmPublicAPIUri = "https://downloads.example";
+        /// <summary>
+        /// The public API address: the program's .config setting SvmPublicApiUri, by default the
+        /// address named here.
+        /// </summary>
+        internal static string SvmPublicAPIUri => System.Configuration.ConfigurationManager.AppSettings["SvmPublicApiUri"] ?? "https://downloads.example";
 
         internal static string SvmPublicAPIToken = "YOUR_SVM_PUBLIC_API_TOKEN";
 

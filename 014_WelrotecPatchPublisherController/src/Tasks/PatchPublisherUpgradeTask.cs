@@ -127,7 +127,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks
 
                 // Settings are written as snake_case JSON named patchpublisher.json in the
                 // executing assembly's folder.
-                new FileService().WriteJsonToDisk(Path.Combine(new FileService().GetExecutingAssemblyPath(), "patchpublisher.json"), serializedResult);
+                new FileService().WriteJsonToDisk(AppLocator.SettingsLocation, serializedResult);
 
                 var versionName = "Version";
 
