@@ -8,7 +8,7 @@ namespace Welrotec.PatchPublisher.Core.Contexts
         public string OldConnectionName { get; }
         public IDistributionSystem DistributionSystem { get; }
 
-        public DistributionSystemTestConnectionContext(IDistributionSystem distributionSystem, bool isNewConnection, string oldConnectionName)
+        public DistributionSystemTestConnectionContext(IDistributionSystem distributionSystem, bool isNewConnection = false, string oldConnectionName = null)
         {
             DistributionSystem = distributionSystem;
             IsNewConnection = isNewConnection;

@@ -14,5 +14,13 @@ namespace Welrotec.PatchPublisher.Core.Extensions
             var property = typeof(T).GetProperty(propertyName);
             return property?.GetCustomAttribute<DescriptionAttribute>()?.Description ?? propertyName;
         }
+
+        /// <summary>The languages a package can be made applicable to (the VPM wizard's language list).</summary>
+        public static System.Collections.Generic.List<string> GetDefaultLanguages() => new System.Collections.Generic.List<string>
+        {
+            "Arabic", "Chinese (Simplified)", "Chinese (Traditional)", "Czech", "Danish", "Dutch", "English", "Finnish",
+            "French", "German", "Greek", "Hebrew", "Hungarian", "Italian", "Japanese", "Korean", "Norwegian", "Polish",
+            "Portuguese", "Portuguese (Brazil)", "Russian", "Spanish", "Swedish", "Turkish"
+        };
     }
 }

@@ -11,6 +11,10 @@ namespace Welrotec.PatchPublisher.Core.Model
         Windows = 0,
 
         [Description("Server")]
-        Server = 1
+        Server = 1,
+
+        /// <summary>No credentials (a ConfigMgr content location reached anonymously).</summary>
+        [Description("None")]
+        None = 2
     }
 }

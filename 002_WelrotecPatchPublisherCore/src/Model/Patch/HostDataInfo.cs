@@ -38,6 +38,6 @@ namespace Welrotec.PatchPublisher.Core.Model.Patch
         public int NoTotal { get; set; }
 
         [JsonProperty("no_zombie")]
-        public int NoZombie { get; set; }
+        public string NoZombie { get; set; }
     }
 }

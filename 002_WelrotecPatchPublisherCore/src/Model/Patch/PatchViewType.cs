@@ -15,6 +15,8 @@ namespace Welrotec.PatchPublisher.Core.Model.Patch
         VpmPatchInformation = 7,
         SpsPatchInformation = 8,
         AgentDeployment = 9,
-        Host = 10
+        Host = 10,
+        SPSConfigureView = 11,
+        VpmConfigure = 12
     }
 }

@@ -19,6 +19,9 @@ namespace Welrotec.PatchPublisher.Core.Model.SPS
         [JsonProperty("sha1")]
         public string PackageSha1Hash;
 
+        [JsonProperty("md5")]
+        public string PackageMd5Hash;
+
         [JsonProperty("local_path")]
         public string PackageLocalPath;
     }

@@ -21,6 +21,15 @@ namespace Welrotec.PatchPublisher.Core.Model.SPS
 
         [Description("Template")]
         Template = 5,
-        VendorPatch = 6
+        VendorPatch = 6,
+        // The desktop program's further wizard kinds (numbers after the server's).
+        File = 7,
+        Byop = 8,
+        SPEvaluation = 9,
+        AdHocPatching = 10,
+        ApplicationLibrary = 11,
+        ApplicationTemplate = 12,
+        ProductTemplates = 13,
+        PatchSubscriptions = 14
     }
 }

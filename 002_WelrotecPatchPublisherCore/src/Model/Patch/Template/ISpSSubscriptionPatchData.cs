@@ -3,7 +3,7 @@ using Newtonsoft.Json.Converters;
 
 namespace Welrotec.PatchPublisher.Core.Model.Patch.Template
 {
-    public interface ISpsSubscriptionPatchData
+    public interface ISpsSubscriptionPatchData : ISupportPatchSubscription
     {
         /// <summary>
         /// Serialized under subscription_data, the same key the VPM variant uses.

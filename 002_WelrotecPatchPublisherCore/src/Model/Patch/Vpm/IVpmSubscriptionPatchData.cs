@@ -3,7 +3,7 @@ using Newtonsoft.Json.Converters;
 
 namespace Welrotec.PatchPublisher.Core.Model.Patch.Vpm
 {
-    public interface IVpmSubscriptionPatchData
+    public interface IVpmSubscriptionPatchData : ISupportPatchSubscription
     {
         /// <summary>
         /// Uses the same JSON key as the SPS variant.

@@ -18,7 +18,7 @@ namespace Welrotec.PatchPublisher.Core.Contexts.Svm.Patch.Vpm
         /// <summary>
         /// Stores the caller's list itself, so it is shared with the caller.
         /// </summary>
-        public VpmPackageSubscriptionPauseRequestContext(List<PauseData> pauseData, int status)
+        public VpmPackageSubscriptionPauseRequestContext(List<PauseData> pauseData, int status = 2)
         {
             pause_data = pauseData;
             this.status = status;

@@ -19,7 +19,7 @@ namespace Welrotec.PatchPublisher.Core.Contexts.Svm.Patch.Vpm
         /// The list is stored as given, not copied, so changes the caller makes later show up in
         /// the request.
         /// </summary>
-        public VpmPackageSubscriptionResumeRequestContext(List<ResumeData> resumeData, int status)
+        public VpmPackageSubscriptionResumeRequestContext(List<ResumeData> resumeData, int status = 1)
         {
             this.resume_data = resumeData;
             this.status = status;
