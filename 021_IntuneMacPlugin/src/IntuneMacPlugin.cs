@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Welrotec.PatchPublisher.Core;
+using Welrotec.PatchPublisher.Core.Extensions;
 using Welrotec.PatchPublisher.Core.Settings;
 using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.Plugin.Core;
@@ -12,6 +13,11 @@ using IntuneMacPlugin.PublishClient;
 using IntuneMacPlugin.Provider;
 using Welrotec.PatchPublisher.Core.Model;
 using System.Text;
+using System.Collections.Generic;
+using System.Linq;
+using IntuneMacPlugin.Authentication;
+using IntuneMacPlugin.BetaGraphApi;
+using Welrotec.PatchPublisher.Core.Model.Intune;
 
 namespace IntuneMacPlugin
 {
@@ -57,6 +63,53 @@ namespace IntuneMacPlugin
             };
 
             return new Response<IPluginResult>(result);
+        }
+
+        /// <summary>
+        /// Signs in with the connection's app registration, then reads Intune's apps with the token:
+        /// true when both succeed; a refused sign-in or missing right comes back as false with the
+        /// error.
+        /// </summary>
+        public async Task<Response<bool>> TestConnection(IDistributionSystemData data, IPatchPublisherSettings settings, Action<string> reportMessage)
+        {
+            var deploymentData = data.ToIntuneDeploymentData();
+            reportMessage?.Invoke("Signing in to Microsoft Intune.");
+            var auth = await SignInAsync(deploymentData);
+            if (!auth.Success)
+            {
+                return new Response<bool>(false) { Error = new Error { Message = GetErrorMessage(auth.ErrorMessage, auth.ErrorCode) } };
+            }
+
+            reportMessage?.Invoke("Reading the Intune apps.");
+            var check = await new BetaGraphApiClient(auth.AuthToken, new MessageContext(m => reportMessage?.Invoke(m))).TestConnectionAsync();
+            return check.Success
+                ? new Response<bool>(true)
+                : new Response<bool>(false) { Error = new Error { Message = GetErrorMessage(check.ErrorMessage, check.ErrorCode) } };
+        }
+
+        /// <summary>
+        /// The tenant's groups (those whose name starts with groupName, when given); the connection's
+        /// own object ids come back selected. A refused sign-in throws.
+        /// </summary>
+        public async Task<IEnumerable<ITargetGroup>> GetAssignmentGroups(IDistributionSystemData actionData, IPatchPublisherSettings settings, Action<string> reportMessage, string groupName = default, bool newRequest = true)
+        {
+            var deploymentData = actionData.ToIntuneDeploymentData();
+            var auth = await SignInAsync(deploymentData);
+            if (!auth.Success)
+            {
+                throw new InvalidOperationException(GetErrorMessage(auth.ErrorMessage, auth.ErrorCode));
+            }
+
+            var selected = new HashSet<string>((deploymentData.IntuneObjectIds ?? new List<string>()).Select(id => id.Trim()), StringComparer.OrdinalIgnoreCase);
+            var groups = await new BetaGraphApiClient(auth.AuthToken, new MessageContext(m => reportMessage?.Invoke(m))).GetGroupsAsync(groupName);
+            reportMessage?.Invoke($"{groups.Count} assignment groups found.");
+            return groups.Select(g => (ITargetGroup)new IntuneGroup(g.Id, g.DisplayName, selected.Contains(g.Id))).ToList();
+        }
+
+        private static async Task<AuthResponse> SignInAsync(IntuneMacDeploymentData deploymentData)
+        {
+            var response = await new GraphApiAuthClient().GetAccessTokenAsync(new GraphApiAuthContext(deploymentData));
+            return response.Cast<AuthResponse>();
         }
 
         /// <summary>

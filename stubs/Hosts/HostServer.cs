@@ -33,6 +33,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         public int ConfigMgrPort { get; set; }
         /// <summary>Tanium REST API (019's plug-in); 0 picks a free port.</summary>
         public int TaniumPort { get; set; }
+        /// <summary>Intune: Microsoft login and Graph (021's and the Intune plug-in); 0 picks a free port.</summary>
+        public int IntunePort { get; set; }
         /// <summary>Seed folder; default: data/ beside Hosts.exe.</summary>
         public string DataDir { get; set; }
         /// <summary>When set, state is read from here at start (if present) and written here after each change.</summary>
@@ -67,6 +69,10 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         public int TaniumPort { get; internal set; } = -1;
         /// <summary>The Tanium server address as a connection holds it.</summary>
         public Uri TaniumUri => TaniumPort > 0 ? new Uri($"http://127.0.0.1:{TaniumPort}/") : null;
+        public IntuneHost Intune { get; internal set; }
+        public int IntunePort { get; internal set; } = -1;
+        /// <summary>The Intune host's address: Graph under beta/ and v1.0/, the login as {tenant}/oauth2/token.</summary>
+        public Uri IntuneUri => IntunePort > 0 ? new Uri($"http://127.0.0.1:{IntunePort}/") : null;
         public IReadOnlyList<HostServer> Servers => servers;
         internal void Add(HostServer server) => servers.Add(server);
         public void Stop() { foreach (var s in servers) s.Dispose(); servers.Clear(); }
@@ -155,6 +161,15 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                     server.Start();
                     hosts.Add(server);
                     hosts.TaniumPort = server.Port;
+                }
+                if (options.IntunePort >= 0)
+                {
+                    var server = new HostServer("intune", options.IntunePort) { Verbose = options.Verbose };
+                    hosts.Intune = new IntuneHost(new DataStore(dataDir, options.SaveDir, "intune"));
+                    hosts.Intune.Map(server);
+                    server.Start();
+                    hosts.Add(server);
+                    hosts.IntunePort = server.Port;
                 }
                 return hosts;
             }

@@ -23,6 +23,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                     case "--workspaceone-port": options.WorkspaceOnePort = int.Parse(Next()); break;
                     case "--tanium-port": options.TaniumPort = int.Parse(Next()); break;
                     case "--configmgr-port": options.ConfigMgrPort = int.Parse(Next()); break;
+                    case "--intune-port": options.IntunePort = int.Parse(Next()); break;
                     case "--data": options.DataDir = Next(); break;
                     case "--save": options.SaveDir = Next(); break;
                     case "--verbose": options.Verbose = true; break;

@@ -3,6 +3,7 @@ using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune;
 using IntuneMacPlugin.Authentication;
 using Newtonsoft.Json;
+using Welrotec.PatchPublisher.Core.Extensions;
 using Newtonsoft.Json.Linq;
 using System.Linq;
 

@@ -11,10 +11,10 @@ namespace IntuneMacPlugin.Lob
     /// </summary>
     public class AppCategoryPublishClient
     {
-        private readonly IGraphServiceClient _client;
+        private readonly GraphServiceClient _client;
         private readonly MessageContext _messageContext;
 
-        public AppCategoryPublishClient(IGraphServiceClient client, MessageContext messageContext)
+        public AppCategoryPublishClient(GraphServiceClient client, MessageContext messageContext)
         {
             _client = client;
             _messageContext = messageContext;

@@ -13,10 +13,10 @@ namespace IntuneMacPlugin.Lob
     /// </summary>
     public class LobApplicationPublishClient
     {
-        private readonly IGraphServiceClient _client;
+        private readonly GraphServiceClient _client;
         private readonly MessageContext _messageContext;
 
-        public LobApplicationPublishClient(IGraphServiceClient client, MessageContext messageContext)
+        public LobApplicationPublishClient(GraphServiceClient client, MessageContext messageContext)
         {
             _client = client;
             _messageContext = messageContext;

@@ -12,9 +12,9 @@ namespace IntuneMacPlugin.Lob
     /// </summary>
     public abstract class LobApplicationPublisherBase : ILobApplicationPublisher
     {
-        protected readonly IGraphServiceClient Client;
+        protected readonly GraphServiceClient Client;
         protected MessageContext MessageContext { get; }
-        protected LobApplicationPublisherBase(IGraphServiceClient client, MessageContext messageContext)
+        protected LobApplicationPublisherBase(GraphServiceClient client, MessageContext messageContext)
         {
             Client = client;
             MessageContext = messageContext;

@@ -6,12 +6,13 @@ using IntuneMacPlugin.Extensions;
 using IntuneMacPlugin.Models;
 using IntuneMacPlugin.Lob;
 using Welrotec.PatchPublisher.Core;
+using Directory = System.IO.Directory;
 
 namespace IntuneMacPlugin.Lob.MacOS
 {
     public class MacOSApplicationPublisher : LobApplicationPublisherBase
     {
-        public MacOSApplicationPublisher(IGraphServiceClient client, MessageContext messageContext) : base(client, messageContext)
+        public MacOSApplicationPublisher(GraphServiceClient client, MessageContext messageContext) : base(client, messageContext)
         {
         }
         public override async Task<Response> CreateAsync(IntuneMacMobileApp application)
