@@ -10,6 +10,40 @@ namespace Welrotec.PatchPublisher.Infra
     public static class UtilityFunctions
     {
         /// <summary>
+        /// Runs the action; an exception of type T (an expected "not there", say) is swallowed.
+        /// </summary>
+        public static void Catching<T>(Action action)
+            where T : Exception
+        {
+            try
+            {
+                action();
+            }
+            catch (T)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Runs the action; an exception of type T1 or T2 is swallowed.
+        /// </summary>
+        public static void Catching<T1, T2>(Action action)
+            where T1 : Exception
+            where T2 : Exception
+        {
+            try
+            {
+                action();
+            }
+            catch (T1)
+            {
+            }
+            catch (T2)
+            {
+            }
+        }
+
+        /// <summary>
         /// Returns uppercase hex with no dashes, for example "0A1B..." from BitConverter, and
         /// disposes the stream, which the caller must not use afterwards.
         /// </summary>

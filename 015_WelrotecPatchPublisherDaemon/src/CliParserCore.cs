@@ -60,7 +60,8 @@ namespace Welrotec.PatchPublisher.Daemon
             var word = args[i++];
             if (HelpVerbs.Contains(word))
             {
-                return new CliUsage<T>(this, i < args.Length ? args[i] : null);
+                // The help word itself stands for the verb when none follows, so Verb is never null here.
+                return new CliUsage<T>(this, i < args.Length ? args[i] : word);
             }
 
             CliAction action;
@@ -100,7 +101,7 @@ namespace Welrotec.PatchPublisher.Daemon
         public void ShowUsage(TextWriter output, string verb)
         {
             var writer = new ColorTextWriter(output);
-            if (!string.IsNullOrEmpty(verb))
+            if (!string.IsNullOrEmpty(verb) && !HelpVerbs.Contains(verb))
             {
                 CliVerb found;
                 if (!VerbLookup.TryGetValue(verb, out found))
@@ -164,9 +165,13 @@ namespace Welrotec.PatchPublisher.Daemon
             return UrlHandlers.FirstOrDefault(h => string.Equals(h.Scheme, uri.Scheme, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>
+        /// "/name", "-n" or "--name"; a negative number or a path ("/tmp/a.pfx", "-\\x") is a value.
+        /// </summary>
         private static bool IsFlag(string arg)
         {
-            return arg.Length > 1 && (arg[0] == '/' || arg[0] == '-') && !char.IsDigit(arg[1]);
+            return arg.Length > 1 && (arg[0] == '/' || arg[0] == '-') && !char.IsDigit(arg[1])
+                   && arg.IndexOf('/', 1) < 0 && arg.IndexOf('\\') < 0 && arg.IndexOf('.') < 0;
         }
 
         /// <summary>

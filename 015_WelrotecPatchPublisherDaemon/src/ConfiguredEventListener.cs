@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Diagnostics.Tracing;
 using System.Linq;
@@ -20,17 +21,56 @@ namespace Welrotec.PatchPublisher.Daemon
 
         private EventLevel EventLevel;
 
+        /// <summary>
+        /// The listeners that DaemonLogger hands its events to itself where EventSource delivers
+        /// none (Mono's EventSource is an empty shell).
+        /// </summary>
+        private static readonly List<ConfiguredEventListener> Live = new List<ConfiguredEventListener>();
+
         protected ConfiguredEventListener(EventLevel level)
         {
             EventLevel = level;
+            if (DaemonLogger.InertEventSource)
+                lock (Live)
+                    Live.Add(this);
+        }
+
+        public override void Dispose()
+        {
+            lock (Live)
+                Live.Remove(this);
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// What a listener writes of one event.
+        /// </summary>
+        protected struct LogEvent
+        {
+            public EventLevel Level;
+            public int EventId;
+            public string Source;
         }
 
         /// <summary>
         /// Converts the event level into a single-character string.
         /// </summary>
-        protected char Level(EventWrittenEventArgs eventData)
+        protected char Level(LogEvent eventData)
         {
             return eventData.Level.ToString()[0];
+        }
+
+        /// <summary>
+        /// DaemonLogger's way in where EventSource delivers nothing: every live listener gets the
+        /// event as it would from EventSource.
+        /// </summary>
+        internal static void Dispatch(string source, int eventId, EventLevel level, string message, object[] payload)
+        {
+            ConfiguredEventListener[] listeners;
+            lock (Live)
+                listeners = Live.ToArray();
+            foreach (var listener in listeners)
+                listener.Write(new LogEvent { Level = level, EventId = eventId, Source = source }, message, payload);
         }
 
         /// <summary>
@@ -88,6 +128,12 @@ namespace Welrotec.PatchPublisher.Daemon
         /// <param name="eventData">Event to convert to a trace.</param>
         protected override void OnEventWritten(EventWrittenEventArgs eventData)
         {
+            Write(new LogEvent { Level = eventData.Level, EventId = eventData.EventId, Source = eventData.EventSource?.Name },
+                eventData.Message, eventData.Payload?.ToArray());
+        }
+
+        private void Write(LogEvent eventData, string template, object[] payload)
+        {
             if (!Enabled)
                 return;
 
@@ -102,9 +148,9 @@ namespace Welrotec.PatchPublisher.Daemon
             {
                 // A null payload with a message template throws on purpose so the catch leaves the
                 // message empty instead of formatting with no arguments.
-                message = eventData.Message != null
-                    ? string.Format(eventData.Message, eventData.Payload?.ToArray() ?? throw new InvalidOperationException())
-                    : "(" + string.Join(", ", eventData.Payload?.Select(o => o.ToString())) + ")";
+                message = template != null
+                    ? string.Format(template, payload ?? throw new InvalidOperationException())
+                    : "(" + string.Join(", ", payload?.Select(o => o.ToString())) + ")";
             }
             catch
             {
@@ -121,6 +167,6 @@ namespace Welrotec.PatchPublisher.Daemon
         /// </summary>
         /// <param name="eventData"></param>
         /// <param name="message"></param>
-        protected abstract void WriteCore(EventWrittenEventArgs eventData, string message);
+        protected abstract void WriteCore(LogEvent eventData, string message);
     }
 }

@@ -139,7 +139,7 @@ namespace Welrotec.PatchPublisher.Daemon
         public Uri Ws1ServerUri { get; set; }
 
         [RegValue("SVMPatch", "Ws1AuthType")]
-        [DefaultValue(AuthenticationType.BasicAuthentication)]
+        [DefaultValue(AuthenticationType.Basic)]
         public AuthenticationType WS1AuthType { get; set; }
 
         [RegValue("SVMPatch", "Ws1UserName")]

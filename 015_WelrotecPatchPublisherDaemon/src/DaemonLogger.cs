@@ -34,6 +34,39 @@ namespace Welrotec.PatchPublisher.Daemon
         private DaemonLogger() : base(true) { }
 
         /// <summary>
+        /// True where EventSource is an empty shell that delivers no events (Mono): there the
+        /// events go to the daemon's listeners through ConfiguredEventListener.Dispatch.
+        /// </summary>
+        internal static readonly bool InertEventSource = Type.GetType("Mono.Runtime") != null;
+
+        private static Dictionary<int, EventAttribute> eventAttributes;
+
+        /// <summary>
+        /// Every event method below writes through here.
+        /// </summary>
+        [NonEvent]
+        private new void WriteEvent(int eventId, params object[] args)
+        {
+            if (!InertEventSource)
+            {
+                base.WriteEvent(eventId, args);
+                return;
+            }
+
+            if (eventAttributes == null)
+            {
+                eventAttributes = typeof(DaemonLogger).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Select(m => m.GetCustomAttribute<EventAttribute>())
+                    .Where(a => a != null)
+                    .GroupBy(a => a.EventId)
+                    .ToDictionary(g => g.Key, g => g.First());
+            }
+
+            eventAttributes.TryGetValue(eventId, out var attribute);
+            ConfiguredEventListener.Dispatch(Name, eventId, attribute?.Level ?? EventLevel.Informational, attribute?.Message, args);
+        }
+
+        /// <summary>
         /// Replaces the shared instance. Events written after this through DaemonLogger.Log go to
         /// the new object.
         /// </summary>

@@ -1,3 +1,5 @@
+using Welrotec.PatchPublisher.Core.Infra.Signing;
+using Welrotec.PatchPublisher.Core.Infra;
 using System;
 using System.Diagnostics;
 using System.IO;

@@ -1,3 +1,5 @@
+using Welrotec.PatchPublisher.Core.Infra.Signing;
+using Welrotec.PatchPublisher.Core.Infra;
 using Welrotec.PatchPublisher.Controller.Services.Signing;
 using Welrotec.PatchPublisher.API.Distribution;
 using Welrotec.PatchPublisher.Core;
@@ -33,6 +35,7 @@ namespace Welrotec.PatchPublisher.Daemon
             // LoadSettings returns null when the settings file is missing or unparsable, so
             // anything that resolves settings must cope with null.
             Register<IPatchPublisherSettings>(DaemonSettings.LoadSettings);
+            Register<IDaemonConfig>(DaemonConfig.Load);
             Register<ISvmApi>(sp => new SvmApi(sp));
             // The WSUS flavour is chosen from the configured URI; an "offline" scheme yields an
             // OfflineWsusApi keyed on the URI host instead of a live server.
@@ -135,7 +138,7 @@ namespace Welrotec.PatchPublisher.Daemon
         {
             if (OverrideWsusUri == null)
             {
-                var wsus = services.GetService<IPatchPublisherSettings>().GetOfType<Core.Model.WsusDistributionSystem>();
+                var wsus = services.GetService<IPatchPublisherSettings>().GetOfType<Core.Model.WsusDistributionSystem>(Core.Model.DistributionSystemType.Wsus);
                 var uri = new UriBuilder(wsus.UseSecureConnection ? Uri.UriSchemeHttps : Uri.UriSchemeHttp, wsus.Server, wsus.Port);
                 return uri.Uri;
             }

@@ -11,7 +11,7 @@ namespace Welrotec.PatchPublisher.Daemon
         {
         }
 
-        protected override void WriteCore(EventWrittenEventArgs eventData, string message)
+        protected override void WriteCore(LogEvent eventData, string message)
         {
         }
     }

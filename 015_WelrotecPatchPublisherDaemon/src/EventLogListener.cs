@@ -18,7 +18,7 @@ namespace Welrotec.PatchPublisher.Daemon
             log = new EventLog("Welrotec SVM Patch") {Source = "Welrotec Patch Publisher Daemon"};
         }
 
-        protected override void WriteCore(EventWrittenEventArgs eventData, string message)
+        protected override void WriteCore(LogEvent eventData, string message)
         {
             if (log != null)
             {

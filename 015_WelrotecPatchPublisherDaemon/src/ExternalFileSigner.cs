@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Infra.Signing;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Infra;
@@ -229,7 +230,7 @@ namespace Welrotec.PatchPublisher.Daemon
             var cacheService = _services.GetService<IFileCache>();
             // The cached copy always gets a ".cab" extension and is cached as a new entry on
             // conflict.
-            return cacheService.CopyLocalFile(path, new FileCacheOptions(category, packageid, Path.ChangeExtension(filename, ".cab"), CacheConflict.CacheNew));
+            return cacheService.CopyLocalFile(path, new FileCacheOptions(category, packageid, Path.ChangeExtension(filename, ".cab"), CacheConflict.Replace));
         }
 
         /// <summary>
@@ -382,7 +383,7 @@ namespace Welrotec.PatchPublisher.Daemon
             catch (Microsoft.Deployment.Compression.Cab.CabException ex)
             {
                 // This is fairly common if the file isn't ready yet.
-                DaemonLogger.Log.SignedFileException(signedCab, ex, skiptrace: false);
+                DaemonLogger.Log.SignedFileException(signedCab, ex, stackTrace: true);
                 return false;
             }
         }

@@ -59,7 +59,7 @@ namespace Welrotec.PatchPublisher.Daemon
                 backupSuffix: config.LogBackup);
         }
 
-        protected override void WriteCore(EventWrittenEventArgs eventData, string message)
+        protected override void WriteCore(LogEvent eventData, string message)
         {
             try
             {

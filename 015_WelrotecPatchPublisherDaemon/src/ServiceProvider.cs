@@ -35,6 +35,16 @@ namespace Welrotec.PatchPublisher.Daemon
 
         public virtual object GetService(Type serviceType)
         {
+            // The service thread and the service control handler (OnCustomCommand) resolve
+            // services at the same time; one lock keeps a factory from running twice for a type.
+            lock (dynamicServices)
+            {
+                return GetServiceLocked(serviceType);
+            }
+        }
+
+        private object GetServiceLocked(Type serviceType)
+        {
             // Factory results are checked before fixed registrations for the same type.
             if (dynamicServices.TryGetValue(serviceType, out var service) ||
                 services.TryGetValue(serviceType, out service))

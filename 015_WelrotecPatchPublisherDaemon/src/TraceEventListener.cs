@@ -10,7 +10,7 @@ namespace Welrotec.PatchPublisher.Daemon
         {
         }
 
-        protected override void WriteCore(EventWrittenEventArgs eventData, string message)
+        protected override void WriteCore(LogEvent eventData, string message)
         {
             try
             {
@@ -19,7 +19,7 @@ namespace Welrotec.PatchPublisher.Daemon
                 Trace.WriteLine(
                     string.Format("[{0}|{1}] {2} {3}: {4}",
                                   DateTimeOffset.UtcNow.ToString("dd/MM/yyyy HH:mm:ss"),
-                                  Level(eventData), eventData.EventSource.Name, eventData.EventId, message));
+                                  Level(eventData), eventData.Source, eventData.EventId, message));
 
             }
             catch

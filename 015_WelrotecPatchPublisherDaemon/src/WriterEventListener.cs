@@ -17,7 +17,7 @@ namespace Welrotec.PatchPublisher.Daemon
             this.writer = new ColorTextWriter(writer);
         }
 
-        protected override void WriteCore(EventWrittenEventArgs eventData, string message)
+        protected override void WriteCore(LogEvent eventData, string message)
         {
             // Informational and LogAlways keep the default dark cyan.
             var color = ConsoleColor.DarkCyan;

@@ -426,7 +426,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             task["source"] = r.Q("src");
             task["updated"] = J.Now();
             if (status == "failed" && string.IsNullOrEmpty(reason))
-                reason = data?["message"]?.ToString() ?? data?["error"]?.ToString();
+                reason = (data as JObject)?["message"]?.ToString() ?? (data as JObject)?["error"]?.ToString() ?? (data as JArray)?.OfType<JObject>().Select(d => d["error"]?.ToString() ?? d["message"]?.ToString()).FirstOrDefault(m => m != null);
             SetDeploymentStatus(task.S("task_id"), status == "success" ? 1 : status == "failed" ? 0 : 9, reason);
             var deployment = Deployments.OfType<JObject>().FirstOrDefault(d => d.S("task_guid") == task.S("task_id"));
             var published = data is JObject jd ? (jd.S("package_id") ?? jd.S("PackageId")) : null;

@@ -129,7 +129,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
             FileCacheEntry cached;
             if (CachedEntries.TryGetValue(key, out cached))
             {
-                if (options.Conflict == CacheConflict.Throw)
+                if (options.Conflict == CacheConflict.Exception)
                     throw new FileCacheException("File '" + options.FileName + "' already cached.");
 
                 if (options.Conflict == CacheConflict.Reuse)

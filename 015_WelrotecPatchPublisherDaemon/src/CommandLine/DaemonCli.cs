@@ -1,3 +1,5 @@
+using Welrotec.PatchPublisher.Core.Infra.Signing;
+using Welrotec.PatchPublisher.Core.Infra;
 using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Infra;
 using Microsoft.UpdateServices.Administration;

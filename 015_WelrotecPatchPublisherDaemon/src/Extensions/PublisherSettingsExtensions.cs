@@ -45,7 +45,7 @@ namespace Welrotec.PatchPublisher.Daemon.Extensions
                 return false;
             }
             // True when at least one configured system is WSUS, whatever its connection name.
-            return settings.DistributionSystems.Any(x => x.DistributionType.Equals(DistributionSystemType.WindowsUpdateServices));
+            return settings.DistributionSystems.Any(x => x.DistributionType.Equals(DistributionSystemType.Wsus));
         }
 
         public static HttpMessageHandler GetHttpMessageHandler(this HttpMessageHandler httpMessageHandler, IPatchPublisherSettings settings)

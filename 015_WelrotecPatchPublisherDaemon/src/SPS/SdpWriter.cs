@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Core.Model.Svm;
 using System;
 using System.Collections.Generic;
@@ -118,7 +119,7 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                 pkgAppString);
 
             // The SDP is saved to the cache as "<guid>.sdp" under the task.
-            return cache.AllocateFile(new FileCacheOptions(task.TaskId, cacheName: config.PackageGuid + ".sdp"), e =>
+            return cache.AllocateFile(new FileCacheOptions(task.TaskId, null, config.PackageGuid + ".sdp"), e =>
             {
                 writer.Save(e.LocalPath);
             });
@@ -159,7 +160,7 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                     throw new WorkExecutionException("Empty cabs not supported.");
                 fileType = Path.GetExtension(cabFiles[0].Name).ToLowerInvariant();
                 file = cache.AllocateFile(new FileCacheOptions(taskId, packageId, cabFiles[0].Name,
-                    CacheConflict.Increment, cleanupUnused: "Unpacked"),
+                    CacheConflict.Rename, subfolder: "Unpacked"),
                     e => cab.UnpackFile(cabFiles[0].Name, e.LocalPath));
                 logger.Trace($"Get metadata from temporary {fileType}: {cabFiles[0].Name}");
             }
@@ -340,7 +341,7 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
 
             public Version SecureVersionForUninstall()
             {
-                if (Config.SpsPackageType == SpsPackageType.Default || Config.SpsPackageType == SpsPackageType.AgentDeployment)
+                if (Config.SpsPackageType == SpsPackageType.Install || Config.SpsPackageType == SpsPackageType.AgentDeployment)
                     return Config.PatchedVersion;
                 // Custom packages should always use an absurdly high version for uninstallation to avoid confusion.
                 return new Version(Config.PatchedVersion.Major, 99999, 99999, 99999);

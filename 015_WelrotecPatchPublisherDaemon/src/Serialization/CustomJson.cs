@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.SPS;
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Converters;

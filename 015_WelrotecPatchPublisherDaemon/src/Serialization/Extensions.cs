@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.SPS;
 using System;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.SCCM;

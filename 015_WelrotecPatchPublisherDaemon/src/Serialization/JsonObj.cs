@@ -4,39 +4,8 @@ using System.Runtime.Serialization;
 
 namespace Welrotec.PatchPublisher.Daemon.Serialization
 {
-    /// <summary>
-    /// The numeric values are set explicitly, so serialized numbers stay stable.
-    /// </summary>
-    public enum SpsPackageType
-    {
-        Install = 0,
-        Uninstall = 1,
-        Custom = 2,
-        AgentDeployment = 3
-    }
-    public enum SpecialHandler
-    {
-        None = 0,
-        SimplifyLanguages = 1,
-        /// <summary>
-        /// There is no value 2.
-        /// </summary>
-        RebootRequired = 3
-    }
-    /// <summary>
-    /// Written with these exact lower-case names.
-    /// </summary>
-    public enum SpsPackageArchitecture
-    {
-        only32, only64, both32and64
-    }
-    /// <summary>
-    /// Written with these exact lower-case names. The Type field below writes them as strings.
-    /// </summary>
-    public enum SpsScriptType
-    {
-        vbs, js, ps1
-    }
+    // SpsPackageType, SpecialHandler, SpsPackageArchitecture and SpsScriptType stand in 002
+    // (Welrotec.PatchPublisher.Core.Model.SPS) with the numbers the server sends.
 
     /// <summary>
     /// Pairs a server id with a target group id on that server.
@@ -49,43 +18,7 @@ namespace Welrotec.PatchPublisher.Daemon.Serialization
         public string GroupId;
     }
 
-    [JsonObject]
-    public struct SpsScript
-    {
-        [JsonProperty("type"),JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
-        public SpsScriptType Type;
-        [JsonProperty("script")]
-        public string Script;
-    }
-
-    [JsonObject]
-    public struct RegistryValue
-    {
-        [JsonProperty("key")]
-        public string Key;
-        [JsonProperty("value")]
-        public string Value;
-        /// <summary>
-        /// Null means the key is not forced to the 32-bit or the 64-bit registry view.
-        /// </summary>
-        [JsonProperty("key64")]
-        public bool? Key64;
-    }
-
-    [JsonObject]
-    public struct AdditionalPackage
-    {
-        [JsonProperty("download_url")]
-        public Uri PackageUri;
-        [JsonProperty("filename")]
-        public string PackageFilename;
-        [JsonProperty("sha1")]
-        public string PackageSha1Hash;
-        [JsonProperty("md5")]
-        public string PackageMd5Hash;
-        [JsonProperty("local_path")]
-        public string PackageLocalPath;
-    }
+    // SpsScript, RegistryValue and AdditionalPackage: see Welrotec.PatchPublisher.Core.Model.SPS (002).
 
     /// <summary>
     /// The EnumMember strings are the task type names on the wire. Unknown has no name, so a type

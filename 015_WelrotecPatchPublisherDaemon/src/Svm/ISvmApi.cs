@@ -1,3 +1,5 @@
+using Welrotec.PatchPublisher.Core.Infra.Signing;
+using Welrotec.PatchPublisher.Core.Infra;
 using Welrotec.PatchPublisher.Core.Contexts.Svm;
 using Welrotec.PatchPublisher.Core.Responses;
 using Welrotec.PatchPublisher.Daemon.Serialization;
@@ -21,7 +23,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
         /// Reports the task status with a result payload. By default the payload is zip-compressed.
         /// </summary>
         Task UpdateTaskAsync<T>(TaskResponse task, DaemonTaskStatus status,
-            T data, Core.Model.Enum.DataCompression compress = Core.Model.Enum.DataCompression.zip, string reason = null);
+            T data, Core.Model.Enum.DataCompression compress = Core.Model.Enum.DataCompression.GZip, string reason = null);
 
         /// <summary>
         /// Tells the server that a package has been signed.

@@ -1,3 +1,5 @@
+using Welrotec.PatchPublisher.Core.Infra.Signing;
+using Welrotec.PatchPublisher.Core.Infra;
 using System;
 using System.IO;
 using System.Text;
@@ -50,7 +52,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
             DaemonLogger.Log.Trace($"OFFLINE Update {task.TaskId} to {status} [Reason: {reason}]");
         }
 
-        public async Task UpdateTaskAsync<T>(TaskResponse task, DaemonTaskStatus status, T data, DataCompression compress = DataCompression.GZipBase64, string reason = null)
+        public async Task UpdateTaskAsync<T>(TaskResponse task, DaemonTaskStatus status, T data, DataCompression compress = DataCompression.GZip, string reason = null)
         {
             await Task.Yield();
 

@@ -60,7 +60,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                 else
                     distributionSystemSettings.AssignmentGroupsMaster = SetAssignmentGroupsFlag(assignmentGroups, distributionSystemSettings.ObjectIds);
 
-                var contextContainer = new DistributionSystemTestConnectionContext(distributionSystemSettings);
+                var contextContainer = new DistributionSystemTestConnectionContext(distributionSystemSettings, false, distributionSystemSettings.ConnectionName);
                 var context = contextContainer.DistributionSystem;
 
                 if (!(await SaveIntuneConnectionDetailsToSvm(context, toolSettings, svm)).Data)
@@ -97,7 +97,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                 distributionSystemSettings.AssignmentGroupsMaster = groups;
 
                 //migration end
-                var contextContainer = new DistributionSystemTestConnectionContext(distributionSystemSettings);
+                var contextContainer = new DistributionSystemTestConnectionContext(distributionSystemSettings, false, distributionSystemSettings.ConnectionName);
                 var context = contextContainer.DistributionSystem;
 
                 if (!(await SaveIntuneConnectionDetailsToSvm(context, toolSettings, svm)).Data)
@@ -119,7 +119,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
   
                 distributionSystemSettings.AssignmentGroupsMaster = groups;
 
-                var contextContainer = new DistributionSystemTestConnectionContext(distributionSystemSettings);
+                var contextContainer = new DistributionSystemTestConnectionContext(distributionSystemSettings, false, distributionSystemSettings.ConnectionName);
                 var context = contextContainer.DistributionSystem;
 
                 if (!(await SaveIntuneConnectionDetailsToSvm(context, toolSettings, svm)).Data)
@@ -211,7 +211,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                             data.ConnectionName,
                             0
                         ), 
-                        ActionType = SvmConnectionActionType.Add
+                        ActionType = SvmConnectionActionType.AddNew
                     },
                     false);
                 }

@@ -1,3 +1,5 @@
+using Welrotec.PatchPublisher.Core.Infra.Signing;
+using Welrotec.PatchPublisher.Core.Infra;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -147,20 +149,31 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                 var domain = GetJoinedDomain();
                 if (!string.IsNullOrEmpty(domain))
                 {
-                    var myComputer = ComputerPrincipal.FindByIdentity(
-                        new PrincipalContext(ContextType.Domain,
-                            domain + ":389", null, ContextOptions.Negotiate), Environment.MachineName);
-
-                    if (myComputer != null)
-                    {
-                        DaemonLogger.Log.DistinguishedName(myComputer.DistinguishedName);
-
-                        return myComputer.DistinguishedName;
-                    }
+                    return FindComputerDistinguishedName(domain);
                 }
             } catch (Exception)
             {
                 // Do nothing 
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Kept apart so that a runtime without System.DirectoryServices.AccountManagement (Mono)
+        /// fails here, inside the caller's catch, and only for a machine in a domain.
+        /// </summary>
+        private static string FindComputerDistinguishedName(string domain)
+        {
+            var myComputer = ComputerPrincipal.FindByIdentity(
+                new PrincipalContext(ContextType.Domain,
+                    domain + ":389", null, ContextOptions.Negotiate), Environment.MachineName);
+
+            if (myComputer != null)
+            {
+                DaemonLogger.Log.DistinguishedName(myComputer.DistinguishedName);
+
+                return myComputer.DistinguishedName;
             }
 
             return null;
@@ -217,7 +230,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
             }
         }
 
-        private async Task<HttpResponseMessage> RetryPostAsync<T>(string url, T data, DataCompression compress = DataCompression.Disabled)
+        private async Task<HttpResponseMessage> RetryPostAsync<T>(string url, T data, DataCompression compress = DataCompression.None)
         {
             DaemonLogger.Log.HttpRequestData(url, HttpMethod.Post, data);
 
@@ -441,7 +454,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
 
 
         public Task UpdateTaskAsync(TaskResponse task, DaemonTaskStatus status, string reason = null) =>
-            UpdateTaskAsync<object>(task, status, null, DataCompression.Disabled, reason);
+            UpdateTaskAsync<object>(task, status, null, DataCompression.None, reason);
 
         public async Task UpdateTaskAsync<T>(TaskResponse task, DaemonTaskStatus status, T data, DataCompression compress = DataCompression.GZip, string reason = null)
         {
@@ -526,7 +539,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                 {
                     DaemonLogger.Log.Trace("Adding connection details to SVM");
 
-                    connectionContext.ActionType = SvmConnectionActionType.Add;
+                    connectionContext.ActionType = SvmConnectionActionType.AddNew;
 
                     return await AddOrEditConnection(connectionContext, retry: true);
                 }

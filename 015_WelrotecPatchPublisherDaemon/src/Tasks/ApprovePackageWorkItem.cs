@@ -31,8 +31,8 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
         public static Task<TaskResult> UpdatePackageAsync(IServiceProvider services, PackageApprovalTaskData data)
         {
             IPatchPublisherSettings settings = services.GetService<IPatchPublisherSettings>();
-            WsusDistributionSystem wsus = settings.GetOfType<WsusDistributionSystem>(DistributionSystemType.WSUS, data.ConnectionName);
-            IntuneDistributionSystem intune = settings.GetOfType<IntuneDistributionSystem>(DistributionSystemType.MicrosoftIntune, data.ConnectionName);
+            WsusDistributionSystem wsus = settings.GetOfType<WsusDistributionSystem>(DistributionSystemType.Wsus, data.ConnectionName);
+            IntuneDistributionSystem intune = settings.GetOfType<IntuneDistributionSystem>(DistributionSystemType.Intune, data.ConnectionName);
 
             if (intune == null && wsus == null)
             {
@@ -42,7 +42,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
             // Intune wins only when the connection resolves to an Intune system and the task
             // carries a non-empty Intune package id; otherwise the WSUS path runs, even when an
             // Intune system was found.
-            if (intune != null && intune.DistributionType == DistributionSystemType.MicrosoftIntune && data.IntunePackageId != Guid.Empty)
+            if (intune != null && intune.DistributionType == DistributionSystemType.Intune && data.IntunePackageId != Guid.Empty)
             {
                 var intuneApi = services.GetService<IIntuneFrameworkInterface>();
                 // The async Intune call is blocked on synchronously, so this method never returns

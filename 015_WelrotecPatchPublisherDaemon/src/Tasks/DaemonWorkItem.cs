@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Core.Settings;
@@ -218,7 +219,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 
             try
             {
-                file = await cache.GetFileAsync(new FileCacheOptions(uri, taskid, category, filename, cacheConflict: CacheConflict.Replace));
+                file = await cache.GetFileAsync(new FileCacheOptions(uri, taskid, category, filename, conflict: CacheConflict.Replace));
             }
             catch (HttpRequestException e)
             {
@@ -255,7 +256,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
             {
                 var cache = services.GetService<IFileCache>();
 
-                return cache.AllocateFile(new FileCacheOptions(task.TaskId, packageId, spsPkgFileName, cacheConflict: CacheConflict.Rename, description: "Build"), e =>
+                return cache.AllocateFile(new FileCacheOptions(task.TaskId, packageId, spsPkgFileName, conflict: CacheConflict.Rename), e =>
                 {
                     DaemonWorkItem.BuildSpsFile(services, e.LocalPath, task.TaskId, packageId, script.Value.Script, script.Value.Type, file, additionalFiles);
                 });
@@ -268,7 +269,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
         {
             DaemonLogger.Log.SpsBuilding(spsBuildPath);
             var cache = services.GetService<IFileCache>();
-            var spsScript = cache.AllocateFile(new FileCacheOptions(taskId, packageId, SpsUtility.ScriptFile(scriptType), cacheConflict: CacheConflict.Rename),
+            var spsScript = cache.AllocateFile(new FileCacheOptions(taskId, packageId, SpsUtility.ScriptFile(scriptType), conflict: CacheConflict.Rename),
                                             f => File.WriteAllText(f.LocalPath, script));
 
             var spsExeLocalPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sps.exe");

@@ -1,3 +1,4 @@
+using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Core.Model.Svm;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using Welrotec.PatchPublisher.Daemon.Model;
 using Welrotec.PatchPublisher.Daemon.Serialization;
 using Welrotec.PatchPublisher.Daemon.Svm;
 using Welrotec.PatchPublisher.Daemon.Wsus;
-using WsusPackage = Welrotec.PatchPublisher.Daemon.Wsus.WsusPackage;
 using System;
 using System.Threading.Tasks;
 

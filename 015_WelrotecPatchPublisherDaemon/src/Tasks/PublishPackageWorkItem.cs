@@ -1,3 +1,6 @@
+using Welrotec.PatchPublisher.Core.Infra.Signing;
+using Welrotec.PatchPublisher.Core.Infra;
+using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Constants;
@@ -79,11 +82,11 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 			{
 				case DistributionSystemType.Intune:
 					return PublishToIntuneAsync(services, settings);
-				case DistributionSystemType.WorkspaceOne:
+				case DistributionSystemType.Ws1:
 					return PublishToWorkspaceOneAsync(services);
 				case DistributionSystemType.BigFix:
 					return PublishToBigFixAsync(services, settings);
-				case DistributionSystemType.ConfigMgr:
+				case DistributionSystemType.SCCMConnection:
 					return PublishToConfigMgrAsync(services, settings);
 				case DistributionSystemType.Tanium:
 					return PublishToTaniumAsync(services);
@@ -109,7 +112,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 			// The distribution system is injected when publishing multiple packages at once.
 			// If the distribution system is not null we should use it instead of fetching it here.
 			distributionSystem = distributionSystem ??
-				services.GetService<IPatchPublisherSettings>().GetOfType<WsusDistributionSystem>();
+				services.GetService<IPatchPublisherSettings>().GetOfType<WsusDistributionSystem>(DistributionSystemType.Wsus);
 			
 			distributionSystem.ThrowIfNull("There is no Wsus connection configured.");
 
@@ -759,11 +762,11 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
             var extractedEntry = cache.AllocateFile(new FileCacheOptions(
                 taskId: file.TaskId,
                 category: file.Category,
-                desiredFilename: installerFilename,
-                conflict: CacheConflict.Update,
-                retries: 3,
-                retryInterval: 0.5,
-                subDir: cacheSubPath), e => { });
+                filename: installerFilename,
+                conflict: CacheConflict.Replace,
+                maxAttempts: 3,
+                initialRetryDelaySeconds: 0.5,
+                subfolder: cacheSubPath), e => { });
 
             // Mutate by reference so callers that hold on to `data.PackageFilename` pick it up
             data.PackageFilename = installerFilename;
@@ -830,8 +833,8 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 			var extractedFile = cache.AllocateFile(new FileCacheOptions(
 				taskId: file.TaskId,
 				category: file.Category,
-				desiredFilename: Path.GetFileName(data.PackageExtractedFilePath),
-				conflict: CacheConflict.Update, retries: 3, retryInterval: 0.5, subDir: subPath ), e => { });
+				filename: Path.GetFileName(data.PackageExtractedFilePath),
+				conflict: CacheConflict.Replace, maxAttempts: 3, initialRetryDelaySeconds: 0.5, subfolder: subPath ), e => { });
 			// The filename is switched to the inner installer only after extraction has succeeded;
 			// on failure the archive name is kept.
 			data.PackageFilename = Path.GetFileName(data.PackageExtractedFilePath);

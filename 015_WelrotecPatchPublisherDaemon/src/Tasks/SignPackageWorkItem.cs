@@ -1,3 +1,6 @@
+using Welrotec.PatchPublisher.Core.Infra.Signing;
+using Welrotec.PatchPublisher.Core.Infra;
+using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Extensions;
 using Welrotec.PatchPublisher.Core.Model.Enum;
@@ -57,7 +60,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
                     else
                     {
                         additionalFiles.Add(cache.CopyLocalFile(additional.PackageLocalPath,
-                            new FileCacheOptions(task.TaskId, data.PackageGuid, additional.PackageFilename, cacheConflict: CacheConflict.UseOriginal)));
+                            new FileCacheOptions(task.TaskId, data.PackageGuid, additional.PackageFilename, conflict: CacheConflict.Reuse)));
                     }
                 }
 

@@ -38,7 +38,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
                 IFileCacheEntry result;
                 try
                 {
-                    result = await cache.GetFileAsync(new FileCacheOptions(new Uri(url)));
+                    result = await cache.GetFileAsync(new FileCacheOptions(new Uri(url), null, null));
                 }
                 catch (ArgumentException e)
                 {

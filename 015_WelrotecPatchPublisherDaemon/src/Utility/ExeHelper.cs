@@ -241,7 +241,7 @@ namespace Welrotec.PatchPublisher.Daemon.Utility
             return -1;
         }
 
-        private static bool ExtractFiles(string filePath, string targetDirectory, int zipVersion = 0, bool isSubArchiveExtractionRequired = false)
+        public static bool ExtractFiles(string filePath, string targetDirectory, int zipVersion = 0, bool isSubArchiveExtractionRequired = false)
         {
 
             try

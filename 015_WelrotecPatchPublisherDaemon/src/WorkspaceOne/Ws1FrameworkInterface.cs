@@ -44,7 +44,7 @@ namespace Welrotec.PatchPublisher.Daemon.WorkspaceOne
             var target = settingService.GetTargetSystemByConnectionName<WorkspaceOneDistributionSystem>(connectionName);
 
             var request = new DistributionSystemContext(target);
-            var actionData = new Ws1ActionData(file, data, Guid.Empty, progressReporter: ProgressReport);
+            var actionData = new Ws1ActionData(file, data, Guid.Empty, System.Threading.CancellationToken.None, ProgressReport);
             var result = await distributionService.PublishPackage(request, actionData, svmSetting, DaemonLogger.Log);
 
             if (result.IsSuccess)

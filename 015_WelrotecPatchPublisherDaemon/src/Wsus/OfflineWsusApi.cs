@@ -21,6 +21,25 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
         private readonly IEnumerable<TargetGroup> targetGroupsTree;
         private readonly IServiceProvider services;
 
+        /// <summary>
+        /// An update server that is not there: it has the two groups every server has, no
+        /// computers and no updates; its id is derived from its name, so each run sees the same one.
+        /// </summary>
+        public OfflineWsusApi(IServiceProvider services, string serverName)
+        {
+            this.services = services;
+            ServerName = serverName;
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            {
+                ServerId = new Guid(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(serverName ?? string.Empty)));
+            }
+            ServerVersion = new Version(0, 0);
+            var all = new TargetGroup { Id = ComputerTargetGroupId.AllComputers, Name = "All Computers" };
+            var unassigned = new TargetGroup { Id = ComputerTargetGroupId.UnassignedComputers, Name = "Unassigned Computers", ParentGroup = all.Id };
+            targetGroups = new[] { all, unassigned };
+            targetGroupsTree = new[] { new TargetGroup { Id = all.Id, Name = all.Name, Children = new List<TargetGroup> { unassigned } } };
+        }
+
         public Guid ServerId { get; }
         public string ServerName { get; }
         public ServerType ServerType => ServerType.CM;

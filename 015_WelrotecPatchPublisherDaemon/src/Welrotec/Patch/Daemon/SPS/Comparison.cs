@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using static Welrotec.Patch.Daemon.SPS.spsPropertyPageHelper;
 
 namespace Welrotec.Patch.Daemon.SPS
 {
