@@ -66,6 +66,15 @@ namespace Welrotec.PatchPublisher.Infra
 
         public static void OpenWebLink(string url)
         {
+            // Mono's shell execute of an address fails on Linux ("Cannot find the specified
+            // file") even where the desktop's opener is installed, so there the opener is run
+            // directly.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                Process.Start(new ProcessStartInfo("xdg-open", "\"" + url?.Replace("\"", "%22") + "\"") { UseShellExecute = false })?.Dispose();
+                return;
+            }
+
             var process = new Process()
             {
                 StartInfo =

@@ -22,6 +22,7 @@ using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Events;
 using Welrotec.PatchPublisher.Extensions;
 using Welrotec.PatchPublisher.Infra;
+using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Properties;
 using Welrotec.PatchPublisher.Services;
@@ -652,9 +653,10 @@ namespace Welrotec.PatchPublisher
             return toolSettings;
         }
 
-        public void UpdateToolSettings(IPatchPublisherSettings settings)
+        /// <summary>Replaces the cached settings; with none, the cached settings stay as they are.</summary>
+        public void UpdateToolSettings(IPatchPublisherSettings settings = null)
         {
-            toolSettings = settings;
+            toolSettings = settings ?? toolSettings;
         }
 
         private async Task SetToolSettings()

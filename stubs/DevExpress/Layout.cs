@@ -81,6 +81,7 @@ namespace DevExpress.Utils.Layout
         StackPanelLayoutDirection direction;
         public StackPanel() { WrapContents = false; Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public System.Drawing.ContentAlignment ContentImageAlignment { get; set; }
         public StackPanelLayoutDirection LayoutDirection
         {
             get => direction;
@@ -155,9 +156,12 @@ namespace DevExpress.XtraLayout
         public HorzAlignment ContentHorzAlignment { get; set; }
         public VertAlignment ContentVertAlignment { get; set; }
         public int ControlAlignment { get; set; }
+        /// <summary>False hides the control but keeps the item's space.</summary>
+        public bool ContentVisible { get => contentVisible; set { contentVisible = value; OnStateChanged(); } }
+        bool contentVisible = true;
         protected internal override void OnStateChanged()
         {
-            if (control != null) { control.Visible = !IsHidden; control.Enabled = Enabled; }
+            if (control != null) { control.Visible = !IsHidden && contentVisible; control.Enabled = Enabled; }
             base.OnStateChanged();
         }
     }

@@ -427,7 +427,7 @@ namespace DevExpress.XtraCharts
         public Font Font { get; set; }
         public Color TextColor { get; set; }
     }
-    public class SeriesViewBase { }
+    public class SeriesViewBase : ISupportInitialize { void ISupportInitialize.BeginInit() { } void ISupportInitialize.EndInit() { } }
     public class PieSeriesView : SeriesViewBase
     {
         public SeriesTitleCollection Titles { get; } = new SeriesTitleCollection();
@@ -435,8 +435,9 @@ namespace DevExpress.XtraCharts
     }
     public class DoughnutSeriesView : PieSeriesView { public int HoleRadiusPercent { get; set; } = 60; }
 
-    public class Series
+    public class Series : ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { } void ISupportInitialize.EndInit() { }
         internal Action Changed;
         SeriesViewBase view;
         public Series() : this(null, ViewType.Pie) { }

@@ -77,7 +77,12 @@ namespace DevExpress.Utils
             if (c == null) return;
             if (Options.UseFont && Font != null) c.Font = Font;
             if (Options.UseForeColor) c.ForeColor = ForeColor;
-            if (Options.UseBackColor && !BackColor.IsEmpty) c.BackColor = BackColor;
+            if (Options.UseBackColor && !BackColor.IsEmpty)
+            {
+                // A control that can't be see-through shows its parent's colour instead.
+                try { c.BackColor = BackColor; }
+                catch (ArgumentException) { c.BackColor = c.Parent?.BackColor ?? SystemColors.Control; }
+            }
         }
         internal void Bind(Control c) { Changed += (s, e) => ApplyTo(c); }
     }
@@ -90,12 +95,16 @@ namespace DevExpress.Utils
     }
 
     /// <summary>A named collection of SVG images (ImageCollection-like).</summary>
-    public class SvgImageCollection : Component, IEnumerable<Svg.SvgImage>
+    public class SvgImageCollection : Component, IEnumerable<Svg.SvgImage>, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         readonly List<KeyValuePair<string, Svg.SvgImage>> items = new List<KeyValuePair<string, Svg.SvgImage>>();
         public SvgImageCollection() { }
         public SvgImageCollection(IContainer container) { container?.Add(this); }
         public void Add(string key, Svg.SvgImage image) => items.Add(new KeyValuePair<string, Svg.SvgImage>(key, image));
+        /// <summary>A DevExpress built-in image by its "image://svgimages/..." name: drawn as the placeholder.</summary>
+        public void Add(string key, string imageUri) => Add(key, new Svg.SvgImage { Source = imageUri });
         public IEnumerable<string> Keys => items.Select(x => x.Key);
         public int Count => items.Count;
         public Svg.SvgImage this[int index] => items[index].Value;
@@ -145,6 +154,8 @@ namespace DevExpress.Utils
         public ToolTipController() { }
         public ToolTipController(IContainer container) { container?.Add(this); }
         public ToolTipType ToolTipType { get; set; }
+        /// <summary>How long (ms) a tip stays up.</summary>
+        public int AutoPopDelay { get => tip.AutoPopDelay; set => tip.AutoPopDelay = value; }
         public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
 
         /// <summary>Called by controls that use this controller.</summary>
@@ -231,4 +242,22 @@ namespace DevExpress.Data
         public int ControllerRow { get; }
     }
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
+}
+
+namespace DevExpress.Utils.Extensions
+{
+    /// <summary>The collection helpers 006 calls: ForEach over a sequence, Remove by a condition.</summary>
+    public static class EnumerableExtensions
+    {
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source.ToList()) action(item);
+        }
+
+        /// <summary>Removes every item the condition holds for.</summary>
+        public static void Remove<T>(this IList<T> list, Func<T, bool> condition)
+        {
+            for (int i = list.Count - 1; i >= 0; i--) if (condition(list[i])) list.RemoveAt(i);
+        }
+    }
 }

@@ -31,6 +31,7 @@ namespace DevExpress.XtraBars
     public class BarShortcut
     {
         public BarShortcut(Keys key) { Key = key; }
+        public BarShortcut(Shortcut shortcut) { Key = (Keys)shortcut; }
         public Keys Key { get; }
     }
 
@@ -97,6 +98,7 @@ namespace DevExpress.XtraBars
         public BarButtonStyle ButtonStyle { get; set; }
         public PopupMenu DropDownControl { get; set; }
         public bool Down { get; set; }
+        public DefaultBoolean CloseSubMenuOnClickMode { get; set; }
     }
     public enum BarButtonStyle { Default, Check, DropDown, CheckDropDown }
 

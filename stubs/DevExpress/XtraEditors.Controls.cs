@@ -97,6 +97,8 @@ namespace DevExpress.XtraEditors.Controls
         public int Add(object value, bool isChecked) => Add(new CheckedListBoxItem(value, isChecked));
         public int Add(object value, string description) => Add(new CheckedListBoxItem(value, description));
         public void AddRange(CheckedListBoxItem[] items) => base.AddRange(items);
+        /// <summary>Values (or items): each becomes an unchecked item.</summary>
+        public void AddRange(object[] items) { BeginUpdate(); foreach (var i in items) Add(i); EndUpdate(); }
         protected override void InsertItem(int index, CheckedListBoxItem item) { item.StateChanged = i => StateChanged?.Invoke(i); base.InsertItem(index, item); }
         /// <summary>The values of the checked items.</summary>
         public List<object> GetCheckedValues() => this.Where(i => i.CheckState == CheckState.Checked).Select(i => i.Value).ToList();

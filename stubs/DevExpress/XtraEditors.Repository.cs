@@ -66,6 +66,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemButtonEdit() { Buttons.CollectionChanged += (s, e) => Changed(); }
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
         public TextEditStyles TextEditStyle { get => textEditStyle; set { textEditStyle = value; Changed(); } }
+        public Padding Padding { get; set; }
         public event ButtonPressedEventHandler ButtonClick;
         public event ButtonPressedEventHandler ButtonPressed;
         public event EventHandler Click;
@@ -108,6 +109,7 @@ namespace DevExpress.XtraEditors.Repository
         public string DisplayMember { get => displayMember; set { displayMember = value; RebuildItems(); } }
         public string ValueMember { get => valueMember; set { valueMember = value; RebuildItems(); } }
         public CheckedListBoxItemCollection Items { get; } = new CheckedListBoxItemCollection();
+        public CheckedListBoxItemCollection GetItems() => Items;
         public char SeparatorChar { get; set; } = ',';
         public int DropDownRows { get; set; } = 7;
         /// <summary>With a data source the items are its rows: value = ValueMember, text = DisplayMember.</summary>
@@ -173,6 +175,7 @@ namespace DevExpress.XtraEditors.Repository
         int minimum, maximum = 100;
         public int Minimum { get => minimum; set { minimum = value; Changed(); } }
         public int Maximum { get => maximum; set { maximum = value; Changed(); } }
+        public int Step { get; set; } = 10;
         public bool PercentView { get; set; } = true;
         public bool ShowTitle { get; set; }
         public Color StartColor { get; set; }

@@ -140,6 +140,14 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel => properties.LookAndFeel;
         public BorderStyles BorderStyle { get => properties.BorderStyle; set => properties.BorderStyle = value; }
         public bool IsModified { get; set; }
+        /// <summary>Runs the Validating handlers (as leaving the editor does); false when one cancels.</summary>
+        public bool DoValidate()
+        {
+            var e = new CancelEventArgs();
+            OnValidating(e);
+            if (!e.Cancel) OnValidated(EventArgs.Empty);
+            return !e.Cancel;
+        }
         public bool AutoSizeInLayoutControl { get; set; }
         public ErrorImageOptions ErrorImageOptions { get; } = new ErrorImageOptions();
 
@@ -459,7 +467,7 @@ namespace DevExpress.XtraEditors
     public class MemoEdit : TextEdit
     {
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemMemoEdit();
-        protected override Control CreateInner() => new TextBox { Multiline = true, ScrollBars = ScrollBars.Vertical, AcceptsReturn = true };
+        protected override Control CreateInner() => new TextBox { Multiline = true, AutoSize = false, ScrollBars = ScrollBars.Vertical, AcceptsReturn = true };
         public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
         protected internal override void OnPropertiesChanged()
         {
@@ -638,6 +646,15 @@ namespace DevExpress.XtraEditors
         public string ToolTip { get => Tips.Get(this); set => Tips.Set(this, value); }
         public IStyleController StyleController { get; set; }
         public bool AllowHtmlString { get => allowHtml; set { allowHtml = value; Text = rawText; } }
+        /// <summary>Raised by a click when the text is HTML (the first &lt;href=...&gt; part is the link).</summary>
+        public event HyperlinkClickEventHandler HyperlinkClick;
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            if (!allowHtml || HyperlinkClick == null) return;
+            var m = Regex.Match(Text ?? "", "<href\\s*=\\s*\"?([^\">]*)\"?\\s*>(.*?)</href>", RegexOptions.IgnoreCase);
+            HyperlinkClick(this, new HyperlinkClickEventArgs { Link = m.Success ? m.Groups[1].Value : Tips.StripHtml(Text), Text = m.Success ? m.Groups[2].Value : Tips.StripHtml(Text), MouseArgs = e as MouseEventArgs });
+        }
         public bool LineVisible { get => lineVisible; set { lineVisible = value; Invalidate(); } }
         public new BorderStyles BorderStyle
         {
@@ -680,13 +697,6 @@ namespace DevExpress.XtraEditors
     public class HyperlinkLabelControl : LabelControl
     {
         public HyperlinkLabelControl() { AllowHtmlString = true; Cursor = Cursors.Hand; ForeColor = Color.Blue; }
-        public event HyperlinkClickEventHandler HyperlinkClick;
-        protected override void OnClick(EventArgs e)
-        {
-            base.OnClick(e);
-            var m = Regex.Match(Text ?? "", "<href\\s*=\\s*\"?([^\">]*)\"?\\s*>(.*?)</href>", RegexOptions.IgnoreCase);
-            HyperlinkClick?.Invoke(this, new HyperlinkClickEventArgs { Link = m.Success ? m.Groups[1].Value : Tips.StripHtml(Text), Text = m.Success ? m.Groups[2].Value : Tips.StripHtml(Text), MouseArgs = e as MouseEventArgs });
-        }
     }
 
     public class SimpleButton : Button
@@ -814,8 +824,10 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A horizontal line.</summary>
-    public class SeparatorControl : Control
+    public class SeparatorControl : Control, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public SeparatorControl() { Size = new Size(100, 20); SetStyle(ControlStyles.SupportsTransparentBackColor | ControlStyles.ResizeRedraw, true); }
         public Color LineColor { get; set; } = SystemColors.ControlDark;
         public int LineThickness { get; set; } = 1;
@@ -829,8 +841,10 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         public string ToolTip { get => Tips.Get(this); set => Tips.Set(this, value); }
         public new BorderStyles BorderStyle { get; set; }
         public int ItemCount => Items.Count;
@@ -838,8 +852,10 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A CheckedListBox whose Items are CheckedListBoxItems; an item's CheckState and the box stay in step.</summary>
-    public class CheckedListBoxControl : CheckedListBox
+    public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         readonly CheckedListBoxItemCollection items = new CheckedListBoxItemCollection();
         string displayMember;
         bool syncing;

@@ -263,7 +263,7 @@ namespace Welrotec.PatchPublisher.Extensions
         /// <summary>
         /// Shows the picture and moves the label to its right edge, keeping the label's Y.
         /// </summary>
-        public static void ShowPictureEditBox(PictureEdit pictureEditbox, LabelControl lblValue)
+        public static void ShowPictureEditBox(this PictureEdit pictureEditbox, LabelControl lblValue)
         {
             pictureEditbox.Visible = true;
             lblValue.Location = new System.Drawing.Point(pictureEditbox.Location.X + pictureEditbox.Width, lblValue.Location.Y);

@@ -25,13 +25,13 @@ namespace Welrotec.PatchPublisher.Extensions
         {
             switch (distributionSystemType)
             {
-                case DistributionSystemType.WorkspaceONE:
+                case DistributionSystemType.Ws1:
                     return new WorkspaceOneControl(messagePublisher, messageBoxService, distributionService, toolSettings, patchPublisherToolView);
                 case DistributionSystemType.Intune:
                     return new IntuneControl(messagePublisher, messageBoxService, distributionService, toolSettings, patchPublisherToolView);
                 case DistributionSystemType.BigFix:
                     return new BigFixControl(messagePublisher, distributionService, toolSettings, patchPublisherToolView);
-                case DistributionSystemType.SCCM:
+                case DistributionSystemType.SCCMConnection:
                     return new SCCMControl(messagePublisher, messageBoxService, distributionService, toolSettings, patchPublisherToolView);
                 case DistributionSystemType.Tanium:
                     return new TaniumControl(messagePublisher, messageBoxService, distributionService, toolSettings, patchPublisherToolView);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using DevExpress.Utils.Extensions;
 using Action = System.Action;
 
 namespace Welrotec.PatchPublisher.Extensions

@@ -42,7 +42,7 @@ namespace Welrotec.PatchPublisher.Extensions
         /// <param name="patchView">Current Patch View</param>
         internal static Boolean IsVendorView(this IPatchView patchView)
         {
-            return patchView.ViewType == PatchViewType.Vendor;
+            return patchView.ViewType == PatchViewType.Vpm;
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Welrotec.PatchPublisher.Extensions
                     return (ProductSps)patchView.RowSelected;
                 case PatchViewType.Template:
                     return (ProductTemplate)patchView.RowSelected;
-                case PatchViewType.ByopPatch:
+                case PatchViewType.Byop:
                     return (ProductByop)patchView.RowSelected;
                 default:
                     // Vendor views and any other view type not listed above take the base Product
@@ -76,12 +76,12 @@ namespace Welrotec.PatchPublisher.Extensions
         /// <param name="product">Current Sps product Object</param>
         /// <param name="spsPackageType">Sps Package Type (default should be SPSPackage)</param>
         /// <param name="canBeAnything">Object that will be ether SpsScriptType or SupportedPlatform (default should BE the first SpsScriptType which should be DP if obj isn't passed as parameter)</param>
-        internal static IPatchInfoRequestContext BuildSpsRequestContextByType(this PatchInfoRequestType requestType, ProductSps product, SpsPackageType spsPackageType = SpsPackageType.SpsPackage, object canBeAnything = null, bool isMultilingual = false)
+        internal static IPatchInfoRequestContext BuildSpsRequestContextByType(this PatchInfoRequestType requestType, ProductSps product, SpsPackageType spsPackageType = SpsPackageType.Install, object canBeAnything = null, bool isMultilingual = false)
         {
 
             switch (requestType)
             {
-                case PatchInfoRequestType.SpsPatchInfo:
+                case PatchInfoRequestType.PackageInfo:
                     return new SpsPatchInfoRequestContext(product.ProductId, product.VersionRuleId)
                     {
                         Architecture = product.Arch,
@@ -90,13 +90,13 @@ namespace Welrotec.PatchPublisher.Extensions
                         Version = string.Empty,
                         SpecialVersion = product.SpecialVersion,
                     };
-                case PatchInfoRequestType.SpsInstallParam:
+                case PatchInfoRequestType.InstallParamInfo:
                     return new SpsInstallParamRequestContext(product.ProductId, product.VersionRuleId)
                     {
                         Version = product.PatchedVersion,
                         SpecialVersion = product.SpecialVersion
                     };
-                case PatchInfoRequestType.SpsFileDefPath:
+                case PatchInfoRequestType.FileDefPath:
                     return new SpsFileDefPathRequestContext(product.ProductId, product.PatchedVersion)
                     {
                         Architecture = product.Arch,
@@ -109,7 +109,7 @@ namespace Welrotec.PatchPublisher.Extensions
                 case PatchInfoRequestType.SpsScript:
                     // A missing argument or one that is not an SpsScriptType both fall back to DP,
                     // so passing a SupportedPlatform here still requests the DP script.
-                    SpsScriptType spsScriptType = (SpsScriptType)(canBeAnything == null ? SpsScriptType.DP : (canBeAnything is SpsScriptType ? canBeAnything : SpsScriptType.DP));
+                    SpsScriptType spsScriptType = (SpsScriptType)(canBeAnything == null ? SpsScriptType.js : (canBeAnything is SpsScriptType ? canBeAnything : SpsScriptType.js));
                     return new SpsScriptRequestContext(spsScriptType.ToString(), spsPackageType)
                     {
                         Multilingual = isMultilingual ? "1" : "0"
@@ -128,23 +128,23 @@ namespace Welrotec.PatchPublisher.Extensions
         /// <param name="product">Current Sps product Object</param>
         /// <param name="spsPackageType">Sps Package Type (default should be SPSScript)</param>
         /// <param name="canBeAnything">Object that will be ether SpsScriptType or SupportedPlatform (default should BE the first SpsScriptType which should be DP if obj isn't passed as parameter)</param>
-        internal static IPatchInfoRequestContext BuildTemplateRequestContextByType(this PatchInfoRequestType requestType, SpsTemplateInfo product, SpsPatchInfo patchInfo, SpsPackageType spsPackageType = SpsPackageType.SpsScript, object canBeAnything = null, bool isMultilingual = false)
+        internal static IPatchInfoRequestContext BuildTemplateRequestContextByType(this PatchInfoRequestType requestType, SpsTemplateInfo product, SpsPatchInfo patchInfo, SpsPackageType spsPackageType = SpsPackageType.Install, object canBeAnything = null, bool isMultilingual = false)
         {
 
             switch (requestType)
             {
-                case PatchInfoRequestType.SpsPatchInfo:
+                case PatchInfoRequestType.PackageInfo:
                     return new SpsPatchInfoRequestContext(product.ProductId, product.VersionRuleId)
                     {
                         Architecture = product.Architecture,
                         DisregardArchitecture = product.DisregardArc
                     };
-                case PatchInfoRequestType.SpsInstallParam:
+                case PatchInfoRequestType.InstallParamInfo:
                     return new SpsInstallParamRequestContext(product.ProductId, product.VersionRuleId)
                     {
                         Version = product.PatchedVersion
                     };
-                case PatchInfoRequestType.SpsFileDefPath:
+                case PatchInfoRequestType.FileDefPath:
                     // The first packageFile entry in the template document wins; if the document,
                     // the element list or the entry is missing, the download URL comes from the
                     // patch info instead.
@@ -163,10 +163,10 @@ namespace Welrotec.PatchPublisher.Extensions
                 case PatchInfoRequestType.SpsScript:
                     // A missing argument or one that is not an SpsScriptType both fall back to DP,
                     // so passing a SupportedPlatform here still requests the DP script.
-                    SpsScriptType spsScriptType = (SpsScriptType)(canBeAnything == null ? SpsScriptType.DP : (canBeAnything is SpsScriptType ? canBeAnything : SpsScriptType.DP));
+                    SpsScriptType spsScriptType = (SpsScriptType)(canBeAnything == null ? SpsScriptType.js : (canBeAnything is SpsScriptType ? canBeAnything : SpsScriptType.js));
                     // The package type is always SpsPackage here, whatever the spsPackageType
                     // argument holds, so that argument changes nothing in this branch.
-                    return new SpsScriptRequestContext(spsScriptType.ToString(), SpsPackageType.SpsPackage)
+                    return new SpsScriptRequestContext(spsScriptType.ToString(), SpsPackageType.Install)
                     {
                         Multilingual = isMultilingual ? "1" : "0"
                     };
@@ -187,12 +187,12 @@ namespace Welrotec.PatchPublisher.Extensions
 
             switch (requestType)
             {
-                case PatchInfoRequestType.SpsPatchInfo:
+                case PatchInfoRequestType.PackageInfo:
                     return new VpmPackageInfoRequestContext(product.ProductId, product.VpmId)
                     {
                         Architecture = product.Architecture
                     };
-                case PatchInfoRequestType.SpsFileDefPath:
+                case PatchInfoRequestType.FileDefPath:
                     return new VpmFileDefPathRequestContext(product.ProductId, product.PatchedVersion, product.VpmId)
                     {
                         Architecture = product.Architecture,
@@ -201,7 +201,7 @@ namespace Welrotec.PatchPublisher.Extensions
                 case PatchInfoRequestType.SpsScript:
                     // VPM always asks for the "js" script as a single-language SPS package, with
                     // no choice of script type.
-                    return new SpsScriptRequestContext("js", SpsPackageType.SpsPackage)
+                    return new SpsScriptRequestContext("js", SpsPackageType.Install)
                     {
                         Multilingual = "0"
                     };

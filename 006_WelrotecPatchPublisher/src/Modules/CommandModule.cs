@@ -8,7 +8,7 @@ namespace Welrotec.PatchPublisher.Modules;
 /// Registers command handling: the dispatcher and invoker, every command handler, and every command
 /// type, all found by scanning the program's own assembly.
 /// </summary>
-public class CommandModule : Module
+public class CommandModule : Autofac.Module
 {
 	protected override void Load(ContainerBuilder builder)
 	{

@@ -6,6 +6,7 @@ using Welrotec.PatchPublisher.API.Patch;
 using Welrotec.PatchPublisher.API.Svm;
 using Welrotec.PatchPublisher.Infra;
 using Welrotec.PatchPublisher.Services;
+using Welrotec.PatchPublisher.Services.SVM;
 
 namespace Welrotec.PatchPublisher.Modules;
 public class ServiceModule : Module
@@ -17,7 +18,7 @@ public class ServiceModule : Module
 	protected override void Load(ContainerBuilder builder)
 	{
 		builder.RegisterType<PatchPublisherToolService>().As<IPatchPublisherToolService>().SingleInstance();
-		builder.RegisterType<SvmService>().As<ISvmService>().SingleInstance();
+		builder.RegisterType<API.Svm.SvmService>().As<ISvmService>().SingleInstance();
 		builder.RegisterType<PatchPublisherMemoryCache>().As<IPatchPublisherMemoryCache>().SingleInstance();
 		builder.RegisterType<SvmApiCacheService>().As<Welrotec.PatchPublisher.API.Svm.ISvmApiCacheService>().SingleInstance();
 		// Wraps the ISvmApiCacheService registered above, so consumers always get the decorator

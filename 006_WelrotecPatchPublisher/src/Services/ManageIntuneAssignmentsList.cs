@@ -63,11 +63,11 @@ namespace Welrotec.PatchPublisher.Services
 
         public static string GetGroupName(IntuneAssignmentsModel group)
         {
-            if (group.GroupCategory == (int)DistributionConstants.IntuneGroupCategories.AllUsers)
+            if (group.GroupCategory == (int)GroupCategory.AllUsers)
             {
                 return "All Users";
             }
-            else if (group.GroupCategory == (int)DistributionConstants.IntuneGroupCategories.AllDevices)
+            else if (group.GroupCategory == (int)GroupCategory.AllDevices)
             {
                 return "All Devices";
             }
@@ -135,12 +135,12 @@ namespace Welrotec.PatchPublisher.Services
 
         public static bool IsListContainsAllUser(int connectionId)
         {
-            return intuneGroupsList.Any(x => x.ConnectionId == connectionId && x.GroupCategory == (int)DistributionConstants.IntuneGroupCategories.AllUsers);
+            return intuneGroupsList.Any(x => x.ConnectionId == connectionId && x.GroupCategory == (int)GroupCategory.AllUsers);
         }
 
         public static bool IsListContainsAllDevices(int connectionId)
         {
-            return intuneGroupsList.Any(x => x.ConnectionId == connectionId && x.GroupCategory == (int)DistributionConstants.IntuneGroupCategories.AllDevices);
+            return intuneGroupsList.Any(x => x.ConnectionId == connectionId && x.GroupCategory == (int)GroupCategory.AllDevices);
         }
 
         /// <summary>

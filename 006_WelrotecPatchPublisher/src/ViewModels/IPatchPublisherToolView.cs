@@ -20,7 +20,7 @@ namespace Welrotec.PatchPublisher.ViewModels
         /// Update the view to use new configuration settings.
         /// </summary>
         /// <param name="settings">IPatchPublisherSettings</param>
-        void UpdateToolSettings(IPatchPublisherSettings settings);
+        void UpdateToolSettings(IPatchPublisherSettings settings = null);
 
         /// <summary>
         /// Update title Bar to show processing status.

@@ -7,7 +7,7 @@ using Welrotec.PatchPublisher.Core.Services.Signing;
 using Welrotec.PatchPublisher.Controller.Services.Signing;
 using Welrotec.PatchPublisher.Views.DigitalSignature;
 using Welrotec.PatchPublisher.ViewModels;
-using Welrotec.PatchPublisher.Logging;
+using ILog = Welrotec.PatchPublisher.Logging.ILog;
 using static Welrotec.PatchPublisher.Logging.Logging;
 using Welrotec.PatchPublisher.Core.Settings;
 

@@ -1,16 +1,12 @@
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Welrotec.PatchPublisher.API.Distribution;
 using Welrotec.PatchPublisher.API.Svm;
 using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Controls.Core.ViewModels;
-using Welrotec.PatchPublisher.Controls.Shared;
 using Welrotec.PatchPublisher.Core;
-using Welrotec.PatchPublisher.Core.CommonServices;
-using Welrotec.PatchPublisher.Core.Config;
 using Welrotec.PatchPublisher.Core.Contexts;
 using Welrotec.PatchPublisher.Core.Contexts.AdminStudio;
 using Welrotec.PatchPublisher.Core.Infra;

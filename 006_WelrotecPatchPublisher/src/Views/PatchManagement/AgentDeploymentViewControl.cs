@@ -17,7 +17,7 @@ using DevExpress.Utils.Layout;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement
 {
-    public class AgentDeploymentViewControl : XtraUserControl, IPatchView
+    public class AgentDeploymentViewControl : XtraUserControl, IPatchView, ViewModels.IView
     {
         #region Private Members
 
@@ -179,7 +179,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
         private async void CreateAgentPackageButton_Click(object sender, EventArgs e)
         {
-            SpsPatchWizardForm patchWizardForm = new SpsPatchWizardForm(null, SpsPackageType.AgentPackage, messagePublisher,
+            SpsPatchWizardForm patchWizardForm = new SpsPatchWizardForm(null, SpsPackageType.AgentDeployment, messagePublisher,
                 messageBoxService, svmService, cacheService, patchPublisherToolView, distributionService)
             {
                 SvmCheckLoginResult = this.SvmCheckLoginResult

@@ -64,7 +64,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
         public PatchViewType ViewType
         {
-            get { return PatchViewType.CstPatchRequestPackage; }
+            get { return PatchViewType.Byop; }
         }
 
         public BYOPAdminStudioInformationForm(

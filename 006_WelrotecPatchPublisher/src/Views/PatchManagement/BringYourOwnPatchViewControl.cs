@@ -27,7 +27,7 @@ using System.Windows.Forms;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement
 {
-    public class BringYourOwnPatchViewControl : BasePatchViewControl, IPatchView, ICustomButtonView
+    public class BringYourOwnPatchViewControl : BasePatchViewControl, IPatchView, ICustomButtonView, ViewModels.IView
     {
         public const int SingleMouseClick = 1;
         private string[] MenuItems = new string[] { "Request Patch" };
@@ -68,7 +68,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
         public PatchViewType ViewType
         {
-            get { return PatchViewType.BringYourOwnPatch; }
+            get { return PatchViewType.Byop; }
         }
 
         public object RowSelected { get; set; }
@@ -428,7 +428,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 switch ((sender as DevExpress.Utils.Menu.DXMenuCheckItem).Caption)
                 {
                     case "Create Update Package":
-                        ShowPatchWizard(SpsPackageType.Update);
+                        ShowPatchWizard(SpsPackageType.Install);
                         break;
                     case "Create Uninstall Package":
                         ShowPatchWizard(SpsPackageType.Uninstall);

@@ -1,6 +1,5 @@
 using System;
 using Welrotec.PatchPublisher.Controls.Core;
-using Welrotec.PatchPublisher.Resources;
 using Welrotec.PatchPublisher.Services;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement

@@ -2,15 +2,12 @@ using System;
 using System.Windows.Forms;
 using Welrotec.PatchPublisher.API.Distribution;
 using Welrotec.PatchPublisher.API.Svm;
-using DevExpress.Data.Extensions;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Logging;
-using Welrotec.PatchPublisher.Resources;
-using Welrotec.PatchPublisher.ServiceModel;
 using Welrotec.PatchPublisher.Services;
 using Welrotec.PatchPublisher.ViewModels;
 using Welrotec.PatchPublisher.Core.Model.Patch;
@@ -82,7 +79,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         {
             get
             {
-                return PatchViewType.CustomRules;
+                return PatchViewType.CustomScanRules;
             }
         }     
 

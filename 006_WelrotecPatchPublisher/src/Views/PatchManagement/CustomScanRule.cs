@@ -1,16 +1,12 @@
 using Welrotec.PatchPublisher.API.Svm;
 using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core;
-using Welrotec.PatchPublisher.Core.Api;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
-using Welrotec.PatchPublisher.Core.Model.Controller;
 using Welrotec.PatchPublisher.Core.Model.Patch;
-using Welrotec.PatchPublisher.Core.Model.Request;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Properties;
 using Welrotec.PatchPublisher.ViewModels;
-using Welrotec.PatchPublisher.Controls.Core.MessageBoxes;
 using System;
 using System.IO;
 using System.Windows.Forms;
@@ -19,8 +15,6 @@ using DevExpress.XtraEditors;
 using System.Diagnostics;
 using Microsoft.UpdateServices.Administration;
 using DevExpress.XtraGrid.Columns;
-using Welrotec.PatchPublisher.Core.Monitors.Publishing;
-using Welrotec.PatchPublisher.Core.Model.Patch.VPM;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement
 {

@@ -87,6 +87,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         /// </summary>
         public int TotalHosts = -1;
         private List<ProductHost> data = new List<ProductHost>();
+        // Counts first-page loads: the filter handlers each start one (selecting the first smart
+        // group, then the site list), so an answer that a newer first-page load has overtaken is dropped.
+        private int loadGeneration;
 
         #endregion
 
@@ -146,6 +149,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             {
                 try
                 {
+                    var generation = startIndex == 0 ? ++loadGeneration : loadGeneration;
                     //reset total count for each new data set.
                     if (TotalHosts < 0)
                     {
@@ -162,8 +166,12 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     }
                     var context1 = new Core.Contexts.Svm.Patch.HostPatchViewRequestContext(smartGroupId, siteGroupId, softwareInspectorId, currentPage, startIndex, productHost);
                     var result = await this.patchUiHelper.LoadViewData<ProductHost>(context1);
+                    if (generation != loadGeneration)
+                        return;
                     if (result != null)
                     {
+                        if (startIndex == 0)
+                            data.Clear();
                         // Unbinding before appending and then rebinding the same list makes the
                         // grid pick up the new rows, since a plain List raises no change
                         // notifications.

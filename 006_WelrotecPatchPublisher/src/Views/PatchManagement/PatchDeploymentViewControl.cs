@@ -21,7 +21,7 @@ using System.Windows.Forms;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement
 {
-    public partial class PatchDeploymentViewControl : BasePatchViewControl, IPatchView
+    public partial class PatchDeploymentViewControl : BasePatchViewControl, IPatchView, ViewModels.IView
     {
         /// <summary>
         /// These strings are matched literally in the popup handler and in CreateMenuItem, so a
@@ -51,7 +51,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         /// vendor
         /// </summary>
         public const string VendorValue = "2";
-        public PatchViewType ViewType { get { return PatchViewType.PatchDeploymnetStatus; } }
+        public PatchViewType ViewType { get { return PatchViewType.PatchDeploymentStatus; } }
         public object RowSelected { get; set; }
 
         public PatchDeploymentViewControl(ISvmService svmService, ISvmApiCacheService cacheService, IMessagePublisher messagePublisher, IMessageBoxService messageBoxService, ILog logger,
@@ -286,9 +286,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
                     // The form is offered install, uninstall and update action types.
                     List<ActionType> actionTypes = new List<ActionType>();
-                    actionTypes.Add(ActionType.Install);
+                    actionTypes.Add(ActionType.Available);
                     actionTypes.Add(ActionType.Uninstall);
-                    actionTypes.Add(ActionType.Update);
+                    actionTypes.Add(ActionType.Required);
                     // Clear the shared list first so groups from a previously opened deployment do
                     // not carry into this one.
                     ManageIntuneAssignmentsList.ClearAssignmentsList();

@@ -7,7 +7,6 @@ using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Controls.Core.ViewModels;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
-using Welrotec.PatchPublisher.Core.Helpers;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.Patch.Template;
@@ -334,9 +333,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 // Each element is cast to the detail type of the current view, so the generic
                 // argument must match _patchViewType. An element of the other type becomes null
                 // after the as-cast.
-                if (_patchViewType == PatchViewType.VendorPatch)
+                if (_patchViewType == PatchViewType.Vpm)
                     connectionIds.Add((connectionDetail as VpmSubscriptionDetailsData).ConnectionId);
-                else if (_patchViewType == PatchViewType.TemplatePatch)
+                else if (_patchViewType == PatchViewType.Template)
                 {
                     var spsConnectionDetailsData = connectionDetail as SpsSubscriptionDetailsData;
                     connectionIds.Add(spsConnectionDetailsData.ConnectionId);
@@ -666,7 +665,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             asLookUpEditThreatScore.EditValue = "0";
             // The patched version comes from whichever product this dialog was opened for: the VPM
             // product for vendor patches and the template otherwise.
-            textEditPatchedVersion.Text = _patchViewType == PatchViewType.VendorPatch ? _productVpm.PatchedVersion : _productTemplate.PatchedVersion;
+            textEditPatchedVersion.Text = _patchViewType == PatchViewType.Vpm ? _productVpm.PatchedVersion : _productTemplate.PatchedVersion;
 
             // Silent parameters are fetched only when a VPM product is set. The field stays
             // read-only until the user ticks the checkbox, whose handler enables it.
@@ -675,11 +674,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 var silentParams = await LoadPatchSilentParams(_productVpm.VpmId);
                 // The stored parameters are HTML-encoded, so entities such as "&quot;" are decoded
                 // before being shown; templates get an empty string.
-                textEditSilentParameters.Text = _patchViewType == PatchViewType.VendorPatch ? WebUtility.HtmlDecode(silentParams.ToString()) : string.Empty;
+                textEditSilentParameters.Text = _patchViewType == PatchViewType.Vpm ? WebUtility.HtmlDecode(silentParams.ToString()) : string.Empty;
                 textEditSilentParameters.Enabled = false;
             }
 
-            checkEditSilentParameters.Visible = textEditSilentParameters.Visible = _patchViewType == PatchViewType.TemplatePatch ? false : true;
+            checkEditSilentParameters.Visible = textEditSilentParameters.Visible = _patchViewType == PatchViewType.Template ? false : true;
 
             // Index 1 on both groups means "next time a new version is available" and "only
             // publish when a condition is true". Setting the publish group raises its
@@ -1094,7 +1093,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         private async void btnSave_Click(object sender, EventArgs e)
         {
 
-            if (_patchViewType == PatchViewType.VendorPatch)
+            if (_patchViewType == PatchViewType.Vpm)
             {
                 var response = await _svmService.SaveSubscribedPatch<VpmSubscriptionPatchData>(_patchViewType, patchPublisherSettings, GetVpmSubscriptionData(),  _progress);
                 if (response.IsSuccess)
@@ -1216,13 +1215,13 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 if (intuneCollections.Count == 0)
                     return;
 
-                List<ActionType> actionTypes = new List<ActionType>() { ActionType.Update };
-                var productName = _patchViewType == PatchViewType.VendorPatch ? _productVpm.ProductName : _productTemplate.ProductName;
+                List<ActionType> actionTypes = new List<ActionType>() { ActionType.Required };
+                var productName = _patchViewType == PatchViewType.Vpm ? _productVpm.ProductName : _productTemplate.ProductName;
 
                 Form subscriberIntuneAssignmentsForm = new IntuneAssignmentsForm(
                      intuneCollections, actionTypes, intuneConnectionsAssignmentsList,
                      messagePublisher, _messageBoxService, patchPublisherSettings, distributionService,
-                     SaveIntuneAssignmentGroups, isCloned: false, fromManageAssignments: false, productName: productName);
+                     SaveIntuneAssignmentGroups, isIncludeExcludeVisible: false, displayFinishInsteadOfSave: false, packageName: productName);
                 subscriberIntuneAssignmentsForm.StartPosition = FormStartPosition.CenterScreen;
                 subscriberIntuneAssignmentsForm.ShowDialog();
             }
@@ -1256,10 +1255,10 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 if (sccmCollections.Count == 0)
                     return;
 
-                var productName = _patchViewType == PatchViewType.VendorPatch ? _productVpm.ProductName : _productTemplate.ProductName;
+                var productName = _patchViewType == PatchViewType.Vpm ? _productVpm.ProductName : _productTemplate.ProductName;
 
                 Form subscriberSCCMDeploymentsForm = new SCCMDeploymentsSubscriptionForm(
-                     sccmCollections, patchPublisherSettings, SaveSCCMDeploymentConfigurations, productName: productName);
+                     sccmCollections, patchPublisherSettings, SaveSCCMDeploymentConfigurations, packageName: productName);
                 subscriberSCCMDeploymentsForm.StartPosition = FormStartPosition.CenterScreen;
                 subscriberSCCMDeploymentsForm.ShowDialog();
             }
@@ -1282,11 +1281,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             PatchUnsubscriptionData patchUnsubscriptionData = null;
             switch (_patchViewType)
             {
-                case PatchViewType.VendorPatch:
+                case PatchViewType.Vpm:
                     patchUnsubscriptionData = new PatchUnsubscriptionData(_productVpm.VpmId, _patchViewType);
                     break;
 
-                case PatchViewType.TemplatePatch:
+                case PatchViewType.Template:
                     // Templates are unsubscribed by both id and name, while vendor patches need
                     // only the VpmId.
                     patchUnsubscriptionData = new PatchUnsubscriptionData(_productTemplate.TemplateId, _productTemplate.TemplateName, _patchViewType);
@@ -1305,11 +1304,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
                 switch (_patchViewType)
                 {
-                    case PatchViewType.VendorPatch:
+                    case PatchViewType.Vpm:
                         await (_parent as VendorPatchViewControl).LoadVpmGrid("0");
                         break;
 
-                    case PatchViewType.TemplatePatch:
+                    case PatchViewType.Template:
                         (_parent as TemplatePatchViewControl).LoadViewData(patchPublisherSettings);
                         break;
                 }

@@ -39,7 +39,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         /// </summary>
         internal async Task<SpsInstallerParamControl> CreateSpsInstallerlParameterControl(ProductSps product)
         {
-            var svmResult = await this.GetSpsInstallerParamDetails<SpsInstallParamResult>(PatchViewExtensions.BuildSpsRequestContextByType(PatchInfoRequestType.InstallerParameters, product, SpsPackageType.Install, null, false), this.progress);
+            var svmResult = await this.GetSpsInstallerParamDetails<SpsInstallParamResult>(PatchViewExtensions.BuildSpsRequestContextByType(PatchInfoRequestType.InstallParamInfo, product, SpsPackageType.Install, null, false), this.progress);
             var optionalParameters = new SpsInstallerParamControl(svmResult)
             {
                 Dock = System.Windows.Forms.DockStyle.Fill,
@@ -62,7 +62,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         /// </summary>
         internal async Task<SpsInstallerParamControl> CreateTemplateInstallerlParameterControl(Core.Model.Patch.Template.SpsTemplateInfo product, SpsPatchInfo patchInfo)
         {
-            var svmResult = await this.GetSpsInstallerParamDetails<SpsInstallParamResult>(PatchViewExtensions.BuildTemplateRequestContextByType(PatchInfoRequestType.InstallerParameters, product, patchInfo, SpsPackageType.Template, null, false), this.progress);
+            var svmResult = await this.GetSpsInstallerParamDetails<SpsInstallParamResult>(PatchViewExtensions.BuildTemplateRequestContextByType(PatchInfoRequestType.InstallParamInfo, product, patchInfo, SpsPackageType.Template, null, false), this.progress);
             var optionalParameters = new SpsInstallerParamControl(svmResult)
             {
                 Dock = System.Windows.Forms.DockStyle.Fill,
@@ -79,7 +79,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         }
         internal async Task<string> GetSpsSanitizedScriptByType(IPatchInfoRequestContext requestContext, SpsPackageType packageType, SpsScriptType selected)
         {
-            var svmResult = await this.GetSpsScriptDetails<SpsScriptResult>(requestContext, PatchInfoRequestType.ScriptData, packageType, selected, progress);
+            var svmResult = await this.GetSpsScriptDetails<SpsScriptResult>(requestContext, PatchInfoRequestType.SpsScript, packageType, selected, progress);
 
             // A null result or null Data yields a fixed message for display, not an exception. If
             // Data.Script itself is null, SanitizeScript will still throw.
@@ -351,7 +351,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             {
                 // Only ex.Message is logged, so the stack trace and inner exceptions are not
                 // recorded.
-                Logging.Logging.Logger.Error($"Error creating monitored directory: {ex.Message}");
+                Logging.Logger.Error($"Error creating monitored directory: {ex.Message}");
                 this.progress?.Report(new ProgressData { Message = $"Error: {ex.Message}" });
                 
                 return null;
@@ -378,7 +378,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             }
             catch (Exception ex)
             {
-                Logging.Logging.Logger.Error($"Error updating monitored directory: {ex.Message}");
+                Logging.Logger.Error($"Error updating monitored directory: {ex.Message}");
                 this.progress?.Report(new ProgressData { Message = $"Error: {ex.Message}" });
                 
                 return null;
@@ -405,7 +405,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             }
             catch (Exception ex)
             {
-                Logging.Logging.Logger.Error($"Error getting monitored directory: {ex.Message}");
+                Logging.Logger.Error($"Error getting monitored directory: {ex.Message}");
                 this.progress?.Report(new ProgressData { Message = $"Error: {ex.Message}" });
                 
                 return null;
@@ -432,7 +432,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             }
             catch (Exception ex)
             {
-                Logging.Logging.Logger.Error($"Error deleting monitored directory: {ex.Message}");
+                Logging.Logger.Error($"Error deleting monitored directory: {ex.Message}");
                 this.progress?.Report(new ProgressData { Message = $"Error: {ex.Message}" });
                 
                 return null;
@@ -463,7 +463,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             }
             catch (Exception ex)
             {
-                Logging.Logging.Logger.Error($"Error testing AdminStudio connection: {ex.Message}");
+                Logging.Logger.Error($"Error testing AdminStudio connection: {ex.Message}");
                 this.progress?.Report(new ProgressData { Message = $"Error: {ex.Message}" });
                 return false;
             }

@@ -1,7 +1,6 @@
 using DevExpress.XtraEditors;
 using Welrotec.PatchPublisher.API.Svm;
 using Welrotec.PatchPublisher.Controls.Core;
-using Welrotec.PatchPublisher.Controls.Views;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
 using Welrotec.PatchPublisher.Core.Model.Patch;

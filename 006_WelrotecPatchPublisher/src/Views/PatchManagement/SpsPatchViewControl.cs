@@ -15,7 +15,6 @@ using Welrotec.PatchPublisher.API.Svm;
 using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Model.Patch;
-using Welrotec.PatchPublisher.Core.Model.Svm.Login;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Extensions;
 using Welrotec.PatchPublisher.Logging;
@@ -26,7 +25,7 @@ using Welrotec.PatchPublisher.Core.Model.SPS;
 namespace Welrotec.PatchPublisher.Views.PatchManagement
 {
     public partial class SpsPatchViewControl
-        : BasePatchViewControl, IPatchView, ICustomButtonView
+        : BasePatchViewControl, IPatchView, ICustomButtonView, ViewModels.IView
     {
         #region Definitions
 
@@ -414,13 +413,13 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 switch (menuItemText)
                 {
                     case "Create Update Package":
-                        ShowPatchWizard(SpsPackageType.UpdatePackage);
+                        ShowPatchWizard(SpsPackageType.Install);
                         break;
                     case "Create Uninstall Package":
-                        ShowPatchWizard(SpsPackageType.UninstallPackage);
+                        ShowPatchWizard(SpsPackageType.Uninstall);
                         break;
                     case "Create Custom Package":
-                        ShowPatchWizard(SpsPackageType.CustomPackage);
+                        ShowPatchWizard(SpsPackageType.Custom);
                         break;
                 }
             }

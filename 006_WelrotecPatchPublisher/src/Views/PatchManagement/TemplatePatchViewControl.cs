@@ -7,9 +7,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid;
 using Welrotec.PatchPublisher.Controls.Core;
-using Welrotec.PatchPublisher.DynamicForms;
 using Welrotec.PatchPublisher.Services;
-using Welrotec.PatchPublisher.Views.SpsBuilder;
 using Welrotec.PatchPublisher.API.Svm;
 using DevExpress.XtraEditors;
 using Welrotec.PatchPublisher.API.Distribution;
@@ -18,7 +16,6 @@ using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using System.Drawing;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
-using Welrotec.PatchPublisher.API.Svm.Mapping.Patch;
 using Newtonsoft.Json;
 using DevExpress.XtraEditors.Controls;
 using Welrotec.PatchPublisher.Logging;
@@ -47,7 +44,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
         #region Properties
 
-        public Core.Model.Patch.PatchViewType ViewType => Core.Model.Patch.PatchViewType.TPS;
+        public Core.Model.Patch.PatchViewType ViewType => Core.Model.Patch.PatchViewType.Template;
 
         /// <summary>
         /// Patch View row selected in GridView
@@ -259,7 +256,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 // the context menu was opened on.
                 RowSelected = gridViewPatchTemplate.GetRow(gridViewPatchTemplate.FocusedRowHandle);
 
-                SpsPatchWizardForm patchWizardForm = new SpsPatchWizardForm(this, SpsPackageType.PATCHTEMPLATE, messagePublisher, messageBoxService, svmService, cacheService, patchPublisherToolView, distributionService);
+                SpsPatchWizardForm patchWizardForm = new SpsPatchWizardForm(this, SpsPackageType.Template, messagePublisher, messageBoxService, svmService, cacheService, patchPublisherToolView, distributionService);
                 await patchWizardForm.LoadDefaultData();
                 patchWizardForm.ShowDialog();
             }

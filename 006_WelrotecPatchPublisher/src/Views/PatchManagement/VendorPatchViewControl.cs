@@ -8,7 +8,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Welrotec.PatchPublisher.API.Distribution;
 using Welrotec.PatchPublisher.API.Svm;
-using Welrotec.PatchPublisher.Compare;
 using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
@@ -19,12 +18,8 @@ using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Extensions;
 using Welrotec.PatchPublisher.Infra;
 using Welrotec.PatchPublisher.Logging;
-using Welrotec.PatchPublisher.Payloads;
-using Welrotec.PatchPublisher.Presenter.Patch;
 using Welrotec.PatchPublisher.Services;
-using Welrotec.PatchPublisher.Services.Dialog;
 using Welrotec.PatchPublisher.ViewModels;
-using Welrotec.PatchPublisher.Views.SPS;
 using Microsoft.UpdateServices.Administration;
 using System;
 using System.Collections.Generic;
@@ -34,8 +29,9 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using static Welrotec.PatchPublisher.Core.CommonConstants;
-using static Welrotec.PatchPublisher.Core.ToolConstants;
+
+using PauseData = Welrotec.PatchPublisher.Core.Contexts.Svm.Patch.Vpm.PauseData;
+using ResumeData = Welrotec.PatchPublisher.Core.Contexts.Svm.Patch.Vpm.ResumeData;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement
 {
@@ -170,7 +166,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
         public async Task ShowPatchWizardForm()
         {
-            var patchWizardform = new VpmPatchWizardForm(this, SpsPackageType.Windows, svmService, cacheService, messagePublisher, messageBoxService, patchPublisherToolView, distributionService);
+            var patchWizardform = new VpmPatchWizardForm(this, SpsPackageType.VendorPatch, svmService, cacheService, messagePublisher, messageBoxService, patchPublisherToolView, distributionService);
             patchWizardform.CstId = SvmCheckLoginResult.SettingsData.CstId.ToString();
 
             await patchWizardform.LoadDefaultData();

@@ -26,7 +26,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         private readonly IProgress<ProgressData> progress;
         private PatchUIHelper uiHelper;
         private readonly VendorPatchViewControl parent;
-        public PatchViewType ViewType => PatchViewType.VPM;
+        public PatchViewType ViewType => PatchViewType.Vpm;
         public VpmPatchViewStoreRequestContext LastSavedContext { get; private set; }
 
         /// <summary>

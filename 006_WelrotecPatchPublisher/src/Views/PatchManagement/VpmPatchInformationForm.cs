@@ -24,7 +24,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
     {
         private const int UninstallParamValueStringLimit = 70;
         private const string Download = "Download";
-        public PatchViewType ViewType => PatchViewType.VpmWindows;
+        public PatchViewType ViewType => PatchViewType.Vpm;
         private readonly IMessagePublisher messagePublisher;
         private readonly ISvmService svmService;
         private readonly ISvmApiCacheService cacheService;

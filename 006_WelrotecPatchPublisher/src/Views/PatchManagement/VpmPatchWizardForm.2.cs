@@ -9,14 +9,11 @@ using DevExpress.XtraWizard;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Core.Settings;
-using Welrotec.PatchPublisher.Models.Patch;
 using Welrotec.PatchPublisher.Services;
 using Welrotec.PatchPublisher.ViewModels;
-using Welrotec.PatchPublisher.Common;
-using Welrotec.PatchPublisher.Controls.Core.CheckedComboBoxContol;
-using Welrotec.PatchPublisher.Controls.Core.SearchLookUpEditPlugin;
+using Welrotec.PatchPublisher.Constants;
 using Welrotec.PatchPublisher.Extensions;
-using Welrotec.PatchPublisher.Repository;
+using static Welrotec.PatchPublisher.Constants.PatchPublisherSubscribeConstants;
 using Welrotec.PatchPublisher.Views.DistributionSystems.SCCM;
 using Welrotec.PatchPublisher.Views.PatchManagement.Output;
 using Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls;
@@ -30,16 +27,11 @@ using System.Windows.Forms;
 
 using System.Xml.Linq;
 using static Welrotec.PatchPublisher.Logging.Logging;
-using Welrotec.PatchPublisher.Core.Model.Xml;
 using System.Threading.Tasks;
 using Welrotec.PatchPublisher.Core.Services;
-using Welrotec.PatchPublisher.Core.ViewModels;
 using Component = System.ComponentModel.Component;
 using System.Runtime.InteropServices;
-using Microsoft.GroupPolicy;
 using DevExpress.XtraEditors.Repository;
-using Welrotec.PatchPublisher.Models.Xml;
-using TaskExtensions = Welrotec.PatchPublisher.Extensions.TaskExtensions;
 
 
 #endregion
@@ -135,17 +127,6 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             }
 
             return selectedConfigMgrConnections;
-        }
-
-        /// <summary>
-        /// Callers cannot await this. The method returns at its first incomplete await, and the
-        /// connections field is assigned only when GetVpmConnections completes. Until then the
-        /// field keeps its previous value, which may be null.
-        /// </summary>
-        private async void LoadDistributionConnections()
-        {
-            // Call the SVM API to get connections
-            connections = await SVMApi.GetVpmConnections();
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
-using DevExpress.XtraBars.Alerter;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -15,29 +14,18 @@ using DevExpress.XtraRichEdit.API.Native;
 using DevExpress.XtraWizard;
 using Welrotec.PatchPublisher.Constants;
 using Welrotec.PatchPublisher.Controller;
-using Welrotec.PatchPublisher.Controller.Auth;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
-using Welrotec.PatchPublisher.Core.Enums.Svm;
 using Welrotec.PatchPublisher.Core.Extensions;
-using Welrotec.PatchPublisher.Core.Model.ConfigManager;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Core.Model.SPS;
-using Welrotec.PatchPublisher.EventArgument;
 using Welrotec.PatchPublisher.Extensions;
-using Welrotec.PatchPublisher.Infra.Extensions;
 using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Properties;
-using Welrotec.PatchPublisher.Repositories;
-using Welrotec.PatchPublisher.Repositories.API.Svm;
-using Welrotec.PatchPublisher.ToolProperties;
 using Welrotec.PatchPublisher.Views.DistributionSystems.SCCM;
-using Welrotec.PatchPublisher.Views.DistributionSystems.VPM;
 using Welrotec.PatchPublisher.Views.PatchManagement.DialogViews;
 using Welrotec.PatchPublisher.Views.PatchManagement.Output;
-using Welrotec.PatchPublisher.Views.PatchManagement.Services;
-using Welrotec.PatchPublisher.Views.Shared;
 using Newtonsoft.Json;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement
@@ -70,7 +58,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
             PatchApiWrapper wrapper = new PatchApiWrapper(toolSettings, svmService, cacheService);
             var publishWizardStatus =
-                await wrapper.SavePatchWizardToSvm(new SavePatchWizardRequestContext<VpmPatchWizardData>(PublishType.Vpm, patchWizardData), ReportProgressMessage);
+                await wrapper.SavePatchWizardToSvm(new SavePatchWizardRequestContext<VpmPatchWizardData>(PublishType.Package, patchWizardData), ReportProgressMessage);
 
             // The failure text is formatted with the log file path, and that text later becomes
             // the clickable link.

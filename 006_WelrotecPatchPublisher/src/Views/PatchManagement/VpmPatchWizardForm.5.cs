@@ -3,10 +3,8 @@ using System.Linq;
 using System.Data;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using DevExpress.Export;
 using DevExpress.Utils;
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Views.Grid.Handler;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraWizard;
@@ -14,43 +12,21 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using Welrotec.PatchPublisher.API;
 using Welrotec.PatchPublisher.Core;
-using Welrotec.PatchPublisher.Core.Enum;
 using Welrotec.PatchPublisher.Extensions;
-using Welrotec.PatchPublisher.Helpers;
 using Welrotec.PatchPublisher.Infra;
-using Welrotec.PatchPublisher.Infra.Helpers;
-using Welrotec.PatchPublisher.Infra.Enum;
 using Welrotec.PatchPublisher.Controller;
-using Welrotec.PatchPublisher.Views.ManagePatch;
-using Welrotec.PatchPublisher.Views.BulkConnector;
-using Welrotec.PatchPublisher.Models.UserControls;
 using Welrotec.PatchPublisher.UsageTracker;
-using Welrotec.PatchPublisher.Views.Common;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Controls.Core;
-using Welrotec.PatchPublisher.API.Types;
-using Welrotec.PatchPublisher.API.Data;
 using Infra = Welrotec.PatchPublisher.Infra;
 using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Core.Services;
-using Welrotec.PatchPublisher.Mappings;
-using Welrotec.PatchPublisher.Core.Repository;
 using Autofac;
-using Welrotec.PatchPublisher.Com.SoftwarePackage;
 using System.Runtime.InteropServices;
 using Welrotec.PatchPublisher.Plugin.Core;
-using Welrotec.PatchPublisher.Model.PopupItems;
-using Welrotec.PatchPublisher.Utils;
-using DevExpress.XtraGrid.Views.Layout;
-using Welrotec.PatchPublisher.Com.Svmt2;
 using DevExpress.XtraBars;
-using Welrotec.PatchPublisher.PublishingService;
-using Welrotec.PatchPublisher.Model;
 using System.CodeDom;
-using SWPackage = Welrotec.PatchPublisher.Com.SoftwarePackage;
 using Newtonsoft.Json;
-using Welrotec.PatchPublisher.Controls.Popup;
-using DevExpress.XtraGrid.Selection;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement
 {
@@ -102,7 +78,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 }
 
                 // Retrieves available distribution connections.
-                this.connections = await this.uiHelper.GetSvmDistributionConnections<List<SvmConnection>>(progress: this.progress);
+                this.connections = await this.uiHelper.GetSvmDistributionConnections<List<SvmConnection>>(reportMessage: this.progress);
 
                 Logging.Logging.Logger.Info($"LoadDistributionConnections - Retrieved {this.connections?.Count ?? 0} connections from SVM");
                 

@@ -1,10 +1,7 @@
-using DevExpress.Data.Helpers;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraLayout.DataAnnotation;
-using DevExpress.XtraWizard.ViewInfo;
 using Welrotec.PatchPublisher.API.Distribution;
 using Welrotec.PatchPublisher.API.Svm;
 using Welrotec.PatchPublisher.Controls.Core;
@@ -13,23 +10,17 @@ using Welrotec.PatchPublisher.Core.Contexts;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch.Vpm;
 using Welrotec.PatchPublisher.Core.Extensions;
-using Welrotec.PatchPublisher.Core.Model.General;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.Patch;
-using Welrotec.PatchPublisher.Core.Model.Patch.Spp;
 using Welrotec.PatchPublisher.Core.Model.Patch.Vpm;
-using Welrotec.PatchPublisher.Core.Model.PatchPublisherTool;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Extensions;
-using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune;
 using Welrotec.PatchPublisher.Properties;
 using Welrotec.PatchPublisher.Services;
-using Welrotec.PatchPublisher.Svm;
-using Welrotec.PatchPublisher.UsageTracker.Enums;
 using Welrotec.PatchPublisher.ViewModels;
 using Welrotec.PatchPublisher.Views.DistributionSystems.Intune;
 using Welrotec.PatchPublisher.Views.DistributionSystems.SCCM;
@@ -318,7 +309,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 // unfilled.
                 switch (patchWizardType)
                 {
-                    case SpsPackageType.VPM:
+                    case SpsPackageType.VendorPatch:
                         await LoadPage1();
                         break;
                 }
@@ -342,7 +333,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 // PackageInfo is fetched only when it is still null, so going back to the first
                 // page reuses the details already loaded instead of asking the service again.
                 this.PackageInfo = this.PackageInfo ?? await uiHelper.GetPatchInfoDetails<VpmPackageInfo>(
-                    Product.BuildVpmRequestContextByType(PatchInfoRequestType.QUICKVIEW), progress);
+                    Product.BuildVpmRequestContextByType(PatchInfoRequestType.PackageInfo), progress);
 
                 // A new GUID is assigned only when the package has none, so the package keeps the
                 // same identity however often this page is reloaded.
@@ -396,7 +387,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     silentParams.Enabled = false;
                 }
 
-                var scriptDetails = await uiHelper.GetVpmScriptDetails(Product, PatchInfoRequestType.UPDATETEMPLATE, progress);
+                var scriptDetails = await uiHelper.GetVpmScriptDetails(Product, PatchInfoRequestType.SpsScript, progress);
                 // The update template script is kept on PackageInfo for use by later steps of the
                 // wizard.
                 this.PackageInfo.DefaultJsScriptTemplate = scriptDetails;
@@ -416,7 +407,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 // is built below.
                 Product.IsRelevant = checkEditShowRelevantPath.Checked ? showRelevantChecked : showRelevantUnchecked;
 
-                var result = await uiHelper.LoadFileDefPathGridView(Product.BuildVpmRequestContextByType(PatchInfoRequestType.APPLICABILITYRULES), applicabilityPaths, SpsPackageType.VPM);
+                var result = await uiHelper.LoadFileDefPathGridView(Product.BuildVpmRequestContextByType(PatchInfoRequestType.FileDefPath), applicabilityPaths, SpsPackageType.VendorPatch);
 
                 // With no applicability result, AllowNext stays false, so the user cannot move
                 // past the paths page until a reload succeeds.

@@ -1,6 +1,5 @@
 using Welrotec.PatchPublisher.API.Distribution;
 using Welrotec.PatchPublisher.Controls.Core;
-using Welrotec.PatchPublisher.Core.Domain;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.Patch;

@@ -1,11 +1,7 @@
-using DevExpress.XtraBars.Docking2010.Views.WindowsUI;
 using Welrotec.PatchPublisher.API.Distribution;
-using Welrotec.PatchPublisher.Controller.Controller;
 using Welrotec.PatchPublisher.Controls.Core;
-using Welrotec.PatchPublisher.Core.Domain;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Intune;
-using Welrotec.PatchPublisher.Core.Model.NIMComps;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Logging;

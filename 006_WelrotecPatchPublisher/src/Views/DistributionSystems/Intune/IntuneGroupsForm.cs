@@ -6,7 +6,6 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using Welrotec.PatchPublisher.API.Distribution;
 using Welrotec.PatchPublisher.Controls.Core;
-using Welrotec.PatchPublisher.Controls.Core.GridBindingList;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Settings;

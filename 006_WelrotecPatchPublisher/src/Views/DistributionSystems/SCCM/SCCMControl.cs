@@ -36,7 +36,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
 
         public bool IsControlDirty { get; set; }
 
-        public DistributionSystemType DistributionSystem => DistributionSystemType.SCCM;
+        public DistributionSystemType DistributionSystem => DistributionSystemType.SCCMConnection;
 
         private ConfigManagerDistributionSystem configManagerDistributionSystem;
 
@@ -73,8 +73,8 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
         {
             // With no selection the type defaults to UsernameAndPassword. Otherwise the item text
             // is mapped back to the enum through its description.
-            var distributionAuthType = cbeDistributionAuthType.SelectedItem == null ? (int)AuthenticationTypes.UsernameAndPassword : (int)cbeDistributionAuthType.SelectedItem.ToString().GetEnumValueFromDescription<AuthenticationTypes>();
-            var contentLocationAuthType = cbeContentLocationAuthType.SelectedItem == null ? (int)AuthenticationTypes.UsernameAndPassword : (int)cbeContentLocationAuthType.SelectedItem.ToString().GetEnumValueFromDescription<AuthenticationTypes>();                        
+            var distributionAuthType = cbeDistributionAuthType.SelectedItem == null ? (int)AuthenticationTypes.Server : (int)cbeDistributionAuthType.SelectedItem.ToString().GetEnumValueFromDescription<AuthenticationTypes>();
+            var contentLocationAuthType = cbeContentLocationAuthType.SelectedItem == null ? (int)AuthenticationTypes.Server : (int)cbeContentLocationAuthType.SelectedItem.ToString().GetEnumValueFromDescription<AuthenticationTypes>();                        
 
             configManagerDistributionSystem = new ConfigManagerDistributionSystem(txtEditSCCMConnectionName.Text,
                                                                                          txtEditServerId.Text,
@@ -171,8 +171,8 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
             configManagerDistributionSystem.UseSecureConnection = checkEditUseSSL.Checked;
             configManagerDistributionSystem.UseDistributionCredentials = checkBoxUseSameServer.Checked;
             configManagerDistributionSystem.ContentLocationPath = txtEditContentLocationPath.Text;
-            configManagerDistributionSystem.DistributionAuthType= cbeDistributionAuthType.SelectedItem == null ? (int)AuthenticationTypes.UsernameAndPassword : (int)cbeDistributionAuthType.SelectedItem.ToString().GetEnumValueFromDescription<AuthenticationTypes>();
-            configManagerDistributionSystem.ContentLocationAuthType = cbeContentLocationAuthType.SelectedItem == null ? (int)AuthenticationTypes.UsernameAndPassword : (int)cbeContentLocationAuthType.SelectedItem.ToString().GetEnumValueFromDescription<AuthenticationTypes>();
+            configManagerDistributionSystem.DistributionAuthType= cbeDistributionAuthType.SelectedItem == null ? (int)AuthenticationTypes.Server : (int)cbeDistributionAuthType.SelectedItem.ToString().GetEnumValueFromDescription<AuthenticationTypes>();
+            configManagerDistributionSystem.ContentLocationAuthType = cbeContentLocationAuthType.SelectedItem == null ? (int)AuthenticationTypes.Server : (int)cbeContentLocationAuthType.SelectedItem.ToString().GetEnumValueFromDescription<AuthenticationTypes>();
 
             if (IsNewConnection)
             {
@@ -332,7 +332,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
             {
                 // Unchecking resets the content auth type and empties the content credentials for
                 // fresh entry.
-                cbeContentLocationAuthType.SelectedItem = AuthenticationTypes.UsernameAndPassword;
+                cbeContentLocationAuthType.SelectedItem = AuthenticationTypes.Server;
                 txtEditContentLocationUserName.Text = "";
                 txtEditContentLocationPassword.Text = "";
 
@@ -367,7 +367,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
 
             // Credentials are required only when the auth type is UsernameAndPassword, and both
             // username and password must be non-empty.
-            if (configManagerDistributionSystem.DistributionAuthType == (int)AuthenticationTypes.UsernameAndPassword)
+            if (configManagerDistributionSystem.DistributionAuthType == (int)AuthenticationTypes.Server)
             {
                 if (string.IsNullOrEmpty(configManagerDistributionSystem.DistributionAuthCredentialsValue.Username) || string.IsNullOrEmpty(configManagerDistributionSystem.DistributionAuthCredentialsValue.Password))
                 {
@@ -376,7 +376,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
                 }
             }
 
-            if (configManagerDistributionSystem.ContentLocationAuthType == (int)AuthenticationTypes.UsernameAndPassword)
+            if (configManagerDistributionSystem.ContentLocationAuthType == (int)AuthenticationTypes.Server)
             {
                 if (string.IsNullOrEmpty(configManagerDistributionSystem.ContentAuthCredentialsValue.Username) || string.IsNullOrEmpty(configManagerDistributionSystem.ContentAuthCredentialsValue.Password))
                 {
@@ -553,7 +553,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
             this.cbeDistributionAuthType.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
             this.cbeDistributionAuthType.Properties.Items.AddRange(new object[] {
-            AuthenticationTypes.UsernameAndPassword.ToString()});
+            AuthenticationTypes.Server.ToString()});
             this.cbeDistributionAuthType.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
             this.cbeDistributionAuthType.Properties.SelectedIndexChanged += new System.EventHandler(this.cbeDistributionAuthType_SelectedIndexChanged);
             this.cbeDistributionAuthType.Size = new System.Drawing.Size(400, 22);
@@ -627,7 +627,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
             this.cbeContentLocationAuthType.Properties.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
             this.cbeContentLocationAuthType.Properties.Items.AddRange(new object[] {
-            AuthenticationTypes.UsernameAndPassword.ToString()});
+            AuthenticationTypes.Server.ToString()});
             this.cbeContentLocationAuthType.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
             this.cbeContentLocationAuthType.Properties.SelectedIndexChanged += new System.EventHandler(this.cbeContentLocationAuthType_SelectedIndexChanged);
             this.cbeContentLocationAuthType.Size = new System.Drawing.Size(400, 22);

@@ -240,7 +240,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
                 _currentDeploymentControl = new SCCMDeploymentsUserControl(
                     configMgrConnection,
                     SaveDeploymentConfiguration,
-                    isSubscriptionFlow: true
+                    restrictPurposeToRequired: true
                 )
                 {
                     Dock = DockStyle.Fill

@@ -35,7 +35,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne
 
         public bool IsControlDirty { get; set; }
 
-        public DistributionSystemType DistributionSystem => DistributionSystemType.WorkspaceOne;
+        public DistributionSystemType DistributionSystem => DistributionSystemType.Ws1;
 
         private WorkspaceOneDistributionSystem ws1Settings;
         public string AssignmentGroupIds { get; set; }
@@ -135,7 +135,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne
                 // Index 0 is "Basic" and index 1 is "Certificate" in the combo items, so any index
                 // above 0 is stored as OAuth; the cast below then expects ws1Settings to already
                 // be the cert-based type, which the auth-type change handler ensures.
-                ws1Settings.AuthorizationType = comboBoxEditAuthType.SelectedIndex > 0 ? AuthorizationType.OAuth : AuthorizationType.Basic;
+                ws1Settings.AuthorizationType = comboBoxEditAuthType.SelectedIndex > 0 ? AuthorizationType.Cert : AuthorizationType.Basic;
                 ws1Settings.ConnectionName = textEditConnectionName.Text;
                 ws1Settings.TenantId = textEditTenantId.Text;
                 ws1Settings.OrganizationGroup = textEditOrgGroup.Text;
@@ -437,7 +437,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne
                 ws1Settings = ws1Settings ??
                               CreateDistributionSystemData() as WorkspaceOneDistributionSystem;
                 var assignmentGroups = await GetAssignmentGroups();
-                var smartGroupForm = new Ws1SmartGroupForm(ws1Settings);
+                var smartGroupForm = new WorkspaceOneGroupsForm(ws1Settings, messageBoxService);
                 smartGroupForm.LoadAssignmentGroupForm(GetProcessedSmartGroups(assignmentGroups), LoadSmartGroups);
                 smartGroupForm.ShowDialog();
             }

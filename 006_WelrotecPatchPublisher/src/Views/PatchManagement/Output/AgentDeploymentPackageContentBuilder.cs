@@ -1,4 +1,3 @@
-using Welrotec.PatchPublisher.API.Model.SVM;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.SPS;
 using Welrotec.PatchPublisher.Extensions;
@@ -11,26 +10,14 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraWizard;
 using Welrotec.PatchPublisher.Constants;
-using Welrotec.PatchPublisher.Controls.Core.Sps;
 using Welrotec.PatchPublisher.Core.Extensions;
 using Welrotec.PatchPublisher.Views.DistributionSystems.Intune;
 using Welrotec.PatchPublisher.Views.DistributionSystems.SCCM;
 using Welrotec.PatchPublisher.Services;
 using Welrotec.PatchPublisher.Plugin.Core;
-using Welrotec.PatchPublisher.Core.Plugins;
 using Welrotec.PatchPublisher.Core;
-using Welrotec.PatchPublisher.Core.Model.UsageTracker;
 using Welrotec.PatchPublisher.Logging;
-using Welrotec.PatchPublisher.Controls.Avm;
-using Welrotec.PatchPublisher.Controls.Avm.SoftwarePackage;
-using Welrotec.PatchPublisher.Core.Model.SecunetiaIntegration;
-using Welrotec.PatchPublisher.Dialogs;
-using Welrotec.PatchPublisher.Managers;
-using GlobalSettings;
 using System.Collections.Generic;
-using Welrotec.PatchPublisher.Core.Svm.Message;
-using Welrotec.PatchPublisher.Core.SvmHub.Model;
-using Welrotec.PatchPublisher.Core.Svm.SvmHub;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
 {
@@ -138,7 +125,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
                 // that matches no member falls back to JavaScript.
                 packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "source",
                     option.ToString()
-                        .GetEnumFromDescription<SpsScriptType>(SpsScriptType.JavaScript)
+                        .GetEnumFromDescription<SpsScriptType>(SpsScriptType.js)
                         .ToString());
                 // The search is recursive, so the editor is found even when it is nested inside
                 // containers on the page.

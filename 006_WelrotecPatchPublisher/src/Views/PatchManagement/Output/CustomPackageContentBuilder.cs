@@ -1,7 +1,6 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid;
-using DevExpress.XtraGrid.Views.BandedGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraWizard;
 using Welrotec.PatchPublisher.Constants;
@@ -49,7 +48,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
             // Package publishing uses package data and every other publish type uses template
             // data. BuildForPage5 casts to the template type for templates, and that cast relies
             // on this choice.
-            if (publishType == PublishType.SPSPackage)
+            if (publishType == PublishType.Package)
             {
                 spsPatchWizardData = new SpsPatchWizardPackageData();
             }
@@ -264,7 +263,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
 
             switch (publishType)
             {
-                case PublishType.SPSPackage:
+                case PublishType.Package:
                     var checkedComboBoxConnections = controls.Find("checkedComboBoxConnections", true);
                     if (checkedComboBoxConnections.Length > 0)
                     {
@@ -303,7 +302,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
 
             switch (publishType)
             {
-                case PublishType.SPSPackage:
+                case PublishType.Package:
                     if (controls.Controls[0] is DistributionSystems.Intune.IntuneAssignmentsUserControl intuneControl)
                     {
                         spsPatchWizardData.AssignmentConnections = PackageConfigurationsHelper.GetIntuneAssignmentsDetails(intuneControl);

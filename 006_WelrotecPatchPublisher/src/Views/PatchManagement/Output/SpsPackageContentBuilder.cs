@@ -52,7 +52,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
             // casts to SpsPatchWizardTemplateData for templates and BuildForPage6 tests for
             // SpsPatchWizardPackageData for files, so this choice must stay in step with those
             // branches.
-            spsPatchWizardData = publishType == PublishType.File ? (IPatchWizardData)new SpsPatchWizardPackageData() : new SpsPatchWizardTemplateData();
+            spsPatchWizardData = publishType == PublishType.Package ? (IPatchWizardData)new SpsPatchWizardPackageData() : new SpsPatchWizardTemplateData();
             packageContent     = new XmlDocument();
             // Every build step appends children to this single root element, so each element's
             // position in the final XML follows the order in which the BuildFor methods are
@@ -84,7 +84,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "productName", packageInfo.PatchInfo.ProductName ?? string.Empty);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "vendor", packageInfo.PatchInfo.VendorName);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "patchedVersion", string.IsNullOrEmpty(packageInfo.PatchInfo.SecureVersion) ? packageInfo.PatchInfo.Version : packageInfo.PatchInfo.SecureVersion);
-            if (packageType != SpsPackageType.Agent)
+            if (packageType != SpsPackageType.AgentDeployment)
             {
                 packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "packageType", packageType.GetEnumDescription());
                 // The cast assumes any non-agent package comes with a ProductSps; another Product
@@ -112,7 +112,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
 
             // Only File and Agent packages carry installer options; every other type stops after
             // the common page-1 fields.
-            if (packageType.NotIn(SpsPackageType.File, SpsPackageType.Agent))
+            if (packageType.NotIn(SpsPackageType.File, SpsPackageType.AgentDeployment))
             {
                 return this;
             }
@@ -148,6 +148,27 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
                         packageContent.CreateParameterGroupElementForCheckedListBoxControl(optionalParameters, checkedListBoxControl);
                         break;
                 }
+            }
+            return this;
+        }
+
+        /// <summary>
+        /// Page 2 (package contents): the script's language and text as the editor holds them,
+        /// and the files the package is built from.
+        /// </summary>
+        public IPackageContentBuilder BuildForPage2(WizardPage wizardPage2)
+        {
+            var controls = wizardPage2.Controls;
+            var source = controls.Find("source", true).FirstOrDefault() is ComboBoxEdit sourceCombo ? sourceCombo.SelectedItem : null;
+            packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "source",
+                source != null ? source.ToString().GetEnumFromDescription<SpsScriptType>().ToString() : SpsScriptType.js.ToString());
+            var editor = controls.Find("SpsScriptEditorControl", true).FirstOrDefault() as SpsScriptEditorControl;
+            packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "execute", editor != null ? editor.GetCurrentScript() : packageInfo.DefaultJsScriptTemplate);
+            if (controls.Find("packageFiles", true).FirstOrDefault() is GridControl packageFiles)
+            {
+                var packageFilesElement = packageContent.CreateElement("packageFiles");
+                packageContent.DocumentElement.AppendChild(packageFilesElement);
+                packageContent.CreateElementForPackagePathsGridControlByKey(packageFilesElement, packageFiles, "packageFile", "Path");
             }
             return this;
         }
@@ -216,7 +237,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
             var controls = wizardPage5.Controls;
             switch (publishType)
             {
-                case PublishType.File:
+                case PublishType.Package:
                     var checkedComboBoxConnectionsArrays = controls.Find("checkedComboBoxConnections", true);
                     if (checkedComboBoxConnectionsArrays.Length != 0)
                     {
@@ -252,7 +273,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
                 var control = wizardPage5.Controls[0];
                 switch (publishType)
                 {
-                    case PublishType.File:
+                    case PublishType.Package:
                     {
                         if (control.Controls.Count > 0)
                         {

@@ -3,6 +3,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraLayout;
 using Welrotec.PatchPublisher.Constants;
+using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.Patch.Template;
@@ -259,9 +260,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                     {
                         PackageInfo.PatchInfo.IsRelevant = showRelevantUnchecked;
                     }
-                    return PatchViewExtensions.BuildTemplateRequestContextByType(PatchInfoRequestType.Create, TemplateInfo, PackageInfo.PatchInfo, SpsPackageType.AdHocPatching);
+                    return PatchViewExtensions.BuildTemplateRequestContextByType(PatchInfoRequestType.FileDefPath, TemplateInfo, PackageInfo.PatchInfo, SpsPackageType.AdHocPatching);
                 default:
-                    return PatchViewExtensions.BuildSpsRequestContextByType(PatchInfoRequestType.Create, data as ProductSps, SpsPackageType.Patch);
+                    return PatchViewExtensions.BuildSpsRequestContextByType(PatchInfoRequestType.FileDefPath, data as ProductSps, SpsPackageType.Install);
             }
         }
 

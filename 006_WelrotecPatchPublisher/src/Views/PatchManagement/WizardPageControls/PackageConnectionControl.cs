@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using DevExpress.Utils.Layout;
 
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraRichEdit;
 using DevExpress.XtraRichEdit.API.Native;
@@ -24,10 +23,7 @@ using Welrotec.PatchPublisher.Logging;
 using Welrotec.PatchPublisher.Services;
 using Welrotec.PatchPublisher.Views.DistributionSystems.Intune;
 using Welrotec.PatchPublisher.Controller;
-using Welrotec.PatchPublisher.Views.Controller;
 using System.Threading.Tasks;
-using Welrotec.PatchPublisher.Controls.Controller;
-using Welrotec.PatchPublisher.Distribution;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraLayout;
 

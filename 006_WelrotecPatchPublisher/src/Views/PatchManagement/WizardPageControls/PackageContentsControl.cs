@@ -19,11 +19,10 @@ using DevExpress.XtraLayout;
 using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraWizard;
 using Welrotec.PatchPublisher.Constants;
+using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Contexts.Svm.Patch;
-using Welrotec.PatchPublisher.Core.Definitions.Svm.PatchDefinitions;
 using Welrotec.PatchPublisher.Core.Exceptions;
-using Welrotec.PatchPublisher.Core.Model.Admin;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.Patch.Template;
 using Welrotec.PatchPublisher.Core.Model.SPS;
@@ -31,16 +30,15 @@ using Welrotec.PatchPublisher.Core.Model.Svm;
 using Welrotec.PatchPublisher.Core.Settings;
 using Welrotec.PatchPublisher.Extensions;
 using Welrotec.PatchPublisher.Plugin.Core;
-using Welrotec.PatchPublisher.Plugin.Core.Model;
 using Welrotec.PatchPublisher.Services;
-using Welrotec.PatchPublisher.Utilities;
 using Welrotec.PatchPublisher.ViewModels;
 using Welrotec.PatchPublisher.Views.PatchManagement.DialogViews;
-using PluginCore;
 using System.IO;
 using System.Diagnostics;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Properties;
+
+using SpsScript = Welrotec.PatchPublisher.Core.Model.SPS.SpsScript;
 
 namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
 {
@@ -237,13 +235,13 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
             {
                 switch (selectedScriptType)
                 {
-                    case SpsScriptType.JS:
+                    case SpsScriptType.js:
                         SetScriptValues(ref script, selectedScriptType, PackageType);
                         break;
-                    case SpsScriptType.PowerShell:
+                    case SpsScriptType.ps1:
                         SetPs1ScriptValues(ref script, selectedScriptType, PackageType);
                         break;
-                    case SpsScriptType.VBS:
+                    case SpsScriptType.vbs:
                         SetVbsScriptValues(ref script, selectedScriptType, PackageType);
                         break;
                 }
@@ -274,7 +272,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
             {
                 case SpsPackageType.Template:
                     return PatchViewExtensions.BuildTemplateRequestContextByType(
-                        PatchInfoRequestType.Sanitized,
+                        PatchInfoRequestType.SpsScript,
                         TemplateInfo,
                         PackageInfo.PatchInfo,
                         PackageType,
@@ -282,7 +280,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                         checkEditLangAwarInstallation.Checked);
                 default:
                     return PatchViewExtensions.BuildSpsRequestContextByType(
-                        PatchInfoRequestType.Sanitized,
+                        PatchInfoRequestType.SpsScript,
                         product as ProductSps,
                         PackageType,
                         (source.SelectedItem).ToString().GetEnumValueFromDescription<SpsScriptType>(),
@@ -300,10 +298,10 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
 
             switch (packageType)
             {
-                case SpsPackageType.Agent:
+                case SpsPackageType.AgentDeployment:
                     scriptText = scriptText.Replace(PatchWizardScriptConstants.JsSilentParamsText, string.Format(PatchWizardScriptConstants.JsSilentParamsTextReplace, PatchWizardAgentDeploymentConstants.ADSilentParamText));
                     return;
-                case SpsPackageType.Normal:
+                case SpsPackageType.Install:
                 case SpsPackageType.Template:
                     scriptText = scriptText.Replace(PatchWizardScriptConstants.JsSilentParamsText, string.Format(PatchWizardScriptConstants.JsSilentParamsTextReplace, PackageInfo.PatchInfo.SilentInstallParameters));
                     // First() throws if the previous page has no "optionalParameters" control. A
@@ -415,10 +413,10 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
 
             switch (packageType)
             {
-                case SpsPackageType.Agent:
+                case SpsPackageType.AgentDeployment:
                     scriptText = scriptText.Replace(PatchWizardScriptConstants.Ps1SilentParamsText, string.Format(PatchWizardScriptConstants.Ps1SilentParamsTextReplace, PatchWizardAgentDeploymentConstants.ADSilentParamText));
                     return;
-                case SpsPackageType.Normal:
+                case SpsPackageType.Install:
                 case SpsPackageType.Template:
                     scriptText = scriptText.Replace(PatchWizardScriptConstants.Ps1SilentParamsText, string.Format(PatchWizardScriptConstants.Ps1SilentParamsTextReplace, PackageInfo.PatchInfo.SilentInstallParameters));
                     var selectedCommand = controls.Find("optionalParameters", true).First() as SpsInstallerParamControl;
@@ -511,10 +509,10 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
 
             switch (packageType)
             {
-                case SpsPackageType.Agent:
+                case SpsPackageType.AgentDeployment:
                     scriptText = scriptText.Replace(PatchWizardScriptConstants.VbsSilentParamsText, string.Format(PatchWizardScriptConstants.VbsSilentParamsTextReplace, PatchWizardAgentDeploymentConstants.ADSilentParamText));
                     return;
-                case SpsPackageType.Normal:
+                case SpsPackageType.Install:
                 case SpsPackageType.Template:
                     scriptText = scriptText.Replace(PatchWizardScriptConstants.VbsSilentParamsText, string.Format(PatchWizardScriptConstants.VbsSilentParamsTextReplace, PackageInfo.PatchInfo.SilentInstallParameters));
                     var selectedCommand = controls.Find("optionalParameters", true).First() as SpsInstallerParamControl;
@@ -605,7 +603,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
         {
             switch (PackageType)
             {
-                case SpsPackageType.Agent:
+                case SpsPackageType.AgentDeployment:
                     // The Agent package always downloads a single fixed file from the configured
                     // server.
                     return new List<FilePathToInclude> { new FilePathToInclude(toolSettings.SvmServer.AbsoluteUri + PatchWizardAgentDeploymentConstants.ADPackageFilePath, WebFile) };
@@ -661,7 +659,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
         {
             switch (((source.SelectedItem).ToString()).GetEnumValueFromDescription<SpsScriptType>())
             {
-                case SpsScriptType.JS:
+                case SpsScriptType.js:
                     {
                         if (IsMultilingual)
                         {
@@ -673,7 +671,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                         }
                     }
                     break;
-                case SpsScriptType.PowerShell:
+                case SpsScriptType.ps1:
                     {
                         if (IsMultilingual)
                         {
@@ -685,7 +683,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                         }
                     }
                     break;
-                case SpsScriptType.VBS:
+                case SpsScriptType.vbs:
                     {
                         if (IsMultilingual)
                         {
@@ -707,7 +705,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
         {
             switch (((source.SelectedItem).ToString()).GetEnumValueFromDescription<SpsScriptType>())
             {
-                case SpsScriptType.JS:
+                case SpsScriptType.js:
                     {
                         if (!_isMultiLingual)
                         {
@@ -724,7 +722,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                         }
                         return string.Empty;
                     }
-                case SpsScriptType.PowerShell:
+                case SpsScriptType.ps1:
                     {
                         if (!_isMultiLingual)
                         {
@@ -741,7 +739,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                         }
                         return string.Empty;
                     }
-                case SpsScriptType.VBS:
+                case SpsScriptType.vbs:
                     {
                         if (!_isMultiLingual)
                         {
@@ -937,7 +935,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                 script = new SpsScript
                 {
                     Script = editorScriptText,
-                    Type = SpsScriptType.VBS
+                    Type = SpsScriptType.vbs
                 };
             }
             else
@@ -946,7 +944,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                 script = new SpsScript
                 {
                     Script = editorScriptText,
-                    Type = SpsScriptType.PowerShell
+                    Type = SpsScriptType.ps1
                 };
             }
             else
@@ -954,7 +952,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                 script = new SpsScript
                 {
                     Script = editorScriptText,
-                    Type = SpsScriptType.JS
+                    Type = SpsScriptType.js
                 };
             }
             // The login data is fetched again on every click, before any row is processed.
@@ -968,7 +966,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                 for (int row = 0; row < view.DataRowCount; row++)
                 {
                     var rowSelected = view.GetRow(row) as FilePathToInclude;
-                    if (PackageType == SpsPackageType.Agent)
+                    if (PackageType == SpsPackageType.AgentDeployment)
                     {
                         if (rowSelected != null)
                         {
@@ -988,7 +986,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                                     script = new SpsScript
                                     {
                                         Script = editorScriptText,
-                                        Type = SpsScriptType.VBS
+                                        Type = SpsScriptType.vbs
                                     };
                                 }
                                 else
@@ -997,7 +995,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                                     script = new SpsScript
                                     {
                                         Script = editorScriptText,
-                                        Type = SpsScriptType.PowerShell
+                                        Type = SpsScriptType.ps1
                                     };
                                 }
                                 else
@@ -1005,7 +1003,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                                     script = new SpsScript
                                     {
                                         Script = editorScriptText,
-                                        Type = SpsScriptType.JS
+                                        Type = SpsScriptType.js
                                     };
                                 }
                                 filename = Csiafilename;
@@ -1111,7 +1109,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                         {
                             additionalFiles.Add(CopyLocalFile(Package.PackageLocalPath, new PackageCacheOptions(category,
                                                                                                 filename,
-                                                                                                CacheConflict.Ignore,
+                                                                                                CacheConflict.Allow,
                                                                                                 3,
                                                                                                 0.5,
                                                                                                 (string)null)));
@@ -1185,7 +1183,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                     {
                         options = new PackageCacheOptions(category,
                                                                  filename,
-                                                                 CacheConflict.Ignore,
+                                                                 CacheConflict.Allow,
                                                                  3,
                                                                  0.5,
                                                                  (string)null);

@@ -5,7 +5,6 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
     using System.Windows.Forms;
     using DevExpress.Utils.Layout;
     using DevExpress.XtraEditors;
-    using DevExpress.XtraEditors.DXErrorProvider;
     using DevExpress.XtraLayout;
     using Welrotec.PatchPublisher.API.Distribution;
     using Welrotec.PatchPublisher.Controls.Core;
@@ -119,7 +118,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                     if (intuneConnections.Count > 0)
                     {
                         // Load Intune assignment UI
-                        List<ActionType> availableActions = new List<ActionType> { ActionType.Available, ActionType.RequiredInstall, ActionType.RequiredUninstall };
+                        List<ActionType> availableActions = new List<ActionType> { ActionType.Available, ActionType.Required, ActionType.Uninstall };
                         // SaveIntuneAssignmentGroups is handed over as a callback, so the child
                         // control can push assignment groups back through this page.
                         this.intuneAssignmentsUserControl = new IntuneAssignmentsUserControl(this.packageConnectionControl.GetCheckedComboBoxConnectionsValues(), availableActions, this.messagePublisher, this.messageboxService, this.patchPublisherSettings, this.distributionService, this.SaveIntuneAssignmentGroups);

@@ -1,9 +1,8 @@
 using DevExpress.XtraEditors;
 using Welrotec.PatchPublisher.Constants;
+using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core;
-using Welrotec.PatchPublisher.Core.Logging;
 using Welrotec.PatchPublisher.Core.Model;
-using Welrotec.PatchPublisher.Core.Model.OnlineApi.Responses;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.Patch.Template;
 using Welrotec.PatchPublisher.Core.Model.SPS;

@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Autofac;
+using Autofac.Core;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraSplashScreen;
+using PatchPublisher.Tests.Desktop;
+using Welrotec.PatchPublisher;
+using Welrotec.PatchPublisher.Commands;
+using Welrotec.PatchPublisher.Controls.Core;
+using Welrotec.PatchPublisher.Core.Settings;
+using Welrotec.PatchPublisher.Stubs.Hosts;
+using Program = Welrotec.PatchPublisher.Program;
+using Welrotec.PatchPublisher.Views.PatchManagement;
+using Xunit;
+using ICommand = Welrotec.PatchPublisher.Controls.Core.Commands.ICommand;
+
+namespace PatchPublisher.Tests.DesktopCommands
+{
+    /// <summary>
+    /// The main window's ribbon commands, each run through CommandInvoker as the program joins
+    /// it (the container of Program.BuildContainer, the item's Tag as the key, its Name as the
+    /// source), on a Windows Forms thread as a click runs them.
+    /// </summary>
+    [Collection("SettingsFile")]
+    public class RibbonCommandTests
+    {
+        private const string AdminUid = "5d41402abc4b2a76b9719d911017c592";
+
+        [Fact]
+        public void EveryRibbonKeyNamesACommandOfItsOwnClass()
+        {
+            using (var container = Program.BuildContainer())
+            {
+                // Not NoneCommand, which CommandInvoker runs for a key that names nothing.
+                foreach (var name in new[] { "RestartServiceCommand", "SvmForceCheckInCommand", "AgentDeployCommand", "CustomPackageCommand", "SuggestSoftwareCommand", "WsusManagementCommand", "SaveAsModificationCommand" })
+                {
+                    Assert.True(container.ComponentRegistry.TryGetRegistration(new KeyedService(name, typeof(ICommand)), out var registration), name);
+                    Assert.Equal(name, registration.Activator.LimitType.Name);
+                }
+            }
+        }
+
+        [DisplayFact]
+        public void RestartServiceAndForceCheckInStopAtTheServiceControlManager() => WithProgram(null, async (container, tool, output) =>
+        {
+            var invoker = container.Resolve<ICommandInvoker>();
+            await invoker.InvokeAsync("RestartServiceCommand", "barBtnItemRestartService");
+            await Settle();
+            // Mono has no service control manager: ServiceController.GetServices throws, the task
+            // answers false and the handler shows the cause.
+            Assert.Equal(new[] { "Restarting Daemon service.", "Service restart is in-progress.", "ERROR: The method or operation is not implemented." }, Lines(output));
+            Assert.True(Button(tool, "barBtnItemSave").Enabled);
+            Assert.False(Button(tool, "barBtnItemCustomPackage").Enabled);
+
+            await invoker.InvokeAsync("SvmForceCheckInCommand", "barButtonCheckIn");
+            await Settle();
+            Assert.Equal(new[] { "Force check-in started.", "Finished force check-in.", "ERROR: The method or operation is not implemented." }, Lines(output));
+        });
+
+        [DisplayFact]
+        public void AgentDeploymentAndCustomPackageOpenTheSpsWizardForANewPackage() => WithProgram(true, async (container, tool, output) =>
+        {
+            var invoker = container.Resolve<ICommandInvoker>();
+            var shown = await WhileClosingDialogs(() => invoker.InvokeAsync("AgentDeployCommand", "barBtnItemAgentDeployment"));
+            var agent = Assert.Single(shown);
+            Assert.Equal("Create Agent Package Wizard", agent.Title);
+            // The wizard has the SVM login result (the agent version the paths page shows).
+            Assert.Equal("7.6.0.15", Assert.IsType<SpsPatchWizardForm>(agent.Form).SvmCheckLoginResult.CsiaVersion);
+            Assert.Equal("SVM Agent", agent.PackageName);
+
+            shown = await WhileClosingDialogs(() => invoker.InvokeAsync("CustomPackageCommand", "barBtnItemCustomPackage"));
+            var custom = Assert.Single(shown);
+            Assert.IsType<SpsPatchWizardForm>(custom.Form);
+            Assert.Equal("Create Custom Package Wizard", custom.Title);
+            Assert.Equal("", custom.PackageName);
+        });
+
+        [DisplayFact]
+        public void WithoutAnSvmSessionNoWizardOpens() => WithProgram(false, async (container, tool, output) =>
+        {
+            var shown = await WhileClosingDialogs(() => container.Resolve<ICommandInvoker>().InvokeAsync("AgentDeployCommand", "barBtnItemAgentDeployment"));
+            // Only the session-expired message box.
+            Assert.Equal("Error", Assert.Single(shown).Title);
+        });
+
+        [DisplayFact]
+        public void SuggestSoftwareWsusManagementAndModificationPackageHaveNoJob() => WithProgram(null, async (container, tool, output) =>
+        {
+            var invoker = container.Resolve<ICommandInvoker>();
+            var shown = await WhileClosingDialogs(async () =>
+            {
+                await invoker.InvokeAsync("SuggestSoftwareCommand", "barBtnItemSuggestSoftware");
+                await invoker.InvokeAsync("WsusManagementCommand", "barBtnItemWsusManagement");
+                await invoker.InvokeAsync("SaveAsModificationCommand", "barBtnItemSaveAsModification");
+            });
+            await Settle();
+            Assert.Empty(shown);
+            Assert.Empty(Lines(output));
+        });
+
+        [DisplayFact]
+        public void HelpAndFeedbackOpenTheirLinks() => WithProgram(null, async (container, tool, output) =>
+        {
+            // A stand-in for the desktop's link opener, first on PATH, records what it is asked to open.
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "opener-" + Guid.NewGuid().ToString("N"))).FullName;
+            var opened = Path.Combine(folder, "opened.txt");
+            File.WriteAllText(Path.Combine(folder, "xdg-open"), "#!/bin/sh\necho \"$@\" >> '" + opened + "'\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + Path.Combine(folder, "xdg-open") + "\"").WaitForExit();
+            var path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + Path.PathSeparator + path);
+            try
+            {
+                Button(tool, "barButtonItemHelp").PerformClick();
+                Button(tool, "barButtonFeedback").PerformClick();
+                for (int i = 0; i < 100 && (!File.Exists(opened) || File.ReadAllLines(opened).Length < 2); i++)
+                    await Task.Delay(50);
+                var links = File.ReadAllLines(opened);
+                Assert.Equal(2, links.Length);
+                Assert.EndsWith("/Content/helplibrary/SVM_Patch_Publisher.htm", links[0]);
+                Assert.Equal("https://ideas.vendor.example/ideas?project=SVM", links[1]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(folder, true);
+            }
+        });
+
+        /// <summary>
+        /// Runs the body with the program's container and main window on a Windows Forms thread;
+        /// signedIn true: the stand-in SVM host runs and the tool's settings hold its address and
+        /// the seed administrator's token; false: an SVM server that does not answer.
+        /// </summary>
+        private static void WithProgram(bool? signedIn, Func<IContainer, PatchPublisherTool, OutputControl, Task> body)
+        {
+            Exception error = null;
+            var thread = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                var hosts = signedIn == true ? HostServer.Start(new HostOptions { SvmPort = 0, AdminStudioPort = -1, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = -1 }) : null;
+                try
+                {
+                    using (var container = Program.BuildContainer())
+                    {
+                        var tool = container.Resolve<PatchPublisherTool>();
+                        SplashScreenManager.CloseForm();
+                        try
+                        {
+                            if (signedIn != null)
+                                tool.UpdateToolSettings(new PatchPublisherSettings { SvmServer = hosts?.SvmUri ?? new Uri("http://127.0.0.1:9/"), SvmToken = AdminUid, MachineGuid = "" });
+                            var output = container.Resolve<OutputControl>();
+                            output.ClearTasksWindow();
+                            var task = body(container, tool, output);
+                            while (!task.IsCompleted)
+                            {
+                                Application.DoEvents();
+                                Thread.Sleep(10);
+                            }
+                            task.GetAwaiter().GetResult();
+                        }
+                        finally
+                        {
+                            tool.Dispose();
+                        }
+                    }
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                finally
+                {
+                    hosts?.Dispose();
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (error != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>
+        /// Runs the action and closes each window it opens (the main window aside) once it shows;
+        /// returns those windows with their title and package name as they showed.
+        /// </summary>
+        private static async Task<List<(Form Form, string Title, string PackageName)>> WhileClosingDialogs(Func<Task> action)
+        {
+            var shown = new List<(Form Form, string Title, string PackageName)>();
+            var before = Application.OpenForms.Cast<Form>().ToList();
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var form in Application.OpenForms.Cast<Form>().Except(before).Where(f => f.Visible && !shown.Any(x => x.Form == f)).ToList())
+                    {
+                        shown.Add((form, form.Text, Descendants(form).OfType<TextEdit>().FirstOrDefault(t => t.Name == "packageName")?.Text));
+                        form.Close();
+                    }
+                };
+                timer.Start();
+                await action();
+            }
+            return shown;
+        }
+
+        private static string[] Lines(OutputControl output)
+            => output.OutputText.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+
+        private static BarButtonItem Button(PatchPublisherTool tool, string name)
+            => (BarButtonItem)typeof(PatchPublisherTool).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);
+
+        /// <summary>Lets what the commands posted to this thread (their progress lines) run first.</summary>
+        private static async Task Settle()
+        {
+            for (int i = 0; i < 3; i++)
+                await Task.Yield();
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+            => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+    }
+}

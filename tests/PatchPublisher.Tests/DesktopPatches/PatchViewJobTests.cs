@@ -1,0 +1,191 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraCharts;
+using DevExpress.XtraEditors;
+using Newtonsoft.Json.Linq;
+using PatchPublisher.Tests.Desktop;
+using Welrotec.PatchPublisher.Core.Model.Patch;
+using Welrotec.PatchPublisher.Views.PatchManagement;
+using Xunit;
+
+namespace PatchPublisher.Tests.DesktopPatches
+{
+    /// <summary>Each "Manage Patches" view's job, run through the view against the SVM stand-in.</summary>
+    public class PatchViewJobTests : PatchViewTestBase
+    {
+        private static void Menu(object view, string caption) =>
+            Call(view, "OnContextMenuItem_Click", new DXMenuCheckItem(caption, false, null, null), EventArgs.Empty);
+
+        private string SubscriptionStatus(string key, string id) =>
+            Server("subscriptions").OfType<JObject>().First(s => (string)s[key] == id)["status"].ToString();
+
+        [DisplayFact]
+        public void SpsGridListsProductsAndFollowsTheSmartGroup()
+        {
+            var view = Show("SpsPatchViewControl");
+            var grid = Field(view, "gridControlPatches");
+            Until(() => Rows(grid) >= 2, "the SPS rows");
+            var all = Rows(grid);
+            var groups = (ComboBoxEdit)Field(view, "comboBoxEditSmartGroups");
+            groups.SelectedIndex = groups.Properties.Items.Cast<object>().ToList().FindIndex(g => g.ToString() == "Contoso Products");
+            Until(() => Rows(grid) < all, "the smart group's rows");
+            var rows = ((System.Collections.IEnumerable)grid.GetType().GetProperty("DataSource").GetValue(grid)).Cast<ProductSps>().ToList();
+            Assert.NotEmpty(rows);
+            Assert.All(rows, r => Assert.Contains("Contoso", r.VendorName));
+        }
+
+        [DisplayFact]
+        public void TemplatesPauseResumeAndDelete()
+        {
+            var view = (TemplatePatchViewControl)Show("TemplatePatchViewControl");
+            var grid = Field(view, "gridControlPatchTemplate");
+            Until(() => Rows(grid) == 2, "the two templates");
+            var gridView = (DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewPatchTemplate");
+            view.RowSelected = Enumerable.Range(0, 2).Select(gridView.GetRow).OfType<ProductTemplate>().First(t => t.TemplateId == "7001");
+
+            Menu(view, "Pause Subscription");
+            Until(() => Messages.Has("Paused subscription"), "the pause");
+            Assert.Equal("2", SubscriptionStatus("template_id", "7001"));
+            Menu(view, "Resume Subscription");
+            Until(() => Messages.Has("Resumed subscription"), "the resume");
+            Assert.Equal("1", SubscriptionStatus("template_id", "7001"));
+
+            // Delete the focused template through the delete dialog.
+            Until(() => Rows(grid) == 2, "the reload");
+            gridView.FocusedRowHandle = Enumerable.Range(0, 2).First(i => ((ProductTemplate)gridView.GetRow(i)).TemplateId == "7002");
+            WhenShown<PatchDeploymentDeleteForm>(f => ((SimpleButton)f.Controls["simpleButtonDelete"]).PerformClick());
+            Menu(view, "Delete Template");
+            Until(() => Rows(grid) == 1, "the template's removal");
+            Assert.DoesNotContain(Server("templates"), t => (string)t["template_id"] == "7002");
+        }
+
+        [DisplayFact]
+        public void AgentDeploymentDrawsTheAgentPies()
+        {
+            var view = Show("AgentDeploymentViewControl");
+            var installs = (ChartControl)Field(view, "chartInstallationStats");
+            var versions = (ChartControl)Field(view, "chartVersionStats");
+            Until(() => installs.Series.Count > 0 && versions.Series.Count > 0, "the charts");
+            var points = installs.Series[0].Points.Cast<SeriesPoint>().ToList();
+            Assert.True(points.Count >= 2);
+            Assert.Equal(Server("hosts").Count, (int)points.Sum(p => p.Values[0]));
+        }
+
+        [DisplayFact]
+        public void VendorPatchesListAndPauseAndResumeASubscription()
+        {
+            var view = (VendorPatchViewControl)Show("VendorPatchViewControl");
+            var grid = Field(view, "gridControlVendorPatches");
+            Until(() => Rows(grid) >= 1, "the VPM rows");
+            var gridView = (DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewVpm");
+            gridView.FocusedRowHandle = Enumerable.Range(0, Rows(grid)).First(i => ((ProductVpm)gridView.GetRow(i)).VpmId == "3001");
+            Menu(view, "Pause Subscription");
+            Until(() => Messages.Has("paused successfully"), "the pause");
+            Assert.Equal("2", SubscriptionStatus("vpm_id", "3001"));
+            Menu(view, "Resume Subscription");
+            Until(() => Messages.Has("resumed successfully"), "the resume");
+            Assert.Equal("1", SubscriptionStatus("vpm_id", "3001"));
+        }
+
+        [DisplayFact]
+        public void BringYourOwnPatchListsTheSmartGroupsProducts()
+        {
+            var view = Show("BringYourOwnPatchViewControl");
+            var grid = Field(view, "gridControlByoPatches");
+            Until(() => Rows(grid) >= 2, "the BYOP rows");
+        }
+
+        [DisplayFact]
+        public void PatchDeploymentStatusListsGetsAssignmentsAndDeletes()
+        {
+            var view = (PatchDeploymentViewControl)Show("PatchDeploymentViewControl");
+            var grid = Field(view, "gridControlPatchDeploymentStatus");
+            Until(() => Rows(grid) == 2, "the two records");
+            var gridView = (DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewPatchDeploymentStatus");
+            var rows = Enumerable.Range(0, 2).Select(i => (ProductPatchDeployment)gridView.GetRow(i)).ToList();
+
+            // Assignments of the Intune record: the form opens with the connection; a WSUS record has none.
+            var intune = (System.Threading.Tasks.Task<Welrotec.PatchPublisher.Views.DistributionSystems.Intune.IntuneAssignmentsForm>)Call(view, "LoadIntuneAssignmentsForm", rows.First(r => r.PublishedTo == "Intune"));
+            Until(() => intune.IsCompleted, "the assignments");
+            Assert.NotNull(intune.Result);
+            var wsus = (System.Threading.Tasks.Task<Welrotec.PatchPublisher.Views.DistributionSystems.Intune.IntuneAssignmentsForm>)Call(view, "LoadIntuneAssignmentsForm", rows.First(r => r.PublishedTo == "WSUS"));
+            Until(() => wsus.IsCompleted, "the WSUS record");
+            Assert.Null(wsus.Result);
+            var save = (System.Threading.Tasks.Task)Call(view, "SaveProductPatchDeploymentAssignments", rows.First(r => r.PublishedTo == "Intune"));
+            Until(() => save.IsCompleted, "the save");
+            Assert.False(Messages.Has("Saving Edit Assignments failed"));
+
+            gridView.FocusedRowHandle = rows.FindIndex(r => r.PublishedTo == "WSUS");
+            WhenShown<PatchDeploymentDeleteForm>(f => ((SimpleButton)f.Controls["simpleButtonDelete"]).PerformClick());
+            view.ShowDeleteWizard();
+            Until(() => Rows(grid) == 1, "the record's removal");
+            Assert.Equal("1", (string)Server("deployments").OfType<JObject>().First(d => (string)d["id"] == "2")["is_deleted"]);
+        }
+
+        [DisplayFact]
+        public void DevicesFollowTheSiteAndShowScanResults()
+        {
+            var view = (HostsPatchViewControl)Show("HostsPatchViewControl");
+            var grid = Field(view, "gridControlHostPatches");
+            Until(() => Rows(grid) == Server("hosts").Count && view.TotalHosts == Rows(grid), "all devices once");
+            var sites = (ComboBoxEdit)Field(view, "comboBoxEditSiteList");
+            sites.SelectedIndex = sites.Properties.Items.Cast<object>().ToList().FindIndex(s => s.ToString() == "Branch Office");
+            Until(() => Rows(grid) == 2 && view.TotalHosts == 2, "the branch office devices");
+
+            var gridView = (DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewHost");
+            view.RowSelected = gridView.GetRow(0);
+            var form = new HostViewScanResultForm(view, (Welrotec.PatchPublisher.API.Svm.ISvmService)Field(view, "svmService"),
+                (Welrotec.PatchPublisher.API.Svm.ISvmApiCacheService)Field(view, "cacheService"), (Welrotec.PatchPublisher.Controls.Core.IMessagePublisher)Field(view, "messagePublisher"),
+                Messages, (Welrotec.PatchPublisher.Logging.ILog)Field(view, "logger"), (Welrotec.PatchPublisher.ViewModels.IPatchPublisherToolView)Field(view, "patchPublisherToolView"), null);
+            form.LoadViewData(null);
+            var results = Field(form, "gridControlHostScanResult");
+            Until(() => Rows(results) >= 1, "the scan results");
+            Assert.False(Messages.Has("No Scan results"));
+        }
+
+        [DisplayFact]
+        public void CustomScanRulesSaveCheckTheNameAndDelete()
+        {
+            var view = (CreateCustomRulesViewControl)Show("CreateCustomRulesViewControl");
+            var grid = Field(view, "gridControlCustomRulePatches");
+            Until(() => Rows(grid) == 2, "the two rules");
+
+            var boxes = new System.Collections.Generic.List<string>();
+            void CloseBoxes() => WhenShown<Form>(f => { if (f.GetType().Name != "MessageBoxForm") { CloseBoxes(); return; } boxes.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text))); f.Close(); });
+            var form = new CustomScanRule(view, (Welrotec.PatchPublisher.API.Svm.ISvmService)Field(view, "svmService"), (Welrotec.PatchPublisher.API.Svm.ISvmApiCacheService)Field(view, "cacheService"),
+                (Welrotec.PatchPublisher.Controls.Core.IMessagePublisher)Field(view, "messagePublisher"), (Welrotec.PatchPublisher.ViewModels.IPatchPublisherToolView)Field(view, "patchPublisherToolView"), Messages, null);
+            form.LoadViewData((Welrotec.PatchPublisher.Core.Settings.IPatchPublisherSettings)Field(view, "toolSettings"));
+            form.Show();
+            // A rule without a name is refused.
+            CloseBoxes();
+            Call(form, "buttonSave_Click", form, EventArgs.Empty);
+            Until(() => boxes.Count == 1, "the name check");
+            Assert.Contains(Server("custom_rules"), r => true);
+            Assert.Equal(2, Server("custom_rules").Count);
+
+            var file = typeof(JObject).Assembly.Location;
+            Control Named(string name) => form.Controls.Find(name, true).First();
+            Named("textCustomName").Text = "Json library";
+            var data = Field(form, "customRuleFileData") ?? Activator.CreateInstance(form.GetType().GetField("customRuleFileData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).FieldType);
+            var args = new object[] { file, data };
+            form.GetType().GetMethod("Update", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, args);
+            form.GetType().GetField("customRuleFileData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, args[1]);
+            CloseBoxes();
+            Call(form, "buttonSave_Click", form, EventArgs.Empty);
+            Until(() => Server("custom_rules").Count == 3 && boxes.Count == 2, "the saved rule");
+            Assert.Contains(Server("custom_rules"), r => (string)r["name"] == "Json library" && (string)r["filename"] == Path.GetFileName(file));
+
+            view.LoadViewData((Welrotec.PatchPublisher.Core.Settings.IPatchPublisherSettings)Field(view, "toolSettings"));
+            Until(() => Rows(grid) == 3, "the new rule in the grid");
+            var gridView = (DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewCustomRules");
+            gridView.FocusedRowHandle = Enumerable.Range(0, 3).First(i => ((ProductCustomRules)gridView.GetRow(i)).CustomRuleName == "Json library");
+            WhenShown<PatchDeploymentDeleteForm>(f => ((SimpleButton)f.Controls["simpleButtonDelete"]).PerformClick());
+            Call(view, "ShowDeleteWizard");
+            Until(() => Rows(grid) == 2, "the rule's removal");
+            Assert.Equal(2, Server("custom_rules").Count);
+        }
+    }
+}
