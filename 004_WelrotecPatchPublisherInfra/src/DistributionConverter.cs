@@ -17,7 +17,8 @@ namespace Welrotec.PatchPublisher.Infra
     {
         public override bool CanWrite => false;
 
-        public override bool CanConvert(Type objectType) => objectType == typeof(IDistributionSystem);
+        // Service connections (settings' service_connections) have one kind only, ServiceConnection.
+        public override bool CanConvert(Type objectType) => objectType == typeof(IDistributionSystem) || objectType == typeof(IServiceConnection);
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
@@ -27,7 +28,7 @@ namespace Welrotec.PatchPublisher.Infra
             }
 
             var json = JObject.Load(reader);
-            var target = Activator.CreateInstance(GetDistributionType(json), nonPublic: true);
+            var target = Activator.CreateInstance(objectType == typeof(IServiceConnection) ? typeof(ServiceConnection) : GetDistributionType(json), nonPublic: true);
             serializer.Populate(json.CreateReader(), target);
             return target;
         }

@@ -90,6 +90,12 @@ namespace DevExpress.XtraEditors
 
         protected virtual RepositoryItem CreateRepositoryItem() => new RepositoryItem();
         protected virtual Control CreateInner() => null;
+        /// <summary>Keeps the inner control filling the editor even when Mono skips the docking pass (a size set while the form's layout is suspended).</summary>
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            if (Inner != null && Inner.Dock == DockStyle.Fill && Inner.Size != ClientSize) Inner.Size = ClientSize;
+        }
         public RepositoryItem Properties => properties;
 
         /// <summary>The value the editor holds; setting it updates what the inner control shows.</summary>

@@ -43,6 +43,9 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             server.Map("POST", "/catalog/ASMonitoredDirectory", Locked(r => CatalogSave(r, false)));
             server.Map("GET", "/catalog/ASMonitoredDirectory", Locked(r => Get(r.Q("MonitoredDirectoryId"))));
             server.Map("DELETE", "/catalog/RemoveASMonitoredDirectory", Locked(r => Delete(r.Q("MonitoredDirectoryId"))));
+            // The package automation workflows the desktop program's Service Connections view lists: one data element each.
+            server.Map("GET", "/catalog/PackageAutomationWorkflows", Locked(r => Envelope(Workflows.OfType<JObject>()
+                .Select(w => new XElement("data", new XElement("WorkflowId", w.S("id")), new XElement("WorkflowName", w.S("name")))).ToArray())));
         }
 
         public void MapRest(HostServer server)

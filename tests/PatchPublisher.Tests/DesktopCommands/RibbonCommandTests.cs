@@ -11,11 +11,13 @@ using Autofac.Core;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraSplashScreen;
+using Newtonsoft.Json.Linq;
 using PatchPublisher.Tests.Desktop;
 using Welrotec.PatchPublisher;
 using Welrotec.PatchPublisher.Commands;
 using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core.Settings;
+using Welrotec.PatchPublisher.Infra;
 using Welrotec.PatchPublisher.Stubs.Hosts;
 using Program = Welrotec.PatchPublisher.Program;
 using Welrotec.PatchPublisher.Views.PatchManagement;
@@ -49,20 +51,20 @@ namespace PatchPublisher.Tests.DesktopCommands
         }
 
         [DisplayFact]
-        public void RestartServiceAndForceCheckInStopAtTheServiceControlManager() => WithProgram(null, async (container, tool, output) =>
+        public void RestartServiceAndForceCheckInStopAtTheServiceControlManager() => WithProgram(true, async (container, tool, output) =>
         {
             var invoker = container.Resolve<ICommandInvoker>();
             await invoker.InvokeAsync("RestartServiceCommand", "barBtnItemRestartService");
             await Settle();
             // Mono has no service control manager: ServiceController.GetServices throws, the task
             // answers false and the handler shows the cause.
-            Assert.Equal(new[] { "Restarting Daemon service.", "Service restart is in-progress.", "ERROR: The method or operation is not implemented." }, Lines(output));
+            Assert.Equal(new[] { "Restarting Daemon service.", "Service restart is in-progress.", "ERROR: The method or operation is not implemented." }, Lines(output, "Restarting", "Service", "ERROR"));
             Assert.True(Button(tool, "barBtnItemSave").Enabled);
             Assert.False(Button(tool, "barBtnItemCustomPackage").Enabled);
 
             await invoker.InvokeAsync("SvmForceCheckInCommand", "barButtonCheckIn");
             await Settle();
-            Assert.Equal(new[] { "Force check-in started.", "Finished force check-in.", "ERROR: The method or operation is not implemented." }, Lines(output));
+            Assert.Equal(new[] { "Force check-in started.", "Finished force check-in.", "ERROR: The method or operation is not implemented." }, Lines(output, "Force", "Finished", "ERROR"));
         });
 
         [DisplayFact]
@@ -92,7 +94,7 @@ namespace PatchPublisher.Tests.DesktopCommands
         });
 
         [DisplayFact]
-        public void SuggestSoftwareWsusManagementAndModificationPackageHaveNoJob() => WithProgram(null, async (container, tool, output) =>
+        public void SuggestSoftwareWsusManagementAndModificationPackageHaveNoJob() => WithProgram(true, async (container, tool, output) =>
         {
             var invoker = container.Resolve<ICommandInvoker>();
             var shown = await WhileClosingDialogs(async () =>
@@ -103,11 +105,11 @@ namespace PatchPublisher.Tests.DesktopCommands
             });
             await Settle();
             Assert.Empty(shown);
-            Assert.Empty(Lines(output));
+            Assert.Empty(Lines(output, ""));
         });
 
         [DisplayFact]
-        public void HelpAndFeedbackOpenTheirLinks() => WithProgram(null, async (container, tool, output) =>
+        public void HelpAndFeedbackOpenTheirLinks() => WithProgram(true, async (container, tool, output) =>
         {
             // A stand-in for the desktop's link opener, first on PATH, records what it is asked to open.
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "opener-" + Guid.NewGuid().ToString("N"))).FullName;
@@ -135,17 +137,25 @@ namespace PatchPublisher.Tests.DesktopCommands
         });
 
         /// <summary>
-        /// Runs the body with the program's container and main window on a Windows Forms thread;
-        /// signedIn true: the stand-in SVM host runs and the tool's settings hold its address and
-        /// the seed administrator's token; false: an SVM server that does not answer.
+        /// Runs the body with the program's container and main window on a thread of its own
+        /// that pumps the window messages and the body's continuations. The settings file points
+        /// at the stand-in SVM host, signed in as the seed administrator; signedIn false: the
+        /// tool's settings then change to an SVM server that does not answer.
         /// </summary>
-        private static void WithProgram(bool? signedIn, Func<IContainer, PatchPublisherTool, OutputControl, Task> body)
+        private static void WithProgram(bool signedIn, Func<IContainer, PatchPublisherTool, OutputControl, Task> body)
         {
             Exception error = null;
             var thread = new Thread(() =>
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
-                var hosts = signedIn == true ? HostServer.Start(new HostOptions { SvmPort = 0, AdminStudioPort = -1, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = -1 }) : null;
+                // Mono's WindowsFormsSynchronizationContext posts to the thread that first used it
+                // (another test's, maybe), and each new control installs one; so not here.
+                var autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                var context = new PumpContext();
+                SynchronizationContext.SetSynchronizationContext(context);
+                var hosts = HostServer.Start(new HostOptions { SvmPort = 0, AdminStudioPort = -1, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = -1 });
+                var oldSettings = File.Exists(AppLocator.SettingsLocation) ? File.ReadAllText(AppLocator.SettingsLocation) : null;
+                File.WriteAllText(AppLocator.SettingsLocation, new JObject { ["svm_server"] = hosts.SvmUri.ToString(), ["svm_token"] = AdminUid, ["svm_user"] = "admin@example.test" }.ToString());
                 try
                 {
                     using (var container = Program.BuildContainer())
@@ -154,16 +164,19 @@ namespace PatchPublisher.Tests.DesktopCommands
                         SplashScreenManager.CloseForm();
                         try
                         {
-                            if (signedIn != null)
-                                tool.UpdateToolSettings(new PatchPublisherSettings { SvmServer = hosts?.SvmUri ?? new Uri("http://127.0.0.1:9/"), SvmToken = AdminUid, MachineGuid = "" });
+                            if (!signedIn)
+                                tool.UpdateToolSettings(new PatchPublisherSettings { SvmServer = new Uri("http://127.0.0.1:9/"), SvmToken = AdminUid, MachineGuid = "" });
                             var output = container.Resolve<OutputControl>();
                             output.ClearTasksWindow();
                             var task = body(container, tool, output);
-                            while (!task.IsCompleted)
+                            var watch = System.Diagnostics.Stopwatch.StartNew();
+                            while (!task.IsCompleted && watch.Elapsed.TotalSeconds < 60)
                             {
+                                context.RunPending();
                                 Application.DoEvents();
-                                Thread.Sleep(10);
+                                Thread.Sleep(5);
                             }
+                            Assert.True(task.IsCompleted, "timed out");
                             task.GetAwaiter().GetResult();
                         }
                         finally
@@ -178,7 +191,9 @@ namespace PatchPublisher.Tests.DesktopCommands
                 }
                 finally
                 {
-                    hosts?.Dispose();
+                    hosts.Dispose();
+                    if (oldSettings != null) File.WriteAllText(AppLocator.SettingsLocation, oldSettings); else File.Delete(AppLocator.SettingsLocation);
+                    WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
                 }
             });
             thread.SetApartmentState(ApartmentState.STA);
@@ -186,6 +201,31 @@ namespace PatchPublisher.Tests.DesktopCommands
             thread.Join();
             if (error != null)
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        /// <summary>Runs what is posted to it when its thread asks (as the message loop would).</summary>
+        private sealed class PumpContext : SynchronizationContext
+        {
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> pending = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+            public override void Post(SendOrPostCallback d, object state) => pending.Enqueue(() => d(state));
+
+            public override void Send(SendOrPostCallback d, object state)
+            {
+                using (var done = new ManualResetEventSlim())
+                {
+                    Post(s => { try { d(s); } finally { done.Set(); } }, state);
+                    done.Wait();
+                }
+            }
+
+            public override SynchronizationContext CreateCopy() => this;
+
+            public void RunPending()
+            {
+                while (pending.TryDequeue(out var action))
+                    action();
+            }
         }
 
         /// <summary>
@@ -202,6 +242,7 @@ namespace PatchPublisher.Tests.DesktopCommands
                 {
                     foreach (var form in Application.OpenForms.Cast<Form>().Except(before).Where(f => f.Visible && !shown.Any(x => x.Form == f)).ToList())
                     {
+                        foreach (var fi in form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)) if (fi.FieldType == typeof(string)) Console.WriteLine("DBG " + fi.Name + "=" + fi.GetValue(form));
                         shown.Add((form, form.Text, Descendants(form).OfType<TextEdit>().FirstOrDefault(t => t.Name == "packageName")?.Text));
                         form.Close();
                     }
@@ -212,8 +253,10 @@ namespace PatchPublisher.Tests.DesktopCommands
             return shown;
         }
 
-        private static string[] Lines(OutputControl output)
-            => output.OutputText.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+        /// <summary>The output's lines that start so (the default view's own work writes there too).</summary>
+        private static string[] Lines(OutputControl output, params string[] starts)
+            => output.OutputText.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)
+                .Where(l => starts.Any(l.StartsWith) && !l.StartsWith("Fetching token status")).ToArray();
 
         private static BarButtonItem Button(PatchPublisherTool tool, string name)
             => (BarButtonItem)typeof(PatchPublisherTool).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(tool);

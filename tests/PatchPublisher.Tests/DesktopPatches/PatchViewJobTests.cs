@@ -68,9 +68,8 @@ namespace PatchPublisher.Tests.DesktopPatches
             var view = Show("AgentDeploymentViewControl");
             var installs = (ChartControl)Field(view, "chartInstallationStats");
             var versions = (ChartControl)Field(view, "chartVersionStats");
-            Until(() => installs.Series.Count > 0 && versions.Series.Count > 0, "the charts");
+            Until(() => installs.Series.Count == 1 && installs.Series[0].Points.Count == 2 && versions.Series.Count == 1 && versions.Series[0].Points.Count == 3, "the charts");
             var points = installs.Series[0].Points.Cast<SeriesPoint>().ToList();
-            Assert.True(points.Count >= 2);
             Assert.Equal(Server("hosts").Count, (int)points.Sum(p => p.Values[0]));
         }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Autofac;
 using DevExpress.XtraSplashScreen;
@@ -31,7 +32,7 @@ namespace PatchPublisher.Tests.DesktopSettings
         private readonly SynchronizationContext previousContext;
         private readonly System.Windows.Forms.Timer answerTimer = new System.Windows.Forms.Timer { Interval = 50 };
 
-        /// <summary>Texts of the message boxes and dialogs that came up, each as caption: text.</summary>
+        /// <summary>Captions of the message boxes and dialogs that came up (Mono draws a message box's text itself).</summary>
         protected readonly List<string> Shown = new List<string>();
 
         /// <summary>Answers a form that opened over the main window; return false to leave it open.</summary>
@@ -67,7 +68,7 @@ namespace PatchPublisher.Tests.DesktopSettings
         protected IPatchPublisherSettings Settings => Tool.GetToolSettings();
 
         /// <summary>The settings as the file holds them now.</summary>
-        protected static IPatchPublisherSettings SavedSettings => new SettingsService().GetSettingsAsync().Result;
+        protected static IPatchPublisherSettings SavedSettings => Task.Run(() => new SettingsService().GetSettingsAsync()).Result;
 
         /// <summary>Opens a view as a click on its left-menu entry does.</summary>
         protected T Open<T>() where T : Control
@@ -98,7 +99,7 @@ namespace PatchPublisher.Tests.DesktopSettings
                 throw new TimeoutException($"Timed out waiting for {what}; output: {Output}; shown: {string.Join(" | ", Shown)}");
         }
 
-        protected static object Call(object target, string method, params object[] args)
+        internal static object Call(object target, string method, params object[] args)
         {
             var m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
                 .First(x => x.Name == method && x.GetParameters().Length == args.Length);
@@ -107,9 +108,9 @@ namespace PatchPublisher.Tests.DesktopSettings
         }
 
         /// <summary>A click on a button (or any control's Click handler by name) of a view.</summary>
-        protected static void Click(object view, string handler) => Call(view, handler, view, EventArgs.Empty);
+        internal static void Click(object view, string handler) => Call(view, handler, view, EventArgs.Empty);
 
-        protected static T Field<T>(object target, string name)
+        internal static T Field<T>(object target, string name)
         {
             for (var t = target.GetType(); t != null; t = t.BaseType)
             {
@@ -123,14 +124,11 @@ namespace PatchPublisher.Tests.DesktopSettings
         {
             foreach (var form in Application.OpenForms.Cast<Form>().Where(f => f != Tool && f.Visible && f.Modal).ToList())
             {
-                var text = string.Join(" ", Texts(form).Where(t => !string.IsNullOrWhiteSpace(t)));
+                var caption = form.Text;
                 if (Answer(form))
-                    lock (Shown) Shown.Add(form.Text + ": " + text);
+                    lock (Shown) Shown.Add(caption);
             }
         }
-
-        private static IEnumerable<string> Texts(Control control) =>
-            new[] { control is Form ? null : control.Text }.Concat(control.Controls.Cast<Control>().SelectMany(Texts));
 
         public virtual void Dispose()
         {
