@@ -488,9 +488,10 @@ namespace Welrotec.PatchPublisher.SvmService
                settings.SvmToken, context.ProductId, context.Version);
             uri = UriExtensions.AppendUriBasedOnStringValue(context.Architecture, PatchModelExtensions.GetDescription<SpsFileDefPathRequestContext>("Architecture"), uri);
             uri = UriExtensions.AppendUriBasedOnStringValue(HttpUtility.UrlEncode(context.SpsUrl), PatchModelExtensions.GetDescription<SpsFileDefPathRequestContext>("SpsUrl"), uri);
-            // DirectDownload is sent only when viewSolutions converts to true. A null value
-            // converts to false, so the parameter is then left out.
-            if (Convert.ToBoolean(context.viewSolutions))
+            // DirectDownload is sent only when viewSolutions is on. The server's view settings
+            // send the flag as "1"/"0" (Convert.ToBoolean threw on "1", so no paths were fetched);
+            // "true" counts too, and null leaves the parameter out.
+            if (context.viewSolutions == "1" || (bool.TryParse(context.viewSolutions, out var viewSolutions) && viewSolutions))
             {
                 // DirectDownload is encoded here because it can hold url text. In the VPM builder
                 // below it is appended without encoding.

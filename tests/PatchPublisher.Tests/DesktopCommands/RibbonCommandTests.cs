@@ -139,12 +139,15 @@ namespace PatchPublisher.Tests.DesktopCommands
         /// <summary>
         /// Runs the body with the program's container and main window on a thread of its own
         /// that pumps the window messages and the body's continuations. The settings file points
-        /// at the stand-in SVM host, signed in as the seed administrator; signedIn false: the
-        /// tool's settings then change to an SVM server that does not answer.
+        /// at the stand-in SVM host, signed in as the seed administrator, and so do the tool's
+        /// settings; signedIn false: the tool's settings name an SVM server that does not answer.
         /// </summary>
         private static void WithProgram(bool signedIn, Func<IContainer, PatchPublisherTool, OutputControl, Task> body)
         {
             Exception error = null;
+            // Bind Mono's one marshaling control (created on first use) to the calling thread,
+            // as other tests do, and not to this short-lived one.
+            _ = WindowsFormsSynchronizationContext.AutoInstall;
             var thread = new Thread(() =>
             {
                 // Mono's WindowsFormsSynchronizationContext posts to the thread that first used it
@@ -164,8 +167,8 @@ namespace PatchPublisher.Tests.DesktopCommands
                         SplashScreenManager.CloseForm();
                         try
                         {
-                            if (!signedIn)
-                                tool.UpdateToolSettings(new PatchPublisherSettings { SvmServer = new Uri("http://127.0.0.1:9/"), SvmToken = AdminUid, MachineGuid = "" });
+                            // Set again: a late save of an earlier test's SVM call may have changed the file.
+                            tool.UpdateToolSettings(new PatchPublisherSettings { SvmServer = signedIn ? hosts.SvmUri : new Uri("http://127.0.0.1:9/"), SvmToken = AdminUid, SvmUser = "admin@example.test", MachineGuid = "" });
                             var output = container.Resolve<OutputControl>();
                             output.ClearTasksWindow();
                             var task = body(container, tool, output);
@@ -242,7 +245,6 @@ namespace PatchPublisher.Tests.DesktopCommands
                 {
                     foreach (var form in Application.OpenForms.Cast<Form>().Except(before).Where(f => f.Visible && !shown.Any(x => x.Form == f)).ToList())
                     {
-                        foreach (var fi in form.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)) if (fi.FieldType == typeof(string)) Console.WriteLine("DBG " + fi.Name + "=" + fi.GetValue(form));
                         shown.Add((form, form.Text, Descendants(form).OfType<TextEdit>().FirstOrDefault(t => t.Name == "packageName")?.Text));
                         form.Close();
                     }

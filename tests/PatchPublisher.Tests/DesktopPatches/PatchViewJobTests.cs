@@ -116,8 +116,9 @@ namespace PatchPublisher.Tests.DesktopPatches
             var save = (System.Threading.Tasks.Task)Call(view, "SaveProductPatchDeploymentAssignments", rows.First(r => r.PublishedTo == "Intune"));
             Until(() => save.IsCompleted, "the save");
             Assert.False(Messages.Has("Saving Edit Assignments failed"));
+            Until(() => Rows(grid) == 2 && !rows.Contains((ProductPatchDeployment)gridView.GetRow(0)), "the reload after the save");
 
-            gridView.FocusedRowHandle = rows.FindIndex(r => r.PublishedTo == "WSUS");
+            gridView.FocusedRowHandle = Enumerable.Range(0, 2).First(i => ((ProductPatchDeployment)gridView.GetRow(i)).PublishedTo == "WSUS");
             WhenShown<PatchDeploymentDeleteForm>(f => ((SimpleButton)f.Controls["simpleButtonDelete"]).PerformClick());
             view.ShowDeleteWizard();
             Until(() => Rows(grid) == 1, "the record's removal");
@@ -134,14 +135,18 @@ namespace PatchPublisher.Tests.DesktopPatches
             sites.SelectedIndex = sites.Properties.Items.Cast<object>().ToList().FindIndex(s => s.ToString() == "Branch Office");
             Until(() => Rows(grid) == 2 && view.TotalHosts == 2, "the branch office devices");
 
-            var gridView = (DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewHost");
-            view.RowSelected = gridView.GetRow(0);
-            var form = new HostViewScanResultForm(view, (Welrotec.PatchPublisher.API.Svm.ISvmService)Field(view, "svmService"),
-                (Welrotec.PatchPublisher.API.Svm.ISvmApiCacheService)Field(view, "cacheService"), (Welrotec.PatchPublisher.Controls.Core.IMessagePublisher)Field(view, "messagePublisher"),
-                Messages, (Welrotec.PatchPublisher.Logging.ILog)Field(view, "logger"), (Welrotec.PatchPublisher.ViewModels.IPatchPublisherToolView)Field(view, "patchPublisherToolView"), null);
-            form.LoadViewData(null);
-            var results = Field(form, "gridControlHostScanResult");
-            Until(() => Rows(results) >= 1, "the scan results");
+            // The scan results dialog of the focused device.
+            ((DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewHost")).FocusedRowHandle = 0;
+            var results = -1;
+            WhenShown<HostViewScanResultForm>(f =>
+            {
+                var resultsGrid = Field(f, "gridControlHostScanResult");
+                Until(() => Rows(resultsGrid) >= 1, "the scan results");
+                results = Rows(resultsGrid);
+                f.Close();
+            });
+            view.ShowViewScanResult();
+            Assert.True(results >= 1);
             Assert.False(Messages.Has("No Scan results"));
         }
 
@@ -153,28 +158,28 @@ namespace PatchPublisher.Tests.DesktopPatches
             Until(() => Rows(grid) == 2, "the two rules");
 
             var boxes = new System.Collections.Generic.List<string>();
-            void CloseBoxes() => WhenShown<Form>(f => { if (f.GetType().Name != "MessageBoxForm") { CloseBoxes(); return; } boxes.Add(string.Join(" ", f.Controls.Cast<Control>().Select(c => c.Text))); f.Close(); });
+            void CloseBoxes() => WhenShown<Form>(f => { boxes.Add(f.Text + ": " + f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(f)); f.Close(); }, f => f.GetType().Name == "MessageBoxForm");
             var form = new CustomScanRule(view, (Welrotec.PatchPublisher.API.Svm.ISvmService)Field(view, "svmService"), (Welrotec.PatchPublisher.API.Svm.ISvmApiCacheService)Field(view, "cacheService"),
-                (Welrotec.PatchPublisher.Controls.Core.IMessagePublisher)Field(view, "messagePublisher"), (Welrotec.PatchPublisher.ViewModels.IPatchPublisherToolView)Field(view, "patchPublisherToolView"), Messages, null);
+                (Welrotec.PatchPublisher.Controls.Core.IMessagePublisher)Field(view, "messagePublisher"), (Welrotec.PatchPublisher.ViewModels.IPatchPublisherToolView)Field(view, "patchPublisherToolView"), Messages,
+                (IProgress<Welrotec.PatchPublisher.Core.ProgressData>)Field(view, "progress"));
             form.LoadViewData((Welrotec.PatchPublisher.Core.Settings.IPatchPublisherSettings)Field(view, "toolSettings"));
             form.Show();
             // A rule without a name is refused.
             CloseBoxes();
             Call(form, "buttonSave_Click", form, EventArgs.Empty);
             Until(() => boxes.Count == 1, "the name check");
-            Assert.Contains(Server("custom_rules"), r => true);
             Assert.Equal(2, Server("custom_rules").Count);
 
             var file = typeof(JObject).Assembly.Location;
             Control Named(string name) => form.Controls.Find(name, true).First();
             Named("textCustomName").Text = "Json library";
-            var data = Field(form, "customRuleFileData") ?? Activator.CreateInstance(form.GetType().GetField("customRuleFileData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).FieldType);
-            var args = new object[] { file, data };
-            form.GetType().GetMethod("Update", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, args);
-            form.GetType().GetField("customRuleFileData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, args[1]);
+            // What Browse does with the chosen file: read its version details.
+            var args = new object[] { file, new CustomScanRule.CustomRuleFileData() };
+            Call(form, "Update", args);
+            form.customRuleFileData = (CustomScanRule.CustomRuleFileData)args[1];
             CloseBoxes();
             Call(form, "buttonSave_Click", form, EventArgs.Empty);
-            Until(() => Server("custom_rules").Count == 3 && boxes.Count == 2, "the saved rule");
+            Until(() => Server("custom_rules").Count == 3 && boxes.Count == 2, "the saved rule; boxes: " + string.Join(" / ", boxes));
             Assert.Contains(Server("custom_rules"), r => (string)r["name"] == "Json library" && (string)r["filename"] == Path.GetFileName(file));
 
             view.LoadViewData((Welrotec.PatchPublisher.Core.Settings.IPatchPublisherSettings)Field(view, "toolSettings"));

@@ -37,7 +37,7 @@ namespace PatchPublisher.Tests.DesktopPatches
         protected PatchViewTestBase(bool adminStudio = false)
         {
             Seed(Path.Combine(saveDir, "svm"));
-            Hosts = HostServer.Start(new HostOptions { SvmPort = 0, AdminStudioPort = adminStudio ? 8086 : -1, SaveDir = saveDir, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = -1 });
+            Hosts = HostServer.Start(new HostOptions { SvmPort = 0, AdminStudioPort = adminStudio ? 8086 : -1, SaveDir = saveDir, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = -1, Verbose = Environment.GetEnvironmentVariable("PATCHVIEWS_VERBOSE") == "1" });
             oldSettings = File.Exists(AppLocator.SettingsLocation) ? File.ReadAllText(AppLocator.SettingsLocation) : null;
             File.WriteAllText(AppLocator.SettingsLocation, new JObject
             {
@@ -118,12 +118,12 @@ namespace PatchPublisher.Tests.DesktopPatches
         }
 
         /// <summary>Acts on the first shown form of type T (a modal dialog opened by the view) from inside its loop.</summary>
-        protected static void WhenShown<T>(Action<T> act) where T : Form
+        protected static void WhenShown<T>(Action<T> act, Func<T, bool> which = null) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (form == null) return;
                 timer.Stop();
                 timer.Dispose();

@@ -84,6 +84,8 @@ namespace PatchPublisher.Tests.Svm
             // (msiexec, not on this system: logged) and clears the old values.
             using (var tool = Registry.LocalMachine.CreateSubKey(ToolKey))
                 tool.SetValue("Version", typeof(Welrotec.PatchPublisher.Controller.PatchPublisherAction).Assembly.GetName().Version.ToString());
+            // The installed layout has a support folder beside the program folder.
+            Directory.CreateDirectory(Path.Combine(AppLocator.RootDirectory, "support"));
             File.Delete(AppLocator.UpgradeLocation);
 
             var upgraded = await new PatchPublisherToolService().UpgradeTool(Progress);

@@ -750,7 +750,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 			this.propertyInstall.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
 			| System.Windows.Forms.AnchorStyles.Left) 
 			| System.Windows.Forms.AnchorStyles.Right)));
-			this.propertyInstall.DisabledItemForeColor = System.Drawing.SystemColors.ButtonFace;
+			// PropertyGrid.DisabledItemForeColor (.NET 4.7.1) is missing from Mono's Windows Forms; setting it stopped the form from opening.
 			this.propertyInstall.Location = new System.Drawing.Point(14, 112);
 			this.propertyInstall.Margin = new System.Windows.Forms.Padding(2);
 			this.propertyInstall.Name = "propertyInstall";

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Autofac;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraWizard;
+using Welrotec.PatchPublisher.API.Distribution;
+using Welrotec.PatchPublisher.API.Svm;
+using Welrotec.PatchPublisher.Controls.Core;
+using Welrotec.PatchPublisher.Core.Model.Patch;
+using Welrotec.PatchPublisher.Core.Model.SPS;
+using Welrotec.PatchPublisher.Services;
+using Welrotec.PatchPublisher.ViewModels;
+using Welrotec.PatchPublisher.Views;
+using Welrotec.PatchPublisher.Views.PatchManagement;
+using PatchPublisher.Tests.Desktop;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace PatchPublisher.Tests.DesktopWizards
+{
+    /// <summary>A message box that answers instead of showing itself, and keeps what it was asked.</summary>
+    internal sealed class AnsweringMessageBox : IMessageBoxService
+    {
+        public List<string> Said { get; } = new List<string>();
+        public DialogResult Answer { get; set; } = DialogResult.Yes;
+        public DialogResult ShowWarning(string message, string caption) { Said.Add(message); return Answer; }
+        public DialogResult ShowQuestion(string message, string caption) { Said.Add(message); return Answer; }
+        public DialogResult ShowWarning(string message, string caption, MessageBoxButtons buttons) { Said.Add(message); return Answer; }
+        public void ShowError(string message, string caption) => Said.Add(message);
+        public void ShowSessionExpiredError() => Said.Add("session expired");
+        public DialogResult ShowError(string message, string caption, MessageBoxButtons buttons) { Said.Add(message); return Answer; }
+        public void ShowInfo(string message, string caption) => Said.Add(message);
+    }
+
+    [Collection("SettingsFile")]
+    public class SpsWizardTests
+    {
+        private readonly ITestOutputHelper output;
+        public SpsWizardTests(ITestOutputHelper output) => this.output = output;
+
+        /// <summary>The SPS view as the program shows it, its grid filled from the SVM stand-in, the first row focused.</summary>
+        internal static async Task<SpsPatchViewControl> SpsView(WizardKit kit)
+        {
+            var view = (SpsPatchViewControl)kit.Container.ResolveNamed<IView>("SpsPatchViewControl");
+            view.LoadViewData(kit.Tool.GetToolSettings());
+            var grid = view.Controls.Find("gridControlPatches", true).OfType<GridControl>().FirstOrDefault()
+                       ?? AllControls(view).OfType<GridControl>().First();
+            var gridView = (GridView)grid.DefaultView;
+            Assert.True(WizardKit.Pump(() => gridView.RowCount > 0), "the SPS grid stays empty");
+            gridView.FocusedRowHandle = 0;
+            view.RowSelected = gridView.GetRow(0);
+            await Task.Yield();
+            return view;
+        }
+
+        internal static IEnumerable<Control> AllControls(Control root)
+            => root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
+
+        internal static SpsPatchWizardForm NewWizard(WizardKit kit, IPatchView view, SpsPackageType type, IMessageBoxService box)
+        {
+            var c = kit.Container;
+            var form = new SpsPatchWizardForm(view, type, c.Resolve<IMessagePublisher>(), box, c.Resolve<ISvmService>(), c.Resolve<ISvmApiCacheService>(),
+                c.Resolve<IPatchPublisherToolView>(), c.Resolve<IDistributionService>());
+            if (view != null)
+                form.SvmCheckLoginResult = (SvmCheckLoginResult)typeof(BasePatchViewControl).GetField("SvmCheckLoginResult", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(view);
+            return form;
+        }
+
+        /// <summary>Goes forward until the named page shows, waiting for each page's control to load.</summary>
+        internal static void NextUntil(WizardControl wizard, string pageName)
+        {
+            for (var i = 0; i < 8 && wizard.SelectedPage.Name != pageName; i++)
+            {
+                var page = wizard.SelectedPage;
+                Assert.True(WizardKit.Pump(() => page.AllowNext && page.Controls.Count > 0), "page " + page.Name + " never loads");
+                WizardKit.Shot(wizard.FindForm(), "sps-" + page.Name);
+                wizard.GoNext();
+                WizardKit.Pump(() => wizard.SelectedPage != page, 10);
+            }
+            Assert.Equal(pageName, wizard.SelectedPage.Name);
+            WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0, 10);
+        }
+
+        /// <summary>
+        /// An install package of the first SPS product, through every page as loaded from the SVM
+        /// stand-in, published to one connection: the builder's XML carries what the pages hold,
+        /// the SVM stand-in keeps it and queues a publish task for the connection's daemon.
+        /// </summary>
+        [DisplayFact]
+        public void InstallPackagePublishesThePagesAsXmlAndQueuesAPublishTask()
+        {
+            var save = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sps-wizard-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(save, "svm"));
+            var daemon = Guid.NewGuid().ToString("D");
+            System.IO.File.WriteAllText(System.IO.Path.Combine(save, "svm", "connections.json"), new Newtonsoft.Json.Linq.JArray(
+                new Newtonsoft.Json.Linq.JObject { ["id"] = 1, ["name"] = "WSUS 1", ["daemon_guid"] = daemon, ["distribution_type"] = 1, ["server_id"] = "localhost:8530" }).ToString());
+            try
+            {
+                using (var kit = new WizardKit(saveDir: save))
+                {
+                    kit.Run(async k =>
+                    {
+                        var view = await SpsView(k);
+                        var box = new AnsweringMessageBox();
+                        var form = NewWizard(k, view, SpsPackageType.Install, box);
+                        await form.LoadDefaultData();
+                        form.Show();
+                        var wizard = WizardKit.Find<WizardControl>(form, "spsPatchWizard");
+                        Assert.Equal("Create Update Package Wizard", form.Text);
+                        WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
+                        WizardKit.Find<Control>(form, "description").Text = "Two files, one rule";
+                        NextUntil(wizard, "wizardPageConnectionDetails");
+                        Assert.Empty(box.Said);
+                        // The connection as the page's connection list holds it when checked: its id.
+                        WizardKit.Find<DevExpress.XtraEditors.CheckedComboBoxEdit>(form, "checkedComboBoxConnections").EditValue = "1";
+
+                        var messages = new List<string>();
+                        var finished = false;
+                        form.DoPublish(PublishType.Package, p => { messages.Add(p.Message); finished |= p.CompletedPercentage == 10; });
+                        Assert.True(WizardKit.Pump(() => finished, 60), string.Join(" | ", messages));
+                        Assert.Contains("The package was published.", messages);
+
+                        var data = (Newtonsoft.Json.Linq.JObject)((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("wizards")).Single()["data"];
+                        var xml = System.Xml.Linq.XElement.Parse((string)data["xmlText"]);
+                        Assert.Equal("1001", (string)xml.Element("productID"));
+                        Assert.Equal("Update", (string)xml.Element("packageType"));
+                        Assert.Equal("Two files, one rule", (string)xml.Element("description"));
+                        Assert.Equal("js", (string)xml.Element("source"));
+                        Assert.Contains("ContosoReader_11.4.2_x64.msi", (string)xml.Element("packageFiles").Element("packageFile"));
+                        Assert.Equal(@"%PROGRAMFILES%\Contoso\Reader\reader.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
+                        Assert.Equal(("11.0.0.0", "11.4.2.0", "2"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion"), (string)xml.Element("systemApplicability")));
+                        Assert.Equal(new[] { 1 }, data["connection_id"].ToObject<int[]>());
+                        var task = ((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("tasks")).Single();
+                        Assert.Equal(("publish_package", "WSUS 1", (string)data["guid"]), ((string)task["task_type"], (string)task["data"]["connection_name"], (string)task["data"]["package_id"]));
+
+                        // The paths page's rule: both versions are needed.
+                        var paths = AllControls(form).OfType<Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls.ApplicabilityCriteriaPathsControl>().Single();
+                        Assert.True(paths.ValidateControl().Key);
+                        WizardKit.Find<Control>(paths, "minVersion").Text = "";
+                        Assert.False(paths.ValidateControl().Key);
+                    });
+                }
+            }
+            finally { try { System.IO.Directory.Delete(save, true); } catch (System.IO.IOException) { } }
+        }
+    }
+}
