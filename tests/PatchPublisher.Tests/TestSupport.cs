@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
+using System.Windows.Forms;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Cache;
 
@@ -29,5 +31,56 @@ namespace PatchPublisher.Tests
         public string Md5Hash => null;
         public DateTimeOffset CreateTime => DateTimeOffset.Now;
         public string SubFolder => null;
+    }
+
+    /// <summary>
+    /// The UI thread's synchronization context for the desktop tests: what the program's awaits post
+    /// runs on the thread that installed it, from a timer of its message loop (so inside modal
+    /// dialogs too). Mono's WindowsFormsSynchronizationContext posts to the first thread that used
+    /// it, which in a test run is another test's.
+    /// </summary>
+    internal sealed class PumpContext : SynchronizationContext, IDisposable
+    {
+        private readonly System.Collections.Concurrent.ConcurrentQueue<Action> pending = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+        private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 5 };
+
+        private PumpContext()
+        {
+            timer.Tick += (s, e) => RunPending();
+            timer.Start();
+        }
+
+        /// <summary>Makes a new one the calling thread's context, and keeps WinForms from installing its own.</summary>
+        public static PumpContext Install()
+        {
+            WindowsFormsSynchronizationContext.AutoInstall = false;
+            var context = new PumpContext();
+            SetSynchronizationContext(context);
+            return context;
+        }
+
+        public override void Post(SendOrPostCallback d, object state) => pending.Enqueue(() => d(state));
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            using (var done = new ManualResetEventSlim())
+            {
+                Post(s => { try { d(s); } finally { done.Set(); } }, state);
+                done.Wait();
+            }
+        }
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        public void RunPending()
+        {
+            while (pending.TryDequeue(out var action))
+                action();
+        }
+
+        /// <summary>Runs the calling thread's pending posts; a wait that pumps inside a posted callback needs it, since the timer does not tick again while its own tick runs.</summary>
+        public static void RunCurrent() => (Current as PumpContext)?.RunPending();
+
+        public void Dispose() => timer.Dispose();
     }
 }

@@ -153,9 +153,7 @@ namespace PatchPublisher.Tests.DesktopCommands
                 // Mono's WindowsFormsSynchronizationContext posts to the thread that first used it
                 // (another test's, maybe), and each new control installs one; so not here.
                 var autoInstall = WindowsFormsSynchronizationContext.AutoInstall;
-                WindowsFormsSynchronizationContext.AutoInstall = false;
-                var context = new PumpContext();
-                SynchronizationContext.SetSynchronizationContext(context);
+                var context = PumpContext.Install();
                 var hosts = HostServer.Start(new HostOptions { SvmPort = 0, AdminStudioPort = -1, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = -1 });
                 var oldSettings = File.Exists(AppLocator.SettingsLocation) ? File.ReadAllText(AppLocator.SettingsLocation) : null;
                 File.WriteAllText(AppLocator.SettingsLocation, new JObject { ["svm_server"] = hosts.SvmUri.ToString(), ["svm_token"] = AdminUid, ["svm_user"] = "admin@example.test" }.ToString());
@@ -196,6 +194,7 @@ namespace PatchPublisher.Tests.DesktopCommands
                 {
                     hosts.Dispose();
                     if (oldSettings != null) File.WriteAllText(AppLocator.SettingsLocation, oldSettings); else File.Delete(AppLocator.SettingsLocation);
+                    context.Dispose();
                     WindowsFormsSynchronizationContext.AutoInstall = autoInstall;
                 }
             });
@@ -204,31 +203,6 @@ namespace PatchPublisher.Tests.DesktopCommands
             thread.Join();
             if (error != null)
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
-        /// <summary>Runs what is posted to it when its thread asks (as the message loop would).</summary>
-        private sealed class PumpContext : SynchronizationContext
-        {
-            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> pending = new System.Collections.Concurrent.ConcurrentQueue<Action>();
-
-            public override void Post(SendOrPostCallback d, object state) => pending.Enqueue(() => d(state));
-
-            public override void Send(SendOrPostCallback d, object state)
-            {
-                using (var done = new ManualResetEventSlim())
-                {
-                    Post(s => { try { d(s); } finally { done.Set(); } }, state);
-                    done.Wait();
-                }
-            }
-
-            public override SynchronizationContext CreateCopy() => this;
-
-            public void RunPending()
-            {
-                while (pending.TryDequeue(out var action))
-                    action();
-            }
         }
 
         /// <summary>

@@ -30,6 +30,7 @@ namespace PatchPublisher.Tests.DesktopPatches
         public const string AdminUid = "5d41402abc4b2a76b9719d911017c592";
         private readonly string saveDir = Path.Combine(Path.GetTempPath(), "patchviews-" + Guid.NewGuid().ToString("N"));
         private readonly string oldSettings;
+        private readonly PumpContext pump = PumpContext.Install();
         protected readonly StubHosts Hosts;
         protected readonly IContainer Container;
         protected readonly Boxes Messages = new Boxes();
@@ -61,6 +62,8 @@ namespace PatchPublisher.Tests.DesktopPatches
             Hosts.Dispose();
             if (oldSettings != null) File.WriteAllText(AppLocator.SettingsLocation, oldSettings); else File.Delete(AppLocator.SettingsLocation);
             try { Directory.Delete(saveDir, true); } catch (IOException) { }
+            pump.Dispose();
+            SynchronizationContext.SetSynchronizationContext(null);
         }
 
         /// <summary>Second rows beside the stand-in's seed: a template, subscriptions, deployment records, custom rules, an Intune connection.</summary>
@@ -112,6 +115,7 @@ namespace PatchPublisher.Tests.DesktopPatches
             {
                 if (watch.Elapsed.TotalSeconds > seconds) throw new TimeoutException("Timed out waiting for " + what);
                 Application.DoEvents();
+                PumpContext.RunCurrent();
                 Thread.Sleep(15);
             }
             for (var i = 0; i < 5; i++) { Application.DoEvents(); Thread.Sleep(10); }

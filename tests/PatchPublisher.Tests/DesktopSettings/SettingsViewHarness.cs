@@ -30,6 +30,7 @@ namespace PatchPublisher.Tests.DesktopSettings
         protected readonly IContainer Container;
         protected readonly PatchPublisherTool Tool;
         private readonly SynchronizationContext previousContext;
+        private readonly PumpContext pump;
         private readonly System.Windows.Forms.Timer answerTimer = new System.Windows.Forms.Timer { Interval = 50 };
 
         /// <summary>Captions of the message boxes and dialogs that came up (Mono draws a message box's text itself).</summary>
@@ -53,7 +54,7 @@ namespace PatchPublisher.Tests.DesktopSettings
 
             // As Application.Run does: awaits in the views come back to this (the UI) thread.
             previousContext = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            pump = PumpContext.Install();
             Container = Welrotec.PatchPublisher.Program.BuildContainer();
             Tool = Container.Resolve<PatchPublisherTool>();
             SplashScreenManager.CloseForm();
@@ -85,6 +86,7 @@ namespace PatchPublisher.Tests.DesktopSettings
             while (DateTime.UtcNow < end)
             {
                 Application.DoEvents();
+                PumpContext.RunCurrent();
                 if (until != null && until())
                     return true;
                 Thread.Sleep(10);
@@ -136,6 +138,7 @@ namespace PatchPublisher.Tests.DesktopSettings
             Tool.Dispose();
             Container.Dispose();
             Hosts.Dispose();
+            pump.Dispose();
             SynchronizationContext.SetSynchronizationContext(previousContext);
         }
     }

@@ -46,7 +46,7 @@ namespace PatchPublisher.Tests.DesktopWizards
             Exception failure = null;
             var thread = new Thread(() =>
             {
-                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                var pump = PumpContext.Install();
                 try
                 {
                     Container = Welrotec.PatchPublisher.Program.BuildContainer();
@@ -62,6 +62,7 @@ namespace PatchPublisher.Tests.DesktopWizards
                     foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
                     Tool?.Dispose();
                     Container?.Dispose();
+                    pump.Dispose();
                 }
             });
             thread.SetApartmentState(ApartmentState.STA);
@@ -78,6 +79,7 @@ namespace PatchPublisher.Tests.DesktopWizards
             {
                 if (DateTime.UtcNow > deadline) return false;
                 Application.DoEvents();
+                PumpContext.RunCurrent();
                 Thread.Sleep(10);
             }
             Application.DoEvents();
