@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using PatchPublisher.Tests.Desktop;
 using Welrotec.PatchPublisher.Core.Model;
+using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Stubs.Hosts;
 using Welrotec.PatchPublisher.Views;
@@ -14,7 +15,7 @@ namespace PatchPublisher.Tests.DesktopSettings
     [Collection("SettingsFile")]
     public class DistributionSystemsViewTests : SettingsViewHarness
     {
-        public DistributionSystemsViewTests() : base(hosts: new HostOptions { SvmPort = 80, AdminStudioPort = -1, BigFixPort = 0, ConfigMgrPort = 0, WorkspaceOnePort = 0, TaniumPort = -1, IntunePort = -1 }) { }
+        public DistributionSystemsViewTests() : base(hosts: new HostOptions { SvmPort = 80, AdminStudioPort = -1, BigFixPort = 0, ConfigMgrPort = 0, WorkspaceOnePort = 0, TaniumPort = -1, IntunePort = 0 }) { }
 
         private DistributionSystemsControl view;
 
@@ -105,6 +106,73 @@ namespace PatchPublisher.Tests.DesktopSettings
             var saved = Assert.IsType<ConfigManagerDistributionSystem>(SavedSettings.DistributionSystems.Single());
             Assert.Equal(("ConfigMgr one", "PS1", share), (saved.ConnectionName, saved.SiteCode, saved.ContentLocationPath));
             Assert.Contains(Hosts.Svm.Snapshot("connections"), c => c.ToString().Contains("ConfigMgr one"));
+        }
+
+        [DisplayFact]
+        public void WsusConnectionIsTestedGroupsLoadedAndSavedToSvm()
+        {
+            // As installed: the WSUS API beside the program under "Update Services/Api" (Mono has no Program Files).
+            var api = System.IO.Path.Combine("Update Services", "Api");
+            System.IO.Directory.CreateDirectory(api);
+            System.IO.File.Copy("Microsoft.UpdateServices.Administration.dll", System.IO.Path.Combine(api, "Microsoft.UpdateServices.Administration.dll"), true);
+            var root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "desktop-settings-wsus-" + System.Guid.NewGuid().ToString("N"));
+            System.Environment.SetEnvironmentVariable("WSUS_STUB_ROOT", root);
+            try
+            {
+                view = Open<DistributionSystemsControl>();
+                AddNew("Windows Server Update Services (WSUS)");
+                Set("textEditConnectionName", "WSUS one");
+                Set("textEditServer", "127.0.0.1");
+                Set("textEditPort", "8530");
+                TestAndWait(1);
+                Assert.Contains("Test connection successful.", Output);
+
+                Click(Current, "buttonLoadGroups_Click");
+                WaitFor(() => Output.Contains("Fetched assignment groups from WSUS server."), "the target groups");
+                var tree = Field<TreeView>(Current, "treeAutoDeployGroups");
+                WaitFor(() => tree.Nodes.Count == 1 && tree.Nodes[0].Nodes.Count == 1, "the group tree");
+                var all = tree.Nodes[0].Nodes[0];
+                Assert.Equal("All Computers", all.Text);
+                Assert.Contains("Unassigned Computers", all.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                all.Checked = true; // checks every group beneath it
+                Pump(100);
+                Click(view, "ButtonTest_Click"); // the view saves on a successful test
+                WaitFor(() => (SavedSettings.DistributionSystems.SingleOrDefault() as WsusDistributionSystem)?.TargetGroups?.Length == 2, "the saved groups");
+                var saved = (WsusDistributionSystem)SavedSettings.DistributionSystems.Single();
+                Assert.Equal(("WSUS one", "127.0.0.1", 8530), (saved.ConnectionName, saved.Server, saved.Port));
+                Assert.Contains(Hosts.Svm.Snapshot("connections"), c => c.ToString().Contains("WSUS one"));
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("WSUS_STUB_ROOT", null);
+                if (System.IO.Directory.Exists(root)) System.IO.Directory.Delete(root, true);
+            }
+        }
+
+        [DisplayFact]
+        public void IntuneConnectionIsTestedSavedAndListsAssignmentGroups()
+        {
+            // The Graph and login addresses of the program's appSettings, pointed at the Intune stand-in.
+            var setAppSetting = typeof(PatchPublisher.Tests.Intune.IntunePluginTests).GetMethod("SetAppSetting", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            setAppSetting.Invoke(null, new object[] { global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, Hosts.IntuneUri + "beta" });
+            setAppSetting.Invoke(null, new object[] { global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, Hosts.IntuneUri + "{0}" });
+            view = Open<DistributionSystemsControl>();
+
+            AddNew("Microsoft Intune");
+            Set("textEditConnectionName", "Intune one");
+            Set("textEditClientId", "8c4e1f2a-3b5d-4e6f-8a9b-0c1d2e3f4a5b");
+            Set("textEditTenantId", "3f1c2a9e-5b7d-4c8e-9a10-2b3c4d5e6f70");
+            Set("textEditClientSecret", "Intune~Publ1sher.Secret");
+            TestAndWait(1);
+            Assert.Contains("Test connection successful.", Output);
+            var saved = Assert.IsType<IntuneDistributionSystem>(SavedSettings.DistributionSystems.Single());
+            Assert.Equal(("Intune one", "Intune~Publ1sher.Secret"), (saved.ConnectionName, saved.ClientSecret));
+            Assert.Contains(Hosts.Svm.Snapshot("connections"), c => c.ToString().Contains("Intune one"));
+
+            var fetch = (System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<ITargetGroup>>)Call(Current, "GetAssignmentGroups");
+            WaitFor(() => fetch.IsCompleted, "the assignment groups");
+            Assert.Contains("Assignment group fetched successfully.", Output);
+            Assert.Contains("Finance Laptops", fetch.Result.Cast<IntuneGroup>().Select(g => g.Name));
         }
     }
 }
