@@ -106,70 +106,49 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 var adminStudio = options.AdminStudioPort >= 0 || options.SvmPort >= 0
                     ? new AdminStudioHost(new DataStore(dataDir, options.SaveDir, "adminstudio")) : null;
                 hosts.AdminStudio = adminStudio;
+                // Starts one host on its port (0: a free one) with the routes that map adds, and gives the port.
+                int Serve(string name, int port, Action<HostServer> map)
+                {
+                    var server = new HostServer(name, port) { Verbose = options.Verbose };
+                    map(server);
+                    server.Start();
+                    hosts.Add(server);
+                    return server.Port;
+                }
+                DataStore Store(string name) => new DataStore(dataDir, options.SaveDir, name);
+
                 if (options.SvmPort >= 0)
                 {
-                    var server = new HostServer("svm", options.SvmPort) { Verbose = options.Verbose };
-                    hosts.Svm = new SvmHost(new DataStore(dataDir, options.SaveDir, "svm"));
-                    hosts.Svm.Map(server);
+                    hosts.Svm = new SvmHost(Store("svm"));
                     // 007's AdminStudioClient sends its monitored-directory REST calls to the SVM address.
-                    adminStudio.MapRest(server);
-                    server.Start();
-                    hosts.Add(server);
-                    hosts.SvmPort = server.Port;
+                    hosts.SvmPort = Serve("svm", options.SvmPort, server => { hosts.Svm.Map(server); adminStudio.MapRest(server); });
                 }
                 if (options.AdminStudioPort >= 0)
-                {
-                    var server = new HostServer("adminstudio", options.AdminStudioPort) { Verbose = options.Verbose };
-                    adminStudio.Map(server);
-                    adminStudio.MapRest(server);
-                    server.Start();
-                    hosts.Add(server);
-                    hosts.AdminStudioPort = server.Port;
-                }
+                    hosts.AdminStudioPort = Serve("adminstudio", options.AdminStudioPort, server => { adminStudio.Map(server); adminStudio.MapRest(server); });
                 if (options.WorkspaceOnePort >= 0)
                 {
-                    var server = new HostServer("workspaceone", options.WorkspaceOnePort) { Verbose = options.Verbose };
-                    hosts.WorkspaceOne = new WorkspaceOneHost(new DataStore(dataDir, options.SaveDir, "workspaceone"), options.SaveDir);
-                    hosts.WorkspaceOne.Map(server);
-                    server.Start();
-                    hosts.Add(server);
-                    hosts.WorkspaceOnePort = server.Port;
+                    hosts.WorkspaceOne = new WorkspaceOneHost(Store("workspaceone"), options.SaveDir);
+                    hosts.WorkspaceOnePort = Serve("workspaceone", options.WorkspaceOnePort, hosts.WorkspaceOne.Map);
                 }
                 if (options.BigFixPort >= 0)
                 {
-                    var server = new HostServer("bigfix", options.BigFixPort) { Verbose = options.Verbose };
-                    hosts.BigFix = new BigFixHost(new DataStore(dataDir, options.SaveDir, "bigfix"), options.SaveDir);
-                    hosts.BigFix.Map(server);
-                    server.Start();
-                    hosts.Add(server);
-                    hosts.BigFixPort = server.Port;
+                    hosts.BigFix = new BigFixHost(Store("bigfix"), options.SaveDir);
+                    hosts.BigFixPort = Serve("bigfix", options.BigFixPort, hosts.BigFix.Map);
                 }
                 if (options.ConfigMgrPort >= 0)
                 {
-                    var server = new HostServer("configmgr", options.ConfigMgrPort) { Verbose = options.Verbose };
-                    hosts.ConfigMgr = new ConfigMgrHost(new DataStore(dataDir, options.SaveDir, "configmgr"));
-                    hosts.ConfigMgr.Map(server);
-                    server.Start();
-                    hosts.Add(server);
-                    hosts.ConfigMgrPort = server.Port;
+                    hosts.ConfigMgr = new ConfigMgrHost(Store("configmgr"));
+                    hosts.ConfigMgrPort = Serve("configmgr", options.ConfigMgrPort, hosts.ConfigMgr.Map);
                 }
                 if (options.TaniumPort >= 0)
                 {
-                    var server = new HostServer("tanium", options.TaniumPort) { Verbose = options.Verbose };
-                    hosts.Tanium = new TaniumHost(new DataStore(dataDir, options.SaveDir, "tanium"), options.SaveDir);
-                    hosts.Tanium.Map(server);
-                    server.Start();
-                    hosts.Add(server);
-                    hosts.TaniumPort = server.Port;
+                    hosts.Tanium = new TaniumHost(Store("tanium"), options.SaveDir);
+                    hosts.TaniumPort = Serve("tanium", options.TaniumPort, hosts.Tanium.Map);
                 }
                 if (options.IntunePort >= 0)
                 {
-                    var server = new HostServer("intune", options.IntunePort) { Verbose = options.Verbose };
-                    hosts.Intune = new IntuneHost(new DataStore(dataDir, options.SaveDir, "intune"));
-                    hosts.Intune.Map(server);
-                    server.Start();
-                    hosts.Add(server);
-                    hosts.IntunePort = server.Port;
+                    hosts.Intune = new IntuneHost(Store("intune"));
+                    hosts.IntunePort = Serve("intune", options.IntunePort, hosts.Intune.Map);
                 }
                 return hosts;
             }

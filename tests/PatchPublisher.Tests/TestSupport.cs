@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Welrotec.PatchPublisher.Core;
@@ -82,5 +85,28 @@ namespace PatchPublisher.Tests
         public static void RunCurrent() => (Current as PumpContext)?.RunPending();
 
         public void Dispose() => timer.Dispose();
+    }
+
+    internal static class AppSettings
+    {
+        /// <summary>
+        /// Sets a key of the program's .config appSettings for this process: on Mono in the cached
+        /// configuration (AppSettings hands out a fresh copy on each read), else in the read-only
+        /// collection that .NET Framework keeps.
+        /// </summary>
+        public static void Set(string key, string value)
+        {
+            const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
+            var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
+            if (system?.GetType().GetProperty("Configuration", hidden)?.GetValue(system) is Configuration configuration)
+            {
+                configuration.AppSettings.Settings.Remove(key);
+                configuration.AppSettings.Settings.Add(key, value);
+                return;
+            }
+            var appSettings = ConfigurationManager.AppSettings;
+            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", hidden).SetValue(appSettings, false);
+            appSettings.Set(key, value);
+        }
     }
 }

@@ -153,9 +153,8 @@ namespace PatchPublisher.Tests.DesktopSettings
         public void IntuneConnectionIsTestedSavedAndListsAssignmentGroups()
         {
             // The Graph and login addresses of the program's appSettings, pointed at the Intune stand-in.
-            var setAppSetting = typeof(PatchPublisher.Tests.Intune.IntunePluginTests).GetMethod("SetAppSetting", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-            setAppSetting.Invoke(null, new object[] { global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, Hosts.IntuneUri + "beta" });
-            setAppSetting.Invoke(null, new object[] { global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, Hosts.IntuneUri + "{0}" });
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, Hosts.IntuneUri + "beta");
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, Hosts.IntuneUri + "{0}");
             view = Open<DistributionSystemsControl>();
 
             AddNew("Microsoft Intune");

@@ -45,8 +45,8 @@ namespace PatchPublisher.Tests.Intune
         public IntunePluginTests()
         {
             Directory.CreateDirectory(folder);
-            SetAppSetting(global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, hosts.IntuneUri + "beta");
-            SetAppSetting(global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, hosts.IntuneUri + "{0}");
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, hosts.IntuneUri + "beta");
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, hosts.IntuneUri + "{0}");
         }
 
         public void Dispose()
@@ -221,25 +221,6 @@ namespace PatchPublisher.Tests.Intune
             Assert.False(result.IsSuccess);
             Assert.Equal("Failed to Convert to Intune Win Package. Failed to convert to intunewin. Return Code: 1", result.Error.Message);
             Assert.Empty(hosts.Intune.MobileApps);
-        }
-
-        /// <summary>
-        /// Sets a key of the program's .config appSettings for this process: on Mono in the cached
-        /// configuration, else in the read-only collection that .NET Framework keeps.
-        /// </summary>
-        private static void SetAppSetting(string key, string value)
-        {
-            const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
-            var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
-            if (system?.GetType().GetProperty("Configuration", hidden)?.GetValue(system) is Configuration configuration)
-            {
-                configuration.AppSettings.Settings.Remove(key);
-                configuration.AppSettings.Settings.Add(key, value);
-                return;
-            }
-            var appSettings = ConfigurationManager.AppSettings;
-            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", hidden).SetValue(appSettings, false);
-            appSettings.Set(key, value);
         }
     }
 }

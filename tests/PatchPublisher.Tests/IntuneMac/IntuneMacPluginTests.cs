@@ -50,8 +50,8 @@ namespace PatchPublisher.Tests.IntuneMac
         public IntuneMacPluginTests()
         {
             Directory.CreateDirectory(folder);
-            SetAppSetting(global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, hosts.IntuneUri + "beta");
-            SetAppSetting(global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, hosts.IntuneUri + "{0}");
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, hosts.IntuneUri + "beta");
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, hosts.IntuneUri + "{0}");
         }
 
         public void Dispose()
@@ -240,26 +240,6 @@ namespace PatchPublisher.Tests.IntuneMac
                 ms.Write(new[] { (byte)(adler >> 24), (byte)(adler >> 16), (byte)(adler >> 8), (byte)adler }, 0, 4);
                 return ms.ToArray();
             }
-        }
-
-        /// <summary>
-        /// Sets a key of the program's .config appSettings for this process: on Mono in the cached
-        /// configuration (AppSettings hands out a fresh copy on each read), else in the read-only
-        /// collection that .NET Framework keeps.
-        /// </summary>
-        private static void SetAppSetting(string key, string value)
-        {
-            const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
-            var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
-            if (system?.GetType().GetProperty("Configuration", hidden)?.GetValue(system) is Configuration configuration)
-            {
-                configuration.AppSettings.Settings.Remove(key);
-                configuration.AppSettings.Settings.Add(key, value);
-                return;
-            }
-            var appSettings = ConfigurationManager.AppSettings;
-            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", hidden).SetValue(appSettings, false);
-            appSettings.Set(key, value);
         }
     }
 }

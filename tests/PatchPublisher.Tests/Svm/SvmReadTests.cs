@@ -71,7 +71,7 @@ namespace PatchPublisher.Tests.Svm
         [Fact]
         public async Task PatchPackageHostAndAdvisoryDetailsAreRead()
         {
-            SetAppSetting("SvmPublicApiUri", Hosts.SvmUri.ToString());
+            AppSettings.Set("SvmPublicApiUri", Hosts.SvmUri.ToString());
 
             var sps = await Svm.GetPatchInfoFromSvmAsync<SpsPackageInfo>(Settings, new SpsPatchInfoRequestContext("1001", "2001"), Progress);
             var vpm = await Svm.GetPatchInfoFromSvmAsync<VpmPackageInfo>(Settings, new VpmPackageInfoRequestContext("1001", "3001"), Progress);

@@ -42,26 +42,6 @@ namespace PatchPublisher.Tests.Svm
 
         public virtual void Dispose() => Hosts.Dispose();
 
-        /// <summary>
-        /// Sets a key of the program's .config appSettings for this process: on Mono in the cached
-        /// configuration (AppSettings hands out a fresh copy on each read), else in the read-only
-        /// collection that .NET Framework keeps.
-        /// </summary>
-        protected static void SetAppSetting(string key, string value)
-        {
-            const BindingFlags hidden = BindingFlags.NonPublic | BindingFlags.Instance;
-            var system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
-            if (system?.GetType().GetProperty("Configuration", hidden)?.GetValue(system) is Configuration configuration)
-            {
-                configuration.AppSettings.Settings.Remove(key);
-                configuration.AppSettings.Settings.Add(key, value);
-                return;
-            }
-            var appSettings = ConfigurationManager.AppSettings;
-            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", hidden).SetValue(appSettings, false);
-            appSettings.Set(key, value);
-        }
-
         private sealed class Recorder : IProgress<ProgressData>
         {
             private readonly List<string> messages;
