@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using PatchPublisher.Tests.Desktop;
 using Welrotec.PatchPublisher.Core.Model.Signing;
@@ -22,10 +24,7 @@ namespace PatchPublisher.Tests.DesktopSettings
         {
             var dir = Path.Combine(Path.GetTempPath(), "desktop-signing-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            var pfx = Path.Combine(dir, "signer.pfx");
-            Run("openssl", $"req -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN=Desktop-Signing-Test -keyout \"{dir}/key.pem\" -out \"{dir}/cert.pem\"");
-            // PBE-SHA1-3DES and a SHA-1 MAC: what Mono's PKCS#12 reader takes.
-            Run("openssl", $"pkcs12 -export -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1 -passout pass:S1gn! -inkey \"{dir}/key.pem\" -in \"{dir}/cert.pem\" -out \"{pfx}\"");
+            var pfx = MakePfx(dir, "Desktop-Signing-Test");
             var before = File.Exists(ConfigPath) ? File.ReadAllText(ConfigPath) : null;
             try
             {
@@ -55,7 +54,94 @@ namespace PatchPublisher.Tests.DesktopSettings
             }
         }
 
-        private static void Run(string file, string args)
+        [DisplayFact]
+        public void StoreCertificateIsChosenTestedAndSaved()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "desktop-signing-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            // Into Mono's store of the current user (~/.config/.mono/certs/My), with its private key.
+            Run("certmgr", $"-add -c -p S1gn! My \"{MakePfx(dir, "Store-Signing-Test")}\"");
+            var before = File.Exists(ConfigPath) ? File.ReadAllText(ConfigPath) : null;
+            try
+            {
+                var wizard = Field<DigitalSignatureWizard>(Open<DigitalSigningControl>(), "digitalSignatureWizard");
+                Field<RadioButton>(wizard, "radioStandard").Checked = true;
+                Field<RadioButton>(wizard, "radioCertStore").Checked = true;
+                var panel = Field<CertStorePanel>(wizard, "_certStorePanel");
+                Assert.True(panel.Visible);
+                Click(wizard, "btnSave_Click");
+
+                Answer = form =>
+                {
+                    var list = form.Controls.OfType<ListBox>().FirstOrDefault();
+                    if (list != null) list.SelectedIndex = list.FindStringExact("CN=Store-Signing-Test");
+                    form.DialogResult = DialogResult.OK;
+                    return true;
+                };
+                Click(panel, "btnBrowseCertificates_Click");
+                Click(panel, "btnTestCertificate_Click");
+                Click(wizard, "btnSave_Click");
+                Assert.Equal(new[] { "Validation Error", "Select Certificate", "Success", "Success" }, Shown);
+                // Read back as the view does when it opens.
+                var reloaded = Field<CertStorePanel>(new DigitalSignatureWizard(), "_certStorePanel");
+                Assert.Equal((CertificateType.CertificateStore, "CN=Store-Signing-Test"), (DigitalSignatureSettings.LoadConfiguration(ConfigPath).CertificateType, reloaded.CertificateSubject));
+            }
+            finally
+            {
+                if (before == null) File.Delete(ConfigPath); else File.WriteAllText(ConfigPath, before);
+                using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
+                {
+                    store.Open(OpenFlags.ReadWrite);
+                    store.RemoveRange(store.Certificates.Find(X509FindType.FindBySubjectName, "Store-Signing-Test", false));
+                }
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [DisplayFact]
+        public void CustomScriptIsCheckedAndSaved()
+        {
+            var script = Path.Combine(Path.GetTempPath(), "sign-" + Guid.NewGuid().ToString("N") + ".sh");
+            var before = File.Exists(ConfigPath) ? File.ReadAllText(ConfigPath) : null;
+            try
+            {
+                var wizard = Field<DigitalSignatureWizard>(Open<DigitalSigningControl>(), "digitalSignatureWizard");
+                Field<RadioButton>(wizard, "radioCustom").Checked = true;
+                var panel = Field<CustomSigningPanel>(wizard, "_customPanel");
+                Assert.True(panel.Visible);
+                panel.ExecutablePath = script;
+                panel.Arguments = "--in {FILE}\n   --quiet";
+                Click(wizard, "btnSave_Click");
+                Assert.Equal("Executable file not found.", panel.Validate().Error);
+
+                File.WriteAllText(script, "#!/bin/sh\n");
+                panel.Arguments = "--in {file}";
+                Assert.Equal("Arguments must contain the {FILE} placeholder.", panel.Validate().Error);
+                panel.Arguments = "--in {FILE}\n   --quiet";
+                Click(wizard, "btnSave_Click");
+                Assert.Equal(new[] { "Validation Error", "Success" }, Shown);
+                var saved = DigitalSignatureSettings.LoadConfiguration(ConfigPath);
+                Assert.Equal((SigningType.Custom, script, "--in {FILE} --quiet"), (saved.SigningType, saved.CustomSigningPath, saved.CustomSigningArguments));
+                Assert.Equal(script, Field<CustomSigningPanel>(new DigitalSignatureWizard(), "_customPanel").ExecutablePath);
+            }
+            finally
+            {
+                if (before == null) File.Delete(ConfigPath); else File.WriteAllText(ConfigPath, before);
+                File.Delete(script);
+            }
+        }
+
+        /// <summary>A code-signing certificate made with openssl, as a PFX with the password S1gn!.</summary>
+        internal static string MakePfx(string dir, string name)
+        {
+            var pfx = Path.Combine(dir, name + ".pfx");
+            Run("openssl", $"req -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN={name} -addext extendedKeyUsage=codeSigning -keyout \"{dir}/key.pem\" -out \"{dir}/cert.pem\"");
+            // PBE-SHA1-3DES and a SHA-1 MAC: what Mono's PKCS#12 reader takes.
+            Run("openssl", $"pkcs12 -export -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1 -passout pass:S1gn! -inkey \"{dir}/key.pem\" -in \"{dir}/cert.pem\" -out \"{pfx}\"");
+            return pfx;
+        }
+
+        internal static void Run(string file, string args)
         {
             using (var p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardError = true }))
             {

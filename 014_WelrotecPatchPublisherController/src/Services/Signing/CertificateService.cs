@@ -170,7 +170,8 @@ namespace Welrotec.PatchPublisher.Controller.Services.Signing
                 try
                 {
                     store.Open(OpenFlags.ReadOnly);
-                    return store.Certificates;
+                    // A copy: Mono's Close empties the collection that Certificates hands out.
+                    return new X509Certificate2Collection(store.Certificates);
                 }
                 finally
                 {
