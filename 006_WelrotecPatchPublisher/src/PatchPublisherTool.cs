@@ -102,6 +102,7 @@ namespace Welrotec.PatchPublisher
             // starts them.
             this.eventAggregator.Subscribe<FormClosingEvent>(this.OnFormClosed);
             InitializeControls();
+            Load += (sender, args) => InitializeUsageTracking();
         }
 
         private async void RibbonControlMainOnItemClick(object sender, ItemClickEventArgs e)

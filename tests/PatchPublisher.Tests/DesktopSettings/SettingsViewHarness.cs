@@ -26,6 +26,7 @@ namespace PatchPublisher.Tests.DesktopSettings
     public abstract class SettingsViewHarness : IDisposable
     {
         public const string AdminUid = "5d41402abc4b2a76b9719d911017c592";
+        public const string UsagePath = @"Software\InstallShield\AdminStudio\UserSettings";
         protected readonly StubHosts Hosts;
         protected readonly IContainer Container;
         protected readonly PatchPublisherTool Tool;
@@ -39,8 +40,12 @@ namespace PatchPublisher.Tests.DesktopSettings
         /// <summary>Answers a form that opened over the main window; return false to leave it open.</summary>
         protected Func<Form, bool> Answer = form => { form.DialogResult = DialogResult.OK; return true; };
 
-        protected SettingsViewHarness(Action<PatchPublisherSettings> settings = null, HostOptions hosts = null)
+        protected SettingsViewHarness(Action<PatchPublisherSettings> settings = null, HostOptions hosts = null, bool askUsage = false)
         {
+            // The usage question the program asks at start (UsageQualityControl): due when askUsage, else answered today.
+            RegistryService.SetValue(UsagePath, "MemberCEIP", "0");
+            RegistryService.SetValue(UsagePath, "RemindCEIP", askUsage ? "1" : "0");
+            RegistryService.SetValue(UsagePath, "LastRunCEIP", DateTime.Now.Ticks.ToString());
             Hosts = HostServer.Start(hosts ?? new HostOptions { SvmPort = 80, AdminStudioPort = 8086, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = -1 });
             var saved = new PatchPublisherSettings
             {
@@ -58,9 +63,9 @@ namespace PatchPublisher.Tests.DesktopSettings
             Container = Welrotec.PatchPublisher.Program.BuildContainer();
             Tool = Container.Resolve<PatchPublisherTool>();
             SplashScreenManager.CloseForm();
-            Tool.Show();
             answerTimer.Tick += (s, e) => AnswerOpenForms();
             answerTimer.Start();
+            Tool.Show();
             Pump(200);
         }
 

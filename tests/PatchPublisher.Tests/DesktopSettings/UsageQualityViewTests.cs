@@ -1,3 +1,4 @@
+using System.IO;
 using System.Windows.Forms;
 using PatchPublisher.Tests.Desktop;
 using Welrotec.PatchPublisher.Infra;
@@ -31,6 +32,27 @@ namespace PatchPublisher.Tests.DesktopSettings
                 // A member is not asked again; one who said no was just asked, so is not asked now either.
                 Assert.False(Tracking.IsCeipRequired());
             }
+        }
+    }
+
+    /// <summary>The program's start: asks the usage question when it is due, then starts usage tracking.</summary>
+    [Collection("SettingsFile")]
+    public class UsageTrackingStartTests : SettingsViewHarness
+    {
+        private static readonly string Events = System.IO.Path.Combine(AppLocator.UsageConfigLocation, "events.log");
+        private static readonly long Before;
+
+        // Runs before the program starts in the constructor: the log's length up to this test.
+        static UsageTrackingStartTests() => Before = File.Exists(Events) ? new FileInfo(Events).Length : 0;
+
+        public UsageTrackingStartTests() : base(askUsage: true) { }
+
+        [DisplayFact]
+        public void TheStartAsksForConsentAndRecordsTheStart()
+        {
+            Assert.Contains("AdminStudio", Shown);
+            var log = File.ReadAllText(Events).Substring((int)Before);
+            Assert.Contains("\tSVM Patch Publisher Actions\tTool Started\t", log);
         }
     }
 }
