@@ -59,8 +59,9 @@ namespace PatchPublisher.Tests.DesktopSettings
         {
             var dir = Path.Combine(Path.GetTempPath(), "desktop-signing-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
-            // Into Mono's store of the current user (~/.config/.mono/certs/My), with its private key.
-            Run("certmgr", $"-add -c -p S1gn! My \"{MakePfx(dir, "Store-Signing-Test")}\"");
+            // Two into Mono's store of the current user (~/.config/.mono/certs/My), with their private keys.
+            foreach (var name in new[] { "Store-Signing-Test", "Store-Signing-Other" })
+                Run("certmgr", $"-add -c -p S1gn! My \"{MakePfx(dir, name)}\"");
             var before = File.Exists(ConfigPath) ? File.ReadAllText(ConfigPath) : null;
             try
             {
@@ -71,10 +72,11 @@ namespace PatchPublisher.Tests.DesktopSettings
                 Assert.True(panel.Visible);
                 Click(wizard, "btnSave_Click");
 
+                var listed = 0;
                 Answer = form =>
                 {
                     var list = form.Controls.OfType<ListBox>().FirstOrDefault();
-                    if (list != null) list.SelectedIndex = list.FindStringExact("CN=Store-Signing-Test");
+                    if (list != null) (listed, list.SelectedIndex) = (list.Items.Count, list.FindStringExact("CN=Store-Signing-Test"));
                     form.DialogResult = DialogResult.OK;
                     return true;
                 };
@@ -82,6 +84,7 @@ namespace PatchPublisher.Tests.DesktopSettings
                 Click(panel, "btnTestCertificate_Click");
                 Click(wizard, "btnSave_Click");
                 Assert.Equal(new[] { "Validation Error", "Select Certificate", "Success", "Success" }, Shown);
+                Assert.True(listed >= 2);
                 // Read back as the view does when it opens.
                 var reloaded = Field<CertStorePanel>(new DigitalSignatureWizard(), "_certStorePanel");
                 Assert.Equal((CertificateType.CertificateStore, "CN=Store-Signing-Test"), (DigitalSignatureSettings.LoadConfiguration(ConfigPath).CertificateType, reloaded.CertificateSubject));
@@ -92,7 +95,7 @@ namespace PatchPublisher.Tests.DesktopSettings
                 using (var store = new X509Store(StoreName.My, StoreLocation.CurrentUser))
                 {
                     store.Open(OpenFlags.ReadWrite);
-                    store.RemoveRange(store.Certificates.Find(X509FindType.FindBySubjectName, "Store-Signing-Test", false));
+                    store.RemoveRange(store.Certificates.Find(X509FindType.FindBySubjectName, "Store-Signing-", false));
                 }
                 Directory.Delete(dir, true);
             }
