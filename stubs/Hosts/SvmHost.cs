@@ -1472,7 +1472,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var product = vpm != null ? Product(vpm.S("product_id")) : Product(First(body, "productId", "product_id"));
             if (product == null && vpm == null)
                 return Fail(400, Code("invalid_operation", 5), string.IsNullOrEmpty(vpmId) ? $"No product {First(body, "productId")}." : $"No VPM package {vpmId}.");
-            if (vpm == null && product.S("file") == null && string.IsNullOrEmpty(First(body, "package")))
+            if (vpm == null && product.S("file") == null && string.IsNullOrEmpty(First(body, "package")) && WizardXml(body)?.Element("packageFiles")?.Element("packageFile") == null)
                 return Fail(400, Code("invalid_operation", 5), $"Product {product.S("product_id")} has no package to download.");
             var connections = Ids(body["connection_id"]).ToList();
             var unknown = connections.FirstOrDefault(c => Connection(c) == null);
@@ -1495,8 +1495,11 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         {
             var kind = vpm != null ? "vpm" : "sps";
             var id = vpm != null ? vpm.S("vpm_id") : product.S("product_id");
-            var fileName = vpm != null ? vpm.S("filename") : product.S("file");
-            var bytes = FileBytes(kind, id);
+            // The package's files, script and paths as the wizard's content XML names them (the
+            // first file is the package, the others go with it), else the catalogue's file.
+            var xml = WizardXml(options);
+            var files = xml?.Element("packageFiles")?.Elements("packageFile").Select(f => f.Value.Trim()).Where(f => f != "").Select(f => PackageFile(r, f)).ToList() ?? new List<JObject>();
+            var main = files.FirstOrDefault() ?? PackageFile(r, First(options, "package") ?? r.BaseUrl + $"files/{kind}/{id}/{(vpm != null ? vpm.S("filename") : product.S("file"))}");
             var version = vpm?.S("version") ?? First(options, "patchedVersion", "version") ?? product?.S("patched_version");
             var productName = First(options, "productName", "product_name") ?? vpm?.S("product_name") ?? product?.S("product_name");
             var vendor = First(options, "vendorName") ?? vpm?.S("manufacturer") ?? product?.S("vendor_name");
@@ -1511,10 +1514,10 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             {
                 ["connection_name"] = connection.S("name"),
                 ["server_id"] = connection.S("server_id"),
-                ["url"] = First(options, "package") ?? r.BaseUrl + $"files/{kind}/{id}/{fileName}",
-                ["filename"] = fileName,
-                ["sha1"] = Hash(SHA1.Create(), bytes),
-                ["md5"] = Hash(MD5.Create(), bytes),
+                ["url"] = main["url"],
+                ["filename"] = main["filename"],
+                ["sha1"] = main["sha1"],
+                ["md5"] = main["md5"],
                 ["package_name"] = First(options, "packageName") ?? $"{productName} {version}",
                 ["package_description"] = $"{productName} {version} ({vendor})",
                 ["package_arguments"] = First(options, "spsParams", "silent_param") ?? vpm?.S("silent_switches") ?? product?.S("silent_install_parameters"),
@@ -1534,13 +1537,16 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["minimum_version"] = First(options, "minVersion") ?? product?.S("minimum_version"),
                 ["special_minimum_version"] = specialMin,
                 ["criticality"] = Advisory(product?.S("vuln_id"))?.I("criticality") ?? 0,
-                ["publish_type"] = 1,
+                ["publish_type"] = int.TryParse(First(options, "packageType"), out var type) ? type : 1,
                 ["package_system"] = arch == "21" || arch == "win32" ? "only32" : arch == "22" || arch == "win64" ? "only64" : "both32and64",
                 ["secunia_custom_naming"] = J.Flag(First(options, "customNaming", "custom_naming")),
-                ["always_installable"] = J.Flag(First(options, "always_trigger")),
+                ["always_installable"] = J.Flag(First(options, "always_trigger") ?? xml?.Element("applicabilityPaths")?.Element("alwaysInstallable")?.Value),
                 ["package_only_langs"] = new JArray(),
-                ["sps_script"] = vpm == null && scripts["install"]?["js"] != null ? new JObject { ["type"] = "js", ["script"] = scripts["install"]["js"] } : null,
-                ["additional_packages"] = new JArray(),
+                ["package_paths"] = PackagePaths(xml),
+                ["special_handlers"] = new JArray(J.Flag(xml?.Element("rebootRequired")?.Value) ? new[] { 3 } : new int[0]),
+                ["sps_script"] = !string.IsNullOrEmpty(xml?.Element("execute")?.Value) ? new JObject { ["type"] = xml.Element("source")?.Value ?? "js", ["script"] = xml.Element("execute").Value }
+                    : vpm == null && scripts["install"]?["js"] != null ? new JObject { ["type"] = "js", ["script"] = scripts["install"]["js"] } : null,
+                ["additional_packages"] = new JArray(files.Skip(1)),
                 ["assignment_connections"] = options["assignment_connections"]?.DeepClone() ?? new JArray(),
                 ["sccm_deployments"] = options["sccm_deployments"]?.DeepClone() ?? new JArray(),
                 ["primary_language"] = 1033,
@@ -1589,6 +1595,54 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["sccm_deployments"] = data["sccm_deployments"].DeepClone()
             });
             return task;
+        }
+
+        /// <summary>The content XML a wizard or template was saved with (xmlText), or null.</summary>
+        private static System.Xml.Linq.XElement WizardXml(JObject options)
+        {
+            try { return System.Xml.Linq.XElement.Parse(First(options, "xmlText", "xml_text") ?? ""); }
+            catch (System.Xml.XmlException) { return null; }
+        }
+
+        /// <summary>
+        /// A file as the daemon downloads it: a web address as given, a local path (the tool and
+        /// the daemon share the machine) as a file: address; hashed when this host serves it.
+        /// </summary>
+        private JObject PackageFile(HostRequest r, string location)
+        {
+            var uri = Uri.TryCreate(location, UriKind.Absolute, out var u) ? u : new Uri(System.IO.Path.GetFullPath(location));
+            var served = uri.AbsoluteUri.StartsWith(r.BaseUrl + "files/", StringComparison.OrdinalIgnoreCase) ? uri.AbsoluteUri.Substring(r.BaseUrl.Length).Split('/') : null;
+            var bytes = served?.Length == 4 ? FileBytes(served[1], served[2]) : null;
+            return new JObject
+            {
+                ["url"] = uri.AbsoluteUri,
+                ["filename"] = Uri.UnescapeDataString(uri.Segments.Last()).Split('\\').Last(),
+                ["sha1"] = Hash(SHA1.Create(), bytes),
+                ["md5"] = Hash(MD5.Create(), bytes)
+            };
+        }
+
+        /// <summary>
+        /// The wizard's checked applicability paths (each applicabilityPath followed by its
+        /// applicabilityPathOptions, the CSIDL numbers): with CSIDLs a path is taken relative to
+        /// those folders, so its leading %FOLDER%\ goes.
+        /// </summary>
+        private static JArray PackagePaths(System.Xml.Linq.XElement xml)
+        {
+            var paths = new JArray();
+            foreach (var e in xml?.Element("applicabilityPaths")?.Elements() ?? Enumerable.Empty<System.Xml.Linq.XElement>())
+            {
+                if (e.Name == "applicabilityPath")
+                    paths.Add(new JObject { ["path_data"] = e.Value, ["csidls"] = new JArray() });
+                else if (e.Name == "applicabilityPathOptions" && paths.Last is JObject path)
+                {
+                    var csidls = e.Value.Split(',').Select(c => int.TryParse(c.Trim(), out var n) ? n : -1).Where(n => n >= 0).ToList();
+                    path["csidls"] = new JArray(csidls);
+                    if (csidls.Count > 0)
+                        path["path_data"] = System.Text.RegularExpressions.Regex.Replace(path.S("path_data"), @"^%[^%\\]+%\\", "");
+                }
+            }
+            return paths;
         }
 
         /// <summary>Subscribes VPM packages (vpm_data) or SPS templates (sps_data) and queues a publish task per connection for each.</summary>

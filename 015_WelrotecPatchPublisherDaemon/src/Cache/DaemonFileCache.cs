@@ -195,7 +195,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
 
         private void AddCacheEntry(FileCacheEntry entry)
         {
-            CachedEntries.Add(entry.CacheKey, entry);
+            CachedEntries[entry.CacheKey] = entry;
             if (entry.SourceUri != null)
             {
                 if (entry.IsSigned)
