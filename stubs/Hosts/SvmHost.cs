@@ -1544,8 +1544,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["package_only_langs"] = new JArray(),
                 ["package_paths"] = PackagePaths(xml),
                 ["special_handlers"] = new JArray(J.Flag(xml?.Element("rebootRequired")?.Value) ? new[] { 3 } : new int[0]),
-                ["sps_script"] = !string.IsNullOrEmpty(xml?.Element("execute")?.Value) ? new JObject { ["type"] = xml.Element("source")?.Value ?? "js", ["script"] = xml.Element("execute").Value }
-                    : vpm == null && scripts["install"]?["js"] != null ? new JObject { ["type"] = "js", ["script"] = scripts["install"]["js"] } : null,
+                ["sps_script"] = vpm != null ? null : !string.IsNullOrEmpty(xml?.Element("execute")?.Value) ? new JObject { ["type"] = xml.Element("source")?.Value ?? "js", ["script"] = xml.Element("execute").Value }
+                    : scripts["install"]?["js"] != null ? new JObject { ["type"] = "js", ["script"] = scripts["install"]["js"] } : null,
                 ["additional_packages"] = new JArray(files.Skip(1)),
                 ["assignment_connections"] = options["assignment_connections"]?.DeepClone() ?? new JArray(),
                 ["sccm_deployments"] = options["sccm_deployments"]?.DeepClone() ?? new JArray(),
