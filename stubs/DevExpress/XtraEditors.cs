@@ -530,10 +530,20 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemRadioGroup Properties => (RepositoryItemRadioGroup)base.Properties;
         public event EventHandler SelectedIndexChanged;
 
+        // The chosen index is kept apart from EditValue, since items may share a value (all null).
+        int index = -1;
         public int SelectedIndex
         {
-            get => Properties.Items.GetItemIndexByValue(EditValue);
-            set => EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null;
+            get => index >= 0 && index < Properties.Items.Count && Equals(Properties.Items[index].Value, EditValue) ? index : Properties.Items.GetItemIndexByValue(EditValue);
+            set => Select(value >= 0 && value < Properties.Items.Count ? value : -1, v => EditValue = v);
+        }
+        void Select(int i, Action<object> setValue)
+        {
+            var old = SelectedIndex;
+            index = i;
+            var value = i >= 0 ? Properties.Items[i].Value : null;
+            if (!Equals(value, EditValue)) setValue(value);
+            else if (old != SelectedIndex) { ShowValue(); SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
         }
         protected override void OnEditValueChanged()
         {
@@ -562,7 +572,7 @@ namespace DevExpress.XtraEditors
             {
                 var item = Properties.Items[i];
                 var rb = new RadioButton { Text = item.Description ?? "", AutoSize = true, Enabled = item.Enabled && !Properties.ReadOnly, Visible = item.Visible, Tag = item };
-                rb.CheckedChanged += (s, e) => { if (!Syncing && rb.Checked) SetValueFromInner(item.Value); };
+                rb.CheckedChanged += (s, e) => { if (!Syncing && rb.Checked) Select(buttons.IndexOf(rb), SetValueFromInner); };
                 buttons.Add(rb);
                 panel.Controls.Add(rb, i % cols, i / cols);
             }
@@ -611,8 +621,7 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemProgressBar Properties => (RepositoryItemProgressBar)base.Properties;
         ProgressBar Bar => (ProgressBar)Inner;
         public int Position { get => Convert.ToInt32(EditValue ?? 0); set => EditValue = Math.Max(Properties.Minimum, Math.Min(Properties.Maximum, value)); }
-        public int Step { get; set; } = 10;
-        public void PerformStep() => Position += Step;
+        public void PerformStep() => Position += Properties.Step;
         public void Increment(int value) => Position += value;
         protected override void ShowValue() { Bar.Value = Math.Max(Bar.Minimum, Math.Min(Bar.Maximum, Convert.ToInt32(EditValue ?? 0))); }
         protected internal override void OnPropertiesChanged()

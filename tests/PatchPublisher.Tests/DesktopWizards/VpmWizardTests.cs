@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
+using System.Xml.Linq;
+using Autofac;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraWizard;
+using Newtonsoft.Json.Linq;
+using Welrotec.PatchPublisher.API.Distribution;
+using Welrotec.PatchPublisher.API.Svm;
+using Welrotec.PatchPublisher.Controls.Core;
+using Welrotec.PatchPublisher.Core.Model.Patch;
+using Welrotec.PatchPublisher.Core.Model.SPS;
+using Welrotec.PatchPublisher.Services;
+using Welrotec.PatchPublisher.ViewModels;
+using Welrotec.PatchPublisher.Views;
+using Welrotec.PatchPublisher.Views.PatchManagement;
+using PatchPublisher.Tests.Desktop;
+using Xunit;
+
+namespace PatchPublisher.Tests.DesktopWizards
+{
+    [Collection("SettingsFile")]
+    public class VpmWizardTests
+    {
+        /// <summary>
+        /// Opens the wizard from the VPM view's "Create Update Package" menu item for the row of the given VPM id
+        /// and, once its dialog shows, acts on it from inside the dialog's loop; the task ends when the act has.
+        /// </summary>
+        private static Task FromMenu(WizardKit kit, string vpmId, AnsweringMessageBox box, Action<VpmPatchWizardForm> act)
+        {
+            var view = (VendorPatchViewControl)kit.Container.ResolveNamed<IView>("VendorPatchViewControl");
+            typeof(BasePatchViewControl).GetField("messageBoxService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(view, box);
+            view.LoadViewData(kit.Tool.GetToolSettings());
+            var gridView = (GridView)WizardKit.Find<GridControl>(view, "gridControlVendorPatches").DefaultView;
+            Assert.True(WizardKit.Pump(() => gridView.RowCount > 0), "the VPM grid stays empty");
+            gridView.FocusedRowHandle = Enumerable.Range(0, gridView.RowCount).First(i => ((ProductVpm)gridView.GetRow(i)).VpmId == vpmId);
+            var done = new TaskCompletionSource<bool>();
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<VpmPatchWizardForm>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                timer.Dispose();
+                try { act(form); done.SetResult(true); }
+                catch (Exception x) { done.SetException(x); }
+                finally { form.Close(); }
+            };
+            timer.Start();
+            typeof(VendorPatchViewControl).GetMethod("OnContextMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(view, new object[] { new DevExpress.Utils.Menu.DXMenuCheckItem("Create Update Package", false, null, null), EventArgs.Empty });
+            return done.Task;
+        }
+
+        /// <summary>Goes forward until the named page shows, waiting for each page to allow Next.</summary>
+        private static void NextUntil(WizardControl wizard, string pageName)
+        {
+            for (var i = 0; i < 8 && wizard.SelectedPage.Name != pageName; i++)
+            {
+                var page = wizard.SelectedPage;
+                Assert.True(WizardKit.Pump(() => page.AllowNext), "page " + page.Name + " never loads");
+                WizardKit.Shot(wizard.FindForm(), "vpm-" + page.Name);
+                wizard.GoNext();
+                WizardKit.Pump(() => wizard.SelectedPage != page, 10);
+            }
+            Assert.Equal(pageName, wizard.SelectedPage.Name);
+            WizardKit.Pump(() => false, 1);
+        }
+
+        /// <summary>Connections on the SVM stand-in (id, name as the server lists it) and an Intune one in the tool's settings.</summary>
+        private static WizardKit Kit(string save, params (int Id, string Name)[] connections)
+        {
+            Directory.CreateDirectory(Path.Combine(save, "svm"));
+            File.WriteAllText(Path.Combine(save, "svm", "connections.json"), new JArray(connections.Select(c =>
+                new JObject { ["id"] = c.Id, ["name"] = c.Name, ["daemon_guid"] = "d-1", ["distribution_type"] = c.Name.Contains("Intune") ? 2 : 1 })).ToString());
+            return new WizardKit(saveDir: save);
+        }
+
+        private static void AddIntuneSettings(WizardKit k) => k.Tool.GetToolSettings().DistributionSystems =
+            new List<Welrotec.PatchPublisher.Core.Model.IDistributionSystem> { new Welrotec.PatchPublisher.Core.Model.Intune.IntuneDistributionSystem { ConnectionName = "Tenant" } };
+
+        /// <summary>
+        /// An MSI vendor patch through every page as loaded from the SVM stand-in, two languages, a WSUS and an
+        /// Intune connection with an All Devices assignment: the builder's XML carries what the pages hold and
+        /// the SVM stand-in keeps it with both connections and the assignment.
+        /// </summary>
+        [DisplayFact]
+        public void VendorPatchPublishesThePagesAsXml()
+        {
+            var save = Path.Combine(Path.GetTempPath(), "vpm-wizard-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                using (var kit = Kit(save, (1, "WSUS 1 ( WSUS )"), (3, "Tenant ( Intune )")))
+                {
+                    kit.Run(k => { AddIntuneSettings(k); return FromMenu(k, "3001", new AnsweringMessageBox(), form =>
+                    {
+                        var wizard = WizardKit.Find<WizardControl>(form, "vpmPatchWizard");
+                        WizardKit.Find<Control>(form, "description").Text = "Two connections, two languages";
+                        NextUntil(wizard, "wizardPageRules");
+                        foreach (var item in WizardKit.Find<CheckedListBoxControl>(form, "languages").Items.Where(i => i.Value.Equals("English") || i.Value.Equals("German")))
+                            item.CheckState = CheckState.Checked;
+                        WizardKit.Find<CheckEdit>(form, "onlyLanguages").Checked = true;
+                        NextUntil(wizard, "wizardPageConnectionDetails");
+                        var connections = WizardKit.Find<CheckedComboBoxEdit>(form, "checkedComboBoxConnections");
+                        Assert.True(WizardKit.Pump(() => connections.Properties.Items.Count == 2), "the connections never load");
+                        connections.EditValue = "1, 3";
+                        WizardKit.Find<RadioGroup>(form, "radioGroupManageAssignment").SelectedIndex = 0;
+                        NextUntil(wizard, "wizardPageManageAssignments");
+                        var assignments = SpsWizardTests.AllControls(form).OfType<Welrotec.PatchPublisher.Views.DistributionSystems.Intune.IntuneAssignmentsUserControl>().Single();
+                        WizardKit.Find<ComboBoxEdit>(assignments, "intuneConnectionList").SelectedIndex = 0;
+                        Assert.True(WizardKit.Pump(() => assignments.ActionTypeUserControlList.Count == 3), "no assignment panels");
+                        var required = assignments.ActionTypeUserControlList[0];
+                        required.GetType().GetMethod("hyperLinkAddAllDevices_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(required, new object[] { null, EventArgs.Empty });
+                        WizardKit.Shot(form, "vpm-wizardPageManageAssignments");
+                        NextUntil(wizard, "completionWizardPage");
+                        WizardKit.Find<SimpleButton>(form, "simpleButtonBuild").PerformClick();
+                        var progress = WizardKit.Find<Control>(form, "richEditProgressControl");
+                        Assert.True(WizardKit.Pump(() => wizard.SelectedPage is CompletionWizardPage p && p.AllowFinish, 60), progress.Text);
+                        WizardKit.Shot(form, "vpm-published");
+                        Assert.Contains("The package was published.", progress.Text);
+
+                        var data = (JObject)((JArray)k.Hosts.Svm.Snapshot("wizards")).Single()["data"];
+                        var xml = XElement.Parse((string)data["xmlText"]);
+                        Assert.Equal(("1001", "Contoso Reader", "Contoso Ltd.", "win64"), ((string)xml.Element("productID"), (string)xml.Element("productName"), (string)xml.Element("vendor"), (string)xml.Element("updatePackageArchitecture")));
+                        Assert.Equal((string)data["guid"], (string)xml.Element("GUID"));
+                        Assert.Equal("Two connections, two languages", (string)xml.Element("description"));
+                        Assert.Equal("/qn /norestart", (string)xml.Element("silentParams"));
+                        Assert.Contains("var silentParams = \"/qn /norestart\";", (string)xml.Element("execute"));
+                        Assert.Contains("var guid = \"" + (string)data["guid"] + "\";", (string)xml.Element("execute"));
+                        Assert.Equal("ContosoReader_11.4.2_x64.msi", (string)xml.Element("packageFiles").Element("packageFile"));
+                        Assert.Equal(@"%PROGRAMFILES%\Contoso\Reader\reader.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
+                        Assert.Equal(("11.0.0.0", "11.4.2.0"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion")));
+                        Assert.Equal("true", (string)xml.Element("onlyLanguages"));
+                        Assert.Equal(new[] { "English", "German" }, xml.Element("languages").Elements("language").Select(l => l.Value));
+                        Assert.Equal(("3001", "/qn /norestart"), ((string)data["vpmId"], (string)data["spsParams"]));
+                        Assert.Equal(new[] { 1, 3 }, data["connection_id"].ToObject<int[]>().OrderBy(i => i));
+                        var assignment = (JObject)((JArray)data["assignment_connections"]).Single();
+                        Assert.Equal((3, "All Devices"), ((int)assignment["connection_id"], (string)assignment["group_name"]));
+                        Assert.Equal(2, ((JArray)k.Hosts.Svm.Snapshot("tasks")).Count);
+                    }); });
+                }
+            }
+            finally { try { Directory.Delete(save, true); } catch (IOException) { } }
+        }
+    }
+}
