@@ -36,12 +36,6 @@ namespace PatchPublisher.Tests.DesktopWizards
         /// </summary>
         private static Task FromMenu(WizardKit kit, string vpmId, AnsweringMessageBox box, Action<VpmPatchWizardForm> act)
         {
-            var view = (VendorPatchViewControl)kit.Container.ResolveNamed<IView>("VendorPatchViewControl");
-            typeof(BasePatchViewControl).GetField("messageBoxService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(view, box);
-            view.LoadViewData(kit.Tool.GetToolSettings());
-            var gridView = (GridView)WizardKit.Find<GridControl>(view, "gridControlVendorPatches").DefaultView;
-            Assert.True(WizardKit.Pump(() => gridView.RowCount > 0), "the VPM grid stays empty");
-            gridView.FocusedRowHandle = Enumerable.Range(0, gridView.RowCount).First(i => ((ProductVpm)gridView.GetRow(i)).VpmId == vpmId);
             var done = new TaskCompletionSource<bool>();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -54,9 +48,21 @@ namespace PatchPublisher.Tests.DesktopWizards
                 finally { form.Close(); }
             };
             timer.Start();
+            Menu(kit, vpmId, box);
+            return done.Task;
+        }
+
+        /// <summary>Clicks "Create Update Package" on the VPM view's row of the given VPM id.</summary>
+        private static void Menu(WizardKit kit, string vpmId, AnsweringMessageBox box)
+        {
+            var view = (VendorPatchViewControl)kit.Container.ResolveNamed<IView>("VendorPatchViewControl");
+            typeof(BasePatchViewControl).GetField("messageBoxService", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(view, box);
+            view.LoadViewData(kit.Tool.GetToolSettings());
+            var gridView = (GridView)WizardKit.Find<GridControl>(view, "gridControlVendorPatches").DefaultView;
+            Assert.True(WizardKit.Pump(() => gridView.RowCount > 0), "the VPM grid stays empty");
+            gridView.FocusedRowHandle = Enumerable.Range(0, gridView.RowCount).First(i => ((ProductVpm)gridView.GetRow(i)).VpmId == vpmId);
             typeof(VendorPatchViewControl).GetMethod("OnContextMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(view, new object[] { new DevExpress.Utils.Menu.DXMenuCheckItem("Create Update Package", false, null, null), EventArgs.Empty });
-            return done.Task;
         }
 
         /// <summary>Goes forward until the named page shows, waiting for each page to allow Next.</summary>
@@ -145,6 +151,61 @@ namespace PatchPublisher.Tests.DesktopWizards
                         Assert.Equal((3, "All Devices"), ((int)assignment["connection_id"], (string)assignment["group_name"]));
                         Assert.Equal(2, ((JArray)k.Hosts.Svm.Snapshot("tasks")).Count);
                     }); });
+                }
+            }
+            finally { try { Directory.Delete(save, true); } catch (IOException) { } }
+        }
+    
+        /// <summary>
+        /// What the pages refuse: a No to the Microsoft-product warning closes the wizard before it shows; Next
+        /// with no connection checked stays on Connection Details; with Manage Assignments Yes, checking ConfigMgr
+        /// beside Intune warns and unchecks the type checked later in the list.
+        /// </summary>
+        [DisplayFact]
+        public void PagesRefuseWhatTheyCheck()
+        {
+            var save = Path.Combine(Path.GetTempPath(), "vpm-wizard-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                using (var kit = Kit(save, (3, "Tenant ( Intune )"), (4, "Site ( ConfigMgr )")))
+                {
+                    var products = JArray.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "svm", "products.json")));
+                    products[0]["vendor_id"] = 4; // Microsoft's
+                    File.WriteAllText(Path.Combine(save, "svm", "products.json"), products.ToString());
+                    var warned = new List<string>();
+                    kit.Run(k =>
+                    {
+                        var no = new AnsweringMessageBox { Answer = DialogResult.No };
+                        Menu(k, "3001", no);
+                        Assert.True(WizardKit.Pump(() => no.Said.Count > 0), "no warning");
+                        WizardKit.Pump(() => false, 1);
+                        Assert.Equal(new[] { "This is a Microsoft product. Microsoft publishes its own updates through WSUS. Do you want to continue?" }, no.Said);
+                        Assert.Empty(Application.OpenForms.OfType<VpmPatchWizardForm>());
+
+                        return FromMenu(k, "3001", new AnsweringMessageBox(), form =>
+                        {
+                            var wizard = WizardKit.Find<WizardControl>(form, "vpmPatchWizard");
+                            NextUntil(wizard, "wizardPageConnectionDetails");
+                            var connections = WizardKit.Find<CheckedComboBoxEdit>(form, "checkedComboBoxConnections");
+                            Assert.True(WizardKit.Pump(() => connections.Properties.Items.Count == 2), "the connections never load");
+                            wizard.GoNext();
+                            WizardKit.Pump(() => false, 1);
+                            Assert.Equal(("wizardPageConnectionDetails", "Connections cannot be empty."), (wizard.SelectedPage.Name, connections.ErrorText));
+
+                            WizardKit.Find<RadioGroup>(form, "radioGroupManageAssignment").SelectedIndex = 0;
+                            var dismiss = new Timer { Interval = 50 };
+                            dismiss.Tick += (s, e) =>
+                            {
+                                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Invalid Connection Selection for Managed Deployments").ToList())
+                                { warned.Add(box.Text); box.Close(); }
+                            };
+                            dismiss.Start();
+                            connections.EditValue = "3, 4";
+                            dismiss.Dispose();
+                            Assert.Single(warned);
+                            Assert.Equal(new object[] { 3 }, connections.Properties.Items.GetCheckedValues());
+                        });
+                    });
                 }
             }
             finally { try { Directory.Delete(save, true); } catch (IOException) { } }

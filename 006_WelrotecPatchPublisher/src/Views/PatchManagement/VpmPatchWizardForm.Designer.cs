@@ -335,6 +335,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             this.vpmPatchWizard.Text = "Create Patch Wizard";
             this.vpmPatchWizard.WizardStyle = DevExpress.XtraWizard.WizardStyle.WizardAero;
             this.vpmPatchWizard.SelectedPageChanging += new DevExpress.XtraWizard.WizardPageChangingEventHandler(this.PatchWizard_SelectedPageChanging);
+            this.vpmPatchWizard.CancelClick += new System.ComponentModel.CancelEventHandler(this.SpsPatchWizard_CancelClick);
             // 
             // wizardPageConfiguration
             // 
