@@ -4,6 +4,7 @@ using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
 using System.Threading.Tasks;
+using PatchPublisher.Tests.Daemon;
 using PatchPublisher.Tests.DesktopSettings;
 using Welrotec.PatchPublisher.Core.Model.Signing;
 using Welrotec.PatchPublisher.Core.Services.Signing;
@@ -21,11 +22,20 @@ namespace PatchPublisher.Tests.Controller
     public class PackageSigningTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "package-signing-" + Guid.NewGuid().ToString("N"));
-        private readonly IPackageSigningService signing = new DaemonServiceProvider(CancellationToken.None).GetService<IPackageSigningService>();
+        private readonly DaemonEnvironment daemon = new DaemonEnvironment();
+        private readonly IPackageSigningService signing;
 
-        public PackageSigningTests() => Directory.CreateDirectory(dir);
+        public PackageSigningTests()
+        {
+            Directory.CreateDirectory(dir);
+            signing = daemon.Services().GetService<IPackageSigningService>();
+        }
 
-        public void Dispose() => Directory.Delete(dir, true);
+        public void Dispose()
+        {
+            daemon.Dispose();
+            Directory.Delete(dir, true);
+        }
 
         /// <summary>The configuration after a round trip through its file, as the view saves it and the daemon loads it.</summary>
         private SigningConfiguration Saved(SigningConfiguration config)
