@@ -530,10 +530,19 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemRadioGroup Properties => (RepositoryItemRadioGroup)base.Properties;
         public event EventHandler SelectedIndexChanged;
 
+        int index = -1;
+        /// <summary>The chosen item; kept as an index too, since items may share a value (both null).</summary>
         public int SelectedIndex
         {
-            get => Properties.Items.GetItemIndexByValue(EditValue);
-            set => EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null;
+            get => index >= 0 && index < Properties.Items.Count && Equals(Properties.Items[index].Value, EditValue) ? index : Properties.Items.GetItemIndexByValue(EditValue);
+            set
+            {
+                var old = SelectedIndex;
+                index = value;
+                var v = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null;
+                if (!Equals(EditValue, v)) EditValue = v;
+                else if (old != SelectedIndex) { ShowValue(); SelectedIndexChanged?.Invoke(this, EventArgs.Empty); }
+            }
         }
         protected override void OnEditValueChanged()
         {
@@ -562,7 +571,8 @@ namespace DevExpress.XtraEditors
             {
                 var item = Properties.Items[i];
                 var rb = new RadioButton { Text = item.Description ?? "", AutoSize = true, Enabled = item.Enabled && !Properties.ReadOnly, Visible = item.Visible, Tag = item };
-                rb.CheckedChanged += (s, e) => { if (!Syncing && rb.Checked) SetValueFromInner(item.Value); };
+                var at = i;
+                rb.CheckedChanged += (s, e) => { if (!Syncing && rb.Checked) SelectedIndex = at; };
                 buttons.Add(rb);
                 panel.Controls.Add(rb, i % cols, i / cols);
             }

@@ -13,6 +13,7 @@ using Welrotec.PatchPublisher.API.Svm;
 using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.SPS;
+using Welrotec.PatchPublisher.Commands;
 using Welrotec.PatchPublisher.Services;
 using Welrotec.PatchPublisher.ViewModels;
 using Welrotec.PatchPublisher.Views;
@@ -147,6 +148,124 @@ namespace PatchPublisher.Tests.DesktopWizards
                 }
             }
             finally { try { System.IO.Directory.Delete(save, true); } catch (System.IO.IOException) { } }
+        }
+
+        /// <summary>The program against an SVM stand-in that holds two WSUS connections (ids 1 and 2) of one daemon.</summary>
+        internal static WizardKit KitWithConnections()
+        {
+            var save = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sps-wizard-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(save, "svm"));
+            var daemon = Guid.NewGuid().ToString("D");
+            System.IO.File.WriteAllText(System.IO.Path.Combine(save, "svm", "connections.json"), new Newtonsoft.Json.Linq.JArray(new[] { 1, 2 }.Select(i =>
+                new Newtonsoft.Json.Linq.JObject { ["id"] = i, ["name"] = "WSUS " + i, ["daemon_guid"] = daemon, ["distribution_type"] = 1, ["server_id"] = "localhost:8530" })).ToString());
+            return new WizardKit(saveDir: save);
+        }
+
+        /// <summary>Runs the work on the first form of type T that shows (a modal one runs its own loop, where a timer still ticks), then closes it.</summary>
+        internal static void OnShown<T>(Action<T> work, List<Exception> failures) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form == null) return;
+                timer.Dispose();
+                try { work(form); } catch (Exception ex) { failures.Add(ex); }
+                System.IO.File.AppendAllText("/tmp/spswiz-log.txt", "closing\n");
+                // A page's editor that fails its own validation (an empty template name) would keep the form open.
+                form.FormClosing += (a, b) => b.Cancel = false;
+                if (!form.IsDisposed && form.Visible) form.Close();
+                System.IO.File.AppendAllText("/tmp/spswiz-log.txt", "closed " + form.Visible + "\n");
+            };
+            timer.Start();
+        }
+
+        /// <summary>Goes on to the completion page and publishes with its button, as the user does; the messages it showed.</summary>
+        internal static List<string> PublishFromSummary(WizardControl wizard)
+        {
+            NextUntil(wizard, "completionWizardPage");
+            var messages = new List<string>();
+            var summary = AllControls(wizard).OfType<Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls.PackageSummaryControl>().Single();
+            var progress = AllControls(summary).OfType<DevExpress.XtraRichEdit.RichEditControl>().First();
+            WizardKit.Find<DevExpress.XtraEditors.SimpleButton>(summary, "buttonPublish").PerformClick();
+            Assert.True(WizardKit.Pump(() => wizard.SelectedPage.AllowFinish, 60), progress.Text);
+            WizardKit.Shot(wizard.FindForm(), "sps-completionWizardPage");
+            return progress.Text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).ToList();
+        }
+
+        /// <summary>Waits for the connection page's list (loaded when the page is made) and checks its first count items.</summary>
+        internal static void CheckConnections(Form form, int count)
+        {
+            var items = WizardKit.Find<DevExpress.XtraEditors.CheckedComboBoxEdit>(form, "checkedComboBoxConnections").Properties.Items;
+            Assert.True(WizardKit.Pump(() => items.Count == 2), "the connection list stays empty");
+            foreach (var item in items.Take(count))
+                item.CheckState = CheckState.Checked;
+        }
+
+        /// <summary>Fills a path dialog (AddNewLocalFileView, AddNewWebFileView): first a value it refuses, then one it takes.</summary>
+        internal static void AnswerPathDialog<T>(string wrong, string error, string right, List<Exception> failures) where T : Welrotec.PatchPublisher.Views.PatchManagement.DialogViews.PathDialogBase
+            => OnShown<T>(d =>
+            {
+                var text = WizardKit.Find<DevExpress.XtraEditors.TextEdit>(d, "textEditPath");
+                var add = WizardKit.Find<DevExpress.XtraEditors.SimpleButton>(d, "simpleButtonAdd");
+                text.Text = wrong;
+                add.PerformClick();
+                Assert.Equal((error, DialogResult.None), (text.ErrorText, d.DialogResult));
+                WizardKit.Shot(d, "sps-" + d.Name);
+                text.Text = right;
+                add.PerformClick();
+                Assert.Equal(DialogResult.Yes, d.DialogResult);
+            }, failures);
+
+        /// <summary>
+        /// A custom package of the first SPS product, opened from the SPS grid's menu: an edited
+        /// script, a second file to download and a path added through their dialogs, published to
+        /// both connections from the summary page. The custom builder's XML holds it all, the
+        /// files after the first travel as the package list, and each connection gets a task.
+        /// </summary>
+        [DisplayFact]
+        public void CustomPackagePublishesWithTheFilesAndPathsAddedThroughTheDialogs()
+        {
+            using (var kit = KitWithConnections())
+            {
+                var failures = new List<Exception>();
+                kit.Run(async k =>
+                {
+                    var view = await SpsView(k);
+                    var second = k.Hosts.SvmUri + "files/sps/1001/second.msi";
+                    OnShown<SpsPatchWizardForm>(form =>
+                    {
+                        var wizard = WizardKit.Find<WizardControl>(form, "spsPatchWizard");
+                        WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
+                        Assert.Equal("Create Custom Package Wizard", form.Text);
+                        WizardKit.Find<Control>(form, "packageName").Text = "Reader custom";
+                        NextUntil(wizard, "wizardPagePackageContents");
+                        var script = WizardKit.Find<DevExpress.XtraEditors.MemoEdit>(form, "memoEditScript");
+                        script.Text += "\r\n// checked by hand";
+                        AnswerPathDialog<Welrotec.PatchPublisher.Views.PatchManagement.DialogViews.AddNewWebFileView>("ftp://127.0.0.1/x.msi", "Enter an http or https address.", second, failures);
+                        WizardKit.Find<Button>(form, "buttonDownloadFile").PerformClick();
+                        NextUntil(wizard, "wizardPagePaths");
+                        AnswerPathDialog<Welrotec.PatchPublisher.Views.PatchManagement.DialogViews.AddNewLocalFileView>("%ProgramFiles%\\Contoso\\*.exe", "The path holds characters a path can't hold.", "%ProgramFiles%\\Contoso\\Reader\\helper.exe", failures);
+                        WizardKit.Find<Button>(form, "buttonAddPath").PerformClick();
+                        NextUntil(wizard, "wizardPageConnectionDetails");
+                        CheckConnections(form, 2);
+                        Assert.Contains("The package was published.", PublishFromSummary(wizard));
+
+                        var data = (Newtonsoft.Json.Linq.JObject)((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("wizards")).Single()["data"];
+                        var xml = System.Xml.Linq.XElement.Parse((string)data["xmlText"]);
+                        Assert.Equal(("Custom", "1001", "Reader custom"), ((string)xml.Element("packageType"), (string)xml.Element("productID"), (string)xml.Element("packageName")));
+                        Assert.EndsWith("// checked by hand", (string)xml.Element("execute"));
+                        Assert.Equal(new[] { k.Hosts.SvmUri + "files/sps/1001/ContosoReader_11.4.2_x64.msi", second }, xml.Element("packageFiles").Elements("packageFile").Select(e => (string)e));
+                        Assert.Contains(@"%ProgramFiles%\Contoso\Reader\helper.exe", xml.Element("applicabilityPaths").Elements("applicabilityPath").Select(e => (string)e));
+                        Assert.Equal(second, (string)Newtonsoft.Json.Linq.JArray.Parse((string)data["package"]).Single()["url"]);
+                        Assert.Equal(4, (int)data["packageType"]);
+                        Assert.Equal(new[] { 1, 2 }, data["connection_id"].ToObject<int[]>());
+                        Assert.Equal(2, ((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("tasks")).Count);
+                    }, failures);
+                    view.ShowPatchWizard(SpsPackageType.Custom);
+                });
+                Assert.Empty(failures);
+            }
         }
     }
 }
