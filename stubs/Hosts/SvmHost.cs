@@ -1462,6 +1462,13 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         private static IEnumerable<string> Ids(JToken token) =>
             token is JArray a ? a.Select(x => x.ToString()) : SplitList(token?.ToString());
 
+        /// <summary>The first file of a wizard's package XML (null without one).</summary>
+        private static string OwnFile(JObject body)
+        {
+            try { return (string)System.Xml.Linq.XElement.Parse(First(body, "xmlText") ?? "").Element("packageFiles")?.Element("packageFile"); }
+            catch (System.Xml.XmlException) { return null; }
+        }
+
         private HostResponse SaveWizard(HostRequest r)
         {
             var body = r.Json as JObject;
@@ -1470,9 +1477,10 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var vpmId = First(body, "vpmId", "vpm_id");
             var vpm = string.IsNullOrEmpty(vpmId) ? null : VpmPackage(vpmId);
             var product = vpm != null ? Product(vpm.S("product_id")) : Product(First(body, "productId", "product_id"));
-            if (product == null && vpm == null)
+            // An agent deployment (3) or custom (4) package may name no product: its own files travel in its XML.
+            if (product == null && vpm == null && !(new[] { "3", "4" }.Contains(First(body, "packageType")) && OwnFile(body) != null))
                 return Fail(400, Code("invalid_operation", 5), string.IsNullOrEmpty(vpmId) ? $"No product {First(body, "productId")}." : $"No VPM package {vpmId}.");
-            if (vpm == null && product.S("file") == null && string.IsNullOrEmpty(First(body, "package")))
+            if (vpm == null && product != null && product.S("file") == null && string.IsNullOrEmpty(First(body, "package")))
                 return Fail(400, Code("invalid_operation", 5), $"Product {product.S("product_id")} has no package to download.");
             var connections = Ids(body["connection_id"]).ToList();
             var unknown = connections.FirstOrDefault(c => Connection(c) == null);
@@ -1494,9 +1502,10 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         private JObject Publish(HostRequest r, JObject connection, JObject product, JObject vpm, JObject options, JObject links)
         {
             var kind = vpm != null ? "vpm" : "sps";
-            var id = vpm != null ? vpm.S("vpm_id") : product.S("product_id");
-            var fileName = vpm != null ? vpm.S("filename") : product.S("file");
-            var bytes = FileBytes(kind, id);
+            var id = vpm != null ? vpm.S("vpm_id") : product?.S("product_id");
+            var own = vpm == null && product == null ? OwnFile(options) : null;
+            var fileName = vpm != null ? vpm.S("filename") : product?.S("file") ?? own.Substring(own.LastIndexOf('/') + 1);
+            var bytes = FileBytes(kind, id) ?? Encoding.UTF8.GetBytes(own);
             var version = vpm?.S("version") ?? First(options, "patchedVersion", "version") ?? product?.S("patched_version");
             var productName = First(options, "productName", "product_name") ?? vpm?.S("product_name") ?? product?.S("product_name");
             var vendor = First(options, "vendorName") ?? vpm?.S("manufacturer") ?? product?.S("vendor_name");
@@ -1511,7 +1520,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             {
                 ["connection_name"] = connection.S("name"),
                 ["server_id"] = connection.S("server_id"),
-                ["url"] = First(options, "package") ?? r.BaseUrl + $"files/{kind}/{id}/{fileName}",
+                ["url"] = First(options, "package") ?? own ?? r.BaseUrl + $"files/{kind}/{id}/{fileName}",
                 ["filename"] = fileName,
                 ["sha1"] = Hash(SHA1.Create(), bytes),
                 ["md5"] = Hash(MD5.Create(), bytes),

@@ -267,5 +267,48 @@ namespace PatchPublisher.Tests.DesktopWizards
                 Assert.Empty(failures);
             }
         }
+
+        /// <summary>
+        /// An agent deployment package from the agent view's button: the agent's fixed file, rule
+        /// and versions (the SVM's agent version) in the agent builder's XML, queued for one connection.
+        /// </summary>
+        [DisplayFact]
+        public void AgentPackageFromTheAgentViewPublishesTheAgentFileAndRule()
+        {
+            using (var kit = KitWithConnections())
+            {
+                var failures = new List<Exception>();
+                kit.Run(async k =>
+                {
+                    var view = (AgentDeploymentViewControl)k.Container.ResolveNamed<IView>("AgentDeploymentViewControl");
+                    view.LoadViewData(k.Tool.GetToolSettings());
+                    var login = typeof(AgentDeploymentViewControl).GetProperty("SvmCheckLoginResult", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Assert.True(WizardKit.Pump(() => login.GetValue(view) != null));
+                    var shown = false;
+                    OnShown<SpsPatchWizardForm>(form =>
+                    {
+                        shown = true;
+                        var wizard = WizardKit.Find<WizardControl>(form, "spsPatchWizard");
+                        WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
+                        NextUntil(wizard, "wizardPageConnectionDetails");
+                        CheckConnections(form, 1);
+                        var messages = PublishFromSummary(wizard);
+                        Assert.Contains("The package was published.", messages);
+                        var data = (Newtonsoft.Json.Linq.JObject)((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("wizards")).Single()["data"];
+                        var xml = System.Xml.Linq.XElement.Parse((string)data["xmlText"]);
+                        Assert.Equal(("Agent", "0", "SVM Agent", "Welrotec"), ((string)xml.Element("packageType"), (string)xml.Element("productID"), (string)xml.Element("productName"), (string)xml.Element("vendor")));
+                        Assert.Equal(("1.0.0.0", "7.6.0.15", "7.6.0.15"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion"), (string)xml.Element("patchedVersion")));
+                        Assert.Equal(k.Hosts.SvmUri + "csi/agent/csia.exe", (string)xml.Element("packageFiles").Element("packageFile"));
+                        Assert.Equal(@"%ProgramFiles%\Welrotec\SVM Agent\csia.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
+                        Assert.Equal("true", (string)xml.Element("applicabilityPaths").Element("alwaysInstallable"));
+                        Assert.Equal(new[] { 1 }, data["connection_id"].ToObject<int[]>());
+                        Assert.Equal("WSUS 1", (string)((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("tasks")).Single()["data"]["connection_name"]);
+                    }, failures);
+                    WizardKit.Find<Button>(view, "CreateAgentPackage").PerformClick();
+                    Assert.True(WizardKit.Pump(() => shown && !Application.OpenForms.OfType<SpsPatchWizardForm>().Any(f => f.Visible), 120), "no wizard");
+                });
+                Assert.Empty(failures);
+            }
+        }
     }
 }
