@@ -95,59 +95,82 @@ namespace PatchPublisher.Tests.DesktopWizards
         [DisplayFact]
         public void InstallPackagePublishesThePagesAsXmlAndQueuesAPublishTask()
         {
-            var save = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "sps-wizard-" + Guid.NewGuid().ToString("N"));
-            System.IO.Directory.CreateDirectory(System.IO.Path.Combine(save, "svm"));
-            var daemon = Guid.NewGuid().ToString("D");
-            System.IO.File.WriteAllText(System.IO.Path.Combine(save, "svm", "connections.json"), new Newtonsoft.Json.Linq.JArray(
-                new Newtonsoft.Json.Linq.JObject { ["id"] = 1, ["name"] = "WSUS 1", ["daemon_guid"] = daemon, ["distribution_type"] = 1, ["server_id"] = "localhost:8530" }).ToString());
-            try
+            using (var kit = KitWithConnections())
             {
-                using (var kit = new WizardKit(saveDir: save))
+                kit.Run(async k =>
                 {
-                    kit.Run(async k =>
-                    {
-                        var view = await SpsView(k);
-                        var box = new AnsweringMessageBox();
-                        var form = NewWizard(k, view, SpsPackageType.Install, box);
-                        await form.LoadDefaultData();
-                        form.Show();
-                        var wizard = WizardKit.Find<WizardControl>(form, "spsPatchWizard");
-                        Assert.Equal("Create Update Package Wizard", form.Text);
-                        WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
-                        WizardKit.Find<Control>(form, "description").Text = "Two files, one rule";
-                        NextUntil(wizard, "wizardPageConnectionDetails");
-                        Assert.Empty(box.Said);
-                        // The connection as the page's connection list holds it when checked: its id.
-                        WizardKit.Find<DevExpress.XtraEditors.CheckedComboBoxEdit>(form, "checkedComboBoxConnections").EditValue = "1";
+                    var view = await SpsView(k);
+                    var box = new AnsweringMessageBox();
+                    var form = NewWizard(k, view, SpsPackageType.Install, box);
+                    await form.LoadDefaultData();
+                    form.Show();
+                    var wizard = WizardKit.Find<WizardControl>(form, "spsPatchWizard");
+                    Assert.Equal("Create Update Package Wizard", form.Text);
+                    WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
+                    WizardKit.Find<Control>(form, "description").Text = "Two files, one rule";
+                    NextUntil(wizard, "wizardPageConnectionDetails");
+                    Assert.Empty(box.Said);
+                    CheckConnections(form, 1);
+                    Assert.Contains("The package was published.", PublishFromSummary(wizard));
 
-                        var messages = new List<string>();
-                        var finished = false;
-                        form.DoPublish(PublishType.Package, p => { messages.Add(p.Message); finished |= p.CompletedPercentage == 10; });
-                        Assert.True(WizardKit.Pump(() => finished, 60), string.Join(" | ", messages));
-                        Assert.Contains("The package was published.", messages);
-
-                        var data = (Newtonsoft.Json.Linq.JObject)((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("wizards")).Single()["data"];
-                        var xml = System.Xml.Linq.XElement.Parse((string)data["xmlText"]);
-                        Assert.Equal("1001", (string)xml.Element("productID"));
-                        Assert.Equal("Update", (string)xml.Element("packageType"));
-                        Assert.Equal("Two files, one rule", (string)xml.Element("description"));
-                        Assert.Equal("js", (string)xml.Element("source"));
-                        Assert.Contains("ContosoReader_11.4.2_x64.msi", (string)xml.Element("packageFiles").Element("packageFile"));
-                        Assert.Equal(@"%PROGRAMFILES%\Contoso\Reader\reader.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
-                        Assert.Equal(("11.0.0.0", "11.4.2.0", "2"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion"), (string)xml.Element("systemApplicability")));
-                        Assert.Equal(new[] { 1 }, data["connection_id"].ToObject<int[]>());
-                        var task = ((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("tasks")).Single();
-                        Assert.Equal(("publish_package", "WSUS 1", (string)data["guid"]), ((string)task["task_type"], (string)task["data"]["connection_name"], (string)task["data"]["package_id"]));
-
-                        // The paths page's rule: both versions are needed.
-                        var paths = AllControls(form).OfType<Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls.ApplicabilityCriteriaPathsControl>().Single();
-                        Assert.True(paths.ValidateControl().Key);
-                        WizardKit.Find<Control>(paths, "minVersion").Text = "";
-                        Assert.False(paths.ValidateControl().Key);
-                    });
-                }
+                    var data = (Newtonsoft.Json.Linq.JObject)((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("wizards")).Single()["data"];
+                    var xml = System.Xml.Linq.XElement.Parse((string)data["xmlText"]);
+                    Assert.Equal("1001", (string)xml.Element("productID"));
+                    Assert.Equal("Update", (string)xml.Element("packageType"));
+                    Assert.Equal("Two files, one rule", (string)xml.Element("description"));
+                    Assert.Equal("js", (string)xml.Element("source"));
+                    Assert.Contains("ContosoReader_11.4.2_x64.msi", (string)xml.Element("packageFiles").Element("packageFile"));
+                    Assert.Equal(@"%PROGRAMFILES%\Contoso\Reader\reader.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
+                    Assert.Equal(("11.0.0.0", "11.4.2.0", "2"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion"), (string)xml.Element("systemApplicability")));
+                    Assert.Equal(new[] { 1 }, data["connection_id"].ToObject<int[]>());
+                    var task = ((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("tasks")).Single();
+                    Assert.Equal(("publish_package", "WSUS 1", (string)data["guid"]), ((string)task["task_type"], (string)task["data"]["connection_name"], (string)task["data"]["package_id"]));
+                });
             }
-            finally { try { System.IO.Directory.Delete(save, true); } catch (System.IO.IOException) { } }
+        }
+
+        /// <summary>
+        /// What the pages refuse: an empty package name, missing versions, "only these languages"
+        /// with none chosen, and going on from the connections page with none checked.
+        /// </summary>
+        [DisplayFact]
+        public void PagesRefuseAnEmptyNameMissingVersionsNoLanguageAndNoConnection()
+        {
+            using (var kit = KitWithConnections())
+            {
+                kit.Run(async k =>
+                {
+                    var form = NewWizard(k, await SpsView(k), SpsPackageType.Install, new AnsweringMessageBox());
+                    await form.LoadDefaultData();
+                    form.Show();
+                    var wizard = WizardKit.Find<WizardControl>(form, "spsPatchWizard");
+                    WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
+                    var name = WizardKit.Find<Control>(form, "packageName");
+                    var config = (IWizardPageControl)name.Parent;
+                    name.Text = " ";
+                    Assert.Equal(new KeyValuePair<bool, string>(false, "Enter a package name."), config.ValidateControl());
+                    name.Text = "Reader";
+                    Assert.True(config.ValidateControl().Key);
+                    NextUntil(wizard, "wizardPageConnectionDetails");
+
+                    var paths = AllControls(form).OfType<Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls.ApplicabilityCriteriaPathsControl>().Single();
+                    Assert.True(paths.ValidateControl().Key);
+                    WizardKit.Find<Control>(paths, "minVersion").Text = "";
+                    Assert.False(paths.ValidateControl().Key);
+                    var rules = (IWizardPageControl)WizardKit.Find<Control>(form, "languages").Parent;
+                    ((DevExpress.XtraEditors.CheckEdit)WizardKit.Find<Control>(form, "onlyLanguages")).Checked = true;
+                    Assert.False(rules.ValidateControl().Key);
+                    ((DevExpress.XtraEditors.CheckedListBoxControl)WizardKit.Find<Control>(form, "languages")).Items[0].CheckState = CheckState.Checked;
+                    Assert.True(rules.ValidateControl().Key);
+
+                    var combo = WizardKit.Find<DevExpress.XtraEditors.CheckedComboBoxEdit>(form, "checkedComboBoxConnections");
+                    Assert.True(WizardKit.Pump(() => combo.Properties.Items.Count == 2));
+                    wizard.GoNext();
+                    WizardKit.Pump(() => false, 1);
+                    Assert.Equal(("wizardPageConnectionDetails", "Connections cannot be empty."), (wizard.SelectedPage.Name, combo.ErrorText));
+                    Assert.Empty((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("wizards"));
+                });
+            }
         }
 
         /// <summary>The program against an SVM stand-in that holds two WSUS connections (ids 1 and 2) of one daemon.</summary>
