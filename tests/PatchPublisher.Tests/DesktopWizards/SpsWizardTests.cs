@@ -13,7 +13,6 @@ using Welrotec.PatchPublisher.API.Svm;
 using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.SPS;
-using Welrotec.PatchPublisher.Commands;
 using Welrotec.PatchPublisher.Services;
 using Welrotec.PatchPublisher.ViewModels;
 using Welrotec.PatchPublisher.Views;

@@ -71,6 +71,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                         this.layoutControlSelect.ContentVisible = false;
                         this.layoutControlNote.ContentVisible = false;
                         break;
+                    // A custom package opened without a product (the ribbon's Custom Package) has no paths to fetch either.
+                    case SpsPackageType.Custom when product == null:
                     case SpsPackageType.ApplicationTemplate:
                         this.layoutControlShowRelevant.ContentVisible = false;
                         this.layoutControlSelect.ContentVisible = false;
