@@ -93,6 +93,13 @@ namespace DevExpress.Utils.Layout
         }
         public void BeginInit() => SuspendLayout();
         public void EndInit() => ResumeLayout(true);
+        /// <summary>A child docked to fill (the wizard's script editor) takes the whole panel.</summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            foreach (Control c in Controls)
+                if (c.Dock == DockStyle.Fill && c.Bounds != DisplayRectangle) c.Bounds = DisplayRectangle;
+        }
     }
 }
 

@@ -276,6 +276,7 @@ namespace PatchPublisher.Tests.DesktopWizards
                         var data = (Newtonsoft.Json.Linq.JObject)((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("wizards")).Single()["data"];
                         var xml = System.Xml.Linq.XElement.Parse((string)data["xmlText"]);
                         Assert.Equal(("Custom", "1001", "Reader custom"), ((string)xml.Element("packageType"), (string)xml.Element("productID"), (string)xml.Element("packageName")));
+                        Assert.Contains("var title = \"Reader custom\";", (string)xml.Element("execute"));
                         Assert.EndsWith("// checked by hand", (string)xml.Element("execute"));
                         Assert.Equal(new[] { k.Hosts.SvmUri + "files/sps/1001/ContosoReader_11.4.2_x64.msi", second }, xml.Element("packageFiles").Elements("packageFile").Select(e => (string)e));
                         Assert.Contains(@"%ProgramFiles%\Contoso\Reader\helper.exe", xml.Element("applicabilityPaths").Elements("applicabilityPath").Select(e => (string)e));
@@ -321,6 +322,7 @@ namespace PatchPublisher.Tests.DesktopWizards
                         Assert.Equal(("Agent", "0", "SVM Agent", "Welrotec"), ((string)xml.Element("packageType"), (string)xml.Element("productID"), (string)xml.Element("productName"), (string)xml.Element("vendor")));
                         Assert.Equal(("1.0.0.0", "7.6.0.15", "7.6.0.15"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion"), (string)xml.Element("patchedVersion")));
                         Assert.Equal(k.Hosts.SvmUri + "csi/agent/csia.exe", (string)xml.Element("packageFiles").Element("packageFile"));
+                        Assert.Contains("var silentParams = \"-i\";", (string)xml.Element("execute"));
                         Assert.Equal(@"%ProgramFiles%\Welrotec\SVM Agent\csia.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
                         Assert.Equal("true", (string)xml.Element("applicabilityPaths").Element("alwaysInstallable"));
                         Assert.Equal(new[] { 1 }, data["connection_id"].ToObject<int[]>());
