@@ -184,19 +184,19 @@ namespace PatchPublisher.Tests.DesktopWizards
         }
 
         /// <summary>Runs the work on the first form of type T that shows (a modal one runs its own loop, where a timer still ticks), then closes it.</summary>
-        internal static void OnShown<T>(Action<T> work, List<Exception> failures) where T : Form
+        internal static void OnShown<T>(Action<T> work, List<Exception> failures, Func<T, bool> which = null) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                var form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (which == null || which(f)));
                 if (form == null) return;
                 timer.Dispose();
                 try { work(form); } catch (Exception ex) { failures.Add(ex); }
                 System.IO.File.AppendAllText("/tmp/spswiz-log.txt", "closing\n");
                 // A page's editor that fails its own validation (an empty template name) would keep the form open.
                 form.FormClosing += (a, b) => b.Cancel = false;
-                if (!form.IsDisposed && form.Visible) form.Close();
+                if (!form.IsDisposed && form.Visible && form.DialogResult == DialogResult.None) form.Close();
                 System.IO.File.AppendAllText("/tmp/spswiz-log.txt", "closed " + form.Visible + "\n");
             };
             timer.Start();
@@ -223,6 +223,13 @@ namespace PatchPublisher.Tests.DesktopWizards
             foreach (var item in items.Take(count))
                 item.CheckState = CheckState.Checked;
         }
+
+        /// <summary>Picks the file in the open-file dialog (Mono's own form): its name typed in, then Open.</summary>
+        internal static void PickFile(string path, List<Exception> failures) => OnShown<Form>(d =>
+        {
+            AllControls(d).OfType<ComboBox>().First(c => c.Text == "").Text = path;
+            AllControls(d).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+        }, failures, f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm");
 
         /// <summary>Fills a path dialog (AddNewLocalFileView, AddNewWebFileView): first a value it refuses, then one it takes.</summary>
         internal static void AnswerPathDialog<T>(string wrong, string error, string right, List<Exception> failures) where T : Welrotec.PatchPublisher.Views.PatchManagement.DialogViews.PathDialogBase
@@ -269,6 +276,17 @@ namespace PatchPublisher.Tests.DesktopWizards
                         NextUntil(wizard, "wizardPagePaths");
                         AnswerPathDialog<Welrotec.PatchPublisher.Views.PatchManagement.DialogViews.AddNewLocalFileView>("%ProgramFiles%\\Contoso\\*.exe", "The path holds characters a path can't hold.", "%ProgramFiles%\\Contoso\\Reader\\helper.exe", failures);
                         WizardKit.Find<Button>(form, "buttonAddPath").PerformClick();
+                        // Two paths from a CSV file; then a file that can't be read, which the failure form tells.
+                        var csv = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+                        System.IO.File.WriteAllLines(csv, new[] { "path", @"%ProgramFiles%\Contoso\Reader\a.dll", @"%ProgramFiles%\Contoso\Reader\b.dll" });
+                        PickFile(csv, failures);
+                        WizardKit.Find<Button>(form, "buttonImportPath").PerformClick();
+                        var told = false;
+                        OnShown<Welrotec.PatchPublisher.Views.PatchManagement.DialogViews.ImportPathOpenFileFailureForm>(d => { told = true; WizardKit.Shot(d, "sps-" + d.Name); }, failures);
+                        PickFile("/proc/self/mem", failures);
+                        WizardKit.Find<Button>(form, "buttonImportPath").PerformClick();
+                        Assert.True(told, "no failure form");
+                        System.IO.File.Delete(csv);
                         NextUntil(wizard, "wizardPageConnectionDetails");
                         CheckConnections(form, 2);
                         Assert.Contains("The package was published.", PublishFromSummary(wizard));
@@ -279,7 +297,7 @@ namespace PatchPublisher.Tests.DesktopWizards
                         Assert.Contains("var title = \"Reader custom\";", (string)xml.Element("execute"));
                         Assert.EndsWith("// checked by hand", (string)xml.Element("execute"));
                         Assert.Equal(new[] { k.Hosts.SvmUri + "files/sps/1001/ContosoReader_11.4.2_x64.msi", second }, xml.Element("packageFiles").Elements("packageFile").Select(e => (string)e));
-                        Assert.Contains(@"%ProgramFiles%\Contoso\Reader\helper.exe", xml.Element("applicabilityPaths").Elements("applicabilityPath").Select(e => (string)e));
+                        Assert.Equal(new[] { "helper.exe", "a.dll", "b.dll" }, xml.Element("applicabilityPaths").Elements("applicabilityPath").Select(e => ((string)e).Split('\\').Last()).Skip(1));
                         Assert.Equal(second, (string)Newtonsoft.Json.Linq.JArray.Parse((string)data["package"]).Single()["url"]);
                         Assert.Equal(4, (int)data["packageType"]);
                         Assert.Equal(new[] { 1, 2 }, data["connection_id"].ToObject<int[]>());
