@@ -1151,7 +1151,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var languages = (p["languages"] as JArray ?? new JArray()).Select(l => new JObject
             {
                 ["language"] = l.ToString(),
-                ["url"] = url,
+                ["url"] = hasFile ? r.BaseUrl + $"files/sps/{p.S("product_id")}/{Uri.EscapeDataString(l.ToString())}/{p.S("file")}" : null,
                 ["sha1"] = sha1,
                 ["silent_install_parameters"] = p.S("silent_install_parameters")
             });

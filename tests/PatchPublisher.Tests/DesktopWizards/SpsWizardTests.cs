@@ -107,6 +107,20 @@ namespace PatchPublisher.Tests.DesktopWizards
                     Assert.Equal("Create Update Package Wizard", form.Text);
                     WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
                     WizardKit.Find<Control>(form, "description").Text = "Two files, one rule";
+                    NextUntil(wizard, "wizardPagePackageContents");
+                    // The German installer as a second file, chosen in the localised files dialog.
+                    var failures = new List<Exception>();
+                    OnShown<Welrotec.PatchPublisher.Views.PatchManagement.DialogViews.AddNewLocalisedFilesView>(d =>
+                    {
+                        var languages = WizardKit.Find<DevExpress.XtraEditors.CheckedListBoxControl>(d, "checkedListBoxLanguages").Items;
+                        Assert.Equal(new[] { "English", "German" }, languages.Select(i => i.Value.ToString()));
+                        Assert.Empty(languages.GetCheckedValues());
+                        languages[1].CheckState = CheckState.Checked;
+                        WizardKit.Shot(d, "sps-" + d.Name);
+                        WizardKit.Find<Button>(d, "simpleButtonOk").PerformClick();
+                    }, failures);
+                    WizardKit.Find<Button>(form, "buttonLocalisationFile").PerformClick();
+                    Assert.Empty(failures);
                     NextUntil(wizard, "wizardPageConnectionDetails");
                     Assert.Empty(box.Said);
                     CheckConnections(form, 1);
@@ -118,7 +132,7 @@ namespace PatchPublisher.Tests.DesktopWizards
                     Assert.Equal("Update", (string)xml.Element("packageType"));
                     Assert.Equal("Two files, one rule", (string)xml.Element("description"));
                     Assert.Equal("js", (string)xml.Element("source"));
-                    Assert.Contains("ContosoReader_11.4.2_x64.msi", (string)xml.Element("packageFiles").Element("packageFile"));
+                    Assert.Equal(new[] { "1001/ContosoReader_11.4.2_x64.msi", "1001/German/ContosoReader_11.4.2_x64.msi" }, xml.Element("packageFiles").Elements("packageFile").Select(e => ((string)e).Substring(((string)e).IndexOf("/sps/") + 5)));
                     Assert.Equal(@"%PROGRAMFILES%\Contoso\Reader\reader.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
                     Assert.Equal(("11.0.0.0", "11.4.2.0", "2"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion"), (string)xml.Element("systemApplicability")));
                     Assert.Equal(new[] { 1 }, data["connection_id"].ToObject<int[]>());

@@ -157,7 +157,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.DialogViews
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            ClientSize = new Size(440, 120);
+            ClientSize = new Size(540, 120);
             var label = new LabelControl
             {
                 Name = "labelControlMessage",
@@ -165,7 +165,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.DialogViews
                 Location = new Point(15, 20),
                 AutoSize = true
             };
-            var ok = new SimpleButton { Name = "simpleButtonOk", Text = "OK", DialogResult = DialogResult.OK, Location = new Point(340, 80), Size = new Size(85, 28) };
+            var ok = new SimpleButton { Name = "simpleButtonOk", Text = "OK", DialogResult = DialogResult.OK, Location = new Point(440, 80), Size = new Size(85, 28) };
             Controls.AddRange(new Control[] { label, ok });
             AcceptButton = ok;
             CancelButton = ok;
