@@ -1151,7 +1151,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var languages = (p["languages"] as JArray ?? new JArray()).Select(l => new JObject
             {
                 ["language"] = l.ToString(),
-                ["url"] = url,
+                ["url"] = hasFile ? r.BaseUrl + $"files/sps/{p.S("product_id")}/{Uri.EscapeDataString(l.ToString())}/{p.S("file")}" : null,
                 ["sha1"] = sha1,
                 ["silent_install_parameters"] = p.S("silent_install_parameters")
             });
@@ -1470,9 +1470,10 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var vpmId = First(body, "vpmId", "vpm_id");
             var vpm = string.IsNullOrEmpty(vpmId) ? null : VpmPackage(vpmId);
             var product = vpm != null ? Product(vpm.S("product_id")) : Product(First(body, "productId", "product_id"));
-            if (product == null && vpm == null)
+            // An agent deployment (3) or custom (4) package may name no product: its own files travel in its XML.
+            if (product == null && vpm == null && !(new[] { "3", "4" }.Contains(First(body, "packageType")) && WizardXml(body)?.Element("packageFiles")?.Element("packageFile") != null))
                 return Fail(400, Code("invalid_operation", 5), string.IsNullOrEmpty(vpmId) ? $"No product {First(body, "productId")}." : $"No VPM package {vpmId}.");
-            if (vpm == null && product.S("file") == null && string.IsNullOrEmpty(First(body, "package")) && WizardXml(body)?.Element("packageFiles")?.Element("packageFile") == null)
+            if (vpm == null && product != null && product.S("file") == null && string.IsNullOrEmpty(First(body, "package")) && WizardXml(body)?.Element("packageFiles")?.Element("packageFile") == null)
                 return Fail(400, Code("invalid_operation", 5), $"Product {product.S("product_id")} has no package to download.");
             var connections = Ids(body["connection_id"]).ToList();
             var unknown = connections.FirstOrDefault(c => Connection(c) == null);
@@ -1494,12 +1495,12 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         private JObject Publish(HostRequest r, JObject connection, JObject product, JObject vpm, JObject options, JObject links)
         {
             var kind = vpm != null ? "vpm" : "sps";
-            var id = vpm != null ? vpm.S("vpm_id") : product.S("product_id");
+            var id = vpm != null ? vpm.S("vpm_id") : product?.S("product_id");
             // The package's files, script and paths as the wizard's content XML names them (the
             // first file is the package, the others go with it), else the catalogue's file.
             var xml = WizardXml(options);
             var files = xml?.Element("packageFiles")?.Elements("packageFile").Select(f => f.Value.Trim()).Where(f => f != "").Select(f => PackageFile(r, f)).ToList() ?? new List<JObject>();
-            var main = files.FirstOrDefault() ?? PackageFile(r, First(options, "package") ?? r.BaseUrl + $"files/{kind}/{id}/{(vpm != null ? vpm.S("filename") : product.S("file"))}");
+            var main = files.FirstOrDefault() ?? PackageFile(r, First(options, "package") ?? r.BaseUrl + $"files/{kind}/{id}/{(vpm != null ? vpm.S("filename") : product?.S("file"))}");
             var version = vpm?.S("version") ?? First(options, "patchedVersion", "version") ?? product?.S("patched_version");
             var productName = First(options, "productName", "product_name") ?? vpm?.S("product_name") ?? product?.S("product_name");
             var vendor = First(options, "vendorName") ?? vpm?.S("manufacturer") ?? product?.S("vendor_name");
