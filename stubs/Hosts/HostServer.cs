@@ -41,6 +41,11 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         public string SaveDir { get; set; }
         /// <summary>Print one line per request on standard output.</summary>
         public bool Verbose { get; set; }
+        /// <summary>
+        /// Workspace ONE and Tanium answer on https (their desktop controls address https://host, port 443),
+        /// with a self-signed certificate for 127.0.0.1 that <see cref="TrustedCertificate"/> makes and trusts.
+        /// </summary>
+        public bool Https { get; set; }
     }
 
     /// <summary>The running hosts: their ports and state. Dispose or Stop ends them.</summary>
@@ -54,7 +59,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         public WorkspaceOneHost WorkspaceOne { get; internal set; }
         public int WorkspaceOnePort { get; internal set; } = -1;
         /// <summary>The Workspace ONE server address as a connection holds it.</summary>
-        public Uri WorkspaceOneUri => WorkspaceOnePort > 0 ? new Uri($"http://127.0.0.1:{WorkspaceOnePort}/") : null;
+        public Uri WorkspaceOneUri => WorkspaceOnePort > 0 ? new Uri($"{WorkspaceOneScheme}://127.0.0.1:{WorkspaceOnePort}/") : null;
+        internal string WorkspaceOneScheme = "http";
         public BigFixHost BigFix { get; internal set; }
         public int BigFixPort { get; internal set; } = -1;
         /// <summary>The BigFix server address as a connection holds it.</summary>
@@ -68,7 +74,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         public TaniumHost Tanium { get; internal set; }
         public int TaniumPort { get; internal set; } = -1;
         /// <summary>The Tanium server address as a connection holds it.</summary>
-        public Uri TaniumUri => TaniumPort > 0 ? new Uri($"http://127.0.0.1:{TaniumPort}/") : null;
+        public Uri TaniumUri => TaniumPort > 0 ? new Uri($"{TaniumScheme}://127.0.0.1:{TaniumPort}/") : null;
+        internal string TaniumScheme = "http";
         public IntuneHost Intune { get; internal set; }
         public int IntunePort { get; internal set; } = -1;
         /// <summary>The Intune host's address: Graph under beta/ and v1.0/, the login as {tenant}/oauth2/token.</summary>
@@ -86,13 +93,16 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         private Thread loop;
         public string Name { get; }
         public int Port { get; }
+        public string Prefix => listener.Prefixes.First();
         public bool Verbose { get; set; }
 
-        public HostServer(string name, int port)
+        public HostServer(string name, int port, bool https = false)
         {
             Name = name;
             Port = port > 0 ? port : FreePort();
-            listener.Prefixes.Add($"http://127.0.0.1:{Port}/");
+            if (https)
+                TrustedCertificate.Install(Port);
+            listener.Prefixes.Add($"{(https ? "https" : "http")}://127.0.0.1:{Port}/");
         }
 
         /// <summary>Starts every host the options ask for and returns them running.</summary>
@@ -107,9 +117,9 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                     ? new AdminStudioHost(new DataStore(dataDir, options.SaveDir, "adminstudio")) : null;
                 hosts.AdminStudio = adminStudio;
                 // Starts one host on its port (0: a free one) with the routes that map adds, and gives the port.
-                int Serve(string name, int port, Action<HostServer> map)
+                int Serve(string name, int port, Action<HostServer> map, bool https = false)
                 {
-                    var server = new HostServer(name, port) { Verbose = options.Verbose };
+                    var server = new HostServer(name, port, https) { Verbose = options.Verbose };
                     map(server);
                     server.Start();
                     hosts.Add(server);
@@ -128,7 +138,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 if (options.WorkspaceOnePort >= 0)
                 {
                     hosts.WorkspaceOne = new WorkspaceOneHost(Store("workspaceone"), options.SaveDir);
-                    hosts.WorkspaceOnePort = Serve("workspaceone", options.WorkspaceOnePort, hosts.WorkspaceOne.Map);
+                    hosts.WorkspaceOnePort = Serve("workspaceone", options.WorkspaceOnePort, hosts.WorkspaceOne.Map, options.Https);
+                    if (options.Https) hosts.WorkspaceOneScheme = "https";
                 }
                 if (options.BigFixPort >= 0)
                 {
@@ -143,7 +154,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 if (options.TaniumPort >= 0)
                 {
                     hosts.Tanium = new TaniumHost(Store("tanium"), options.SaveDir);
-                    hosts.TaniumPort = Serve("tanium", options.TaniumPort, hosts.Tanium.Map);
+                    hosts.TaniumPort = Serve("tanium", options.TaniumPort, hosts.Tanium.Map, options.Https);
+                    if (options.Https) hosts.TaniumScheme = "https";
                 }
                 if (options.IntunePort >= 0)
                 {

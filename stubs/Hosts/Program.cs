@@ -1,6 +1,7 @@
 // Stand-in hosts: the console program. Starts every host on 127.0.0.1 (one port per host), prints
 // the addresses and runs until it is killed (Ctrl+C, SIGTERM).
-//   mono Hosts.exe [--svm-port N] [--adminstudio-port N] [--data DIR] [--save DIR] [--verbose]
+//   mono Hosts.exe [--svm-port N] [--adminstudio-port N] [--data DIR] [--save DIR] [--verbose] [--https]
+// --https: Workspace ONE and Tanium on https (give port 443 for the one the desktop program should reach).
 // A port of 0 (the SVM default) picks a free one; a negative port leaves that host out.
 using System;
 using System.Threading;
@@ -27,6 +28,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                     case "--data": options.DataDir = Next(); break;
                     case "--save": options.SaveDir = Next(); break;
                     case "--verbose": options.Verbose = true; break;
+                    case "--https": options.Https = true; break;
                     case "-h":
                     case "--help":
                         Console.WriteLine("Hosts [--svm-port N] [--adminstudio-port N] [--data DIR] [--save DIR] [--verbose]");
@@ -40,7 +42,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             using (var hosts = HostServer.Start(options))
             {
                 foreach (var server in hosts.Servers)
-                    Console.WriteLine($"{server.Name} http://127.0.0.1:{server.Port}/");
+                    Console.WriteLine($"{server.Name} {server.Prefix}");
                 Console.Out.Flush();
                 var stop = new ManualResetEvent(false);
                 Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };

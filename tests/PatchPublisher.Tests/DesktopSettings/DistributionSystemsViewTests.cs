@@ -5,6 +5,7 @@ using PatchPublisher.Tests.Desktop;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
+using Welrotec.PatchPublisher.Core.Model.Ws1;
 using Welrotec.PatchPublisher.Stubs.Hosts;
 using Welrotec.PatchPublisher.Views;
 using Xunit;
@@ -15,7 +16,7 @@ namespace PatchPublisher.Tests.DesktopSettings
     [Collection("SettingsFile")]
     public class DistributionSystemsViewTests : SettingsViewHarness
     {
-        public DistributionSystemsViewTests() : base(hosts: new HostOptions { SvmPort = 80, AdminStudioPort = -1, BigFixPort = 0, ConfigMgrPort = 0, WorkspaceOnePort = 0, TaniumPort = -1, IntunePort = 0 }) { }
+        public DistributionSystemsViewTests() : base(hosts: new HostOptions { SvmPort = 80, AdminStudioPort = -1, BigFixPort = 0, ConfigMgrPort = 0, WorkspaceOnePort = 443, TaniumPort = -1, IntunePort = 0, Https = true }) { }
 
         private DistributionSystemsControl view;
 
@@ -172,6 +173,46 @@ namespace PatchPublisher.Tests.DesktopSettings
             WaitFor(() => fetch.IsCompleted, "the assignment groups");
             Assert.Contains("Assignment group fetched successfully.", Output);
             Assert.Contains("Finance Laptops", fetch.Result.Cast<IntuneGroup>().Select(g => g.Name));
+        }
+
+        [DisplayFact]
+        public void WorkspaceOneConnectionsAreTestedOverHttpsSavedAndDeleted()
+        {
+            view = Open<DistributionSystemsControl>();
+            void Fill(string name, string server)
+            {
+                AddNew("VMware Workspace ONE");
+                Set("textEditConnectionName", name);
+                Set("textEditServer", server); // the control addresses https://server (the stand-in: 127.0.0.1:443)
+                Set("textEditTenantId", "t3nantC0de-1");
+                Set("textEditUsername", "ws1admin");
+                Set("textEditPassword", "Ws1-Passw0rd");
+                Set("textEditOrgGroup", "Sales(571)");
+            }
+
+            // No server: the test fails and nothing is saved.
+            Fill("WS1 none", "");
+            Click(view, "ButtonTest_Click");
+            WaitFor(() => Output.Contains("ERROR: Unable to connect to Workspace ONE"), "the failed test");
+            Assert.Empty(Settings.DistributionSystems);
+
+            foreach (var name in new[] { "WS1 one", "WS1 two" })
+            {
+                Fill(name, "127.0.0.1");
+                TestAndWait(name == "WS1 one" ? 1 : 2);
+            }
+            var saved = SavedSettings.DistributionSystems.Cast<BasicWorkspaceOneConnectionData>().ToList();
+            Assert.Equal(new[] { "WS1 one", "WS1 two" }, saved.Select(d => d.ConnectionName));
+            Assert.Equal(("https://127.0.0.1/", "ws1admin"), (saved[0].ServerUrl.ToString(), saved[0].Username));
+            Assert.Contains(Hosts.Svm.Snapshot("connections"), c => c.ToString().Contains("WS1 two"));
+
+            Answer = form => { form.DialogResult = DialogResult.Yes; return true; };
+            var tree = Field<DevExpress.XtraTreeList.TreeList>(view, "distributionSystemTreeList");
+            tree.FocusedNode = tree.Nodes[0].Nodes[0];
+            Pump(100);
+            Call(view, "BarButtonDelete_ItemClick", null, null);
+            WaitFor(() => Settings.DistributionSystems.Count == 1, "the deletion");
+            Assert.Equal("WS1 two", Settings.DistributionSystems.Single().ConnectionName);
         }
     }
 }

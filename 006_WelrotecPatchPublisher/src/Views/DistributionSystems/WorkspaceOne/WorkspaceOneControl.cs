@@ -437,7 +437,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne
                 ws1Settings = ws1Settings ??
                               CreateDistributionSystemData() as WorkspaceOneDistributionSystem;
                 var assignmentGroups = await GetAssignmentGroups();
-                var smartGroupForm = new WorkspaceOneGroupsForm(ws1Settings, messageBoxService);
+                var smartGroupForm = new Ws1SmartGroupForm(ws1Settings);
                 smartGroupForm.LoadAssignmentGroupForm(GetProcessedSmartGroups(assignmentGroups), LoadSmartGroups);
                 smartGroupForm.ShowDialog();
             }
