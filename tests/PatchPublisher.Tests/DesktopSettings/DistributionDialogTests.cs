@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using PatchPublisher.Tests.Desktop;
+using Welrotec.PatchPublisher.Core.Model.Tanium;
+using Welrotec.PatchPublisher.Core.Model.Ws1;
+using Welrotec.PatchPublisher.Stubs.Hosts;
+using Welrotec.PatchPublisher.Views;
+using Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne;
+using Xunit;
+
+namespace PatchPublisher.Tests.DesktopSettings
+{
+    /// <summary>The Distribution Systems view's dialogs, each opened and answered through its own code.</summary>
+    public abstract class DistributionDialogHarness : SettingsViewHarness
+    {
+        private readonly HashSet<Form> answered = new HashSet<Form>();
+
+        protected DistributionDialogHarness(HostOptions hosts) : base(hosts: hosts) { }
+
+        protected DistributionSystemsControl View;
+
+        protected Control Current => Field<Control>(View, "currentDistributionSystemView");
+
+        protected Control AddNew(string type)
+        {
+            View = View ?? Open<DistributionSystemsControl>();
+            Call(View, "BarBtnAddNew_ItemClick", null, null);
+            Field<ComboBoxEdit>(View, "comboEditDistributionType").SelectedItem = type;
+            Pump(100);
+            return Current;
+        }
+
+        protected void Set(string field, string text) => Field<TextEdit>(Current, field).Text = text;
+
+        protected void TestAndWait(int connections)
+        {
+            Click(View, "ButtonTest_Click");
+            WaitFor(() => Settings.DistributionSystems?.Count == connections && Output.Contains("Restarting Daemon service."), connections + " connections");
+        }
+
+        /// <summary>Answers each dialog once, after it has come up, through the given action; message boxes get Yes.</summary>
+        protected void AnswerWith(Action<Form> act) => Answer = form =>
+        {
+            if (!answered.Add(form)) return false;
+            if (form.GetType().Namespace?.StartsWith("Welrotec") != true) { form.DialogResult = DialogResult.Yes; return true; }
+            form.BeginInvoke(new Action(() => { try { act(form); } catch (Exception e) { lock (Shown) Shown.Add(e.ToString()); } }));
+            return true;
+        };
+
+        protected static void Check(CheckedListBox list, params int[] indexes)
+        {
+            foreach (var i in indexes) list.SetItemChecked(i, true);
+        }
+    }
+
+    [Collection("SettingsFile")]
+    public class DistributionDialogTests : DistributionDialogHarness
+    {
+        public DistributionDialogTests() : base(new HostOptions { SvmPort = 80, AdminStudioPort = -1, BigFixPort = -1, ConfigMgrPort = 0, WorkspaceOnePort = 443, TaniumPort = -1, IntunePort = 0, Https = true }) { }
+
+        [DisplayFact]
+        public void WorkspaceOneOrganizationAndSmartGroupsArePickedAndSaved()
+        {
+            AddNew("VMware Workspace ONE");
+            Set("textEditConnectionName", "WS1 groups");
+            Set("textEditServer", "127.0.0.1");
+            Set("textEditTenantId", "t3nantC0de-1");
+            Set("textEditUsername", "ws1admin");
+            Set("textEditPassword", "Ws1-Passw0rd");
+
+            // The organization group: the Sales row focused and OK.
+            AnswerWith(form =>
+            {
+                var grid = Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gridViewWSOneGroup");
+                grid.FocusedRowHandle = Enumerable.Range(0, grid.DataRowCount).First(i => ((WorkspaceOneGroup)grid.GetRow(i)).Name == "Sales");
+                Click(form, "buttonOk_Click");
+            });
+            Click(Current, "buttonEditWSOneGroup_Click");
+            WaitFor(() => Field<TextEdit>(Current, "textEditOrgGroup").Text == "Sales(571)", "the organization group");
+
+            // The smart groups under Sales and its parent: both checked.
+            AnswerWith(form =>
+            {
+                Check(Field<CheckedListBoxControl>(form, "checkedListGroups"), 0, 1);
+                Call(form, "Apply");
+            });
+            Click(Current, "buttonEditWs1SmartGroups_Click");
+            WaitFor(() => Field<ListBoxControl>(Current, "listBoxSmartGroups").Items.Count == 2, "the smart groups");
+            Assert.Contains(Shown, s => s == "Smart groups");
+
+            TestAndWait(1);
+            var saved = Assert.IsType<BasicWorkspaceOneConnectionData>(SavedSettings.DistributionSystems.Single());
+            Assert.Equal(("Sales(571)", "All Windows Desktops,Sales Laptops"), (saved.OrganizationGroup, saved.SmartGroups));
+            Assert.Equal(2, saved.SmartGroupIds.Split(',').Length);
+        }
+    }
+
+    [Collection("SettingsFile")]
+    public class TaniumConnectionTests : DistributionDialogHarness
+    {
+        public TaniumConnectionTests() : base(new HostOptions { SvmPort = 80, AdminStudioPort = -1, BigFixPort = -1, ConfigMgrPort = -1, WorkspaceOnePort = -1, TaniumPort = 443, IntunePort = -1, Https = true }) { }
+
+        [DisplayFact]
+        public void TaniumConnectionsAreTestedOverHttpsSavedAndDeleted()
+        {
+            void Fill(string name, string server)
+            {
+                AddNew("Tanium");
+                Set("textEditConnectionName", name);
+                Set("textEditUrl", server); // the control addresses https://server (the stand-in: 127.0.0.1:443)
+                Set("textEditToken", "token-7d41c0e2a95b4f38b6e1c2d3a4f5061728394a5b6c7d8e9f");
+            }
+
+            Fill("Tanium none", "");
+            Click(View, "ButtonTest_Click");
+            WaitFor(() => Output.Contains("ERROR: Unable to"), "the failed test");
+            Assert.Empty(Settings.DistributionSystems);
+
+            foreach (var name in new[] { "Tanium one", "Tanium two" })
+            {
+                Fill(name, "127.0.0.1");
+                TestAndWait(name == "Tanium one" ? 1 : 2);
+            }
+            var saved = SavedSettings.DistributionSystems.Cast<TaniumDistributionSystem>().ToList();
+            Assert.Equal(new[] { "Tanium one", "Tanium two" }, saved.Select(d => d.ConnectionName));
+            Assert.Equal("https://127.0.0.1/", saved[1].ServerUrl.ToString());
+            Assert.Contains(Hosts.Svm.Snapshot("connections"), c => c.ToString().Contains("Tanium two"));
+
+            Answer = form => { form.DialogResult = DialogResult.Yes; return true; };
+            var tree = Field<DevExpress.XtraTreeList.TreeList>(View, "distributionSystemTreeList");
+            tree.FocusedNode = tree.Nodes[0].Nodes[1];
+            Pump(100);
+            Call(View, "BarButtonDelete_ItemClick", null, null);
+            WaitFor(() => Settings.DistributionSystems.Count == 1, "the deletion");
+            Assert.Equal("Tanium one", Settings.DistributionSystems.Single().ConnectionName);
+        }
+    }
+}
