@@ -4,10 +4,13 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using PatchPublisher.Tests.Desktop;
+using Welrotec.PatchPublisher.Core.Model.SCCM;
+using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.Tanium;
 using Welrotec.PatchPublisher.Core.Model.Ws1;
 using Welrotec.PatchPublisher.Stubs.Hosts;
 using Welrotec.PatchPublisher.Views;
+using Welrotec.PatchPublisher.Views.DistributionSystems.SCCM;
 using Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne;
 using Xunit;
 
@@ -95,6 +98,50 @@ namespace PatchPublisher.Tests.DesktopSettings
             var saved = Assert.IsType<BasicWorkspaceOneConnectionData>(SavedSettings.DistributionSystems.Single());
             Assert.Equal(("Sales(571)", "All Windows Desktops,Sales Laptops"), (saved.OrganizationGroup, saved.SmartGroups));
             Assert.Equal(2, saved.SmartGroupIds.Split(',').Length);
+        }
+        [DisplayFact]
+        public void ConfigMgrDeploymentPicksCollectionAndDistributionPointsFromTheAdminService()
+        {
+            Settings.DistributionSystems.Add(new ConfigManagerDistributionSystem("ConfigMgr one", Hosts.ConfigMgrServer, "PS1", 0, @"CONTOSO\cmadmin", "Adm1nService!", "", 0, "", "", false));
+            var saved = new List<SCCMDeploymentModel>();
+            var form = new SCCMDeploymentsSubscriptionForm(new List<SvmConnection> { new SvmConnection { ConnectionId = 7, ConnectionName = "ConfigMgr one ( ConfigMgr )" } }, Settings, saved.AddRange, "Pkg");
+            DevExpress.XtraGrid.Views.Grid.GridView Rows(Form dialog, string grid)
+            {
+                var view = Field<DevExpress.XtraGrid.Views.Grid.GridView>(dialog, grid);
+                WaitFor(() => view.DataRowCount > 0, grid);
+                return view;
+            }
+            AnswerWith(dialog =>
+            {
+                if (dialog is CollectionSelectionDialog)
+                {
+                    var rows = Rows(dialog, "gridViewCollections");
+                    rows.FocusedRowHandle = Enumerable.Range(0, rows.DataRowCount).First(i => rows.GetRowCellValue(i, "Name").Equals("Pilot Workstations"));
+                    Click(dialog, "btnOK_Click");
+                }
+                else if (dialog is DistributionSelectionDialog)
+                {
+                    var rows = Rows(dialog, "gridViewDistribution");
+                    rows.SelectRow(0);
+                    rows.SelectRow(1);
+                    Click(dialog, "btnOK_Click");
+                }
+                else
+                {
+                    var control = Field<SCCMDeploymentsUserControl>(dialog, "_currentDeploymentControl");
+                    Click(control, "btnSelectCollection_Click");
+                    Click(dialog, "BtnSave_Click"); // refused: a collection without distribution points
+                    Assert.Empty(saved);
+                    Click(control, "btnSelectDistribution_Click");
+                    Click(dialog, "BtnSave_Click");
+                }
+            });
+            Assert.Equal(DialogResult.OK, form.ShowDialog(Tool));
+            Assert.Contains("Invalid Configuration Selection", Shown);
+            var deployment = saved.Single();
+            Assert.Equal((7, "PS100012", "Pilot Workstations"), (deployment.ConnectionId, deployment.CollectionId, deployment.CollectionName));
+            Assert.Equal(2, deployment.DistributionPoints.Count);
+            Assert.Contains("DP02.contoso.com", deployment.DistributionPoints[1]);
         }
     }
 
