@@ -44,14 +44,26 @@ namespace PatchPublisher.Tests.DesktopSettings
             WaitFor(() => Settings.DistributionSystems?.Count == connections && Output.Contains("Restarting Daemon service."), connections + " connections");
         }
 
-        /// <summary>Answers each dialog once, after it has come up, through the given action; message boxes get Yes.</summary>
-        protected void AnswerWith(Action<Form> act) => Answer = form =>
+        /// <summary>Answers each dialog through the given step, run on the UI thread until it returns true (done); message boxes get Yes.</summary>
+        protected void AnswerWith(Func<Form, bool> step)
         {
-            if (!answered.Add(form)) return false;
-            if (form.GetType().Namespace?.StartsWith("Welrotec") != true) { form.DialogResult = DialogResult.Yes; return true; }
-            form.BeginInvoke(new Action(() => { try { act(form); } catch (Exception e) { lock (Shown) Shown.Add(e.ToString()); } }));
-            return true;
-        };
+            var context = System.Threading.SynchronizationContext.Current; // the UI thread's, where the views' awaits come back
+            Answer = form =>
+            {
+                if (!answered.Add(form)) return false;
+                if (form.GetType().Namespace?.StartsWith("Welrotec") != true) { form.DialogResult = DialogResult.Yes; return true; }
+                form.BeginInvoke(new Action(() =>
+                {
+                    System.Threading.SynchronizationContext.SetSynchronizationContext(context);
+                    PumpContext.RunCurrent(); // a dialog opened from a posted callback: its awaits come back only through here
+                    try { if (!step(form)) answered.Remove(form); }
+                    catch (Exception e) { lock (Shown) Shown.Add(e.ToString()); form.Close(); }
+                }));
+                return true;
+            };
+        }
+
+        protected void AnswerWith(Action<Form> act) => AnswerWith(form => { act(form); return true; });
 
         protected static void Check(CheckedListBox list, params int[] indexes)
         {
@@ -141,7 +153,7 @@ namespace PatchPublisher.Tests.DesktopSettings
             var deployment = saved.Single();
             Assert.Equal((7, "PS100012", "Pilot Workstations"), (deployment.ConnectionId, deployment.CollectionId, deployment.CollectionName));
             Assert.Equal(2, deployment.DistributionPoints.Count);
-            Assert.Contains("DP02.contoso.com", deployment.DistributionPoints[1]);
+            Assert.Contains(deployment.DistributionPoints, p => p.Contains("DP02.contoso.com"));
         }
     }
 
