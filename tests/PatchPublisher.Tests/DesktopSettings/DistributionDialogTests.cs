@@ -112,6 +112,42 @@ namespace PatchPublisher.Tests.DesktopSettings
             Assert.Equal(2, saved.SmartGroupIds.Split(',').Length);
         }
         [DisplayFact]
+        public void WorkspaceOneCertificateIsPickedFromTheMachineStore()
+        {
+            // Two certificates in the local machine's Personal store, made with openssl.
+            var dir = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ws1-certs-" + Guid.NewGuid().ToString("N"))).FullName;
+            var certs = new[] { "WS1 Client A", "WS1 Client B" }.Select(cn =>
+            {
+                var file = System.IO.Path.Combine(dir, cn.Replace(' ', '-') + ".cer");
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("openssl", $"req -x509 -newkey rsa:2048 -nodes -days 2 -subj \"/CN={cn}\" -keyout \"{file}.key\" -outform DER -out \"{file}\"") { UseShellExecute = false, RedirectStandardError = true }).WaitForExit();
+                return new System.Security.Cryptography.X509Certificates.X509Certificate2(file);
+            }).ToList();
+            var store = new System.Security.Cryptography.X509Certificates.X509Store(System.Security.Cryptography.X509Certificates.StoreName.My, System.Security.Cryptography.X509Certificates.StoreLocation.LocalMachine);
+            store.Open(System.Security.Cryptography.X509Certificates.OpenFlags.ReadWrite);
+            certs.ForEach(store.Add);
+            try
+            {
+                AddNew("VMware Workspace ONE");
+                Set("textEditConnectionName", "WS1 cert");
+                Field<ComboBoxEdit>(Current, "comboBoxEditAuthType").SelectedIndex = 1; // Certificate
+                AnswerWith(form =>
+                {
+                    var rows = Field<DevExpress.XtraGrid.Views.Grid.GridView>(form, "gridViewCertificates");
+                    rows.FocusedRowHandle = Enumerable.Range(0, rows.DataRowCount).First(i => rows.GetRowCellValue(i, "ThumbPrint").Equals(certs[1].Thumbprint));
+                    Click(form, "buttonOk_Click"); // asks whether to take it: Yes
+                });
+                Click(Current, "buttonEditCertificates_Click");
+                WaitFor(() => Field<TextEdit>(Current, "textEditThumbprint").Text == certs[1].Thumbprint, "the thumbprint");
+            }
+            finally
+            {
+                certs.ForEach(store.Remove);
+                store.Close();
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
+
+        [DisplayFact]
         public void ConfigMgrDeploymentPicksCollectionAndDistributionPointsFromTheAdminService()
         {
             Settings.DistributionSystems.Add(new ConfigManagerDistributionSystem("ConfigMgr one", Hosts.ConfigMgrServer, "PS1", 0, @"CONTOSO\cmadmin", "Adm1nService!", "", 0, "", "", false));
