@@ -1274,7 +1274,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                     ["vuln_cvss4_vector"] = a.S("cvss4_vector"),
                     ["cvss_data"] = new JObject { ["BaseScore"] = a.S("cvss_score"), ["OverallScore"] = a.S("cvss_score") },
                     ["cvss3_data"] = new JObject { ["BaseScore"] = a.S("cvss3_score"), ["OverallScore"] = a.S("cvss3_score") },
-                    ["cvss4_data"] = new JObject { ["BaseScore"] = a.S("cvss4_score"), ["OverallScore"] = a.S("cvss4_score") }
+                    ["cvss4_data"] = new JObject { ["BaseScore"] = a.S("cvss4_score"), ["OverallScore"] = a.S("cvss4_score"), ["BaseThreatScore"] = a.S("cvss4_score") }
                 },
                 ["vendors"] = string.Join(", ", products.Select(p => p.S("vendor_name")).Distinct()),
                 ["cve"] = new JArray((a["cve"] as JArray ?? new JArray()).Select(c => new JObject { ["cve_reference"] = c.ToString(), ["BaseScore"] = a.S("cvss3_score"), ["OverallScore"] = a.S("cvss3_score"), ["cvss_vector"] = a.S("cvss3_vector") })),
@@ -1289,7 +1289,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["advisoryImpact"] = new JArray(SplitList(a.S("impact_type")).Select(i => new JObject { ["impact_type_name"] = i, ["vuln_id"] = vulnId })),
                 ["advisoryWhere"] = new JObject { ["where_type_name"] = a.S("where_type"), ["vuln_id"] = vulnId },
                 ["affectedOs"] = new JArray(),
-                ["affectedSoftware"] = new JArray(products.Select(p => new JArray(p.S("product_name"), p.S("product_id")))),
+                ["affectedSoftware"] = new JArray(products.Select(p => new JArray(p.S("product_id"), p.S("product_name")))),
                 ["shortDescription"] = a.S("title"),
                 ["threatScore"] = a.S("threat_score"),
                 ["languages"] = new JObject { ["english"] = true, ["danish"] = false, ["german"] = false },

@@ -40,6 +40,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         {
             InitializeComponent();
             this.parent = parent;
+            this.logger = Logging.Logging.Logger;
             this.messagePublisher = messagePublisher;
             this.toolSettings = toolSettings;
             this.svmService = svmService;
