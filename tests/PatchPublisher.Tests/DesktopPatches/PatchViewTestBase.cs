@@ -34,6 +34,7 @@ namespace PatchPublisher.Tests.DesktopPatches
         protected readonly StubHosts Hosts;
         protected readonly IContainer Container;
         protected readonly Boxes Messages = new Boxes();
+        protected string MonitoredDir => Path.Combine(saveDir, "monitored");
 
         protected PatchViewTestBase(bool adminStudio = false)
         {
@@ -42,7 +43,8 @@ namespace PatchPublisher.Tests.DesktopPatches
             oldSettings = File.Exists(AppLocator.SettingsLocation) ? File.ReadAllText(AppLocator.SettingsLocation) : null;
             File.WriteAllText(AppLocator.SettingsLocation, new JObject
             {
-                ["svm_server"] = Hosts.SvmUri.ToString(), ["svm_token"] = AdminUid, ["svm_user"] = "admin@example.test"
+                ["svm_server"] = Hosts.SvmUri.ToString(), ["svm_token"] = AdminUid, ["svm_user"] = "admin@example.test",
+                ["service_connections"] = adminStudio ? new JArray(new JObject { ["connection_name"] = "AdminStudio", ["host_name"] = "127.0.0.1", ["monitored_directory_path"] = MonitoredDir, ["service_type"] = 1 }) : null
             }.ToString());
             var builder = new ContainerBuilder();
             builder.RegisterModule(new CommandModule());

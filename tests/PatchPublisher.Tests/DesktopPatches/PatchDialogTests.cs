@@ -1,0 +1,177 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid.Views.Grid;
+using Newtonsoft.Json.Linq;
+using PatchPublisher.Tests.Desktop;
+using Welrotec.PatchPublisher.Core.Model.Patch;
+using Welrotec.PatchPublisher.Views.PatchManagement;
+using Xunit;
+
+namespace PatchPublisher.Tests.DesktopPatches
+{
+    /// <summary>The dialogs the patch views open, each opened by its view and run against the stand-ins.</summary>
+    public class PatchDialogTests : PatchViewTestBase
+    {
+        public PatchDialogTests() : base(adminStudio: true) { }
+
+        private static void Menu(object view, string caption) =>
+            Call(view, "OnContextMenuItem_Click", new DXMenuCheckItem(caption, false, null, null), EventArgs.Empty);
+
+        /// <summary>WhenShown that closes the dialog when the act fails, so that the test fails instead of waiting.</summary>
+        private static void On<T>(Action<T> act) where T : Form =>
+            WhenShown<T>(f => { try { act(f); } catch (Exception e) { Console.WriteLine(e); f.Close(); } });
+
+        private static string Text(object form, string field) => ((Control)Field(form, field)).Text;
+
+        private static void Focus<T>(object view, string gridView, Func<T, bool> which)
+        {
+            var gv = (GridView)Field(view, gridView);
+            gv.FocusedRowHandle = Enumerable.Range(0, gv.RowCount).First(i => gv.GetRow(i) is T row && which(row));
+        }
+
+        [DisplayFact]
+        public void AdvisoryDetailsShowTheSaidAndNoneOpensForARowWithout()
+        {
+            var view = (VendorPatchViewControl)Show("VendorPatchViewControl");
+            Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
+            string id = null, software = null;
+            On<SAIDDetailsViewForm>(f =>
+            {
+                Until(() => f.Text == "Contoso Reader Multiple Vulnerabilities", "the advisory");
+                id = Text(f, "lblGalmevikAdvisoryIdValue");
+                software = Text(f, "lblAffectedSoftwareKeyValue");
+                f.Close();
+            });
+            view.hyperLinkSAID_OpenLink("SA90001");
+            Assert.Equal("SA90001", id);
+            Assert.Contains("Contoso Reader 11.x", software);
+            // "-" is a row without an advisory: nothing opens.
+            view.hyperLinkSAID_OpenLink("-");
+            Assert.Empty(Application.OpenForms.OfType<SAIDDetailsViewForm>());
+        }
+
+        [DisplayFact]
+        public void VpmConfigureViewPicksLanguagesStoresTheViewAndReloads()
+        {
+            var view = Show("VendorPatchViewControl");
+            var grid = Field(view, "gridControlVendorPatches");
+            Until(() => Rows(grid) >= 3, "the VPM rows");
+            On<VpmConfigureViewForm>(f =>
+            {
+                var list = (ListBoxControl)Field(f, "listBoxPackageLanguages");
+                Until(() => list.Items.Count == 2, "the selected languages");
+                On<VPMPackageLanguageForm>(l =>
+                {
+                    var gv = (GridView)Field(l, "gridViewLanguage");
+                    Until(() => gv.RowCount == 5, "all languages");
+                    ((AvailableLanguages)gv.GetRow(Enumerable.Range(0, 5).First(i => ((AvailableLanguages)gv.GetRow(i)).Language == "French"))).IsSelected = true;
+                    Call(l, "buttonOk_Click", l, EventArgs.Empty);
+                });
+                Call(f, "buttonEditPackageLanguage_OnClick", f, EventArgs.Empty);
+                Until(() => list.Items.Count == 3, "the picked language");
+                ((CheckEdit)Field(f, "checkEditDigitallySigned")).Checked = true;
+                Call(f, "ButtonApply_Click", f, EventArgs.Empty);
+            });
+            Call(view, "ButtonVpmConfigureView_Click", view, EventArgs.Empty);
+            var stored = Hosts.Svm.Snapshot("config")["configuration"];
+            Until(() => (string)(stored = Hosts.Svm.Snapshot("config")["configuration"])["vpm.digitallySigned"] == "true", "the stored view");
+            Assert.Equal("English,German,French", (string)stored["vpm.langSelected_0"]);
+            // The cached login check is dropped, so the reload asks for signed patches only.
+            Until(() => Rows(grid) == Server("vpm").Count(v => (string)v["signed"] == "1"), "the signed patches");
+        }
+
+        [DisplayFact]
+        public void VpmPatchInformationShowsTheFocusedPatch()
+        {
+            var view = Show("VendorPatchViewControl");
+            Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
+            Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+            string name = null, vendor = null;
+            On<VpmPatchInformationForm>(f =>
+            {
+                Until(() => Text(f, "textProductName") == "Fabrikam Zip", "the patch details");
+                vendor = Text(f, "textVendor");
+                name = Text(f, "textPatchedVersion");
+                f.Close();
+            });
+            Menu(view, "Patch Information");
+            Assert.Equal("Fabrikam, Inc.", vendor);
+            Assert.Equal("24.05.0.0", name);
+        }
+
+        [DisplayFact]
+        public void BringYourOwnPatchRequestsAPackageAndUploadsOneWithoutVpm()
+        {
+            var view = Show("BringYourOwnPatchViewControl");
+            Until(() => Rows(Field(view, "gridControlByoPatches")) >= 2, "the BYOP rows");
+            // A patch that VPM has: the request goes to AdminStudio and its status comes back.
+            Focus<ProductByop>(view, "gridViewPatches", p => !string.IsNullOrEmpty(p.VpmId));
+            On<BYOPAdminStudioInformationForm>(f =>
+            {
+                Until(() => ((ComboBoxEdit)Field(f, "comboBoxEditWorkflow")).Properties.Items.Count >= 2, "the workflows");
+                Call(f, "buttonSendAdminStudio_Click", f, EventArgs.Empty);
+            });
+            Menu(view, "Request Patch");
+            Until(() => Messages.Has("PackageRequest status"), "the request's status", 30);
+            Assert.NotEmpty(Hosts.AdminStudio.Snapshot("package_requests"));
+
+            // A patch without VPM: a missing file is refused, a real one lands in the monitored directory.
+            Focus<ProductByop>(view, "gridViewPatches", p => string.IsNullOrEmpty(p.VpmId));
+            var file = Path.Combine(Path.GetTempPath(), "byop-" + Guid.NewGuid().ToString("N") + ".msi");
+            File.WriteAllText(file, "package");
+            Directory.CreateDirectory(MonitoredDir);
+            On<BYOPAdminStudioInformationForm>(f =>
+            {
+                ((TextEdit)Field(f, "textEditPackagePath")).Text = file + ".missing";
+                Call(f, "buttonUploadPackage_Click", f, EventArgs.Empty);
+                Until(() => Messages.Has("does not exist"), "the missing file's check");
+                ((TextEdit)Field(f, "textEditPackagePath")).Text = file;
+                Call(f, "buttonUploadPackage_Click", f, EventArgs.Empty);
+            });
+            Menu(view, "Request Patch");
+            Until(() => Messages.Has("Package uploaded successfully"), "the upload");
+            Assert.True(File.Exists(Path.Combine(MonitoredDir, Path.GetFileName(file))));
+            File.Delete(file);
+        }
+
+        [DisplayFact]
+        public void VpmSubscriptionSubscribesToAConnectionAndUnsubscribes()
+        {
+            var view = Show("VendorPatchViewControl");
+            Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
+            Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+            var savable = new bool[2];
+            On<PatchSubscriptionForm>(f =>
+            {
+                var combo = (CheckedComboBoxEdit)Field(f, "checkedComboEditConnections");
+                Until(() => combo.Properties.Items.Count >= 1 && f.Text.EndsWith("Fabrikam Zip"), "the connections");
+                // Save waits for a connection.
+                savable[0] = ((SimpleButton)Field(f, "btnSave")).Enabled;
+                combo.SetEditValue("1");
+                savable[1] = ((SimpleButton)Field(f, "btnSave")).Enabled;
+                Call(f, "btnSave_Click", f, EventArgs.Empty);
+            });
+            Menu(view, "Subscribe to Patch");
+            Until(() => Messages.Has("Patch subscribed successfully"), "the subscription");
+            Assert.Equal(new[] { false, true }, savable);
+            Assert.Contains(Server("subscriptions"), s => (string)s["vpm_id"] == "3002");
+
+            var gv = (GridView)Field(view, "gridViewVpm");
+            Until(() => Enumerable.Range(0, gv.RowCount).Any(i => gv.GetRow(i) is ProductVpm p && p.VpmId == "3002" && p.Subscribed == 1), "the reload");
+            // The subscription just saved opens with its details and unsubscribes.
+            Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+            On<PatchSubscriptionForm>(f =>
+            {
+                Until(() => ((Control)Field(f, "btnUnsubscribe")).Visible, "the subscription's details");
+                Call(f, "btnUnsubscribe_Click", f, EventArgs.Empty);
+            });
+            Menu(view, "Edit Subscription");
+            Until(() => Messages.Has("Patch unsubscribed successfully"), "the unsubscription");
+            Assert.DoesNotContain(Server("subscriptions"), s => (string)s["vpm_id"] == "3002");
+        }
+    }
+}
