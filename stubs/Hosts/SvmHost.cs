@@ -603,7 +603,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var a = Advisory(vulnId);
             row["vuln_id"] = vulnId ?? "0";
             row["vuln_title"] = a?.S("title");
-            row["vuln_criticality"] = a?.S("criticality") ?? "-";
+            row["vuln_criticality"] = a?.S("criticality") ?? "";
             row["vuln_threat_score"] = a?.I("threat_score") ?? 0;
             row["vuln_create_date"] = a?.S("create_date");
             row["vuln_cvss_score"] = a?.S("cvss_score");
