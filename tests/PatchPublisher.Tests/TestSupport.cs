@@ -78,7 +78,12 @@ namespace PatchPublisher.Tests
         public void RunPending()
         {
             while (pending.TryDequeue(out var action))
-                action();
+                using (var nested = new System.Windows.Forms.Timer { Interval = 5 }) // a modal dialog opened by the action still gets its posts
+                {
+                    nested.Tick += (s, e) => RunPending();
+                    nested.Start();
+                    action();
+                }
         }
 
         /// <summary>Runs the calling thread's pending posts; a wait that pumps inside a posted callback needs it, since the timer does not tick again while its own tick runs.</summary>
