@@ -2,14 +2,21 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Autofac;
 using DevExpress.XtraEditors;
 using PatchPublisher.Tests.Desktop;
+using Welrotec.PatchPublisher.API.Distribution;
+using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Core.Model.Patch;
+using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.Tanium;
 using Welrotec.PatchPublisher.Core.Model.Ws1;
+using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune;
+using Welrotec.PatchPublisher.Services;
 using Welrotec.PatchPublisher.Stubs.Hosts;
 using Welrotec.PatchPublisher.Views;
+using Welrotec.PatchPublisher.Views.DistributionSystems.Intune;
 using Welrotec.PatchPublisher.Views.DistributionSystems.SCCM;
 using Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne;
 using Xunit;
@@ -190,6 +197,49 @@ namespace PatchPublisher.Tests.DesktopSettings
             Assert.Equal((7, "PS100012", "Pilot Workstations"), (deployment.ConnectionId, deployment.CollectionId, deployment.CollectionName));
             Assert.Equal(2, deployment.DistributionPoints.Count);
             Assert.Contains(deployment.DistributionPoints, p => p.Contains("DP02.contoso.com"));
+        }
+
+        [DisplayFact]
+        public void IntuneAssignmentGroupsArePickedThroughTheGroupsDialog()
+        {
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, Hosts.IntuneUri + "beta");
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, Hosts.IntuneUri + "{0}");
+            Settings.DistributionSystems.Add(new IntuneDistributionSystem("Intune one", "8c4e1f2a-3b5d-4e6f-8a9b-0c1d2e3f4a5b", "3f1c2a9e-5b7d-4c8e-9a10-2b3c4d5e6f70", "Intune~Publ1sher.Secret", "", "", "", new List<IntuneGroup>()));
+            var saved = new List<IntuneAssignments>();
+            var form = new IntuneAssignmentsForm(new List<SvmConnection> { new SvmConnection { ConnectionId = 9, ConnectionName = "Intune one ( Intune )" } },
+                new List<ActionType> { ActionType.Available, ActionType.Required }, new List<IntuneAssignmentsModel>(), Container.Resolve<IMessagePublisher>(),
+                Container.Resolve<IMessageBoxService>(), Settings, Container.Resolve<IDistributionService>(), saved.AddRange, true);
+            var opened = false;
+            var searches = new Queue<string>(new[] { "Zeta", "Ma" });
+            AnswerWith(dialog =>
+            {
+                if (dialog is IntuneAssignmentsForm)
+                {
+                    var panels = Field<List<IntuneActionsUserControl>>(dialog, "ActionTypeUserControlList");
+                    if (panels.Count < 2) return false;
+                    if (!opened) { opened = true; Click(panels[0], "hyperLinkAddGroups_Click"); } // fetches the groups, then opens the groups dialog
+                    if (panels[0].AssignmentGroupsBindingList.Count < 2) return false;
+                    Click(dialog, "btnSaveAssignments_Click");
+                    return true;
+                }
+                if (!Field<SimpleButton>(dialog, "simpleButtonSearch").Enabled) return false; // a search still runs
+                if (searches.Count > 0)
+                {
+                    // First a name no group has (the dialog says so and keeps its rows), then "Ma".
+                    Field<TextEdit>(dialog, "textEditSearchText").Text = searches.Dequeue();
+                    Click(dialog, "simpleButtonSearch_ClickAsync");
+                    return false;
+                }
+                var rows = Field<DevExpress.XtraGrid.Views.Grid.GridView>(dialog, "gridViewIntuneGroup");
+                rows.SelectRow(0);
+                rows.SelectRow(1);
+                Click(dialog, "buttonOk_Click");
+                return true;
+            });
+            form.ShowDialog(Tool);
+            Assert.Contains("Warning!", Shown); // "No results found"
+            Assert.Equal(new[] { "Mac Pilot", "Marketing Macs" }, saved.Where(a => a.IntentType == ActionType.Available).Select(a => a.GroupName));
+            Assert.All(saved, a => Assert.True(a.IsIncluded && a.ConnectionId == 9 && a.GroupObjectID.Length == 36));
         }
     }
 
