@@ -85,6 +85,32 @@ namespace PatchPublisher.Tests.DesktopPatches
         }
 
         [DisplayFact]
+        public void SpsConfigureViewLoadsTheStoredViewStoresAChangeAndReloads()
+        {
+            var view = Show("SpsPatchViewControl");
+            var grid = Field(view, "gridControlPatches");
+            Until(() => Rows(grid) == 4, "the SPS rows");
+            var loaded = false;
+            On<SpsConfigureViewForm>(f =>
+            {
+                // The stored view groups products (sps.viewSolutions "true"); the other options are off.
+                var group = (CheckEdit)Field(f, "checkEditGroupProducts");
+                Until(() => group.Checked, "the stored view");
+                loaded = !((CheckEdit)Field(f, "checkEditMicrosoft")).Checked;
+                ((CheckEdit)Field(f, "checkEditMicrosoft")).Checked = true;
+                Call(f, "ButtonApply_Click", f, EventArgs.Empty);
+            });
+            Call(view, "SimpleButtonSpsConfigureView_Click", view, EventArgs.Empty);
+            Until(() => (string)Hosts.Svm.Snapshot("config")["configuration"]["sps.hideMicrosoftProducts"] == "true", "the stored view");
+            Assert.True(loaded);
+            Assert.Equal("true", (string)Hosts.Svm.Snapshot("config")["configuration"]["sps.viewSolutions"]);
+            // The reload leaves out the Microsoft product.
+            Until(() => Rows(grid) == 3, "the reload without Microsoft products");
+            var rows = ((System.Collections.IEnumerable)grid.GetType().GetProperty("DataSource").GetValue(grid)).Cast<ProductSps>();
+            Assert.DoesNotContain(rows, r => r.VendorName.Contains("Microsoft"));
+        }
+
+        [DisplayFact]
         public void VpmPatchInformationShowsTheFocusedPatch()
         {
             var view = Show("VendorPatchViewControl");
