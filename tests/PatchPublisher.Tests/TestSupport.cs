@@ -59,8 +59,10 @@ namespace PatchPublisher.Tests
             WindowsFormsSynchronizationContext.AutoInstall = false;
             var context = new PumpContext();
             SetSynchronizationContext(context);
-            return context;
+            return installed = context;
         }
+
+        [ThreadStatic] private static PumpContext installed;
 
         public override void Post(SendOrPostCallback d, object state) => pending.Enqueue(() => d(state));
 
@@ -86,10 +88,24 @@ namespace PatchPublisher.Tests
                 }
         }
 
-        /// <summary>Runs the calling thread's pending posts; a wait that pumps inside a posted callback needs it, since the timer does not tick again while its own tick runs.</summary>
-        public static void RunCurrent() => (Current as PumpContext)?.RunPending();
+        /// <summary>
+        /// Runs the calling thread's pending posts; a wait that pumps inside a posted callback needs it, since the timer does not
+        /// tick again while its own tick runs. It makes the pump the thread's context again first: xunit runs a test method under
+        /// a context of its own that waits, after the method, for every async void begun under it, and those run on only while
+        /// a test pumps.
+        /// </summary>
+        public static void RunCurrent()
+        {
+            if (installed == null) return;
+            SetSynchronizationContext(installed);
+            installed.RunPending();
+        }
 
-        public void Dispose() => timer.Dispose();
+        public void Dispose()
+        {
+            timer.Dispose();
+            if (installed == this) installed = null;
+        }
     }
 
     internal static class AppSettings

@@ -1,13 +1,20 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Autofac;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Views.Grid;
 using Newtonsoft.Json.Linq;
 using PatchPublisher.Tests.Desktop;
+using Welrotec.PatchPublisher.Core.Model;
+using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.Patch;
+using Welrotec.PatchPublisher.Stubs.Hosts;
+using Welrotec.PatchPublisher.ViewModels;
+using Welrotec.PatchPublisher.Views.DistributionSystems.Intune;
 using Welrotec.PatchPublisher.Views.PatchManagement;
 using Xunit;
 
@@ -108,6 +115,49 @@ namespace PatchPublisher.Tests.DesktopPatches
             Until(() => Rows(grid) == 3, "the reload without Microsoft products");
             var rows = ((System.Collections.IEnumerable)grid.GetType().GetProperty("DataSource").GetValue(grid)).Cast<ProductSps>();
             Assert.DoesNotContain(rows, r => r.VendorName.Contains("Microsoft"));
+        }
+
+        [DisplayFact]
+        public void DeploymentAssignmentsArePickedThroughTheIntuneDialogsAndSaved()
+        {
+            using (var intune = HostServer.Start(new HostOptions { SvmPort = -1, AdminStudioPort = -1, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = 0 }))
+            {
+                AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, intune.IntuneUri + "beta");
+                AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, intune.IntuneUri + "{0}");
+                // The deployment's Intune connection as the Distribution Systems view keeps it in the settings.
+                var settings = Container.Resolve<IPatchPublisherToolView>().GetToolSettings();
+                settings.DistributionSystems = settings.DistributionSystems ?? new List<IDistributionSystem>();
+                settings.DistributionSystems.Add(new IntuneDistributionSystem("Intune tenant", "8c4e1f2a-3b5d-4e6f-8a9b-0c1d2e3f4a5b", "3f1c2a9e-5b7d-4c8e-9a10-2b3c4d5e6f70", "Intune~Publ1sher.Secret", "", "", "", new List<IntuneGroup>()));
+                var view = (PatchDeploymentViewControl)Show("PatchDeploymentViewControl");
+                var grid = (GridView)Field(view, "gridViewPatchDeploymentStatus");
+                Until(() => grid.RowCount == 2, "the deployment rows");
+                var before = grid.GetRow(0);
+                Focus<ProductPatchDeployment>(view, "gridViewPatchDeploymentStatus", d => d.PublishedTo == "Intune");
+                On<IntuneAssignmentsForm>(f =>
+                {
+                    List<IntuneActionsUserControl> Panels() => (List<IntuneActionsUserControl>)Field(f, "ActionTypeUserControlList");
+                    Until(() => Panels().Count == 3, "the action panels"); // available, uninstall, required
+                    On<IntuneGroupsForm>(g =>
+                    {
+                        ((TextEdit)Field(g, "textEditSearchText")).Text = "Ma";
+                        Call(g, "simpleButtonSearch_ClickAsync", g, EventArgs.Empty);
+                        var rows = (GridView)Field(g, "gridViewIntuneGroup");
+                        int[] Picked() => Enumerable.Range(0, rows.RowCount).Where(i => ((IntuneGroup)rows.GetRow(i)).Name.StartsWith("Ma")).ToArray();
+                        Until(() => Picked().Length == 2 && ((SimpleButton)Field(g, "simpleButtonSearch")).Enabled, "the groups");
+                        foreach (var i in Picked()) rows.SelectRow(i);
+                        Call(g, "buttonOk_Click", g, EventArgs.Empty);
+                    });
+                    Call(Panels()[0], "hyperLinkAddGroups_Click", Panels()[0], EventArgs.Empty);
+                    Until(() => Panels()[0].AssignmentGroupsBindingList.Count == 2, "the picked groups");
+                    ((SimpleButton)Field(f, "btnSaveAssignments")).PerformClick();
+                });
+                view.ShowEditAssignmentsForm(view, EventArgs.Empty);
+                JArray Saved() => (JArray)Server("deployments").First(d => (string)d["published_to"] == "Intune")["assignment_connections"];
+                Until(() => Saved().Count == 2, "the saved assignments");
+                Until(() => grid.RowCount == 2 && grid.GetRow(0) != before, "the reload after the save"); // before the container goes
+                Assert.Equal(new[] { "Mac Pilot", "Marketing Macs" }, Saved().Select(a => (string)a["group_name"]).OrderBy(n => n));
+                Assert.All(Saved(), a => Assert.Equal(1, (int)a["connection_id"]));
+            }
         }
 
         [DisplayFact]

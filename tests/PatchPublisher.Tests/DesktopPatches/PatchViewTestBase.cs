@@ -100,6 +100,7 @@ namespace PatchPublisher.Tests.DesktopPatches
 
         protected IView Show(string name)
         {
+            PumpContext.RunCurrent(); // the view's awaits to the pump, not to xunit's context
             var view = (Control)Container.ResolveNamed<IView>(name);
             var form = new Form { Width = 1200, Height = 700 };
             view.Dock = DockStyle.Fill;

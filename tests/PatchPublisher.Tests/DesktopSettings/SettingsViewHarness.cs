@@ -79,6 +79,7 @@ namespace PatchPublisher.Tests.DesktopSettings
         /// <summary>Opens a view as a click on its left-menu entry does.</summary>
         protected T Open<T>() where T : Control
         {
+            PumpContext.RunCurrent(); // the view's awaits to the pump, not to xunit's context
             Call(Tool, "ElementSelectionChanged", typeof(T).Name);
             Pump(300);
             return (T)Tool.GetCurrentControl();
