@@ -12,9 +12,11 @@ using PatchPublisher.Tests.Desktop;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.Patch;
+using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Stubs.Hosts;
 using Welrotec.PatchPublisher.ViewModels;
 using Welrotec.PatchPublisher.Views.DistributionSystems.Intune;
+using Welrotec.PatchPublisher.Views.DistributionSystems.SCCM;
 using Welrotec.PatchPublisher.Views.PatchManagement;
 using Xunit;
 
@@ -117,46 +119,127 @@ namespace PatchPublisher.Tests.DesktopPatches
             Assert.DoesNotContain(rows, r => r.VendorName.Contains("Microsoft"));
         }
 
+        /// <summary>The Intune and ConfigMgr stand-ins, with their connections as the Distribution Systems view keeps them in the settings.</summary>
+        private StubHosts DistributionStandIns()
+        {
+            var hosts = HostServer.Start(new HostOptions { SvmPort = -1, AdminStudioPort = -1, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = 0, TaniumPort = -1, IntunePort = 0 });
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, hosts.IntuneUri + "beta");
+            AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, hosts.IntuneUri + "{0}");
+            var settings = Container.Resolve<IPatchPublisherToolView>().GetToolSettings();
+            settings.DistributionSystems = settings.DistributionSystems ?? new List<IDistributionSystem>();
+            settings.DistributionSystems.Add(new IntuneDistributionSystem("Intune tenant", "8c4e1f2a-3b5d-4e6f-8a9b-0c1d2e3f4a5b", "3f1c2a9e-5b7d-4c8e-9a10-2b3c4d5e6f70", "Intune~Publ1sher.Secret", "", "", "", new List<IntuneGroup>()));
+            settings.DistributionSystems.Add(new ConfigManagerDistributionSystem("ConfigMgr site", hosts.ConfigMgrServer, "PS1", 0, @"CONTOSO\cmadmin", "Adm1nService!", "", 0, "", "", false));
+            return hosts;
+        }
+
+        /// <summary>In the open assignments dialog: the two "Ma" groups picked into the first panel through the groups dialog, then saved.</summary>
+        private static void AssignTwoGroups(IntuneAssignmentsForm f, int panels)
+        {
+            List<IntuneActionsUserControl> Panels() => (List<IntuneActionsUserControl>)Field(f, "ActionTypeUserControlList");
+            Until(() => Panels().Count == panels, "the action panels");
+            On<IntuneGroupsForm>(g =>
+            {
+                ((TextEdit)Field(g, "textEditSearchText")).Text = "Ma";
+                Call(g, "simpleButtonSearch_ClickAsync", g, EventArgs.Empty);
+                var rows = (GridView)Field(g, "gridViewIntuneGroup");
+                int[] Picked() => Enumerable.Range(0, rows.RowCount).Where(i => ((IntuneGroup)rows.GetRow(i)).Name.StartsWith("Ma")).ToArray();
+                Until(() => Picked().Length == 2 && ((SimpleButton)Field(g, "simpleButtonSearch")).Enabled, "the groups");
+                foreach (var i in Picked()) rows.SelectRow(i);
+                Call(g, "buttonOk_Click", g, EventArgs.Empty);
+            });
+            Call(Panels()[0], "hyperLinkAddGroups_Click", Panels()[0], EventArgs.Empty);
+            Until(() => Panels()[0].AssignmentGroupsBindingList.Count == 2, "the picked groups");
+            ((SimpleButton)Field(f, "btnSaveAssignments")).PerformClick();
+        }
+
         [DisplayFact]
         public void DeploymentAssignmentsArePickedThroughTheIntuneDialogsAndSaved()
         {
-            using (var intune = HostServer.Start(new HostOptions { SvmPort = -1, AdminStudioPort = -1, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = 0 }))
+            using (DistributionStandIns())
             {
-                AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.GraphUriSetting, intune.IntuneUri + "beta");
-                AppSettings.Set(global::IntuneMacPlugin.GraphEndpoints.LoginUriSetting, intune.IntuneUri + "{0}");
-                // The deployment's Intune connection as the Distribution Systems view keeps it in the settings.
-                var settings = Container.Resolve<IPatchPublisherToolView>().GetToolSettings();
-                settings.DistributionSystems = settings.DistributionSystems ?? new List<IDistributionSystem>();
-                settings.DistributionSystems.Add(new IntuneDistributionSystem("Intune tenant", "8c4e1f2a-3b5d-4e6f-8a9b-0c1d2e3f4a5b", "3f1c2a9e-5b7d-4c8e-9a10-2b3c4d5e6f70", "Intune~Publ1sher.Secret", "", "", "", new List<IntuneGroup>()));
                 var view = (PatchDeploymentViewControl)Show("PatchDeploymentViewControl");
                 var grid = (GridView)Field(view, "gridViewPatchDeploymentStatus");
                 Until(() => grid.RowCount == 2, "the deployment rows");
                 var before = grid.GetRow(0);
                 Focus<ProductPatchDeployment>(view, "gridViewPatchDeploymentStatus", d => d.PublishedTo == "Intune");
-                On<IntuneAssignmentsForm>(f =>
-                {
-                    List<IntuneActionsUserControl> Panels() => (List<IntuneActionsUserControl>)Field(f, "ActionTypeUserControlList");
-                    Until(() => Panels().Count == 3, "the action panels"); // available, uninstall, required
-                    On<IntuneGroupsForm>(g =>
-                    {
-                        ((TextEdit)Field(g, "textEditSearchText")).Text = "Ma";
-                        Call(g, "simpleButtonSearch_ClickAsync", g, EventArgs.Empty);
-                        var rows = (GridView)Field(g, "gridViewIntuneGroup");
-                        int[] Picked() => Enumerable.Range(0, rows.RowCount).Where(i => ((IntuneGroup)rows.GetRow(i)).Name.StartsWith("Ma")).ToArray();
-                        Until(() => Picked().Length == 2 && ((SimpleButton)Field(g, "simpleButtonSearch")).Enabled, "the groups");
-                        foreach (var i in Picked()) rows.SelectRow(i);
-                        Call(g, "buttonOk_Click", g, EventArgs.Empty);
-                    });
-                    Call(Panels()[0], "hyperLinkAddGroups_Click", Panels()[0], EventArgs.Empty);
-                    Until(() => Panels()[0].AssignmentGroupsBindingList.Count == 2, "the picked groups");
-                    ((SimpleButton)Field(f, "btnSaveAssignments")).PerformClick();
-                });
+                On<IntuneAssignmentsForm>(f => AssignTwoGroups(f, 3)); // available, uninstall, required
                 view.ShowEditAssignmentsForm(view, EventArgs.Empty);
                 JArray Saved() => (JArray)Server("deployments").First(d => (string)d["published_to"] == "Intune")["assignment_connections"];
                 Until(() => Saved().Count == 2, "the saved assignments");
                 Until(() => grid.RowCount == 2 && grid.GetRow(0) != before, "the reload after the save"); // before the container goes
                 Assert.Equal(new[] { "Mac Pilot", "Marketing Macs" }, Saved().Select(a => (string)a["group_name"]).OrderBy(n => n));
                 Assert.All(Saved(), a => Assert.Equal(1, (int)a["connection_id"]));
+            }
+        }
+
+        [DisplayFact]
+        public void SubscriptionTakesIntuneAssignmentsThenConfigMgrDeploymentsFromItsButtons()
+        {
+            using (DistributionStandIns())
+            {
+                var view = Show("VendorPatchViewControl");
+                Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
+                Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+                JObject Subscription() => Server("subscriptions").OfType<JObject>().FirstOrDefault(s => (string)s["vpm_id"] == "3002");
+                // A new subscription to the Intune connection, with groups required through the assignments dialog.
+                On<PatchSubscriptionForm>(f =>
+                {
+                    var combo = (CheckedComboBoxEdit)Field(f, "checkedComboEditConnections");
+                    Until(() => combo.Properties.Items.Count >= 2 && f.Text.EndsWith("Fabrikam Zip"), "the connections");
+                    combo.SetEditValue("1");
+                    Assert.False(((Control)Field(f, "buttonManageSCCMDeployments")).Visible);
+                    On<IntuneAssignmentsForm>(a => AssignTwoGroups(a, 1));
+                    Call(f, "buttonManageIntuneAssignments_OnClick", f, EventArgs.Empty);
+                    Call(f, "btnSave_Click", f, EventArgs.Empty);
+                });
+                Menu(view, "Subscribe to Patch");
+                Until(() => Subscription() != null, "the subscription");
+                var groups = ((JArray)Subscription()["assignment_connections"]).OfType<JObject>().ToList();
+                Assert.Equal(new[] { "Mac Pilot", "Marketing Macs" }, groups.Select(a => (string)a["group_name"]).OrderBy(n => n));
+                Assert.All(groups, a => Assert.Equal(1, (int)a["connection_id"]));
+
+                // Edited: the ConfigMgr connection instead, with a collection and two distribution points.
+                var gv = (GridView)Field(view, "gridViewVpm");
+                Until(() => Enumerable.Range(0, gv.RowCount).Any(i => gv.GetRow(i) is ProductVpm p && p.VpmId == "3002" && p.Subscribed == 1), "the reload");
+                Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+                On<PatchSubscriptionForm>(f =>
+                {
+                    Until(() => ((Control)Field(f, "btnUnsubscribe")).Visible && ((Control)Field(f, "buttonManageIntuneAssignments")).Visible, "the subscription's details");
+                    ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).SetEditValue("2");
+                    Assert.False(((Control)Field(f, "buttonManageIntuneAssignments")).Visible);
+                    On<SCCMDeploymentsSubscriptionForm>(d =>
+                    {
+                        var control = (SCCMDeploymentsUserControl)Field(d, "_currentDeploymentControl");
+                        On<CollectionSelectionDialog>(c =>
+                        {
+                            var rows = (GridView)Field(c, "gridViewCollections");
+                            Until(() => rows.DataRowCount > 0, "the collections");
+                            rows.FocusedRowHandle = Enumerable.Range(0, rows.DataRowCount).First(i => rows.GetRowCellValue(i, "Name").Equals("Pilot Workstations"));
+                            Call(c, "btnOK_Click", c, EventArgs.Empty);
+                        });
+                        Call(control, "btnSelectCollection_Click", control, EventArgs.Empty);
+                        On<DistributionSelectionDialog>(p =>
+                        {
+                            var rows = (GridView)Field(p, "gridViewDistribution");
+                            Until(() => rows.DataRowCount > 1, "the distribution points");
+                            rows.SelectRow(0);
+                            rows.SelectRow(1);
+                            Call(p, "btnOK_Click", p, EventArgs.Empty);
+                        });
+                        Call(control, "btnSelectDistribution_Click", control, EventArgs.Empty);
+                        Call(d, "BtnSave_Click", d, EventArgs.Empty);
+                    });
+                    Call(f, "buttonManageSCCMDeployments_OnClick", f, EventArgs.Empty);
+                    Call(f, "btnSave_Click", f, EventArgs.Empty);
+                });
+                Menu(view, "Edit Subscription");
+                Until(() => ((JArray)Subscription()["sccm_deployments"])?.Count == 1, "the deployment");
+                var deployment = (JObject)Subscription()["sccm_deployments"][0];
+                Assert.Equal(("2", "PS100012", "Pilot Workstations"), ((string)deployment["connection_id"], (string)deployment["collection_id"], (string)deployment["collection_name"]));
+                Assert.Equal(2, ((JArray)deployment["distribution_points"]).Count);
+                Assert.Equal(new[] { 2 }, Subscription()["connection_details"].Select(c => (int)c));
+                Assert.Empty((JArray)Subscription()["assignment_connections"]);
+                Until(() => Messages.Shown.Count(m => m.Contains("Patch subscribed successfully")) == 2, "the second save");
             }
         }
 
