@@ -105,24 +105,25 @@ namespace DevExpress.XtraEditors.Repository
     {
         object dataSource; string displayMember, valueMember;
         public RepositoryItemCheckedComboBoxEdit() { Items.CollectionChanged += (s, e) => Changed(); }
-        public object DataSource { get => dataSource; set { dataSource = value; RebuildItems(); } }
-        public string DisplayMember { get => displayMember; set { displayMember = value; RebuildItems(); } }
-        public string ValueMember { get => valueMember; set { valueMember = value; RebuildItems(); } }
+        public object DataSource { get => dataSource; set { dataSource = value; Rebind(); } }
+        public string DisplayMember { get => displayMember; set { displayMember = value; Rebind(); } }
+        public string ValueMember { get => valueMember; set { valueMember = value; Rebind(); } }
         public CheckedListBoxItemCollection Items { get; } = new CheckedListBoxItemCollection();
-        public CheckedListBoxItemCollection GetItems() => Items;
+        /// <summary>The items; in bound mode made from the data source first, if not yet (the editor does it when it is next shown).</summary>
+        public CheckedListBoxItemCollection GetItems() { if (BindPending) RebuildItems(); return Items; }
         public char SeparatorChar { get; set; } = ',';
         public int DropDownRows { get; set; } = 7;
-        /// <summary>With a data source the items are its rows: value = ValueMember, text = DisplayMember.</summary>
+        internal bool BindPending { get; private set; }
+        void Rebind() { BindPending = dataSource is IEnumerable && !(dataSource is string); Changed(); }
+        /// <summary>With a data source the items are its rows, in place of what Items held: value = ValueMember, text = DisplayMember.</summary>
         void RebuildItems()
         {
-            if (dataSource is IEnumerable list && !(dataSource is string))
-            {
-                Items.BeginUpdate();
-                Items.Clear();
-                foreach (var row in list)
-                    Items.Add(new CheckedListBoxItem(StubSupport.Members.Get(row, valueMember), StubSupport.Members.Get(row, displayMember)?.ToString()));
-                Items.EndUpdate();
-            }
+            BindPending = false;
+            Items.BeginUpdate();
+            Items.Clear();
+            foreach (var row in (IEnumerable)dataSource)
+                Items.Add(new CheckedListBoxItem(StubSupport.Members.Get(row, valueMember), StubSupport.Members.Get(row, displayMember)?.ToString()));
+            Items.EndUpdate();
             Changed();
         }
         public override BaseEdit CreateEditor() => new CheckedComboBoxEdit();

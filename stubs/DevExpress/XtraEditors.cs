@@ -463,11 +463,19 @@ namespace DevExpress.XtraEditors
                 dropDown.Items.Add(new ToolStripControlHost(list) { Margin = Padding.Empty, Padding = Padding.Empty });
             }
             list.Items.Clear();
-            foreach (var item in Properties.Items) list.Items.Add(item, item.CheckState == CheckState.Checked);
+            foreach (var item in Properties.GetItems()) list.Items.Add(item, item.CheckState == CheckState.Checked);
             list.Size = new Size(Math.Max(Width, 120), Math.Min(Math.Max(1, Properties.Items.Count), Properties.DropDownRows) * list.ItemHeight + 6);
             dropDown.Show(this, new Point(0, Height));
         }
-        protected internal override void OnPropertiesChanged() { base.OnPropertiesChanged(); if (Inner != null) ShowValue(); }
+        protected internal override void OnPropertiesChanged()
+        {
+            base.OnPropertiesChanged();
+            if (Inner != null) ShowValue();
+            BindWhenShown();
+        }
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); BindWhenShown(); }
+        /// <summary>A data source bound to a shown box makes its items on the next pass of the message loop, as the box draws.</summary>
+        void BindWhenShown() { if (Properties.BindPending && IsHandleCreated) BeginInvoke((Action)(() => Properties.GetItems())); }
     }
 
     public class MemoEdit : TextEdit

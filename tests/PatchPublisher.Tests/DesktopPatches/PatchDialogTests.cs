@@ -34,6 +34,13 @@ namespace PatchPublisher.Tests.DesktopPatches
         private static void On<T>(Action<T> act) where T : Form =>
             WhenShown<T>(f => { try { act(f); } catch (Exception e) { Console.WriteLine(e); f.Close(); } });
 
+        /// <summary>Checks the connection of that name in the subscription form's list, and only it, as a click in its drop-down does.</summary>
+        private static void Pick(PatchSubscriptionForm form, string name)
+        {
+            foreach (var item in ((CheckedComboBoxEdit)Field(form, "checkedComboEditConnections")).Properties.GetItems())
+                item.CheckState = item.ToString().StartsWith(name) ? CheckState.Checked : CheckState.Unchecked;
+        }
+
         private static string Text(object form, string field) => ((Control)Field(form, field)).Text;
 
         private static void Focus<T>(object view, string gridView, Func<T, bool> which)
@@ -185,8 +192,8 @@ namespace PatchPublisher.Tests.DesktopPatches
                 On<PatchSubscriptionForm>(f =>
                 {
                     var combo = (CheckedComboBoxEdit)Field(f, "checkedComboEditConnections");
-                    Until(() => combo.Properties.Items.Count >= 2 && f.Text.EndsWith("Fabrikam Zip"), "the connections");
-                    combo.SetEditValue("1");
+                    Until(() => combo.Properties.GetItems().Count == 2 && f.Text.EndsWith("Fabrikam Zip"), "the connections"); // each once
+                    Pick(f, "Intune tenant");
                     Assert.False(((Control)Field(f, "buttonManageSCCMDeployments")).Visible);
                     On<IntuneAssignmentsForm>(a => AssignTwoGroups(a, 1));
                     Call(f, "buttonManageIntuneAssignments_OnClick", f, EventArgs.Empty);
@@ -205,7 +212,7 @@ namespace PatchPublisher.Tests.DesktopPatches
                 On<PatchSubscriptionForm>(f =>
                 {
                     Until(() => ((Control)Field(f, "btnUnsubscribe")).Visible && ((Control)Field(f, "buttonManageIntuneAssignments")).Visible, "the subscription's details");
-                    ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).SetEditValue("2");
+                    Pick(f, "ConfigMgr site");
                     Assert.False(((Control)Field(f, "buttonManageIntuneAssignments")).Visible);
                     On<SCCMDeploymentsSubscriptionForm>(d =>
                     {
@@ -310,7 +317,7 @@ namespace PatchPublisher.Tests.DesktopPatches
                 Until(() => combo.Properties.Items.Count >= 1 && f.Text.EndsWith("Fabrikam Zip"), "the connections");
                 // Save waits for a connection.
                 savable[0] = ((SimpleButton)Field(f, "btnSave")).Enabled;
-                combo.SetEditValue("1");
+                Pick(f, "Intune tenant");
                 savable[1] = ((SimpleButton)Field(f, "btnSave")).Enabled;
                 Call(f, "btnSave_Click", f, EventArgs.Empty);
             });
