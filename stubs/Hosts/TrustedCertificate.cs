@@ -6,6 +6,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Welrotec.PatchPublisher.Stubs.Hosts
 {
@@ -23,7 +25,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 if (!File.Exists(pem))
                 {
                     var key = Path.Combine(dir, "stand-in-hosts.key");
-                    Run("openssl", $"req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=127.0.0.1 -addext subjectAltName=DNS:127.0.0.1,IP:127.0.0.1 -keyout \"{key}\" -out \"{pem}\"");
+                    do Run("openssl", $"req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=127.0.0.1 -addext subjectAltName=DNS:127.0.0.1,IP:127.0.0.1 -keyout \"{key}\" -out \"{pem}\"");
+                    while (!FullLength(key));
                     Run("openssl", $"rsa -in \"{key}\" -outform PVK -pvk-none -out \"{Path.Combine(dir, "stand-in-hosts.pvk")}\"");
                     Run("cert-sync", $"--quiet --user \"{pem}\"");
                 }
@@ -36,15 +39,31 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             }
         }
 
-        private static void Run(string program, string arguments)
+        /// <summary>
+        /// Whether the key's private exponent and CRT values each fill their whole length: Mono's https listener
+        /// drops the handshake with a key where one is a byte short (a leading zero, about one key in eight).
+        /// </summary>
+        private static bool FullLength(string key)
+        {
+            var fields = Regex.Matches(Run("openssl", $"rsa -in \"{key}\" -text -noout"), @"(privateExponent|prime1|prime2|exponent1|exponent2|coefficient):((?:\n[ \t]+[0-9a-f:]+)+)");
+            return fields.Count == 6 && fields.Cast<Match>().All(m =>
+            {
+                var hex = Regex.Replace(m.Groups[2].Value, @"[\s:]", "");
+                if (hex.StartsWith("00")) hex = hex.Substring(2);
+                return hex.Length / 2 == (m.Groups[1].Value == "privateExponent" ? 256 : 128);
+            });
+        }
+
+        private static string Run(string program, string arguments)
         {
             using (var process = Process.Start(new ProcessStartInfo(program, arguments) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true }))
             {
                 var error = process.StandardError.ReadToEndAsync();
-                process.StandardOutput.ReadToEnd();
+                var output = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
                 if (process.ExitCode != 0)
                     throw new InvalidOperationException($"{program} {arguments}: {error.Result}");
+                return output;
             }
         }
     }

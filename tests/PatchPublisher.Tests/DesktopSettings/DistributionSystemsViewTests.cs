@@ -138,7 +138,7 @@ namespace PatchPublisher.Tests.DesktopSettings
                 all.Checked = true; // checks every group beneath it
                 Pump(100);
                 Click(view, "ButtonTest_Click"); // the view saves on a successful test
-                WaitFor(() => (SavedSettings.DistributionSystems.SingleOrDefault() as WsusDistributionSystem)?.TargetGroups?.Length == 2, "the saved groups");
+                WaitFor(() => (SavedSettings.DistributionSystems?.SingleOrDefault() as WsusDistributionSystem)?.TargetGroups?.Length == 2, "the saved groups"); // the file may be read as it is written
                 var saved = (WsusDistributionSystem)SavedSettings.DistributionSystems.Single();
                 Assert.Equal(("WSUS one", "127.0.0.1", 8530), (saved.ConnectionName, saved.Server, saved.Port));
                 Assert.Contains(Hosts.Svm.Snapshot("connections"), c => c.ToString().Contains("WSUS one"));
