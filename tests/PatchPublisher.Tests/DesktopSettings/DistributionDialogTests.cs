@@ -54,14 +54,12 @@ namespace PatchPublisher.Tests.DesktopSettings
         /// <summary>Answers each dialog through the given step, run on the UI thread until it returns true (done); message boxes get Yes.</summary>
         protected void AnswerWith(Func<Form, bool> step)
         {
-            var context = System.Threading.SynchronizationContext.Current; // the UI thread's, where the views' awaits come back
             Answer = form =>
             {
                 if (!answered.Add(form)) return false;
                 if (form.GetType().Namespace?.StartsWith("Welrotec") != true) { form.DialogResult = DialogResult.Yes; return true; }
                 form.BeginInvoke(new Action(() =>
                 {
-                    System.Threading.SynchronizationContext.SetSynchronizationContext(context);
                     PumpContext.RunCurrent(); // a dialog opened from a posted callback: its awaits come back only through here
                     try { if (!step(form)) answered.Remove(form); }
                     catch (Exception e) { lock (Shown) Shown.Add(e.ToString()); form.Close(); }
