@@ -41,9 +41,10 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
 
         /// <summary>
         /// Whether the key's private exponent and CRT values each fill their whole length: Mono's https listener
-        /// drops the handshake with a key where one is a byte short (a leading zero, about one key in eight).
+        /// drops the handshake with a key where one is a byte short (a leading zero, about one key in eight),
+        /// and its certificate store loses the private key of such a key.
         /// </summary>
-        private static bool FullLength(string key)
+        public static bool FullLength(string key)
         {
             var fields = Regex.Matches(Run("openssl", $"rsa -in \"{key}\" -text -noout"), @"(privateExponent|prime1|prime2|exponent1|exponent2|coefficient):((?:\n[ \t]+[0-9a-f:]+)+)");
             return fields.Count == 6 && fields.Cast<Match>().All(m =>

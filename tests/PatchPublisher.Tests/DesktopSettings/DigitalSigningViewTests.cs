@@ -134,11 +134,12 @@ namespace PatchPublisher.Tests.DesktopSettings
             }
         }
 
-        /// <summary>A code-signing certificate made with openssl, as a PFX with the password S1gn!.</summary>
+        /// <summary>A code-signing certificate made with openssl, as a PFX with the password S1gn! (a key of full-length values: Mono's store drops the private key of others).</summary>
         internal static string MakePfx(string dir, string name)
         {
             var pfx = Path.Combine(dir, name + ".pfx");
-            Run("openssl", $"req -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN={name} -addext extendedKeyUsage=codeSigning -keyout \"{dir}/key.pem\" -out \"{dir}/cert.pem\"");
+            do Run("openssl", $"req -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN={name} -addext extendedKeyUsage=codeSigning -keyout \"{dir}/key.pem\" -out \"{dir}/cert.pem\"");
+            while (!Welrotec.PatchPublisher.Stubs.Hosts.TrustedCertificate.FullLength($"{dir}/key.pem"));
             // PBE-SHA1-3DES and a SHA-1 MAC: what Mono's PKCS#12 reader takes.
             Run("openssl", $"pkcs12 -export -certpbe PBE-SHA1-3DES -keypbe PBE-SHA1-3DES -macalg sha1 -passout pass:S1gn! -inkey \"{dir}/key.pem\" -in \"{dir}/cert.pem\" -out \"{pfx}\"");
             return pfx;
