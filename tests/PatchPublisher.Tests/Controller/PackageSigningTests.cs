@@ -19,6 +19,7 @@ namespace PatchPublisher.Tests.Controller
     /// Digital Signing view saves: a custom script (here osslsigncode with a PFX made by openssl) really
     /// signs; SignTool (Authenticode through the Windows SDK) is not on this machine.
     /// </summary>
+    [Collection("SettingsFile")]
     public class PackageSigningTests : IDisposable
     {
         private readonly string dir = Path.Combine(Path.GetTempPath(), "package-signing-" + Guid.NewGuid().ToString("N"));

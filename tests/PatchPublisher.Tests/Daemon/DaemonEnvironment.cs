@@ -95,6 +95,13 @@ namespace PatchPublisher.Tests.Daemon
 
         public void Dispose()
         {
+            // Each provider's file listener stays live and gets every later event: two of them
+            // writing the one log file from two threads collide (a sharing violation).
+            var live = (List<ConfiguredEventListener>)typeof(ConfiguredEventListener)
+                .GetField("Live", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+            lock (live)
+                foreach (var listener in live.OfType<FileEventListener>().ToList())
+                    listener.Dispose();
             Environment.SetEnvironmentVariable("WSUS_STUB_ROOT", previousStubRoot);
             File.Delete(AppLocator.SettingsLocation);
             try { Directory.Delete(Root, true); } catch (IOException) { }
