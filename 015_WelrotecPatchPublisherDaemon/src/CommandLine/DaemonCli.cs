@@ -19,6 +19,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
 using System.Runtime.Versioning;
+using Welrotec.PatchPublisher.Daemon.Serialization;
 
 
 namespace Welrotec.PatchPublisher.Daemon.CommandLine
@@ -296,6 +297,7 @@ namespace Welrotec.PatchPublisher.Daemon.CommandLine
             var config = Services.GetService<IDaemonConfig>();
 
             var global = new Dictionary<string, string>();
+            config.LogValues((name, value) => global[name] = value, true, true, true);
 
             OutputJson(global);
         }

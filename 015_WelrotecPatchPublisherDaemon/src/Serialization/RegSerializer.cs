@@ -200,15 +200,15 @@ namespace Welrotec.PatchPublisher.Daemon.Serialization
             DaemonLogger.Log.Debug("Saved configuration");
             return true;
         }
-        //logs all saved values
-        public static void LogValues<T>(this T obj, Action<string,string> logger, bool includeNullValues = false, bool includeDefaultValues = false)
+        //logs the saved values marked LogValue, or all of them with allValues
+        public static void LogValues<T>(this T obj, Action<string,string> logger, bool includeNullValues = false, bool includeDefaultValues = false, bool allValues = false)
         {
             // Types without [RegRoot] produce no log output at all.
             if (!obj.GetType().IsDefined(typeof(RegRootAttribute))) return;
             foreach (var prop in GetProperties(obj))
             {
                 var regAttr = prop.GetCustomAttribute<RegValueAttribute>();
-                if (regAttr != null && regAttr.LogValue)
+                if (regAttr != null && (regAttr.LogValue || allValues))
                 {
                     var propValue = prop.GetValue(obj)?.ToString() ?? null;
 

@@ -61,8 +61,8 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 
             }
 
-            // When only Intune matched but IntunePackageId is empty, wsus is null here and
-            // TargetGroups is passed as null.
+            // The task's target groups win over the connection's. When only Intune matched but
+            // IntunePackageId is empty and the task names no groups, null is passed.
             var api = services.GetService<IWsusApi>();
 
             IDictionary<string, string> deployed;
@@ -71,7 +71,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
             {
                 // deployed and failed are only assigned if this call returns; the catch always
                 // throws, so they are never read unassigned.
-                api.SetPackageApproval(data.PackageId, data.PackageRevision, wsus?.TargetGroups, out deployed, out failed);
+                api.SetPackageApproval(data.PackageId, data.PackageRevision, data.TargetGroups ?? wsus?.TargetGroups, out deployed, out failed);
             }
             catch (Microsoft.UpdateServices.Administration.WsusObjectNotFoundException e)
             {

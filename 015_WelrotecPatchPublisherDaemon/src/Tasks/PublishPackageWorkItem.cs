@@ -550,9 +550,10 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 			var hasVpm = !string.IsNullOrEmpty(data.VendorPatchModuleId);
             var hasWizard = !string.IsNullOrEmpty(data.WizardId);
 
-            // At least one of template, VPM or wizard id is required. Template together with VPM
-            // is rejected, while a wizard id may accompany either one.
-            if (!hasTemplate && !hasVpm && !hasWizard)
+            // At least one of template, VPM or wizard id is required, but for the daemon's own agent
+            // deployment package. Template together with VPM is rejected, while a wizard id may
+            // accompany either one.
+            if (!hasTemplate && !hasVpm && !hasWizard && data.SpsPackageType != SpsPackageType.AgentDeployment)
 			{
 				throw new WorkExecutionException("Unknown package type. template_id, vpm_id or wizard_id is not provided.");
 			}

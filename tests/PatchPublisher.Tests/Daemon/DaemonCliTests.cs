@@ -227,7 +227,9 @@ namespace PatchPublisher.Tests.Daemon
         {
             using (var env = new DaemonEnvironment())
             {
-                Assert.Equal("{}", CliJson(env, "DumpConfig"));
+                var dump = JObject.Parse(CliJson(env, "DumpConfig"));
+                Assert.Equal("Welrotec Packages", (string)dump["AppCategory"]);
+                Assert.Contains("SvmServer", dump.Properties().Select(p => p.Name));
             }
         }
 

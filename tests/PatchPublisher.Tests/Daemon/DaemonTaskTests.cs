@@ -194,23 +194,24 @@ namespace PatchPublisher.Tests.Daemon
         }
 
         [Fact]
-        public void AgentUpdateTriesToPublishTheAgentAndReportsWhatFailed()
+        public void AgentUpdatePublishesTheAgentAndApprovesItForTheTasksGroups()
         {
             using (var env = new DaemonEnvironment())
             {
+                var pilot = StandInServer.AddGroup("localhost", 8530, "Pilot");
                 var agent = env.WriteFile("agent/SvmScan.exe", "MZ stand-in agent");
                 var update = Run(env, DaemonEnvironment.Task("agent", "agent_update", new JObject
                 {
-                    ["local_path"] = agent,
+                    ["url"] = new Uri(agent).AbsoluteUri,
                     ["version"] = "7.6.0.15",
                     ["file_name"] = "SvmScan.exe",
-                    ["groups"] = new JArray(new JObject { ["server_id"] = Guid.NewGuid().ToString(), ["group_id"] = Guid.NewGuid().ToString() })
+                    ["groups"] = new JArray(new JObject { ["server_id"] = Guid.NewGuid().ToString(), ["group_id"] = pilot.ToString() })
                 })).For("agent");
 
-                // The agent's publish data carries no template, VPM or wizard id, which the publish
-                // step asks for: the daemon reports the failure per server.
-                Assert.Equal(DaemonTaskStatus.Failed, update.Status);
-                Assert.Contains("template_id, vpm_id or wizard_id", (string)update.Data[0]["error"]);
+                Assert.True(update.Status == DaemonTaskStatus.Complete, update.Data?.ToString());
+                var published = Wsus().GetUpdates().Cast<IUpdate>().Single(u => u.Title.StartsWith("Deployment package for Software Vulnerability Manager Scan Agent"));
+                Assert.Contains(published.GetUpdateApprovals().Cast<IUpdateApproval>(),
+                    a => a.ComputerTargetGroupId == pilot && a.Action == UpdateApprovalAction.Install);
             }
         }
 
