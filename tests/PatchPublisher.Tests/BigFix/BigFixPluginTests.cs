@@ -58,6 +58,7 @@ namespace PatchPublisher.Tests.BigFix
                 ["product_code"] = "{11111111-2222-3333-4444-555555555555}",
                 ["architecture"] = "only64",
                 ["criticality"] = 2,
+                ["publish_type"] = 1,
                 ["special_handlers"] = new JArray(3),
                 ["package_paths"] = new JArray(new JObject { ["csidls"] = new JArray(38), ["path_data"] = "\\Foo\\foo.exe" }),
             };
@@ -100,6 +101,9 @@ namespace PatchPublisher.Tests.BigFix
             Assert.Equal(created.FixletID, (string)fixlet["id"]);
             Assert.Equal("Welrotec", (string)fixlet["site"]);
             Assert.Equal("Foo Reader 2.1", (string)fixlet["title"]);
+            // publish_type 1 (Install): relevant only while no uninstall entry shows the patched version.
+            Assert.Contains(System.Xml.Linq.XDocument.Parse((string)fixlet["xml"]).Descendants("Relevance"),
+                r => r.Value.Contains("value \"DisplayVersion\" of it as string >= \"2.1.0.5\""));
             // The action fetches both uploads from where the server keeps them, then runs the package.
             var script = (string)System.Xml.Linq.XDocument.Parse((string)fixlet["xml"]).Descendants("ActionScript").Single();
             foreach (var upload in hosts.BigFix.Uploads)

@@ -17,6 +17,7 @@ namespace PatchPublisher.Tests.WorkspaceOne
             var data = JObject.FromObject(new
             {
                 product_name = "Foo Reader",
+                publish_type = 1,
                 package_id = "4711",
                 product_code = "{11111111-2222-3333-4444-555555555555}",
                 upgrade_code = "{AAAAAAAA-BBBB-CCCC-DDDD-EEEEEEEEEEEE}",
@@ -67,7 +68,7 @@ namespace PatchPublisher.Tests.WorkspaceOne
         [Fact]
         public void UninstallRestartAndAlwaysInstallableRules()
         {
-            var app = Convert("/cache/FooSetup.exe", TaskData(new { publish_type = 1, criticality = 0, special_handlers = new[] { 3 }, always_installable = true }));
+            var app = Convert("/cache/FooSetup.exe", TaskData(new { publish_type = 2, criticality = 0, special_handlers = new[] { 3 }, always_installable = true }));
 
             Assert.Equal("Foo Reader (Uninstall)", (string)app["ApplicationName"]);
             Assert.Null(app["Criticality"]);                         // 0 maps to -1, the default, which is not sent

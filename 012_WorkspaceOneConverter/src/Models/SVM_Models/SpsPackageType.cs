@@ -3,14 +3,13 @@ using Newtonsoft.Json;
 namespace WorkspaceOneConverter.Models.SVM_Models
 {
     /// <summary>
-    /// The order fixes the underlying numbers, from Install = 0 to AgentDeployment = 3. Reordering
-    /// changes any stored numeric values.
+    /// The numbers are Core's SpsPackageType's, which the daemon sends as publish_type.
     /// </summary>
     public enum SpsPackageType
     {
-        Install,
-        Uninstall,
-        Custom,
-        AgentDeployment
+        Install = 1,
+        Uninstall = 2,
+        Custom = 4,
+        AgentDeployment = 3
     }
 }
