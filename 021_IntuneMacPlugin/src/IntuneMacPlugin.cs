@@ -56,6 +56,11 @@ namespace IntuneMacPlugin
                 return intuneAppPublisher.PublishPackage(data.Data, data.File.LocalPath, Path.GetExtension(data.File.OriginalName));
             });
 
+            if (!publishAppResponse.Success)
+            {
+                return new Response<IPluginResult>(null) { Error = new Error { Message = GetErrorMessage(publishAppResponse.ErrorMessage, publishAppResponse.ErrorCode) } };
+            }
+
             var result = new IntuneResult
             {
                 PackageId = publishAppResponse.ApplicationId,

@@ -61,9 +61,8 @@ namespace Welrotec.PatchPublisher.Daemon.Intune
             {
                 return TaskResult.FromData(response.Data, DaemonTaskStatus.Complete);
             }
-            // On failure the error exception becomes the task result data, and the error message
-            // is not passed on.
-            return TaskResult.FromData(response.Error.Exception, DaemonTaskStatus.Failed);
+            // On failure the error exception becomes the task result data, with the error message.
+            return TaskResult.FromData(response.Error.Exception, DaemonTaskStatus.Failed, response.Error.Message);
         }
 
         /// <summary>
@@ -78,7 +77,6 @@ namespace Welrotec.PatchPublisher.Daemon.Intune
             {
                 return TaskResult.FromData(response.Data, DaemonTaskStatus.Complete);
             }
-            // Unlike publish, the failure result also carries the error message.
             return TaskResult.FromData(response.Error.Exception, DaemonTaskStatus.Failed, response.Error.Message);
         }
 

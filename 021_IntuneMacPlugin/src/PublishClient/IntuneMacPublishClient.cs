@@ -13,26 +13,29 @@ namespace IntuneMacPlugin.PublishClient
     {
         private readonly BetaGraphApiClient client;
         private readonly IntuneMacDeploymentData intuneDeploymentData;
+        private readonly AuthResponse authResponse;
         private MessageContext _messageContext;
 
         /// <summary>
-        /// Signs in synchronously during construction, so a failed sign-in surfaces before any
-        /// publish call.
+        /// Signs in synchronously during construction; a refused sign-in ends each publish call
+        /// with its reason.
         /// </summary>
         public IntuneMacPublishClient(IntuneMacDeploymentData intuneDeploymentData)
         {
             var authClient = new GraphApiAuthClient();
             var context = new GraphApiAuthContext(intuneDeploymentData);
-            var authResponse = AsyncExecutor.RunSync(() => authClient.GetAccessTokenAsync(context)).Cast<AuthResponse>();
+            authResponse = AsyncExecutor.RunSync(() => authClient.GetAccessTokenAsync(context)).Cast<AuthResponse>();
             _messageContext = new MessageContext(WriteLog);
-            // A missing auth response gives the Graph client a null token, and requests then fail
-            // later, not here.
             client = new BetaGraphApiClient(authResponse?.AuthToken, _messageContext);
             this.intuneDeploymentData = intuneDeploymentData;
         }
 
         public PublishAppResponse PublishPackage(string svmJsonData,string sourceFile, string extension)
         {
+            if (!authResponse.Success)
+            {
+                return new PublishAppResponse { ErrorCode = authResponse.ErrorCode, ErrorMessage = authResponse.ErrorMessage };
+            }
             var converter = new IntuneJsonBuilder(svmJsonData);
             var applicationToCreate = converter.GetIntuneJson(sourceFile, extension);
             // A package without a bundle id is rejected before anything is created in Intune.

@@ -6,12 +6,15 @@ using System.Threading.Tasks;
 using ConfigManagerPlugin.AdminService;
 using ConfigManagerPlugin.Models;
 using Newtonsoft.Json.Linq;
+using PatchPublisher.Tests.Daemon;
 using Welrotec.PatchPublisher.API.Distribution;
 using Welrotec.PatchPublisher.Core;
 using Welrotec.PatchPublisher.Core.Cache;
 using Welrotec.PatchPublisher.Core.Contexts;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
 using Welrotec.PatchPublisher.Core.Settings;
+using Welrotec.PatchPublisher.Daemon.DistributionSystems.ConfgiMgr;
+using Welrotec.PatchPublisher.Daemon.Serialization;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem;
 using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.ConfigMgr;
 using Welrotec.PatchPublisher.Stubs.Hosts;
@@ -56,7 +59,14 @@ namespace PatchPublisher.Tests.ConfigMgr
             new DistributionService().TestConnection(new DistributionSystemTestConnectionContext(Connection(password), true, null),
                 Settings(), Welrotec.PatchPublisher.Logging.Logging.Logger, new Progress(progress));
 
-        private async Task<Response<IPluginResult>> Publish(string password = Password)
+        private Task<Response<IPluginResult>> Publish(string password = Password)
+        {
+            var (actionData, connection) = PublishRequest(password);
+            return new DistributionService().PublishPackage(new DistributionSystemContext(connection), actionData,
+                Settings(), Welrotec.PatchPublisher.Logging.Logging.Logger);
+        }
+
+        private (ConfigMgrActionData, ConfigManagerDistributionSystem) PublishRequest(string password)
         {
             var cache = Path.Combine(folder, "cache", Guid.NewGuid().ToString());
             Directory.CreateDirectory(cache);
@@ -86,9 +96,7 @@ namespace PatchPublisher.Tests.ConfigMgr
                 SelectedDistributionPoints = { Dp01 },
                 SelectedDistributionGroups = { BranchGroup },
             };
-            var actionData = new ConfigMgrActionData(new PackageFile(package), task.ToString(), Guid.NewGuid(), default, null);
-            return await new DistributionService().PublishPackage(new DistributionSystemContext(Connection(password, deployment)), actionData,
-                Settings(), Welrotec.PatchPublisher.Logging.Logging.Logger);
+            return (new ConfigMgrActionData(new PackageFile(package), task.ToString(), Guid.NewGuid(), default, null), Connection(password, deployment));
         }
 
         [Fact]
@@ -149,6 +157,24 @@ namespace PatchPublisher.Tests.ConfigMgr
             Assert.False(result.IsSuccess);
             Assert.Equal("Failed to retrieve Site ID from AdminService", result.Error.Message);
             Assert.Empty(hosts.ConfigMgr.Applications);
+        }
+
+        [Fact]
+        public async Task TheDaemonReportsAFailedPublishWithItsReason()
+        {
+            using (var env = new DaemonEnvironment())
+            {
+                var (actionData, connection) = PublishRequest("wrong");
+                env.Settings["distribution_systems"] = new JArray(JObject.FromObject(connection));
+                env.SaveSettings();
+                using (var services = env.Services())
+                {
+                    var result = await new ConfigMgrFrameworkInterface(services).PublishPackageAsync(actionData.File, actionData.Data, connection.ConnectionName);
+
+                    Assert.Equal(DaemonTaskStatus.Failed, result.Status);
+                    Assert.Equal("Failed to retrieve Site ID from AdminService", result.Reason);
+                }
+            }
         }
 
         [Fact]

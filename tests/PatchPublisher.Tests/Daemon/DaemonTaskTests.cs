@@ -19,7 +19,7 @@ namespace PatchPublisher.Tests.Daemon
     [Collection("SettingsFile")]
     public class DaemonTaskTests
     {
-        private static RecordingSvmApi Run(DaemonEnvironment env, params JObject[] tasks)
+        internal static RecordingSvmApi Run(DaemonEnvironment env, params JObject[] tasks)
         {
             var svm = new RecordingSvmApi();
             using (var services = env.Services())

@@ -158,6 +158,33 @@ namespace PatchPublisher.Tests.IntuneMac
         }
 
         [Fact]
+        public void APkgThatTheDaemonPublishesWithAWrongSecretFailsWithTheSignInsReason()
+        {
+            using (var env = new PatchPublisher.Tests.Daemon.DaemonEnvironment())
+            {
+                var package = Path.Combine(folder, "FooReader-2.1.0.pkg");
+                WritePkg(package);
+                var bytes = File.ReadAllBytes(package);
+                string Hex(HashAlgorithm h) => BitConverter.ToString(h.ComputeHash(bytes)).Replace("-", "").ToLowerInvariant();
+                env.Settings["distribution_systems"] = new JArray(JObject.FromObject(Connection("not-the-secret")));
+                env.SaveSettings();
+                var data = PatchPublisher.Tests.Daemon.DaemonTaskTests.PublishData(env, Guid.NewGuid(), out _);
+                data["connection_name"] = "Intune stand-in";
+                data["url"] = new Uri(package).AbsoluteUri;
+                data["filename"] = "FooReader-2.1.0.pkg";
+                data["sha1"] = Hex(SHA1.Create());
+                data["md5"] = Hex(MD5.Create());
+
+                var update = PatchPublisher.Tests.Daemon.DaemonTaskTests.Run(env,
+                    PatchPublisher.Tests.Daemon.DaemonEnvironment.Task("mac", "publish_package", data)).For("mac");
+
+                Assert.Equal(Welrotec.PatchPublisher.Daemon.Serialization.DaemonTaskStatus.Failed, update.Status);
+                Assert.Contains("Specified client secret is invalid", update.Reason);
+                Assert.Empty(hosts.Intune.MobileApps);
+            }
+        }
+
+        [Fact]
         public void WhatFileEncryptorWritesDecryptsWithTheKeyItReports()
         {
             var source = Path.Combine(folder, "content.bin");

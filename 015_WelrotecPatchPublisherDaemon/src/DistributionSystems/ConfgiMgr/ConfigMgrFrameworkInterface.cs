@@ -54,9 +54,8 @@ namespace Welrotec.PatchPublisher.Daemon.DistributionSystems.ConfgiMgr
             {
                 return TaskResult.FromData(response.Data, DaemonTaskStatus.Complete);
             }
-            // Only the exception is kept on failure; the error message is dropped, unlike the
-            // approve path for Intune.
-            return TaskResult.FromData(response.Error.Exception, DaemonTaskStatus.Failed);
+            // On failure the exception is kept with the error message, as on the approve path for Intune.
+            return TaskResult.FromData(response.Error.Exception, DaemonTaskStatus.Failed, response.Error.Message);
         }
 
         private List<IPackageData> LoadPackagePublishData(SvmPackagePublishData packageData)
