@@ -1,6 +1,7 @@
 // Stand-in hosts: the console program. Starts every host on 127.0.0.1 (one port per host), prints
 // the addresses and runs until it is killed (Ctrl+C, SIGTERM).
-//   mono Hosts.exe [--svm-port N] [--adminstudio-port N] [--data DIR] [--save DIR] [--verbose] [--https]
+//   mono Hosts.exe [--svm-port N] [--adminstudio-port N] [--bigfix-port N] [--workspaceone-port N] [--tanium-port N]
+//                  [--configmgr-port N] [--intune-port N] [--https] [--data DIR] [--save DIR] [--verbose]
 // --https: Workspace ONE and Tanium on https (give port 443 for the one the desktop program should reach).
 // A port of 0 (the SVM default) picks a free one; a negative port leaves that host out.
 using System;
@@ -31,7 +32,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                     case "--https": options.Https = true; break;
                     case "-h":
                     case "--help":
-                        Console.WriteLine("Hosts [--svm-port N] [--adminstudio-port N] [--data DIR] [--save DIR] [--verbose]");
+                        Console.WriteLine("Hosts [--svm-port N] [--adminstudio-port N] [--bigfix-port N] [--workspaceone-port N] [--tanium-port N]\n" +
+                            "      [--configmgr-port N] [--intune-port N] [--https] [--data DIR] [--save DIR] [--verbose]");
                         return 0;
                     default:
                         Console.Error.WriteLine("Unknown argument: " + args[i]);
