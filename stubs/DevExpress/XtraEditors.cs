@@ -251,7 +251,6 @@ namespace DevExpress.XtraEditors
         {
             Controls.Add(buttonPanel);
             Inner.BringToFront();
-            Inner.Click += (s, e) => Properties.RaiseClick(this);
         }
         protected override RepositoryItem CreateRepositoryItem() => new RepositoryItemButtonEdit();
         public new RepositoryItemButtonEdit Properties => (RepositoryItemButtonEdit)base.Properties;
@@ -266,7 +265,7 @@ namespace DevExpress.XtraEditors
             {
                 var btn = new Button { Text = b.Glyph, Width = 22, Height = Math.Max(18, Height), Margin = Padding.Empty, Enabled = b.Enabled && Enabled, Visible = b.Visible, FlatStyle = FlatStyle.Flat, TabStop = false };
                 var button = b;
-                btn.Click += (s, e) => OnEditorButtonClick(button);
+                btn.Click += (s, e) => { OnEditorButtonClick(button); OnClick(e); };
                 buttonPanel.Controls.Add(btn);
             }
             if (TextBox != null)
@@ -279,6 +278,8 @@ namespace DevExpress.XtraEditors
         }
         protected virtual IEnumerable<EditorButton> ButtonsToShow() => Properties.Buttons;
         protected virtual void OnEditorButtonClick(EditorButton b) => Properties.RaiseButtonClick(this, b);
+        /// <summary>A click anywhere on the editor, on a button too, raises Click and Properties.Click.</summary>
+        protected override void OnClick(EventArgs e) { base.OnClick(e); Properties.RaiseClick(this); }
         public void PerformClick(EditorButton button) => OnEditorButtonClick(button);
     }
 

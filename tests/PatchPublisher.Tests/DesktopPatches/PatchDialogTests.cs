@@ -87,7 +87,7 @@ namespace PatchPublisher.Tests.DesktopPatches
                     ((AvailableLanguages)gv.GetRow(Enumerable.Range(0, 5).First(i => ((AvailableLanguages)gv.GetRow(i)).Language == "French"))).IsSelected = true;
                     Call(l, "buttonOk_Click", l, EventArgs.Empty);
                 });
-                Call(f, "buttonEditPackageLanguage_OnClick", f, EventArgs.Empty);
+                DesktopSettings.SettingsViewHarness.ClickEditor((Control)Field(f, "buttonEditPackageLanguage"));
                 Until(() => list.Items.Count == 3, "the picked language");
                 ((CheckEdit)Field(f, "checkEditDigitallySigned")).Checked = true;
                 Call(f, "ButtonApply_Click", f, EventArgs.Empty);

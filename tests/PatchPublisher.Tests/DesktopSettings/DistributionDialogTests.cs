@@ -98,7 +98,7 @@ namespace PatchPublisher.Tests.DesktopSettings
                 grid.FocusedRowHandle = Enumerable.Range(0, grid.DataRowCount).First(i => ((WorkspaceOneGroup)grid.GetRow(i)).Name == "Sales");
                 Click(form, "buttonOk_Click");
             });
-            Click(Current, "buttonEditWSOneGroup_Click");
+            ClickEditor(Field<ButtonEdit>(Current, "buttonEditWSOneGroup"));
             WaitFor(() => Field<TextEdit>(Current, "textEditOrgGroup").Text == "Sales(571)", "the organization group");
 
             // The smart groups under Sales and its parent: both checked.
@@ -107,7 +107,7 @@ namespace PatchPublisher.Tests.DesktopSettings
                 Check(Field<CheckedListBoxControl>(form, "checkedListGroups"), 0, 1);
                 Call(form, "Apply");
             });
-            Click(Current, "buttonEditWs1SmartGroups_Click");
+            ClickEditor(Field<ButtonEdit>(Current, "buttonEditWs1SmartGroups"));
             WaitFor(() => Field<ListBoxControl>(Current, "listBoxSmartGroups").Items.Count == 2, "the smart groups");
             Assert.Contains(Shown, s => s == "Smart groups");
 
@@ -141,7 +141,7 @@ namespace PatchPublisher.Tests.DesktopSettings
                     rows.FocusedRowHandle = Enumerable.Range(0, rows.DataRowCount).First(i => rows.GetRowCellValue(i, "ThumbPrint").Equals(certs[1].Thumbprint));
                     Click(form, "buttonOk_Click"); // asks whether to take it: Yes
                 });
-                Click(Current, "buttonEditCertificates_Click");
+                ClickEditor(Field<ButtonEdit>(Current, "buttonEditCertificates"));
                 WaitFor(() => Field<TextEdit>(Current, "textEditThumbprint").Text == certs[1].Thumbprint, "the thumbprint");
             }
             finally

@@ -118,6 +118,9 @@ namespace PatchPublisher.Tests.DesktopSettings
         /// <summary>A click on a button (or any control's Click handler by name) of a view.</summary>
         internal static void Click(object view, string handler) => Call(view, handler, view, EventArgs.Empty);
 
+        /// <summary>A click on a picker (a ButtonEdit): its button fills the narrow editor, so the click lands there.</summary>
+        internal static void ClickEditor(Control editor) => DesktopWizards.SpsWizardTests.AllControls(editor).OfType<Button>().Single().PerformClick();
+
         internal static T Field<T>(object target, string name)
         {
             for (var t = target.GetType(); t != null; t = t.BaseType)
