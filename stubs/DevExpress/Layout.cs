@@ -25,7 +25,8 @@ namespace DevExpress.Utils.Layout
         public TablePanelEntityStyle Style { get => style; set { style = value; Changed?.Invoke(); } }
         protected float Size { get => size; set { size = value; Changed?.Invoke(); } }
         public bool Visible { get => visible; set { visible = value; Changed?.Invoke(); } }
-        internal SizeType SizeType => style == TablePanelEntityStyle.Absolute ? SizeType.Absolute : style == TablePanelEntityStyle.Relative ? SizeType.Percent : SizeType.AutoSize;
+        /// <summary>In a panel whose AutoSize is set, Relative sizes as AutoSize does.</summary>
+        internal SizeType SizeTypeIn(TablePanel panel) => style == TablePanelEntityStyle.Absolute ? SizeType.Absolute : style == TablePanelEntityStyle.Relative && !panel.AutoSize ? SizeType.Percent : SizeType.AutoSize;
         internal float EffectiveSize => visible ? size : 0;
     }
     public class TablePanelColumn : TablePanelEntity
@@ -61,18 +62,28 @@ namespace DevExpress.Utils.Layout
         {
             foreach (var c in Columns) c.Changed = ApplyColumns;
             ColumnStyles.Clear();
-            foreach (var c in Columns) ColumnStyles.Add(new ColumnStyle(c.Visible ? c.SizeType : SizeType.Absolute, c.EffectiveSize));
+            foreach (var c in Columns) ColumnStyles.Add(new ColumnStyle(c.Visible ? c.SizeTypeIn(this) : SizeType.Absolute, c.EffectiveSize));
             ColumnCount = Math.Max(1, Columns.Count);
         }
         void ApplyRows()
         {
             foreach (var r in Rows) r.Changed = ApplyRows;
             RowStyles.Clear();
-            foreach (var r in Rows) RowStyles.Add(new RowStyle(r.Visible ? r.SizeType : SizeType.Absolute, r.EffectiveSize));
+            foreach (var r in Rows) RowStyles.Add(new RowStyle(r.Visible ? r.SizeTypeIn(this) : SizeType.Absolute, r.EffectiveSize));
+            // A last Absolute row, with no Relative row to take the space left, stretches over it.
+            if (Rows.Count > 0 && Rows[Rows.Count - 1].Visible && Rows[Rows.Count - 1].Style == TablePanelEntityStyle.Absolute && !Rows.Any(r => r.Style == TablePanelEntityStyle.Relative))
+                RowStyles[Rows.Count - 1] = new RowStyle(SizeType.Percent, 100);
             RowCount = Math.Max(1, Rows.Count);
         }
         public void BeginInit() => SuspendLayout();
         public void EndInit() => ResumeLayout(true);
+        protected override void OnAutoSizeChanged(EventArgs e) { base.OnAutoSizeChanged(e); ApplyColumns(); ApplyRows(); }
+        /// <summary>With AutoScroll, cells sized to their content (AutoSize) scroll where they are wider than the panel.</summary>
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            if (AutoScroll && AutoSize) AutoScrollMinSize = new System.Drawing.Size(GetColumnWidths().Sum(), 0);
+        }
     }
 
     /// <summary>A FlowLayoutPanel that stacks its controls in one line.</summary>

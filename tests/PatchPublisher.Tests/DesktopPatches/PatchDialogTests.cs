@@ -116,7 +116,7 @@ namespace PatchPublisher.Tests.DesktopPatches
                 ((CheckEdit)Field(f, "checkEditMicrosoft")).Checked = true;
                 Call(f, "ButtonApply_Click", f, EventArgs.Empty);
             });
-            Call(view, "SimpleButtonSpsConfigureView_Click", view, EventArgs.Empty);
+            ClickAt((Button)Field(view, "simpleButtonSpsConfigureView"));
             Until(() => (string)Hosts.Svm.Snapshot("config")["configuration"]["sps.hideMicrosoftProducts"] == "true", "the stored view");
             Assert.True(loaded);
             Assert.Equal("true", (string)Hosts.Svm.Snapshot("config")["configuration"]["sps.viewSolutions"]);

@@ -140,6 +140,17 @@ namespace PatchPublisher.Tests.DesktopPatches
             timer.Start();
         }
 
+        /// <summary>A mouse click at the middle of a button: it reaches the control shown on top there, which must be the button.</summary>
+        protected static void ClickAt(Button button)
+        {
+            Control at = button.FindForm();
+            var point = at.PointToClient(button.PointToScreen(new System.Drawing.Point(button.Width / 2, button.Height / 2)));
+            for (Control child; (child = at.GetChildAtPoint(point, GetChildAtPointSkip.Invisible)) != null; at = child)
+                point = child.PointToClient(at.PointToScreen(point));
+            Assert.Same(button, at);
+            button.PerformClick();
+        }
+
         protected static object Field(object target, string name) =>
             target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
 
