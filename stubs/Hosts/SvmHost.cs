@@ -532,7 +532,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var rows = Connections.OfType<JObject>().Select(c => new JObject
             {
                 ["id"] = c.I("id"),
-                ["name"] = c.S("name"),
+                ["name"] = $"{c.S("name")} ( {SystemName(c["connection_type"])} )",
                 ["connection_type"] = c["connection_type"],
                 ["daemon_id"] = DaemonOf(c)?["daemon_id"],
                 ["is_external_signing"] = c["is_external_signing"]

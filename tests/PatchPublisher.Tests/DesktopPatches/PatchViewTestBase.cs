@@ -82,8 +82,8 @@ namespace PatchPublisher.Tests.DesktopPatches
                 new JObject { ["subscription_id"] = "1", ["template_id"] = "7001", ["status"] = 1, ["product_name"] = "Contoso Reader" },
                 new JObject { ["subscription_id"] = "2", ["vpm_id"] = "3001", ["status"] = 1, ["product_name"] = "Contoso Reader" }).ToString());
             File.WriteAllText(Path.Combine(dir, "connections.json"), new JArray(
-                new JObject { ["id"] = 1, ["name"] = "Intune tenant ( Intune )", ["connection_type"] = 2, ["daemon_guid"] = "d-1" },
-                new JObject { ["id"] = 2, ["name"] = "ConfigMgr site ( ConfigMgr )", ["connection_type"] = 5, ["daemon_guid"] = "d-1" }).ToString());
+                new JObject { ["id"] = 1, ["name"] = "Intune tenant", ["connection_type"] = 2, ["daemon_guid"] = "d-1" },
+                new JObject { ["id"] = 2, ["name"] = "ConfigMgr site", ["connection_type"] = 5, ["daemon_guid"] = "d-1" }).ToString());
             JObject Deployment(string id, string name, string to) => new JObject
             {
                 ["id"] = id, ["package_name"] = name, ["manufacturer"] = "Contoso Ltd.", ["template_name"] = "", ["deployed_version"] = "11.4.2.0",

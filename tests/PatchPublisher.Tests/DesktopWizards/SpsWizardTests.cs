@@ -193,7 +193,7 @@ namespace PatchPublisher.Tests.DesktopWizards
             System.IO.Directory.CreateDirectory(System.IO.Path.Combine(save, "svm"));
             var daemon = Guid.NewGuid().ToString("D");
             System.IO.File.WriteAllText(System.IO.Path.Combine(save, "svm", "connections.json"), new Newtonsoft.Json.Linq.JArray(new[] { 1, 2 }.Select(i =>
-                new Newtonsoft.Json.Linq.JObject { ["id"] = i, ["name"] = "WSUS " + i, ["daemon_guid"] = daemon, ["distribution_type"] = 1, ["server_id"] = "localhost:8530" })).ToString());
+                new Newtonsoft.Json.Linq.JObject { ["id"] = i, ["name"] = "WSUS " + i, ["daemon_guid"] = daemon, ["connection_type"] = 1, ["server_id"] = "localhost:8530" })).ToString());
             return new WizardKit(saveDir: save);
         }
 

@@ -74,12 +74,12 @@ namespace PatchPublisher.Tests.DesktopWizards
             WizardKit.Pump(() => false, 1);
         }
 
-        /// <summary>Connections on the SVM stand-in (id, name as the server lists it) and an Intune one in the tool's settings.</summary>
-        private static WizardKit Kit(string save, params (int Id, string Name)[] connections)
+        /// <summary>Connections on the SVM stand-in (id, name, type) and an Intune one in the tool's settings.</summary>
+        private static WizardKit Kit(string save, params (int Id, string Name, int Type)[] connections)
         {
             Directory.CreateDirectory(Path.Combine(save, "svm"));
             File.WriteAllText(Path.Combine(save, "svm", "connections.json"), new JArray(connections.Select(c =>
-                new JObject { ["id"] = c.Id, ["name"] = c.Name, ["daemon_guid"] = "d-1", ["distribution_type"] = c.Name.Contains("Intune") ? 2 : 1 })).ToString());
+                new JObject { ["id"] = c.Id, ["name"] = c.Name, ["daemon_guid"] = "d-1", ["connection_type"] = c.Type })).ToString());
             return new WizardKit(saveDir: save);
         }
 
@@ -97,7 +97,7 @@ namespace PatchPublisher.Tests.DesktopWizards
             var save = Path.Combine(Path.GetTempPath(), "vpm-wizard-" + Guid.NewGuid().ToString("N"));
             try
             {
-                using (var kit = Kit(save, (1, "WSUS 1 ( WSUS )"), (3, "Tenant ( Intune )")))
+                using (var kit = Kit(save, (1, "WSUS 1", 1), (3, "Tenant", 2)))
                 {
                     kit.Run(k => { AddIntuneSettings(k); return FromMenu(k, "3001", new AnsweringMessageBox(), form =>
                     {
@@ -161,7 +161,7 @@ namespace PatchPublisher.Tests.DesktopWizards
             var save = Path.Combine(Path.GetTempPath(), "vpm-wizard-" + Guid.NewGuid().ToString("N"));
             try
             {
-                using (var kit = Kit(save, (3, "Tenant ( Intune )"), (4, "Site ( ConfigMgr )")))
+                using (var kit = Kit(save, (3, "Tenant", 2), (4, "Site", 5)))
                 {
                     var products = JArray.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "svm", "products.json")));
                     products[0]["vendor_id"] = 4; // Microsoft's

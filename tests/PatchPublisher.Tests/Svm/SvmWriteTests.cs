@@ -71,7 +71,7 @@ namespace PatchPublisher.Tests.Svm
 
             Assert.Equal("SVM - A connection named 'WS1' already exists.", twice.Error.Message);
             Assert.True(renamed.Data);
-            Assert.Equal("WS1 renamed", listed.Data.Data.Single().ConnectionName);
+            Assert.Equal("WS1 renamed ( Workspace ONE )", listed.Data.Data.Single().ConnectionName);
             Assert.True(deleted.Data, deleted.Error?.Message);
             Assert.Empty(Hosts.Svm.Snapshot("connections"));
         }
