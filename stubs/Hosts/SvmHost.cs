@@ -845,8 +845,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                     ["numberOfHostsWithAgent"] = agents.Count,
                     ["numberOfHostsWithoutAgent"] = all.Count - agents.Count,
                     ["numberOfHostsWithNewestAgent"] = agents.Count(h => CompareVersions(h.S("agent_version"), newest) >= 0),
-                    ["numberOfHostsWithOutdatedAgent"] = agents.Count(h => CompareVersions(h.S("agent_version"), newest) < 0 && CompareVersions(h.S("agent_version"), minimum) >= 0),
-                    ["numberOfHostsWithOlderAgent"] = agents.Count(h => CompareVersions(h.S("agent_version"), minimum) < 0)
+                    ["numberOfHostsWithOlderAgent"] = agents.Count(h => CompareVersions(h.S("agent_version"), newest) < 0 && CompareVersions(h.S("agent_version"), minimum) >= 0),
+                    ["numberOfHostsWithOutdatedAgent"] = agents.Count(h => CompareVersions(h.S("agent_version"), minimum) < 0)
                 }
             });
         }

@@ -71,6 +71,8 @@ namespace PatchPublisher.Tests.DesktopPatches
             Until(() => installs.Series.Count == 1 && installs.Series[0].Points.Count == 2 && versions.Series.Count == 1 && versions.Series[0].Points.Count == 3, "the charts");
             var points = installs.Series[0].Points.Cast<SeriesPoint>().ToList();
             Assert.Equal(Server("hosts").Count, (int)points.Sum(p => p.Values[0]));
+            // Newest agent, at least v7 but older than the newest, older than v7, as the labels read.
+            Assert.Equal(new double[] { 1, 2, 1 }, versions.Series[0].Points.Cast<SeriesPoint>().Select(p => p.Values[0]));
         }
 
         [DisplayFact]
