@@ -1511,6 +1511,9 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var special = Version.TryParse(First(options, "specialVersion") ?? version ?? "", out var sv) ? sv.ToString() : "";
             var specialMin = Version.TryParse(First(options, "specialMinimumVersion", "minVersion") ?? product?.S("minimum_version") ?? "", out var smv) ? smv.ToString() : "";
             var scripts = Store("scripts");
+            // The rules page's languages as the language table numbers them (LCIDs); the first is the primary language.
+            var languages = (xml?.Element("languages")?.Elements("language") ?? Enumerable.Empty<System.Xml.Linq.XElement>())
+                .Select(l => Languages.OfType<JObject>().FirstOrDefault(x => string.Equals(x.S("language"), l.Value.Trim(), StringComparison.OrdinalIgnoreCase))?["lcid"]).Where(l => l != null).ToList();
             var data = new JObject
             {
                 ["connection_name"] = connection.S("name"),
@@ -1542,7 +1545,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["package_system"] = arch == "21" || arch == "win32" ? "only32" : arch == "22" || arch == "win64" ? "only64" : "both32and64",
                 ["secunia_custom_naming"] = J.Flag(First(options, "customNaming", "custom_naming")),
                 ["always_installable"] = J.Flag(First(options, "always_trigger") ?? xml?.Element("applicabilityPaths")?.Element("alwaysInstallable")?.Value),
-                ["package_only_langs"] = new JArray(),
+                ["package_only_langs"] = J.Flag(xml?.Element("onlyLanguages")?.Value) ? new JArray(languages) : new JArray(),
                 ["package_paths"] = PackagePaths(xml),
                 ["special_handlers"] = new JArray(J.Flag(xml?.Element("rebootRequired")?.Value) ? new[] { 3 } : new int[0]),
                 ["sps_script"] = vpm != null ? null : !string.IsNullOrEmpty(xml?.Element("execute")?.Value) ? new JObject { ["type"] = xml.Element("source")?.Value ?? "js", ["script"] = xml.Element("execute").Value }
@@ -1550,7 +1553,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["additional_packages"] = new JArray(files.Skip(1)),
                 ["assignment_connections"] = options["assignment_connections"]?.DeepClone() ?? new JArray(),
                 ["sccm_deployments"] = options["sccm_deployments"]?.DeepClone() ?? new JArray(),
-                ["primary_language"] = 1033,
+                ["primary_language"] = languages.FirstOrDefault() ?? 1033,
                 ["deploy"] = options.I("deploy")
             };
             var task = new JObject

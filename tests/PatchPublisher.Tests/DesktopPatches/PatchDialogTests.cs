@@ -83,8 +83,8 @@ namespace PatchPublisher.Tests.DesktopPatches
                 On<VPMPackageLanguageForm>(l =>
                 {
                     var gv = (GridView)Field(l, "gridViewLanguage");
-                    Until(() => gv.RowCount == 5, "all languages");
-                    ((AvailableLanguages)gv.GetRow(Enumerable.Range(0, 5).First(i => ((AvailableLanguages)gv.GetRow(i)).Language == "French"))).IsSelected = true;
+                    Until(() => gv.RowCount == 24, "all languages");
+                    ((AvailableLanguages)gv.GetRow(Enumerable.Range(0, 24).First(i => ((AvailableLanguages)gv.GetRow(i)).Language == "French"))).IsSelected = true;
                     Call(l, "buttonOk_Click", l, EventArgs.Empty);
                 });
                 DesktopSettings.SettingsViewHarness.ClickEditor((Control)Field(f, "buttonEditPackageLanguage"));

@@ -104,7 +104,7 @@ namespace PatchPublisher.Tests.DesktopWizards
                         var wizard = WizardKit.Find<WizardControl>(form, "vpmPatchWizard");
                         WizardKit.Find<Control>(form, "description").Text = "Two connections, two languages";
                         NextUntil(wizard, "wizardPageRules");
-                        foreach (var item in WizardKit.Find<CheckedListBoxControl>(form, "languages").Items.Where(i => i.Value.Equals("English") || i.Value.Equals("German")))
+                        foreach (var item in WizardKit.Find<CheckedListBoxControl>(form, "languages").Items.Where(i => i.Value.Equals("French") || i.Value.Equals("German")))
                             item.CheckState = CheckState.Checked;
                         WizardKit.Find<CheckEdit>(form, "onlyLanguages").Checked = true;
                         NextUntil(wizard, "wizardPageConnectionDetails");
@@ -138,12 +138,13 @@ namespace PatchPublisher.Tests.DesktopWizards
                         Assert.Equal(@"%PROGRAMFILES%\Contoso\Reader\reader.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
                         Assert.Equal(("11.0.0.0", "11.4.2.0"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion")));
                         Assert.Equal("true", (string)xml.Element("onlyLanguages"));
-                        Assert.Equal(new[] { "English", "German" }, xml.Element("languages").Elements("language").Select(l => l.Value));
+                        Assert.Equal(new[] { "French", "German" }, xml.Element("languages").Elements("language").Select(l => l.Value));
                         Assert.Equal(("3001", "/qn /norestart"), ((string)data["vpmId"], (string)data["spsParams"]));
                         Assert.Equal(new[] { 1, 3 }, data["connection_id"].ToObject<int[]>().OrderBy(i => i));
                         var assignment = (JObject)((JArray)data["assignment_connections"]).Single();
                         Assert.Equal((3, "All Devices"), ((int)assignment["connection_id"], (string)assignment["group_name"]));
                         Assert.Equal(2, ((JArray)k.Hosts.Svm.Snapshot("tasks")).Count);
+                        Assert.All((JArray)k.Hosts.Svm.Snapshot("tasks"), t => Assert.Equal(("[1036,1031]", 1036), (t["data"]["package_only_langs"].ToString(Newtonsoft.Json.Formatting.None), (int)t["data"]["primary_language"])));
                     }); });
                 }
             }

@@ -65,7 +65,7 @@ namespace PatchPublisher.Tests.Svm
             Assert.Equal(5001, view.Data.SettingsData.CstId);
             Assert.Equal(5, agents.Data.Data.NumberOfHosts);
             Assert.Equal(2, ((JArray)selected.Data.Data["rows"]).Count);
-            Assert.Equal(5, ((JArray)all.Data.Data["rows"]).Count);
+            Assert.Equal(24, ((JArray)all.Data.Data["rows"]).Count);
         }
 
         [Fact]
