@@ -83,11 +83,11 @@ namespace PatchPublisher.Tests.DesktopPatches
                 On<VPMPackageLanguageForm>(l =>
                 {
                     var gv = (GridView)Field(l, "gridViewLanguage");
-                    Until(() => gv.RowCount == 5, "all languages");
-                    ((AvailableLanguages)gv.GetRow(Enumerable.Range(0, 5).First(i => ((AvailableLanguages)gv.GetRow(i)).Language == "French"))).IsSelected = true;
+                    Until(() => gv.RowCount == 24, "all languages");
+                    ((AvailableLanguages)gv.GetRow(Enumerable.Range(0, 24).First(i => ((AvailableLanguages)gv.GetRow(i)).Language == "French"))).IsSelected = true;
                     Call(l, "buttonOk_Click", l, EventArgs.Empty);
                 });
-                Call(f, "buttonEditPackageLanguage_OnClick", f, EventArgs.Empty);
+                DesktopSettings.SettingsViewHarness.ClickEditor((Control)Field(f, "buttonEditPackageLanguage"));
                 Until(() => list.Items.Count == 3, "the picked language");
                 ((CheckEdit)Field(f, "checkEditDigitallySigned")).Checked = true;
                 Call(f, "ButtonApply_Click", f, EventArgs.Empty);
@@ -116,7 +116,7 @@ namespace PatchPublisher.Tests.DesktopPatches
                 ((CheckEdit)Field(f, "checkEditMicrosoft")).Checked = true;
                 Call(f, "ButtonApply_Click", f, EventArgs.Empty);
             });
-            Call(view, "SimpleButtonSpsConfigureView_Click", view, EventArgs.Empty);
+            ClickAt((Button)Field(view, "simpleButtonSpsConfigureView"));
             Until(() => (string)Hosts.Svm.Snapshot("config")["configuration"]["sps.hideMicrosoftProducts"] == "true", "the stored view");
             Assert.True(loaded);
             Assert.Equal("true", (string)Hosts.Svm.Snapshot("config")["configuration"]["sps.viewSolutions"]);

@@ -74,12 +74,12 @@ namespace PatchPublisher.Tests.DesktopWizards
             WizardKit.Pump(() => false, 1);
         }
 
-        /// <summary>Connections on the SVM stand-in (id, name as the server lists it) and an Intune one in the tool's settings.</summary>
-        private static WizardKit Kit(string save, params (int Id, string Name)[] connections)
+        /// <summary>Connections on the SVM stand-in (id, name, type) and an Intune one in the tool's settings.</summary>
+        private static WizardKit Kit(string save, params (int Id, string Name, int Type)[] connections)
         {
             Directory.CreateDirectory(Path.Combine(save, "svm"));
             File.WriteAllText(Path.Combine(save, "svm", "connections.json"), new JArray(connections.Select(c =>
-                new JObject { ["id"] = c.Id, ["name"] = c.Name, ["daemon_guid"] = "d-1", ["distribution_type"] = c.Name.Contains("Intune") ? 2 : 1 })).ToString());
+                new JObject { ["id"] = c.Id, ["name"] = c.Name, ["daemon_guid"] = "d-1", ["connection_type"] = c.Type })).ToString());
             return new WizardKit(saveDir: save);
         }
 
@@ -97,14 +97,14 @@ namespace PatchPublisher.Tests.DesktopWizards
             var save = Path.Combine(Path.GetTempPath(), "vpm-wizard-" + Guid.NewGuid().ToString("N"));
             try
             {
-                using (var kit = Kit(save, (1, "WSUS 1 ( WSUS )"), (3, "Tenant ( Intune )")))
+                using (var kit = Kit(save, (1, "WSUS 1", 1), (3, "Tenant", 2)))
                 {
                     kit.Run(k => { AddIntuneSettings(k); return FromMenu(k, "3001", new AnsweringMessageBox(), form =>
                     {
                         var wizard = WizardKit.Find<WizardControl>(form, "vpmPatchWizard");
                         WizardKit.Find<Control>(form, "description").Text = "Two connections, two languages";
                         NextUntil(wizard, "wizardPageRules");
-                        foreach (var item in WizardKit.Find<CheckedListBoxControl>(form, "languages").Items.Where(i => i.Value.Equals("English") || i.Value.Equals("German")))
+                        foreach (var item in WizardKit.Find<CheckedListBoxControl>(form, "languages").Items.Where(i => i.Value.Equals("French") || i.Value.Equals("German")))
                             item.CheckState = CheckState.Checked;
                         WizardKit.Find<CheckEdit>(form, "onlyLanguages").Checked = true;
                         NextUntil(wizard, "wizardPageConnectionDetails");
@@ -138,12 +138,13 @@ namespace PatchPublisher.Tests.DesktopWizards
                         Assert.Equal(@"%PROGRAMFILES%\Contoso\Reader\reader.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
                         Assert.Equal(("11.0.0.0", "11.4.2.0"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion")));
                         Assert.Equal("true", (string)xml.Element("onlyLanguages"));
-                        Assert.Equal(new[] { "English", "German" }, xml.Element("languages").Elements("language").Select(l => l.Value));
+                        Assert.Equal(new[] { "French", "German" }, xml.Element("languages").Elements("language").Select(l => l.Value));
                         Assert.Equal(("3001", "/qn /norestart"), ((string)data["vpmId"], (string)data["spsParams"]));
                         Assert.Equal(new[] { 1, 3 }, data["connection_id"].ToObject<int[]>().OrderBy(i => i));
                         var assignment = (JObject)((JArray)data["assignment_connections"]).Single();
                         Assert.Equal((3, "All Devices"), ((int)assignment["connection_id"], (string)assignment["group_name"]));
                         Assert.Equal(2, ((JArray)k.Hosts.Svm.Snapshot("tasks")).Count);
+                        Assert.All((JArray)k.Hosts.Svm.Snapshot("tasks"), t => Assert.Equal(("[1036,1031]", 1036), (t["data"]["package_only_langs"].ToString(Newtonsoft.Json.Formatting.None), (int)t["data"]["primary_language"])));
                     }); });
                 }
             }
@@ -161,7 +162,7 @@ namespace PatchPublisher.Tests.DesktopWizards
             var save = Path.Combine(Path.GetTempPath(), "vpm-wizard-" + Guid.NewGuid().ToString("N"));
             try
             {
-                using (var kit = Kit(save, (3, "Tenant ( Intune )"), (4, "Site ( ConfigMgr )")))
+                using (var kit = Kit(save, (3, "Tenant", 2), (4, "Site", 5)))
                 {
                     var products = JArray.Parse(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "svm", "products.json")));
                     products[0]["vendor_id"] = 4; // Microsoft's
