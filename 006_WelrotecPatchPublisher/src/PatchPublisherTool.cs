@@ -46,6 +46,7 @@ namespace Welrotec.PatchPublisher
         private IPatchPublisherSettings toolSettings;
         private string currentViewName;
         private Control currentControl;
+        private bool closeAnswered;
 
         private System.ComponentModel.IContainer components;
         private RibbonControl ribbonControlMain;
@@ -154,8 +155,7 @@ namespace Welrotec.PatchPublisher
         {
             currentViewName = null;
             var dialog = new FormClosingDialog();
-            // Cancel returns without saving. It does not stop the form from closing, because
-            // FormClosingEventArgs.Cancel is never set.
+            // Cancel returns without saving, and the window stays open.
             var dialogResult = dialog.ShowDialog();
             if (dialogResult == DialogResult.Cancel)
                 return;
@@ -171,6 +171,9 @@ namespace Welrotec.PatchPublisher
             {
                 await commandInvoker.InvokeAsync("RestartServiceCommand", "StartService");
             }
+
+            closeAnswered = true;
+            Close();
         }
 
         /// <summary>
@@ -194,6 +197,10 @@ namespace Welrotec.PatchPublisher
 
         private void PatchPublisher_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // The window stays open until the answer's commands have run; OnFormClosed then closes it.
+            if (closeAnswered)
+                return;
+            e.Cancel = true;
             // An empty string is sent because the subscriber here does not read the event payload.
             eventAggregator.Publish(new FormClosingEvent(string.Empty));
         }
