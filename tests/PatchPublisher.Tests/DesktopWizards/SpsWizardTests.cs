@@ -186,6 +186,40 @@ namespace PatchPublisher.Tests.DesktopWizards
             }
         }
 
+        /// <summary>
+        /// The wizard shown as the program shows it (modal): its Cancel asks first; No keeps it open with what
+        /// was entered, Yes closes it.
+        /// </summary>
+        [DisplayFact]
+        public void CancelClosesTheWizardOnlyWhenTheAnswerIsYes()
+        {
+            using (var kit = KitWithConnections())
+            {
+                kit.Run(async k =>
+                {
+                    var box = new AnsweringMessageBox { Answer = DialogResult.No };
+                    var form = NewWizard(k, await SpsView(k), SpsPackageType.Install, box);
+                    await form.LoadDefaultData();
+                    var failures = new List<Exception>();
+                    OnShown<SpsPatchWizardForm>(f =>
+                    {
+                        var wizard = WizardKit.Find<WizardControl>(f, "spsPatchWizard");
+                        WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
+                        WizardKit.Find<Control>(f, "packageName").Text = "Reader kept";
+                        var cancel = wizard.Controls.OfType<Button>().Single(b => b.Text == wizard.CancelText);
+                        cancel.PerformClick();
+                        Assert.Equal((true, DialogResult.None, "Reader kept"), (f.Visible, f.DialogResult, WizardKit.Find<Control>(f, "packageName").Text));
+                        box.Answer = DialogResult.Yes;
+                        cancel.PerformClick();
+                        Assert.Equal(DialogResult.Cancel, f.DialogResult);
+                    }, failures);
+                    Assert.Equal(DialogResult.Cancel, form.ShowDialog());
+                    Assert.Empty(failures);
+                    Assert.Equal(2, box.Said.Count);
+                });
+            }
+        }
+
         /// <summary>The program against an SVM stand-in that holds two WSUS connections (ids 1 and 2) of one daemon.</summary>
         internal static WizardKit KitWithConnections()
         {

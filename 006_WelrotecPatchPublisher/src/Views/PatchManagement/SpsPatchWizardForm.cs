@@ -396,9 +396,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
 		void SpsPatchWizard_CancelClick(object sender, CancelEventArgs e)
 		{
-			// e.Cancel is set only when the user answers Yes.
+			// Any answer but Yes cancels the click, and the wizard stays open (UseCancelButton is off).
 			var messageResult = messageboxService.ShowQuestion(PatchWizardMessageConstants.AlertMessegeCancel, PatchWizardMessageConstants.AlertTitleCancel);
-			if (messageResult == DialogResult.Yes)
+			if (messageResult != DialogResult.Yes)
 			{
 				e.Cancel = true;
 			}
@@ -649,6 +649,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 			this.completionWizardPage});
 			this.spsPatchWizard.Size = new System.Drawing.Size(1079, 870);
 			this.spsPatchWizard.Text = "Create Patch Wizard";
+			this.spsPatchWizard.UseCancelButton = false;
 			this.spsPatchWizard.WizardStyle = DevExpress.XtraWizard.WizardStyle.WizardAero;
 			this.spsPatchWizard.SelectedPageChanging += new DevExpress.XtraWizard.WizardPageChangingEventHandler(this.SpsPatchWizard_SelectedPageChanging);
 			this.spsPatchWizard.CancelClick += new System.ComponentModel.CancelEventHandler(this.SpsPatchWizard_CancelClick);

@@ -94,9 +94,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         /// <param name="e">CancelEventArgs</param>
         private void SpsPatchWizard_CancelClick(object sender, CancelEventArgs e)
         {
-            // e.Cancel is set only when the answer is Yes. Any other answer leaves the event args
-            // unchanged.
-            if (messageboxService.ShowQuestion(PatchWizardMessageConstants.AlertMessegeCancel, PatchWizardMessageConstants.AlertTitleCancel) == DialogResult.Yes)
+            // Any answer but Yes cancels the click, and the wizard stays open (UseCancelButton is off).
+            if (messageboxService.ShowQuestion(PatchWizardMessageConstants.AlertMessegeCancel, PatchWizardMessageConstants.AlertTitleCancel) != DialogResult.Yes)
             {
                 e.Cancel = true;
             }

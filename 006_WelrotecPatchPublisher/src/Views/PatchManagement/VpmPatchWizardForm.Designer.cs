@@ -333,6 +333,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             this.completionWizardPage});
             this.vpmPatchWizard.Size = new System.Drawing.Size(1079, 870);
             this.vpmPatchWizard.Text = "Create Patch Wizard";
+            this.vpmPatchWizard.UseCancelButton = false;
             this.vpmPatchWizard.WizardStyle = DevExpress.XtraWizard.WizardStyle.WizardAero;
             this.vpmPatchWizard.SelectedPageChanging += new DevExpress.XtraWizard.WizardPageChangingEventHandler(this.PatchWizard_SelectedPageChanging);
             this.vpmPatchWizard.CancelClick += new System.ComponentModel.CancelEventHandler(this.SpsPatchWizard_CancelClick);
