@@ -159,22 +159,19 @@ namespace PatchPublisher.Tests.DesktopWizards
                     var wizard = WizardKit.Find<WizardControl>(form, "spsPatchWizard");
                     WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
                     var name = WizardKit.Find<Control>(form, "packageName");
-                    var config = (IWizardPageControl)name.Parent;
                     name.Text = " ";
-                    Assert.Equal(new KeyValuePair<bool, string>(false, "Enter a package name."), config.ValidateControl());
+                    Assert.Equal(("wizardPageConfiguration", wizard.Text), Refused(wizard));
                     name.Text = "Reader";
-                    Assert.True(config.ValidateControl().Key);
+                    NextUntil(wizard, "wizardPageRules");
+                    ((DevExpress.XtraEditors.CheckEdit)WizardKit.Find<Control>(form, "onlyLanguages")).Checked = true;
+                    Assert.Equal(("wizardPageRules", wizard.Text), Refused(wizard));
+                    ((DevExpress.XtraEditors.CheckedListBoxControl)WizardKit.Find<Control>(form, "languages")).Items[0].CheckState = CheckState.Checked;
                     NextUntil(wizard, "wizardPageConnectionDetails");
 
                     var paths = AllControls(form).OfType<Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls.ApplicabilityCriteriaPathsControl>().Single();
                     Assert.True(paths.ValidateControl().Key);
                     WizardKit.Find<Control>(paths, "minVersion").Text = "";
                     Assert.False(paths.ValidateControl().Key);
-                    var rules = (IWizardPageControl)WizardKit.Find<Control>(form, "languages").Parent;
-                    ((DevExpress.XtraEditors.CheckEdit)WizardKit.Find<Control>(form, "onlyLanguages")).Checked = true;
-                    Assert.False(rules.ValidateControl().Key);
-                    ((DevExpress.XtraEditors.CheckedListBoxControl)WizardKit.Find<Control>(form, "languages")).Items[0].CheckState = CheckState.Checked;
-                    Assert.True(rules.ValidateControl().Key);
 
                     var combo = WizardKit.Find<DevExpress.XtraEditors.CheckedComboBoxEdit>(form, "checkedComboBoxConnections");
                     Assert.True(WizardKit.Pump(() => combo.Properties.Items.Count == 2));
@@ -184,6 +181,17 @@ namespace PatchPublisher.Tests.DesktopWizards
                     Assert.Empty((Newtonsoft.Json.Linq.JArray)k.Hosts.Svm.Snapshot("wizards"));
                 });
             }
+        }
+
+        /// <summary>Next on the current page: the page it stays on and the caption of the message box that refused it.</summary>
+        private static (string Page, string Caption) Refused(WizardControl wizard)
+        {
+            string caption = null;
+            var failures = new List<Exception>();
+            OnShown<Form>(box => caption = box.Text, failures, f => f.GetType().Name == "MessageBoxForm");
+            wizard.GoNext();
+            WizardKit.Pump(() => caption != null, 10);
+            return (wizard.SelectedPage.Name, caption);
         }
 
         /// <summary>

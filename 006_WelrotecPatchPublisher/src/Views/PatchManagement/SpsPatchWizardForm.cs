@@ -662,6 +662,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 			this.wizardPageConfiguration.Size = new System.Drawing.Size(1005, 659);
 			this.wizardPageConfiguration.Tag = "PackageConfigurationControl";
 			this.wizardPageConfiguration.Text = "Package Configuration";
+			this.wizardPageConfiguration.PageValidating += new DevExpress.XtraWizard.WizardPageValidatingEventHandler(this.SpsWizardPage_PageValidating);
 			// 
 			// completionWizardPage
 			// 
@@ -686,6 +687,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 			this.wizardPageRules.Size = new System.Drawing.Size(1005, 659);
 			this.wizardPageRules.Tag = "ApplicabilityCriteriaRulesControl";
 			this.wizardPageRules.Text = "Applicability Criteria - Rules";
+			this.wizardPageRules.PageValidating += new DevExpress.XtraWizard.WizardPageValidatingEventHandler(this.SpsWizardPage_PageValidating);
 			// 
 			// wizardPagePaths
 			// 
