@@ -1054,12 +1054,12 @@ namespace Welrotec.PatchPublisher.SvmService
                 var result = await response.ReadObjectAsync<SvmConnectionResponse>();
                 result.ThrowIfNull(MessageConstants.SvmResponseError);
 
-                if (result.ErrorCode == SvmConnectionErrorCode.TokenSecretInvalid)
+                if (result.ErrorCode == SvmConnectionErrorCode.TokenSecretInvalid || result.ErrorCode == SvmConnectionErrorCode.DaemonDoesNotExists)
                 {
                     var errorData = new List<KeyValuePair<string, object>> {
-                                new KeyValuePair<string, object>(MessageConstants.ErrorCode, SvmConnectionErrorCode.TokenSecretInvalid)
+                                new KeyValuePair<string, object>(MessageConstants.ErrorCode, result.ErrorCode)
                             };
-                    return new Response<bool>(false) { Error = new Error { Data = new ConcurrentDictionary<string, object>(errorData) } };
+                    return new Response<bool>(false) { Error = new Error { Message = $"SVM - {result.Message}", Data = new ConcurrentDictionary<string, object>(errorData) } };
                 }
 
                 if (!response.IsSuccessStatusCode)
@@ -1136,21 +1136,32 @@ namespace Welrotec.PatchPublisher.SvmService
 
                 if (!string.IsNullOrEmpty(domainName))
                 {
-                    using (var context = new PrincipalContext(ContextType.Domain, domainName + ":636", null, ContextOptions.Negotiate))
-                    {
-                        var computerPrincipal = ComputerPrincipal.FindByIdentity(context, Environment.MachineName);
-
-                        if (computerPrincipal != null)
-                        {
-                            Logging.Logging.Logger.Info("Distinguished Name is " + computerPrincipal.DistinguishedName);
-                            return computerPrincipal.DistinguishedName;
-                        }
-                    }
+                    return FindComputerDistinguishedName(domainName);
                 }
             }
             catch (Exception ex)
             {
                 Logging.Logging.Logger.Info("Error Determining computer distinguished name: " + ex.Message);
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Kept apart so that a runtime without System.DirectoryServices.AccountManagement (Mono)
+        /// fails here, inside the caller's catch, and only for a machine in a domain.
+        /// </summary>
+        private static string FindComputerDistinguishedName(string domainName)
+        {
+            using (var context = new PrincipalContext(ContextType.Domain, domainName + ":636", null, ContextOptions.Negotiate))
+            {
+                var computerPrincipal = ComputerPrincipal.FindByIdentity(context, Environment.MachineName);
+
+                if (computerPrincipal != null)
+                {
+                    Logging.Logging.Logger.Info("Distinguished Name is " + computerPrincipal.DistinguishedName);
+                    return computerPrincipal.DistinguishedName;
+                }
             }
 
             return null;

@@ -484,6 +484,8 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var guid = r.Q("guid");
             if (string.IsNullOrEmpty(guid))
                 return Fail(400, Code("daemon_not_registered", 4), "No machine guid given.");
+            if (!Daemons.OfType<JObject>().Any(d => d.S("guid") == guid))
+                return Fail(400, Code("daemon_not_registered", 4), $"Daemon {guid} does not exist.");
             RegisterDaemon(guid, null, null, null, r.Q("ui"), user.S("uid"), null);
             var name = data.S("connection_name");
             var newName = data.S("new_connection_name") ?? name;

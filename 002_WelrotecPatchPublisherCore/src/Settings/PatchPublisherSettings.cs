@@ -99,9 +99,9 @@ namespace Welrotec.PatchPublisher.Core.Settings
         [JsonProperty("machine_guid")]
         public string MachineGuid
         {
-            get { return machineGuid; }
-            // Null or empty input generates a new GUID. If the JSON omits this property the setter
-            // never runs, and the value stays null.
+            // Settings without one (a new file) make one on first read; it is kept with the next save.
+            get { return machineGuid ?? (machineGuid = Guid.NewGuid().ToString("D")); }
+            // Null or empty input generates a new GUID.
             set { machineGuid = string.IsNullOrEmpty(value) ? Guid.NewGuid().ToString("D") : value; }
         }
 

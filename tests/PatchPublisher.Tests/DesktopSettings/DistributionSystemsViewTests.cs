@@ -82,6 +82,33 @@ namespace PatchPublisher.Tests.DesktopSettings
             Assert.Equal("BigFix two", Settings.DistributionSystems.Single().ConnectionName);
         }
 
+        /// <summary>
+        /// The first save on a settings file that holds no machine guid yet (the daemon never ran): the program makes
+        /// one, SVM does not know the machine, the program registers it and saves again; the file keeps that guid.
+        /// </summary>
+        [DisplayFact]
+        public void FirstConnectionSaveOnAFreshSettingsFileRegistersThisMachine()
+        {
+            var fresh = Newtonsoft.Json.Linq.JObject.Parse(new Welrotec.PatchPublisher.Infra.FileService().ReadSettingsJsonFromDisk());
+            fresh.Remove("machine_guid");
+            System.IO.File.WriteAllText(Welrotec.PatchPublisher.Infra.AppLocator.SettingsLocation, fresh.ToString());
+            var before = Settings;
+            Tool.ReloadSettings();
+            WaitFor(() => Settings != before, "the settings read again");
+            view = Open<DistributionSystemsControl>();
+
+            AddNew("BigFix");
+            Set("textEditConnectionName", "BigFix one");
+            Set("textEditUrl", Hosts.BigFixUri.ToString());
+            Set("textEditUsername", "bfadmin");
+            Set("textEditPassword", "BigFix!2024");
+            TestAndWait(1);
+            Assert.Contains("Registered Patch Publisher tool with SVM.", Output);
+            var guid = SavedSettings.MachineGuid;
+            Assert.Equal(guid, (string)Assert.Single(Hosts.Svm.Snapshot("connections"))["daemon_guid"]);
+            Assert.Contains(Hosts.Svm.Snapshot("daemons"), d => (string)d["guid"] == guid);
+        }
+
         [DisplayFact]
         public void ConfigMgrConnectionIsTestedAgainstTheAdminServiceAndSavedToSvm()
         {
