@@ -43,6 +43,7 @@ namespace PatchPublisher.Tests.DesktopSettings
         protected SettingsViewHarness(Action<PatchPublisherSettings> settings = null, HostOptions hosts = null, bool askUsage = false)
         {
             // The usage question the program asks at start (UsageQualityControl): due when askUsage, else answered today.
+            RegistryService.CreateIfNotExist(UsagePath, "MemberCEIP", "0"); // the key, on a machine whose registry is still empty
             RegistryService.SetValue(UsagePath, "MemberCEIP", "0");
             RegistryService.SetValue(UsagePath, "RemindCEIP", askUsage ? "1" : "0");
             RegistryService.SetValue(UsagePath, "LastRunCEIP", DateTime.Now.Ticks.ToString());
