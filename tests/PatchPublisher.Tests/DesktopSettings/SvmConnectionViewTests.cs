@@ -115,6 +115,7 @@ namespace PatchPublisher.Tests.DesktopSettings
         {
             Directory.CreateDirectory(Path.Combine(Saved, "svm"));
             File.WriteAllText(Path.Combine(Saved, "svm", "connections.json"), $"[{{\"id\":1,\"daemon_guid\":\"{Machine}\",\"name\":\"Intune One\"}}]");
+            File.WriteAllText(Path.Combine(Saved, "svm", "daemons.json"), $"[{{\"guid\":\"{Machine}\",\"daemon_id\":1}}]"); // the machine SVM knows
             return new HostOptions { SvmPort = 80, AdminStudioPort = 8086, WorkspaceOnePort = -1, BigFixPort = -1, ConfigMgrPort = -1, TaniumPort = -1, IntunePort = -1, SaveDir = Saved };
         }
 
