@@ -124,10 +124,11 @@ namespace PatchPublisher.Tests.DesktopCommands
                 Button(tool, "barButtonFeedback").PerformClick();
                 for (int i = 0; i < 100 && (!File.Exists(opened) || File.ReadAllLines(opened).Length < 2); i++)
                     await Task.Delay(50);
+                // The two openers run side by side, so their lines may come in either order.
                 var links = File.ReadAllLines(opened);
                 Assert.Equal(2, links.Length);
-                Assert.EndsWith("/Content/helplibrary/SVM_Patch_Publisher.htm", links[0]);
-                Assert.Equal("https://ideas.vendor.example/ideas?project=SVM", links[1]);
+                Assert.Single(links, l => l.EndsWith("/Content/helplibrary/SVM_Patch_Publisher.htm"));
+                Assert.Contains("https://ideas.vendor.example/ideas?project=SVM", links);
             }
             finally
             {
