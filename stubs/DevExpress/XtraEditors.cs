@@ -739,6 +739,17 @@ namespace DevExpress.XtraEditors
         public IStyleController StyleController { get; set; }
         public bool AllowFocus { get => GetStyle(ControlStyles.Selectable); set => SetStyle(ControlStyles.Selectable, value); }
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+
+        // Mono's Button draws no caption on a button 20 px high or less; the caption is drawn here, centred, at any height.
+        bool painting;
+        public override string Text { get => painting ? "" : base.Text; set => base.Text = value; }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            painting = true;
+            try { base.OnPaint(e); } finally { painting = false; }
+            TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText,
+                TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine | TextFormatFlags.EndEllipsis);
+        }
     }
 
     /// <summary>A panel with DevExpress border and appearance settings.</summary>

@@ -38,6 +38,25 @@ namespace PatchPublisher.Tests.DesktopPatches
         }
 
         [DisplayFact]
+        public void SpsBarButtonsDrawTheirCaptions()
+        {
+            var view = Show("SpsPatchViewControl");
+            Until(() => Rows(Field(view, "gridControlPatches")) >= 2, "the SPS rows");
+            foreach (var name in new[] { "simpleButtonSpsSearch", "simpleButtonSpsConfigureView", "buttonExportToCSV" })
+            {
+                // The bar's buttons come out under 21 px high; dark pixels inside the button's edge are its caption.
+                var button = (Button)Field(view, name);
+                using (var bitmap = new System.Drawing.Bitmap(button.Width, button.Height))
+                {
+                    button.DrawToBitmap(bitmap, new System.Drawing.Rectangle(System.Drawing.Point.Empty, button.Size));
+                    var dark = Enumerable.Range(3, button.Width - 6).SelectMany(x => Enumerable.Range(3, button.Height - 6).Select(y => bitmap.GetPixel(x, y)))
+                        .Count(c => c.GetBrightness() < 0.4f);
+                    Assert.True(dark > 20, button.Text + " drawn without its caption (" + button.Height + " px high)");
+                }
+            }
+        }
+
+        [DisplayFact]
         public void TemplatesPauseResumeAndDelete()
         {
             var view = (TemplatePatchViewControl)Show("TemplatePatchViewControl");
