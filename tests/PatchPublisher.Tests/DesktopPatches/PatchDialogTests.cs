@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -70,6 +71,18 @@ namespace PatchPublisher.Tests.DesktopPatches
             Assert.Empty(Application.OpenForms.OfType<SAIDDetailsViewForm>());
         }
 
+        /// <summary>Whether the check box in a row's first cell shows a tick: dark pixels in the middle of its box as the grid draws it.</summary>
+        private static bool Ticked(DataGridView grid, int row)
+        {
+            var cell = grid.GetCellDisplayRectangle(0, row, false);
+            using (var bitmap = new Bitmap(grid.Width, grid.Height))
+            {
+                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
+                int x = cell.X + cell.Width / 2, y = cell.Y + cell.Height / 2;
+                return Enumerable.Range(x - 3, 7).SelectMany(i => Enumerable.Range(y - 3, 7).Select(j => bitmap.GetPixel(i, j))).Count(c => c.GetBrightness() < 0.4f) > 3;
+            }
+        }
+
         [DisplayFact]
         public void VpmConfigureViewPicksLanguagesStoresTheViewAndReloads()
         {
@@ -83,9 +96,15 @@ namespace PatchPublisher.Tests.DesktopPatches
                 On<VPMPackageLanguageForm>(l =>
                 {
                     var gv = (GridView)Field(l, "gridViewLanguage");
+                    var languages = (DataGridView)Field(l, "gridControlLanguage");
                     Until(() => gv.RowCount == 24, "all languages");
-                    ((AvailableLanguages)gv.GetRow(Enumerable.Range(0, 24).First(i => ((AvailableLanguages)gv.GetRow(i)).Language == "French"))).IsSelected = true;
-                    Call(l, "buttonOk_Click", l, EventArgs.Empty);
+                    int Row(string language) => Enumerable.Range(0, 24).First(i => ((AvailableLanguages)gv.GetRow(i)).Language == language);
+                    // The chosen languages show ticked; a click on French's check box ticks it.
+                    Assert.True(Ticked(languages, Row("English")) && Ticked(languages, Row("German")) && !Ticked(languages, Row("French")), "the chosen languages' ticks");
+                    var cell = languages.GetCellDisplayRectangle(0, Row("French"), false);
+                    MouseClick(languages, new Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2));
+                    Until(() => Ticked(languages, Row("French")), "French's tick");
+                    ClickAt((Button)Field(l, "buttonOk"));
                 });
                 DesktopSettings.SettingsViewHarness.ClickEditor((Control)Field(f, "buttonEditPackageLanguage"));
                 Until(() => list.Items.Count == 3, "the picked language");

@@ -143,12 +143,28 @@ namespace PatchPublisher.Tests.DesktopPatches
         /// <summary>A mouse click at the middle of a button: it reaches the control shown on top there, which must be the button.</summary>
         protected static void ClickAt(Button button)
         {
-            Control at = button.FindForm();
-            var point = at.PointToClient(button.PointToScreen(new System.Drawing.Point(button.Width / 2, button.Height / 2)));
+            AssertOnTop(button, new System.Drawing.Point(button.Width / 2, button.Height / 2));
+            button.PerformClick();
+        }
+
+        private static void AssertOnTop(Control control, System.Drawing.Point point)
+        {
+            Control at = control.FindForm();
+            point = at.PointToClient(control.PointToScreen(point));
             for (Control child; (child = at.GetChildAtPoint(point, GetChildAtPointSkip.Invisible)) != null; at = child)
                 point = child.PointToClient(at.PointToScreen(point));
-            Assert.Same(button, at);
-            button.PerformClick();
+            Assert.Same(control, at);
+        }
+
+        /// <summary>A left mouse click at a point of a control shown on top there: button down and up sent to its window, as Mono's X11 driver hands a click on.</summary>
+        protected static void MouseClick(Control control, System.Drawing.Point point)
+        {
+            AssertOnTop(control, point);
+            var windows = typeof(Control).Assembly;
+            var send = windows.GetType("System.Windows.Forms.XplatUI").GetMethods(BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).First(m => m.Name == "SendMessage" && m.GetParameters().Length == 4);
+            var at = (IntPtr)((point.Y << 16) | point.X);
+            foreach (var (message, buttons) in new[] { (0x201, 1), (0x202, 0) }) // WM_LBUTTONDOWN with MK_LBUTTON, WM_LBUTTONUP
+                send.Invoke(null, new object[] { control.Handle, Enum.ToObject(windows.GetType("System.Windows.Forms.Msg"), message), (IntPtr)buttons, at });
         }
 
         protected static object Field(object target, string name) =>
