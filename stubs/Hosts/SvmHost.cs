@@ -1499,9 +1499,11 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             var kind = vpm != null ? "vpm" : "sps";
             var id = vpm != null ? vpm.S("vpm_id") : product?.S("product_id");
             // The package's files, script and paths as the wizard's content XML names them (the
-            // first file is the package, the others go with it), else the catalogue's file.
+            // first file is the package, the others go with it), else the catalogue's file. A VPM
+            // wizard names the package by the bare file name of the VPM download this host serves.
             var xml = WizardXml(options);
-            var files = xml?.Element("packageFiles")?.Elements("packageFile").Select(f => f.Value.Trim()).Where(f => f != "").Select(f => PackageFile(r, f)).ToList() ?? new List<JObject>();
+            var files = xml?.Element("packageFiles")?.Elements("packageFile").Select(f => f.Value.Trim()).Where(f => f != "")
+                .Select(f => PackageFile(r, vpm != null && f == vpm.S("filename") ? r.BaseUrl + $"files/vpm/{id}/{f}" : f)).ToList() ?? new List<JObject>();
             var main = files.FirstOrDefault() ?? PackageFile(r, First(options, "package") ?? r.BaseUrl + $"files/{kind}/{id}/{(vpm != null ? vpm.S("filename") : product?.S("file"))}");
             var version = vpm?.S("version") ?? First(options, "patchedVersion", "version") ?? product?.S("patched_version");
             var productName = First(options, "productName", "product_name") ?? vpm?.S("product_name") ?? product?.S("product_name");
