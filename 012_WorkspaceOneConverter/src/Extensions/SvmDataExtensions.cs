@@ -17,7 +17,7 @@ namespace WorkspaceOneConverter.Extensions
                 ApplicationName = svmData.ApplicationDisplayName,
                 ApplicationUniqueId = svmData.ApplicationUniqueId,
                 ApplicationSource = 9,
-                BundleId = svmData.UpgradeCode,
+                BundleId = svmData.BundleId,
                 UploadViaLink = true,
                 ActualFileVersion = svmData.ApplicationVersion.ToString(),
                 Criticality = (svmData.Criticality == 0) ? -1 : (5 - svmData.Criticality),

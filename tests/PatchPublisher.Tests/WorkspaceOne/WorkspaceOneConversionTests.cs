@@ -42,7 +42,7 @@ namespace PatchPublisher.Tests.WorkspaceOne
             var app = Convert("/cache/FooSetup.exe", TaskData());
 
             Assert.Equal("Foo Reader", (string)app["ApplicationName"]);
-            Assert.Equal("{AAAAAAAA-BBBB-CCCC-DDDD-EEEEEEEEEEEE}", (string)app["BundleId"]);
+            Assert.Equal("welrotec-svm-sps-foo reader-x64-1033", (string)app["BundleId"]);
             Assert.Equal("2.1.0.5", (string)app["AppVersion"]);
             Assert.Equal(4, (int)app["Criticality"]);               // 1 is reversed against 5
             Assert.Equal("x64", (string)app["SupportedProcessorArchitecture"]);

@@ -106,7 +106,7 @@ namespace PatchPublisher.Tests.WorkspaceOne
             var app = (JObject)Assert.Single(hosts.WorkspaceOne.Apps);
             Assert.Equal((string)app["Uuid"], result.Uuid);
             Assert.Equal("571", result.LocationGroupId);
-            Assert.Equal("{AAAAAAAA-BBBB-CCCC-DDDD-EEEEEEEEEEEE}", (string)app["BundleId"]);
+            Assert.Equal("welrotec-svm-sps-foo reader-x64-1033", (string)app["BundleId"]);
             Assert.Equal("Not Assigned", (string)app["AssignmentStatus"]);
             Assert.Equal(File.ReadAllBytes(Path.Combine(folder, "FooReaderSetup.exe")), hosts.WorkspaceOne.Blob((string)app["BlobId"]));
 
@@ -117,6 +117,32 @@ namespace PatchPublisher.Tests.WorkspaceOne
             Assert.Equal(result.Uuid, ((Ws1Result)updated.Data).Uuid);
             app = (JObject)Assert.Single(hosts.WorkspaceOne.Apps);
             Assert.Equal("\"FooReaderSetup.exe\" /quiet", (string)app["DeploymentOptions"]["HowToInstall"]["InstallCommand"]);
+        }
+
+        [Fact]
+        public void TheDaemonPublishesAnInstallAndThenItsUninstallAsTwoApplications()
+        {
+            using (var env = new PatchPublisher.Tests.Daemon.DaemonEnvironment())
+            {
+                env.Settings["distribution_systems"] = new JArray(JObject.FromObject(Connection()));
+                env.SaveSettings();
+                // As the SVM stand-in queues them: no upgrade code; the uninstall carries its script, not an installer.
+                var install = PatchPublisher.Tests.Daemon.DaemonTaskTests.PublishData(env, Guid.NewGuid(), out _);
+                install["connection_name"] = "Workspace ONE stand-in";
+                install["special_handlers"] = new JArray();
+                var uninstall = (JObject)install.DeepClone();
+                uninstall["package_id"] = Guid.NewGuid();
+                uninstall["publish_type"] = 2;
+                uninstall["sps_script"] = new JObject { ["type"] = "js", ["script"] = "WScript.Quit(0);" };
+
+                var svm = PatchPublisher.Tests.Daemon.DaemonTaskTests.Run(env,
+                    PatchPublisher.Tests.Daemon.DaemonEnvironment.Task("install", "publish_package", install),
+                    PatchPublisher.Tests.Daemon.DaemonEnvironment.Task("uninstall", "publish_package", uninstall));
+
+                Assert.All(new[] { "install", "uninstall" }, t => Assert.True(svm.For(t).Status == Welrotec.PatchPublisher.Daemon.Serialization.DaemonTaskStatus.Complete, svm.For(t).Reason + " " + svm.For(t).Data));
+                Assert.Equal(new[] { "Test App:welrotec-svm-sps-test app-1033", "Test App (Uninstall):welrotec-svm-sps-test app-1033-uninstall" },
+                    hosts.WorkspaceOne.Apps.Select(a => a["ApplicationName"] + ":" + a["BundleId"]));
+            }
         }
 
         [Fact]
