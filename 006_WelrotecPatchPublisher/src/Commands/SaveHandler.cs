@@ -48,6 +48,9 @@ namespace Welrotec.PatchPublisher.Commands
             this.logger.Info("Executing SaveCommand - Save");
             var progress = new Progress<ProgressData>(this.messagePublisher.ReportProgress);
             command.EditorView.SetProcessingStatus();
+            // The SVM Connection view copies its groups only when the cursor leaves them, so what it
+            // shows is taken first; the other views save through their own buttons.
+            (command.EditorView.GetCurrentControl() as Views.ToolSettingsControl)?.SaveViewData();
             var response = await this.patchToolService.SaveAsync(command.EditorView.GetToolSettings(), progress);
 
             if (response.IsSuccess)

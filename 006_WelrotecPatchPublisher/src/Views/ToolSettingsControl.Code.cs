@@ -268,6 +268,8 @@ namespace Welrotec.PatchPublisher.Views
                 SaveSvmSettings();
                 SaveCheckInSettings();
                 SaveLoggingSettings();
+                // As Leave does: the tool saves this object next, not the copy it reloaded after a save.
+                (ParentForm as PatchPublisherTool)?.UpdateToolSettings(toolSettings);
 
                 // Persist user settings
                 settingsService.SaveSettings(toolSettings);

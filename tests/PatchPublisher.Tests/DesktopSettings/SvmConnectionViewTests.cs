@@ -96,6 +96,33 @@ namespace PatchPublisher.Tests.DesktopSettings
             Assert.Equal(("8080", 1m, 2m, 30m, "Verbose"), (port.Text, Field<NumericUpDown>(view, "numericUpDownDays").Value,
                 Field<NumericUpDown>(view, "numericUpDownHours").Value, Field<NumericUpDown>(view, "numericUpDownMinutes").Value, (string)Field<ComboBoxEdit>(view, "comboBoxEditLogLevel").SelectedItem));
         }
+
+        [DisplayFact]
+        public void TheRibbonsSaveKeepsWhatIsOnScreenWithTheCursorStillInTheCheckInGroup()
+        {
+            var view = Open<ToolSettingsControl>();
+            WaitFor(() => Field<LabelControl>(view, "labelControlConnectionStatus").Text == "Connection Active", "the token check");
+            Field<NumericUpDown>(view, "numericUpDownMinutes").Value = 30;
+            Field<CheckEdit>(view, "checkEditGetAllPackages").Checked = true;
+            var hours = Field<NumericUpDown>(view, "numericUpDownHours");
+            hours.Focus();
+            hours.Text = "9"; // typed, not yet taken by the box: no group's Leave has run
+
+            // The ribbon's Save button, as the ribbon shows it.
+            DesktopWizards.SpsWizardTests.AllControls(Tool).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripButton>()).First(b => b.Text == "Save").PerformClick();
+            WaitFor(() => Output.Contains("Finished saving settings."), "the save");
+
+            Assert.Equal((new TimeSpan(9, 30, 0), true), (SavedSettings.SvmPollPeriod, SavedSettings.LatestPatches));
+
+            // Typed again after that save, then Close -> Yes.
+            hours.Focus();
+            hours.Text = "";
+            hours.Text = "10"; // cleared, then typed
+            Answer = form => { if (form is FormClosingDialog) ((SimpleButton)form.Controls.Find("simpleButtonYes", true)[0]).PerformClick(); return true; };
+            Tool.Close();
+            WaitFor(() => Tool.IsDisposed || !Tool.Visible, "the window to close");
+            Assert.Equal(new TimeSpan(10, 30, 0), SavedSettings.SvmPollPeriod);
+        }
     }
 
     /// <summary>An Intune connection kept in the settings file is moved to the SVM server when the view loads.</summary>
