@@ -13,6 +13,7 @@ using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Intune;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
+using Welrotec.PatchPublisher.Daemon.Serialization;
 using Welrotec.PatchPublisher.Stubs.Hosts;
 using Welrotec.PatchPublisher.ViewModels;
 using Welrotec.PatchPublisher.Views.DistributionSystems.Intune;
@@ -135,7 +136,7 @@ namespace PatchPublisher.Tests.DesktopPatches
             var settings = Container.Resolve<IPatchPublisherToolView>().GetToolSettings();
             settings.DistributionSystems = settings.DistributionSystems ?? new List<IDistributionSystem>();
             settings.DistributionSystems.Add(new IntuneDistributionSystem("Intune tenant", "8c4e1f2a-3b5d-4e6f-8a9b-0c1d2e3f4a5b", "3f1c2a9e-5b7d-4c8e-9a10-2b3c4d5e6f70", "Intune~Publ1sher.Secret", "", "", "", new List<IntuneGroup>()));
-            settings.DistributionSystems.Add(new ConfigManagerDistributionSystem("ConfigMgr site", hosts.ConfigMgrServer, "PS1", 0, @"CONTOSO\cmadmin", "Adm1nService!", "", 0, "", "", false));
+            settings.DistributionSystems.Add(new ConfigManagerDistributionSystem("ConfigMgr site", hosts.ConfigMgrServer, "PS1", ServerPlatformAuthenticationType.Server, @"CONTOSO\cmadmin", "Adm1nService!", "", 0, "", "", false));
             return hosts;
         }
 
@@ -157,6 +158,30 @@ namespace PatchPublisher.Tests.DesktopPatches
             Call(Panels()[0], "hyperLinkAddGroups_Click", Panels()[0], EventArgs.Empty);
             Until(() => Panels()[0].AssignmentGroupsBindingList.Count == 2, "the picked groups");
             ((SimpleButton)Field(f, "btnSaveAssignments")).PerformClick();
+        }
+
+        /// <summary>In the open Manage Deployments dialog: the collection "Pilot Workstations" and the first two distribution points, each through its picker, then Save.</summary>
+        private static void DeployToPilotWorkstations(SCCMDeploymentsSubscriptionForm d)
+        {
+            var control = (SCCMDeploymentsUserControl)Field(d, "_currentDeploymentControl");
+            On<CollectionSelectionDialog>(c =>
+            {
+                var rows = (GridView)Field(c, "gridViewCollections");
+                Until(() => rows.DataRowCount > 0, "the collections");
+                rows.FocusedRowHandle = Enumerable.Range(0, rows.DataRowCount).First(i => rows.GetRowCellValue(i, "Name").Equals("Pilot Workstations"));
+                ClickAt((Button)Field(c, "btnOK"));
+            });
+            ClickAt((Button)Field(control, "btnSelectCollection"));
+            On<DistributionSelectionDialog>(p =>
+            {
+                var rows = (GridView)Field(p, "gridViewDistribution");
+                Until(() => rows.DataRowCount > 1, "the distribution points");
+                rows.SelectRow(0);
+                rows.SelectRow(1);
+                ClickAt((Button)Field(p, "btnOK"));
+            });
+            ClickAt((Button)Field(control, "btnSelectDistribution"));
+            ClickAt((Button)Field(d, "_btnSave"));
         }
 
         [DisplayFact]
@@ -214,28 +239,7 @@ namespace PatchPublisher.Tests.DesktopPatches
                     Until(() => ((Control)Field(f, "btnUnsubscribe")).Visible && ((Control)Field(f, "buttonManageIntuneAssignments")).Visible, "the subscription's details");
                     Pick(f, "ConfigMgr site");
                     Assert.False(((Control)Field(f, "buttonManageIntuneAssignments")).Visible);
-                    On<SCCMDeploymentsSubscriptionForm>(d =>
-                    {
-                        var control = (SCCMDeploymentsUserControl)Field(d, "_currentDeploymentControl");
-                        On<CollectionSelectionDialog>(c =>
-                        {
-                            var rows = (GridView)Field(c, "gridViewCollections");
-                            Until(() => rows.DataRowCount > 0, "the collections");
-                            rows.FocusedRowHandle = Enumerable.Range(0, rows.DataRowCount).First(i => rows.GetRowCellValue(i, "Name").Equals("Pilot Workstations"));
-                            Call(c, "btnOK_Click", c, EventArgs.Empty);
-                        });
-                        Call(control, "btnSelectCollection_Click", control, EventArgs.Empty);
-                        On<DistributionSelectionDialog>(p =>
-                        {
-                            var rows = (GridView)Field(p, "gridViewDistribution");
-                            Until(() => rows.DataRowCount > 1, "the distribution points");
-                            rows.SelectRow(0);
-                            rows.SelectRow(1);
-                            Call(p, "btnOK_Click", p, EventArgs.Empty);
-                        });
-                        Call(control, "btnSelectDistribution_Click", control, EventArgs.Empty);
-                        Call(d, "BtnSave_Click", d, EventArgs.Empty);
-                    });
+                    On<SCCMDeploymentsSubscriptionForm>(DeployToPilotWorkstations);
                     Call(f, "buttonManageSCCMDeployments_OnClick", f, EventArgs.Empty);
                     Call(f, "btnSave_Click", f, EventArgs.Empty);
                 });
@@ -247,6 +251,41 @@ namespace PatchPublisher.Tests.DesktopPatches
                 Assert.Equal(new[] { 2 }, Subscription()["connection_details"].Select(c => (int)c));
                 Assert.Empty((JArray)Subscription()["assignment_connections"]);
                 Until(() => Messages.Shown.Count(m => m.Contains("Patch subscribed successfully")) == 2, "the second save");
+            }
+        }
+
+        [DisplayFact]
+        public void ASubscriptionsConfigMgrDeploymentIsDeployedByTheDaemon()
+        {
+            using (var hosts = DistributionStandIns())
+            {
+                var view = Show("VendorPatchViewControl");
+                Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
+                Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+                On<PatchSubscriptionForm>(f =>
+                {
+                    Until(() => ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).Properties.GetItems().Count == 2, "the connections");
+                    Pick(f, "ConfigMgr site");
+                    On<SCCMDeploymentsSubscriptionForm>(DeployToPilotWorkstations);
+                    ClickAt((Button)Field(f, "buttonManageSCCMDeployments"));
+                    ClickAt((Button)Field(f, "btnSave"));
+                });
+                Menu(view, "Subscribe to Patch");
+                Until(() => Messages.Has("Patch subscribed successfully"), "the subscription");
+
+                // The daemon, with the desktop's ConfigMgr connection in its settings, runs the task that the subscription queued.
+                using (var env = new Daemon.DaemonEnvironment())
+                {
+                    var connection = Container.Resolve<IPatchPublisherToolView>().GetToolSettings().DistributionSystems.OfType<ConfigManagerDistributionSystem>().Single();
+                    connection.ContentLocationPath = env.Root; // the content share
+                    env.Settings["distribution_systems"] = new JArray(JObject.FromObject(connection));
+                    env.SaveSettings();
+                    var tasks = Server("tasks").OfType<JObject>().ToArray();
+                    var svm = System.Threading.Tasks.Task.Run(() => Daemon.DaemonTaskTests.Run(env, tasks)).Result; // off the pump that this thread holds
+                    Assert.True(svm.Updates.Single().Status == DaemonTaskStatus.Complete, svm.Updates.Single().Reason);
+                }
+                Assert.Equal("PS100012", (string)Assert.Single(hosts.ConfigMgr.Assignments)["TargetCollectionID"]);
+                Assert.Equal(2, hosts.ConfigMgr.Distributions.Count);
             }
         }
 

@@ -325,6 +325,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
                         var deploymentConfig = new SCCMDeploymentModel
                         {
                             ConnectionId = selectedConnectionId,
+                            ConnectionName = _selectedConnectionName,
                             ManageDeployments = true,
                             CollectionId = config.SelectedCollectionId,
                             CollectionName = config.SelectedCollectionName,
