@@ -1703,6 +1703,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
         {
             var rows = Subscriptions.OfType<JObject>().Where(s => s.S(key) == id).Select(s => new JObject
             {
+                [key] = s.S(key),
                 ["always_trigger"] = s.S("always_trigger"),
                 ["connection_id"] = string.Join(",", Ids(s["connection_ids"])),
                 ["created_on"] = s.S("created_on"),

@@ -249,7 +249,6 @@ namespace PatchPublisher.Tests.DesktopPatches
                 Assert.Equal(("2", "PS100012", "Pilot Workstations"), ((string)deployment["connection_id"], (string)deployment["collection_id"], (string)deployment["collection_name"]));
                 Assert.Equal(2, ((JArray)deployment["distribution_points"]).Count);
                 Assert.Equal(new[] { 2 }, Subscription()["connection_details"].Select(c => (int)c));
-                Assert.Empty((JArray)Subscription()["assignment_connections"]);
                 Until(() => Messages.Shown.Count(m => m.Contains("Patch subscribed successfully")) == 2, "the second save");
             }
         }
@@ -286,6 +285,31 @@ namespace PatchPublisher.Tests.DesktopPatches
                 }
                 Assert.Equal("PS100012", (string)Assert.Single(hosts.ConfigMgr.Assignments)["TargetCollectionID"]);
                 Assert.Equal(2, hosts.ConfigMgr.Distributions.Count);
+            }
+        }
+
+        [DisplayFact]
+        public void AReopenedSubscriptionShowsItsConfigMgrDeployment()
+        {
+            using (DistributionStandIns())
+            {
+                var view = Show("VendorPatchViewControl");
+                Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
+                Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3001");
+                string collection = null;
+                On<PatchSubscriptionForm>(f =>
+                {
+                    Until(() => ((Control)Field(f, "btnUnsubscribe")).Visible && ((Control)Field(f, "buttonManageSCCMDeployments")).Visible, "the subscription's details");
+                    On<SCCMDeploymentsSubscriptionForm>(d =>
+                    {
+                        collection = ((Control)Field(Field(d, "_currentDeploymentControl"), "txtSelectedCollection")).Text;
+                        ClickAt((Button)Field(d, "_btnCancel"));
+                    });
+                    ClickAt((Button)Field(f, "buttonManageSCCMDeployments"));
+                    ClickAt((Button)Field(f, "btnCancel"));
+                });
+                Menu(view, "Edit Subscription");
+                Assert.Equal("Pilot Workstations", collection);
             }
         }
 

@@ -68,7 +68,7 @@ namespace PatchPublisher.Tests.DesktopPatches
             SynchronizationContext.SetSynchronizationContext(null);
         }
 
-        /// <summary>Second rows beside the stand-in's seed: a template, subscriptions, deployment records, custom rules, an Intune and a ConfigMgr connection.</summary>
+        /// <summary>Second rows beside the stand-in's seed: a template, subscriptions (one deployed to the ConfigMgr connection), deployment records, custom rules, an Intune and a ConfigMgr connection.</summary>
         private static void Seed(string dir)
         {
             Directory.CreateDirectory(dir);
@@ -80,7 +80,11 @@ namespace PatchPublisher.Tests.DesktopPatches
             File.WriteAllText(Path.Combine(dir, "templates.json"), templates.ToString());
             File.WriteAllText(Path.Combine(dir, "subscriptions.json"), new JArray(
                 new JObject { ["subscription_id"] = "1", ["template_id"] = "7001", ["status"] = 1, ["product_name"] = "Contoso Reader" },
-                new JObject { ["subscription_id"] = "2", ["vpm_id"] = "3001", ["status"] = 1, ["product_name"] = "Contoso Reader" }).ToString());
+                new JObject
+                {
+                    ["subscription_id"] = "2", ["vpm_id"] = "3001", ["status"] = 1, ["product_name"] = "Contoso Reader", ["always_trigger"] = "true", ["force_trigger"] = "true", ["connection_ids"] = new JArray(2),
+                    ["sccm_deployments"] = new JArray(new JObject { ["connection_id"] = 2, ["connection_name"] = "ConfigMgr site", ["manage_deployments"] = true, ["collection_id"] = "PS100012", ["collection_name"] = "Pilot Workstations" })
+                }).ToString());
             File.WriteAllText(Path.Combine(dir, "connections.json"), new JArray(
                 new JObject { ["id"] = 1, ["name"] = "Intune tenant", ["connection_type"] = 2, ["daemon_guid"] = "d-1" },
                 new JObject { ["id"] = 2, ["name"] = "ConfigMgr site", ["connection_type"] = 5, ["daemon_guid"] = "d-1" }).ToString());
