@@ -179,6 +179,15 @@ namespace PatchPublisher.Tests.DesktopPatches
             ((SimpleButton)Field(f, "btnSaveAssignments")).PerformClick();
         }
 
+        /// <summary>The Vendor Patch Module view with its rows, the row of that VPM id focused.</summary>
+        private IView VpmViewAt(string vpmId)
+        {
+            var view = Show("VendorPatchViewControl");
+            Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
+            Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == vpmId);
+            return view;
+        }
+
         /// <summary>In the open Manage Deployments dialog: the collection "Pilot Workstations" and the first two distribution points, each through its picker, then Save.</summary>
         private static void DeployToPilotWorkstations(SCCMDeploymentsSubscriptionForm d)
         {
@@ -228,9 +237,7 @@ namespace PatchPublisher.Tests.DesktopPatches
         {
             using (DistributionStandIns())
             {
-                var view = Show("VendorPatchViewControl");
-                Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
-                Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+                var view = VpmViewAt("3002");
                 JObject Subscription() => Server("subscriptions").OfType<JObject>().FirstOrDefault(s => (string)s["vpm_id"] == "3002");
                 // A new subscription to the Intune connection, with groups required through the assignments dialog.
                 On<PatchSubscriptionForm>(f =>
@@ -277,9 +284,7 @@ namespace PatchPublisher.Tests.DesktopPatches
         {
             using (var hosts = DistributionStandIns())
             {
-                var view = Show("VendorPatchViewControl");
-                Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
-                Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+                var view = VpmViewAt("3002");
                 On<PatchSubscriptionForm>(f =>
                 {
                     Until(() => ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).Properties.GetItems().Count == 2, "the connections");
@@ -312,9 +317,7 @@ namespace PatchPublisher.Tests.DesktopPatches
         {
             using (DistributionStandIns())
             {
-                var view = Show("VendorPatchViewControl");
-                Until(() => Rows(Field(view, "gridControlVendorPatches")) >= 3, "the VPM rows");
-                Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3001");
+                var view = VpmViewAt("3001");
                 string collection = null;
                 On<PatchSubscriptionForm>(f =>
                 {
