@@ -304,7 +304,10 @@ namespace PatchPublisher.Tests.DesktopPatches
                     env.Settings["distribution_systems"] = new JArray(JObject.FromObject(connection));
                     env.SaveSettings();
                     var tasks = Server("tasks").OfType<JObject>().ToArray();
-                    var svm = System.Threading.Tasks.Task.Run(() => Daemon.DaemonTaskTests.Run(env, tasks)).Result; // off the pump that this thread holds
+                    // Off this thread, which keeps pumping the program's messages meanwhile.
+                    var run = System.Threading.Tasks.Task.Run(() => Daemon.DaemonTaskTests.Run(env, tasks));
+                    Until(() => run.IsCompleted, "the daemon's run", 120);
+                    var svm = run.Result;
                     Assert.True(svm.Updates.Single().Status == DaemonTaskStatus.Complete, svm.Updates.Single().Reason);
                 }
                 Assert.Equal("PS100012", (string)Assert.Single(hosts.ConfigMgr.Assignments)["TargetCollectionID"]);

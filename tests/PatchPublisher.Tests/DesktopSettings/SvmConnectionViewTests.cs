@@ -111,8 +111,8 @@ namespace PatchPublisher.Tests.DesktopSettings
             // The ribbon's Save button, as the ribbon shows it.
             DesktopWizards.SpsWizardTests.AllControls(Tool).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripButton>()).First(b => b.Text == "Save").PerformClick();
             WaitFor(() => Output.Contains("Finished saving settings."), "the save");
-
-            Assert.Equal((new TimeSpan(9, 30, 0), true), (SavedSettings.SvmPollPeriod, SavedSettings.LatestPatches));
+            // The view then swapped in writes the file again (its group's Leave), so it is read until it stands.
+            WaitFor(() => (SavedSettings.SvmPollPeriod, SavedSettings.LatestPatches) == (new TimeSpan(9, 30, 0), true), "09:30 and the tick in the file");
 
             // Typed again after that save, then Close -> Yes.
             hours.Focus();
@@ -121,7 +121,7 @@ namespace PatchPublisher.Tests.DesktopSettings
             Answer = form => { if (form is FormClosingDialog) ((SimpleButton)form.Controls.Find("simpleButtonYes", true)[0]).PerformClick(); return true; };
             Tool.Close();
             WaitFor(() => Tool.IsDisposed || !Tool.Visible, "the window to close");
-            Assert.Equal(new TimeSpan(10, 30, 0), SavedSettings.SvmPollPeriod);
+            WaitFor(() => SavedSettings.SvmPollPeriod == new TimeSpan(10, 30, 0), "10:30 in the file");
         }
     }
 
