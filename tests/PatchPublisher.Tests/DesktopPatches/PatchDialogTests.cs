@@ -76,12 +76,7 @@ namespace PatchPublisher.Tests.DesktopPatches
         private static bool Ticked(DataGridView grid, int row)
         {
             var cell = grid.GetCellDisplayRectangle(0, row, false);
-            using (var bitmap = new Bitmap(grid.Width, grid.Height))
-            {
-                grid.DrawToBitmap(bitmap, new Rectangle(Point.Empty, grid.Size));
-                int x = cell.X + cell.Width / 2, y = cell.Y + cell.Height / 2;
-                return Enumerable.Range(x - 3, 7).SelectMany(i => Enumerable.Range(y - 3, 7).Select(j => bitmap.GetPixel(i, j))).Count(c => c.GetBrightness() < 0.4f) > 3;
-            }
+            return DarkPixels(grid, new Rectangle(cell.X + cell.Width / 2 - 3, cell.Y + cell.Height / 2 - 3, 7, 7)) > 3;
         }
 
         [DisplayFact]

@@ -46,13 +46,8 @@ namespace PatchPublisher.Tests.DesktopPatches
             {
                 // The bar's buttons come out under 21 px high; dark pixels inside the button's edge are its caption.
                 var button = (Button)Field(view, name);
-                using (var bitmap = new System.Drawing.Bitmap(button.Width, button.Height))
-                {
-                    button.DrawToBitmap(bitmap, new System.Drawing.Rectangle(System.Drawing.Point.Empty, button.Size));
-                    var dark = Enumerable.Range(3, button.Width - 6).SelectMany(x => Enumerable.Range(3, button.Height - 6).Select(y => bitmap.GetPixel(x, y)))
-                        .Count(c => c.GetBrightness() < 0.4f);
-                    Assert.True(dark > 20, button.Text + " drawn without its caption (" + button.Height + " px high)");
-                }
+                var dark = DarkPixels(button, new System.Drawing.Rectangle(3, 3, button.Width - 6, button.Height - 6));
+                Assert.True(dark > 20, button.Text + " drawn without its caption (" + button.Height + " px high)");
             }
         }
 

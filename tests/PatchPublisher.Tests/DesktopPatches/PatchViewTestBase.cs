@@ -171,6 +171,16 @@ namespace PatchPublisher.Tests.DesktopPatches
                 send.Invoke(null, new object[] { control.Handle, Enum.ToObject(windows.GetType("System.Windows.Forms.Msg"), message), (IntPtr)buttons, at });
         }
 
+        /// <summary>How many pixels of an area of a control, as it draws itself, are dark (text, a tick).</summary>
+        protected static int DarkPixels(Control control, System.Drawing.Rectangle area)
+        {
+            using (var bitmap = new System.Drawing.Bitmap(control.Width, control.Height))
+            {
+                control.DrawToBitmap(bitmap, new System.Drawing.Rectangle(System.Drawing.Point.Empty, control.Size));
+                return Enumerable.Range(area.X, area.Width).SelectMany(x => Enumerable.Range(area.Y, area.Height).Select(y => bitmap.GetPixel(x, y))).Count(c => c.GetBrightness() < 0.4f);
+            }
+        }
+
         protected static object Field(object target, string name) =>
             target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
 

@@ -112,7 +112,7 @@ namespace PatchPublisher.Tests.DesktopSettings
             DesktopWizards.SpsWizardTests.AllControls(Tool).OfType<ToolStrip>().SelectMany(s => s.Items.OfType<ToolStripButton>()).First(b => b.Text == "Save").PerformClick();
             WaitFor(() => Output.Contains("Finished saving settings."), "the save");
             // The view then swapped in writes the file again (its group's Leave), so it is read until it stands.
-            WaitFor(() => (SavedSettings.SvmPollPeriod, SavedSettings.LatestPatches) == (new TimeSpan(9, 30, 0), true), "09:30 and the tick in the file");
+            WaitFor(() => { var saved = SavedSettings; return (saved.SvmPollPeriod, saved.LatestPatches) == (new TimeSpan(9, 30, 0), true); }, "09:30 and the tick in the file");
 
             // Typed again after that save, then Close -> Yes.
             hours.Focus();
