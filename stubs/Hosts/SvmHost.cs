@@ -1701,15 +1701,18 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             return Ok(new JObject { ["msg"] = $"Subscribed to {items.Count} item(s); {queued} publish task(s) queued.", ["subscription_data"] = sd.DeepClone() });
         }
 
+        /// <summary>A flag sent as "true"/"false" (or "1"/"0") as the details answer it: "1" or "0".</summary>
+        private static string Bit(string flag) => J.Flag(flag) ? "1" : "0";
+
         private HostResponse SubscriptionDetails(string key, string id)
         {
             var rows = Subscriptions.OfType<JObject>().Where(s => s.S(key) == id).Select(s => new JObject
             {
                 [key] = s.S(key),
-                ["always_trigger"] = s.S("always_trigger"),
+                ["always_trigger"] = Bit(s.S("always_trigger")),
                 ["connection_id"] = string.Join(",", Ids(s["connection_ids"])),
                 ["created_on"] = s.S("created_on"),
-                ["publish_asap"] = s.S("publish_asap") ?? s.S("force_trigger"),
+                ["publish_asap"] = Bit(s.S("publish_asap") ?? s.S("force_trigger")),
                 ["silent_switches"] = s.S("silent_param"),
                 ["status"] = s.S("status"),
                 ["updated_on"] = s.S("updated_on"),
@@ -1717,7 +1720,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["vuln_cvss4_score"] = s.I("vuln_cvss4_score"),
                 ["vuln_criticality"] = s.I("vuln_criticality"),
                 ["vuln_threat_score"] = s.I("vuln_threat_score"),
-                ["custom_naming"] = s.S("custom_naming"),
+                ["custom_naming"] = Bit(s.S("custom_naming")),
                 ["version"] = s.S("version") ?? s.S("item_version"),
                 ["assignment_connections"] = s["assignment_connections"]?.DeepClone() ?? new JArray(),
                 ["sccm_deployments"] = s["sccm_deployments"]?.DeepClone() ?? new JArray()

@@ -7,7 +7,9 @@ using System.Windows.Forms;
 using Autofac;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraWizard;
 using Newtonsoft.Json.Linq;
 using PatchPublisher.Tests.Desktop;
 using Welrotec.PatchPublisher.Core.Model;
@@ -20,6 +22,7 @@ using Welrotec.PatchPublisher.ViewModels;
 using Welrotec.PatchPublisher.Views.DistributionSystems.Intune;
 using Welrotec.PatchPublisher.Views.DistributionSystems.SCCM;
 using Welrotec.PatchPublisher.Views.PatchManagement;
+using Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls;
 using Xunit;
 
 namespace PatchPublisher.Tests.DesktopPatches
@@ -183,15 +186,21 @@ namespace PatchPublisher.Tests.DesktopPatches
             return view;
         }
 
-        /// <summary>In the open Manage Deployments dialog: the collection "Pilot Workstations" and the first two distribution points, each through its picker, then Save.</summary>
+        /// <summary>In the open Manage Deployments dialog: the collection "Pilot Workstations" and the first two distribution points, then Save.</summary>
         private static void DeployToPilotWorkstations(SCCMDeploymentsSubscriptionForm d)
         {
-            var control = (SCCMDeploymentsUserControl)Field(d, "_currentDeploymentControl");
+            DeployTo((SCCMDeploymentsUserControl)Field(d, "_currentDeploymentControl"), "Pilot Workstations");
+            ClickAt((Button)Field(d, "_btnSave"));
+        }
+
+        /// <summary>In a ConfigMgr deployment control: the named collection and the first two distribution points, each through its picker.</summary>
+        private static void DeployTo(SCCMDeploymentsUserControl control, string collection)
+        {
             On<CollectionSelectionDialog>(c =>
             {
                 var rows = (GridView)Field(c, "gridViewCollections");
                 Until(() => rows.DataRowCount > 0, "the collections");
-                rows.FocusedRowHandle = Enumerable.Range(0, rows.DataRowCount).First(i => rows.GetRowCellValue(i, "Name").Equals("Pilot Workstations"));
+                rows.FocusedRowHandle = Enumerable.Range(0, rows.DataRowCount).First(i => rows.GetRowCellValue(i, "Name").Equals(collection));
                 ClickAt((Button)Field(c, "btnOK"));
             });
             ClickAt((Button)Field(control, "btnSelectCollection"));
@@ -204,7 +213,24 @@ namespace PatchPublisher.Tests.DesktopPatches
                 ClickAt((Button)Field(p, "btnOK"));
             });
             ClickAt((Button)Field(control, "btnSelectDistribution"));
-            ClickAt((Button)Field(d, "_btnSave"));
+        }
+
+        /// <summary>The daemon, with the desktop's ConfigMgr connection in its settings, runs the one task queued at the SVM stand-in; it must complete.</summary>
+        private void DaemonRunsTheQueuedTask()
+        {
+            using (var env = new Daemon.DaemonEnvironment())
+            {
+                var connection = Container.Resolve<IPatchPublisherToolView>().GetToolSettings().DistributionSystems.OfType<ConfigManagerDistributionSystem>().Single();
+                connection.ContentLocationPath = env.Root; // the content share
+                env.Settings["distribution_systems"] = new JArray(JObject.FromObject(connection));
+                env.SaveSettings();
+                var tasks = Server("tasks").OfType<JObject>().ToArray();
+                // Off this thread, which keeps pumping the program's messages meanwhile.
+                var run = System.Threading.Tasks.Task.Run(() => Daemon.DaemonTaskTests.Run(env, tasks));
+                Until(() => run.IsCompleted, "the daemon's run", 120);
+                var svm = run.Result;
+                Assert.True(svm.Updates.Single().Status == DaemonTaskStatus.Complete, svm.Updates.Single().Reason);
+            }
         }
 
         [DisplayFact]
@@ -291,22 +317,48 @@ namespace PatchPublisher.Tests.DesktopPatches
                 Menu(view, "Subscribe to Patch");
                 Until(() => Messages.Has("Patch subscribed successfully"), "the subscription");
 
-                // The daemon, with the desktop's ConfigMgr connection in its settings, runs the task that the subscription queued.
-                using (var env = new Daemon.DaemonEnvironment())
-                {
-                    var connection = Container.Resolve<IPatchPublisherToolView>().GetToolSettings().DistributionSystems.OfType<ConfigManagerDistributionSystem>().Single();
-                    connection.ContentLocationPath = env.Root; // the content share
-                    env.Settings["distribution_systems"] = new JArray(JObject.FromObject(connection));
-                    env.SaveSettings();
-                    var tasks = Server("tasks").OfType<JObject>().ToArray();
-                    // Off this thread, which keeps pumping the program's messages meanwhile.
-                    var run = System.Threading.Tasks.Task.Run(() => Daemon.DaemonTaskTests.Run(env, tasks));
-                    Until(() => run.IsCompleted, "the daemon's run", 120);
-                    var svm = run.Result;
-                    Assert.True(svm.Updates.Single().Status == DaemonTaskStatus.Complete, svm.Updates.Single().Reason);
-                }
+                DaemonRunsTheQueuedTask();
                 Assert.Equal("PS100012", (string)Assert.Single(hosts.ConfigMgr.Assignments)["TargetCollectionID"]);
                 Assert.Equal(2, hosts.ConfigMgr.Distributions.Count);
+            }
+        }
+
+        /// <summary>A mouse click on a choice of a radio group.</summary>
+        private static void Choose(object owner, string group, int index)
+        {
+            var choice = DesktopWizards.SpsWizardTests.AllControls((Control)Field(owner, group)).OfType<RadioButton>().ElementAt(index);
+            Until(() => choice.Visible, group);
+            MouseClick(choice, new Point(6, choice.Height / 2));
+        }
+
+        [DisplayFact]
+        public void AnSpsWizardsConfigMgrDeploymentIsDeployedByTheDaemon()
+        {
+            using (var hosts = DistributionStandIns())
+            {
+                var view = Show("SpsPatchViewControl");
+                Until(() => Rows(Field(view, "gridControlPatches")) >= 1, "the SPS rows");
+                Focus<ProductSps>(view, "gridViewPatches", p => true);
+                var messages = new List<string>();
+                On<SpsPatchWizardForm>(form =>
+                {
+                    var wizard = (WizardControl)Field(form, "spsPatchWizard");
+                    Until(() => wizard.SelectedPage.Controls.Count > 0, "the first page");
+                    DesktopWizards.SpsWizardTests.NextUntil(wizard, "wizardPageConnectionDetails");
+                    var connections = DesktopWizards.SpsWizardTests.AllControls(form).OfType<PackageConnectionControl>().Single();
+                    var items = ((CheckedComboBoxEdit)Field(connections, "checkedComboBoxConnections")).Properties.Items;
+                    Until(() => items.Count == 2, "the connections");
+                    items.Cast<CheckedListBoxItem>().Single(i => i.ToString().StartsWith("ConfigMgr site")).CheckState = CheckState.Checked;
+                    Choose(connections, "radioGroupManageAssignment", 0);
+                    DesktopWizards.SpsWizardTests.NextUntil(wizard, "wizardPageManageAssignments");
+                    DeployTo(DesktopWizards.SpsWizardTests.AllControls(form).OfType<SCCMDeploymentsUserControl>().Single(), "Production Workstations");
+                    messages = DesktopWizards.SpsWizardTests.PublishFromSummary(wizard);
+                    form.Close();
+                });
+                Menu(view, "Create Update Package");
+                Assert.Contains("The package was published.", messages);
+                DaemonRunsTheQueuedTask();
+                Assert.Equal("PS100013", (string)Assert.Single(hosts.ConfigMgr.Assignments)["TargetCollectionID"]);
             }
         }
 
@@ -402,6 +454,11 @@ namespace PatchPublisher.Tests.DesktopPatches
                 savable[0] = ((SimpleButton)Field(f, "btnSave")).Enabled;
                 Pick(f, "Intune tenant");
                 savable[1] = ((SimpleButton)Field(f, "btnSave")).Enabled;
+                // The first choice of each group (publish always, trigger now for the current version) and custom naming.
+                Choose(f, "radioGroupPublish", 0);
+                Choose(f, "radioGroupTrigger", 0);
+                var naming = DesktopWizards.SpsWizardTests.AllControls((Control)Field(f, "checkEditCustomNaming")).OfType<CheckBox>().Single();
+                MouseClick(naming, new Point(6, naming.Height / 2));
                 Call(f, "btnSave_Click", f, EventArgs.Empty);
             });
             Menu(view, "Subscribe to Patch");
@@ -411,15 +468,18 @@ namespace PatchPublisher.Tests.DesktopPatches
 
             var gv = (GridView)Field(view, "gridViewVpm");
             Until(() => Enumerable.Range(0, gv.RowCount).Any(i => gv.GetRow(i) is ProductVpm p && p.VpmId == "3002" && p.Subscribed == 1), "the reload");
-            // The subscription just saved opens with its details and unsubscribes.
+            // The subscription just saved opens with its details and choices, and unsubscribes.
             Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+            var choices = (-1, -1, false);
             On<PatchSubscriptionForm>(f =>
             {
                 Until(() => ((Control)Field(f, "btnUnsubscribe")).Visible, "the subscription's details");
+                choices = (((RadioGroup)Field(f, "radioGroupPublish")).SelectedIndex, ((RadioGroup)Field(f, "radioGroupTrigger")).SelectedIndex, ((CheckEdit)Field(f, "checkEditCustomNaming")).Checked);
                 Call(f, "btnUnsubscribe_Click", f, EventArgs.Empty);
             });
             Menu(view, "Edit Subscription");
             Until(() => Messages.Has("Patch unsubscribed successfully"), "the unsubscription");
+            Assert.Equal((0, 0, true), choices);
             Assert.DoesNotContain(Server("subscriptions"), s => (string)s["vpm_id"] == "3002");
         }
     }

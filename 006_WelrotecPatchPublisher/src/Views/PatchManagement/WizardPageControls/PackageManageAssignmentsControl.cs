@@ -297,8 +297,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                         // Iterate through ALL connections from cache and save their configurations
                         foreach (SvmConnection connection in selectedConfigMgrConnections)
                         {
-                            // Get deployment model from multi-connection cache (preserves all connections' configurations)
-                            SCCMDeploymentModel deploymentModel = sccmDeploymentUserControl.GetDeploymentModel(connection.ConnectionId, connection.ConnectionName);
+                            // Get deployment model from multi-connection cache (preserves all connections' configurations),
+                            // named as in the settings file, without the list's "( ConfigMgr )" suffix
+                            SCCMDeploymentModel deploymentModel = sccmDeploymentUserControl.GetDeploymentModel(connection.ConnectionId, connection.ConnectionName.Replace("( ConfigMgr )", "").Trim());
 
                             // Save this connection's configuration
                             ManageSCCMDeploymentsList.AddOrUpdateDeployment(deploymentModel);
