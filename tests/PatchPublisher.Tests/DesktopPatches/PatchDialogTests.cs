@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Autofac;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraWizard;
 using Newtonsoft.Json.Linq;
@@ -39,12 +38,14 @@ namespace PatchPublisher.Tests.DesktopPatches
         private static void On<T>(Action<T> act) where T : Form =>
             WhenShown<T>(f => { try { act(f); } catch (Exception e) { Console.WriteLine(e); f.Close(); } });
 
-        /// <summary>Checks the connection of that name in the subscription form's list, and only it, as a click in its drop-down does.</summary>
-        private static void Pick(PatchSubscriptionForm form, string name)
+        /// <summary>Checks the connection of that name in a connection list, and only it, as a click in its drop-down does.</summary>
+        private static void Pick(CheckedComboBoxEdit connections, string name)
         {
-            foreach (var item in ((CheckedComboBoxEdit)Field(form, "checkedComboEditConnections")).Properties.GetItems())
+            foreach (var item in connections.Properties.GetItems())
                 item.CheckState = item.ToString().StartsWith(name) ? CheckState.Checked : CheckState.Unchecked;
         }
+
+        private static void Pick(PatchSubscriptionForm form, string name) => Pick((CheckedComboBoxEdit)Field(form, "checkedComboEditConnections"), name);
 
         private static string Text(object form, string field) => ((Control)Field(form, field)).Text;
 
@@ -346,9 +347,9 @@ namespace PatchPublisher.Tests.DesktopPatches
                     Until(() => wizard.SelectedPage.Controls.Count > 0, "the first page");
                     DesktopWizards.SpsWizardTests.NextUntil(wizard, "wizardPageConnectionDetails");
                     var connections = DesktopWizards.SpsWizardTests.AllControls(form).OfType<PackageConnectionControl>().Single();
-                    var items = ((CheckedComboBoxEdit)Field(connections, "checkedComboBoxConnections")).Properties.Items;
-                    Until(() => items.Count == 2, "the connections");
-                    items.Cast<CheckedListBoxItem>().Single(i => i.ToString().StartsWith("ConfigMgr site")).CheckState = CheckState.Checked;
+                    var combo = (CheckedComboBoxEdit)Field(connections, "checkedComboBoxConnections");
+                    Until(() => combo.Properties.Items.Count == 2, "the connections");
+                    Pick(combo, "ConfigMgr site");
                     Choose(connections, "radioGroupManageAssignment", 0);
                     DesktopWizards.SpsWizardTests.NextUntil(wizard, "wizardPageManageAssignments");
                     DeployTo(DesktopWizards.SpsWizardTests.AllControls(form).OfType<SCCMDeploymentsUserControl>().Single(), "Production Workstations");
