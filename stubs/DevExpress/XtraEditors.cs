@@ -431,9 +431,11 @@ namespace DevExpress.XtraEditors
         protected override void OnEditorButtonClick(EditorButton b) { if (b.Kind == ButtonPredefines.Combo || b.Kind == ButtonPredefines.DropDown) ShowPopup(); else base.OnEditorButtonClick(b); }
 
         string Separator => Properties.SeparatorChar + " ";
+        bool showingItems;
+        /// <summary>An item's CheckState set by the user or the program (also inside an EditValueChanged handler) makes the EditValue.</summary>
         void UpdateValueFromItems()
         {
-            if (Syncing) return;
+            if (showingItems) return;
             var values = Properties.Items.GetCheckedValues();
             SetValueFromInner(values.Count == 0 ? null : string.Join(Separator, values));
             ShowValue();
@@ -442,15 +444,17 @@ namespace DevExpress.XtraEditors
             => string.Join(Separator, Properties.Items.Where(i => i.CheckState == CheckState.Checked).Select(i => i.ToString()));
         protected override void ShowValue()
         {
-            // Check the items named in EditValue, then show their texts.
-            Syncing = true;
+            // Check the items named in EditValue, then show their texts and ticks.
+            Syncing = showingItems = true;
             try
             {
                 var parts = new HashSet<string>((EditValue?.ToString() ?? "").Split(Properties.SeparatorChar).Select(p => p.Trim()).Where(p => p.Length > 0));
                 foreach (var item in Properties.Items) item.CheckState = parts.Contains(item.Value?.ToString() ?? "") ? CheckState.Checked : CheckState.Unchecked;
                 Inner.Text = FormatValue(EditValue);
+                for (int i = 0; list != null && i < list.Items.Count && i < Properties.Items.Count; i++)
+                    if (list.GetItemCheckState(i) != Properties.Items[i].CheckState) list.SetItemCheckState(i, Properties.Items[i].CheckState);
             }
-            finally { Syncing = false; }
+            finally { Syncing = showingItems = false; }
         }
         public void SetEditValue(object value) => EditValue = value;
         public void CheckAll() { foreach (var i in Properties.Items) i.CheckState = CheckState.Checked; }
@@ -465,6 +469,7 @@ namespace DevExpress.XtraEditors
             }
             list.Items.Clear();
             foreach (var item in Properties.GetItems()) list.Items.Add(item, item.CheckState == CheckState.Checked);
+            list.Font = Font; // the editor's font, set before the size (the drop-down's own font would come with its first show)
             list.Size = new Size(Math.Max(Width, 120), Math.Min(Math.Max(1, Properties.Items.Count), Properties.DropDownRows) * list.ItemHeight + 6);
             dropDown.Show(this, new Point(0, Height));
         }
@@ -567,23 +572,37 @@ namespace DevExpress.XtraEditors
         protected internal override void OnPropertiesChanged()
         {
             base.OnPropertiesChanged();
-            if (!(Inner is TableLayoutPanel panel)) return;
+            if (Inner == null) return;
+            // Flow: each item as wide as its text, wrapping onto the next line when it does not fit; else a grid of Columns.
+            bool flow = Properties.ItemsLayout == RadioGroupItemsLayout.Flow;
+            if (flow != Inner is FlowLayoutPanel)
+            {
+                Controls.Remove(Inner);
+                Inner.Dispose();
+                Inner = flow ? new FlowLayoutPanel { AutoScroll = true } : (Control)new TableLayoutPanel { AutoScroll = true };
+                Inner.Dock = DockStyle.Fill;
+                Controls.Add(Inner);
+            }
+            var panel = Inner;
             panel.SuspendLayout();
             panel.Controls.Clear();
             buttons.Clear();
             int n = Properties.Items.Count;
-            int cols = Properties.ItemsLayout == RadioGroupItemsLayout.Flow ? Math.Max(1, n) : Properties.Columns > 0 ? Properties.Columns : Math.Max(1, n);
-            panel.ColumnCount = cols;
-            panel.RowCount = Math.Max(1, (n + cols - 1) / cols);
-            panel.ColumnStyles.Clear();
-            for (int c = 0; c < cols; c++) panel.ColumnStyles.Add(Properties.ItemsLayout == RadioGroupItemsLayout.Flow ? new ColumnStyle(SizeType.AutoSize) : new ColumnStyle(SizeType.Percent, 100f / cols));
+            int cols = Properties.Columns > 0 ? Properties.Columns : Math.Max(1, n);
+            if (panel is TableLayoutPanel table)
+            {
+                table.ColumnCount = cols;
+                table.RowCount = Math.Max(1, (n + cols - 1) / cols);
+                table.ColumnStyles.Clear();
+                for (int c = 0; c < cols; c++) table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / cols));
+            }
             for (int i = 0; i < n; i++)
             {
                 var item = Properties.Items[i];
                 var rb = new RadioButton { Text = item.Description ?? "", AutoSize = true, Enabled = item.Enabled && !Properties.ReadOnly, Visible = item.Visible, Tag = item };
                 rb.CheckedChanged += (s, e) => { if (!Syncing && rb.Checked) Select(buttons.IndexOf(rb), SetValueFromInner); };
                 buttons.Add(rb);
-                panel.Controls.Add(rb, i % cols, i / cols);
+                if (panel is TableLayoutPanel grid) grid.Controls.Add(rb, i % cols, i / cols); else panel.Controls.Add(rb);
             }
             panel.ResumeLayout();
             ShowValue();

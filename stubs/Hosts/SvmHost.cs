@@ -1653,7 +1653,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
             return paths;
         }
 
-        /// <summary>Subscribes VPM packages (vpm_data) or SPS templates (sps_data) and queues a publish task per connection for each.</summary>
+        /// <summary>Subscribes VPM packages (vpm_data) or SPS templates (sps_data); with force_trigger queues a publish task per connection for each.</summary>
         private HostResponse Subscribe(HostRequest r, string key)
         {
             var body = r.Json as JObject;
@@ -1691,7 +1691,7 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 var product = vpm != null ? Product(vpm.S("product_id")) : Product(template.S("product_id"));
                 var options = template != null ? (JObject)(template["wizard"]?.DeepClone() ?? new JObject()) : new JObject();
                 foreach (var p in sd.Properties()) options[p.Name] = p.Value.DeepClone();
-                foreach (var c in connections)
+                foreach (var c in J.Flag(sd.S("force_trigger")) ? connections : new List<string>())
                 {
                     Publish(r, Connection(c), product, vpm, options, new JObject { ["subscription_id"] = sub["subscription_id"], ["template_id"] = template?["template_id"] });
                     queued++;
@@ -1706,11 +1706,12 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
 
         private HostResponse SubscriptionDetails(string key, string id)
         {
-            var rows = Subscriptions.OfType<JObject>().Where(s => s.S(key) == id).Select(s => new JObject
+            // One row per subscribed connection, each with that connection's assignments and deployments.
+            var rows = Subscriptions.OfType<JObject>().Where(s => s.S(key) == id).SelectMany(s => Ids(s["connection_ids"]).Select(c => new JObject
             {
                 [key] = s.S(key),
                 ["always_trigger"] = Bit(s.S("always_trigger")),
-                ["connection_id"] = string.Join(",", Ids(s["connection_ids"])),
+                ["connection_id"] = c,
                 ["created_on"] = s.S("created_on"),
                 ["publish_asap"] = Bit(s.S("publish_asap") ?? s.S("force_trigger")),
                 ["silent_switches"] = s.S("silent_param"),
@@ -1722,9 +1723,9 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["vuln_threat_score"] = s.I("vuln_threat_score"),
                 ["custom_naming"] = Bit(s.S("custom_naming")),
                 ["version"] = s.S("version") ?? s.S("item_version"),
-                ["assignment_connections"] = s["assignment_connections"]?.DeepClone() ?? new JArray(),
-                ["sccm_deployments"] = s["sccm_deployments"]?.DeepClone() ?? new JArray()
-            }).ToList();
+                ["assignment_connections"] = new JArray((s["assignment_connections"] as JArray ?? new JArray()).Where(a => a.S("connection_id") == c).Select(a => a.DeepClone())),
+                ["sccm_deployments"] = new JArray((s["sccm_deployments"] as JArray ?? new JArray()).Where(d => d.S("connection_id") == c).Select(d => d.DeepClone()))
+            })).ToList();
             return Rows(rows, rows.Count);
         }
 

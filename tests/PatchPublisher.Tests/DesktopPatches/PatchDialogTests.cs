@@ -265,7 +265,7 @@ namespace PatchPublisher.Tests.DesktopPatches
                 On<PatchSubscriptionForm>(f =>
                 {
                     var combo = (CheckedComboBoxEdit)Field(f, "checkedComboEditConnections");
-                    Until(() => combo.Properties.GetItems().Count == 2 && f.Text.EndsWith("Fabrikam Zip"), "the connections"); // each once
+                    Until(() => combo.Properties.GetItems().Count == 3 && f.Text.EndsWith("Fabrikam Zip"), "the connections"); // each once
                     Pick(f, "Intune tenant");
                     Assert.False(((Control)Field(f, "buttonManageSCCMDeployments")).Visible);
                     On<IntuneAssignmentsForm>(a => AssignTwoGroups(a, 1));
@@ -309,8 +309,9 @@ namespace PatchPublisher.Tests.DesktopPatches
                 var view = VpmViewAt("3002");
                 On<PatchSubscriptionForm>(f =>
                 {
-                    Until(() => ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).Properties.GetItems().Count == 2, "the connections");
+                    Until(() => ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).Properties.GetItems().Count == 3, "the connections");
                     Pick(f, "ConfigMgr site");
+                    Choose(f, "radioGroupTrigger", 0); // now, for the current version
                     On<SCCMDeploymentsSubscriptionForm>(DeployToPilotWorkstations);
                     ClickAt((Button)Field(f, "buttonManageSCCMDeployments"));
                     ClickAt((Button)Field(f, "btnSave"));
@@ -327,9 +328,48 @@ namespace PatchPublisher.Tests.DesktopPatches
         /// <summary>A mouse click on a choice of a radio group.</summary>
         private static void Choose(object owner, string group, int index)
         {
-            var choice = DesktopWizards.SpsWizardTests.AllControls((Control)Field(owner, group)).OfType<RadioButton>().ElementAt(index);
-            Until(() => choice.Visible, group);
+            RadioButton choice = null;
+            Until(() => (choice = DesktopWizards.SpsWizardTests.AllControls((Control)Field(owner, group)).OfType<RadioButton>().ElementAtOrDefault(index)) != null && choice.Visible, group);
+            Assert.True(choice.Right <= choice.Parent.ClientSize.Width, choice.Text + ": cut off");
             MouseClick(choice, new Point(6, choice.Height / 2));
+        }
+
+        [DisplayFact]
+        public void ASubscriptionKeepsTheConnectionsTheFormAcceptsAndWaitsForTheNextVersion()
+        {
+            var view = VpmViewAt("3002");
+            var shown = "";
+            On<PatchSubscriptionForm>(f =>
+            {
+                var combo = (CheckedComboBoxEdit)Field(f, "checkedComboEditConnections");
+                Until(() => combo.Properties.GetItems().Count == 3 && f.Text.EndsWith("Fabrikam Zip"), "the connections");
+                // Ticked in the drop-down after Intune: ConfigMgr is refused and unticked, WSUS stands.
+                Pick(f, "Intune tenant");
+                foreach (var name in new[] { "ConfigMgr site", "WSUS server" })
+                    combo.Properties.GetItems().First(i => i.ToString().StartsWith(name)).CheckState = CheckState.Checked;
+                shown = combo.Text;
+                Choose(f, "radioGroupTrigger", 1);
+                ClickAt((Button)Field(f, "btnSave"));
+            });
+            Menu(view, "Subscribe to Patch");
+            Until(() => Messages.Has("Patch subscribed successfully"), "the subscription");
+            Assert.True(Messages.Has("Cannot select ConfigMgr together"));
+            Assert.Equal("Intune tenant ( Intune ), WSUS server ( WSUS )", shown);
+            Assert.Equal(new[] { "1", "3" }, Server("subscriptions").Single(s => (string)s["vpm_id"] == "3002")["connection_ids"].Select(c => (string)c));
+            Assert.Empty(Server("tasks")); // none until a new version comes
+
+            var gv = (GridView)Field(view, "gridViewVpm");
+            Until(() => Enumerable.Range(0, gv.RowCount).Any(i => gv.GetRow(i) is ProductVpm p && p.VpmId == "3002" && p.Subscribed == 1), "the reload");
+            Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
+            var reopened = new List<string>();
+            On<PatchSubscriptionForm>(f =>
+            {
+                Until(() => ((Control)Field(f, "btnUnsubscribe")).Visible, "the subscription's details");
+                reopened = ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).Properties.GetItems().GetCheckedValues().Select(v => v.ToString()).ToList();
+                ClickAt((Button)Field(f, "btnCancel"));
+            });
+            Menu(view, "Edit Subscription");
+            Assert.Equal(new[] { "Intune tenant ( Intune )", "WSUS server ( WSUS )" }, reopened);
         }
 
         [DisplayFact]
@@ -348,7 +388,7 @@ namespace PatchPublisher.Tests.DesktopPatches
                     DesktopWizards.SpsWizardTests.NextUntil(wizard, "wizardPageConnectionDetails");
                     var connections = DesktopWizards.SpsWizardTests.AllControls(form).OfType<PackageConnectionControl>().Single();
                     var combo = (CheckedComboBoxEdit)Field(connections, "checkedComboBoxConnections");
-                    Until(() => combo.Properties.Items.Count == 2, "the connections");
+                    Until(() => combo.Properties.Items.Count == 3, "the connections");
                     Pick(combo, "ConfigMgr site");
                     Choose(connections, "radioGroupManageAssignment", 0);
                     DesktopWizards.SpsWizardTests.NextUntil(wizard, "wizardPageManageAssignments");

@@ -68,7 +68,7 @@ namespace PatchPublisher.Tests.DesktopPatches
             SynchronizationContext.SetSynchronizationContext(null);
         }
 
-        /// <summary>Second rows beside the stand-in's seed: a template, subscriptions (one deployed to the ConfigMgr connection), deployment records, custom rules, an Intune and a ConfigMgr connection.</summary>
+        /// <summary>Second rows beside the stand-in's seed: a template, subscriptions (one deployed to the ConfigMgr connection), deployment records, custom rules, an Intune, a ConfigMgr and a WSUS connection.</summary>
         private static void Seed(string dir)
         {
             Directory.CreateDirectory(dir);
@@ -87,7 +87,8 @@ namespace PatchPublisher.Tests.DesktopPatches
                 }).ToString());
             File.WriteAllText(Path.Combine(dir, "connections.json"), new JArray(
                 new JObject { ["id"] = 1, ["name"] = "Intune tenant", ["connection_type"] = 2, ["daemon_guid"] = "d-1" },
-                new JObject { ["id"] = 2, ["name"] = "ConfigMgr site", ["connection_type"] = 5, ["daemon_guid"] = "d-1" }).ToString());
+                new JObject { ["id"] = 2, ["name"] = "ConfigMgr site", ["connection_type"] = 5, ["daemon_guid"] = "d-1" },
+                new JObject { ["id"] = 3, ["name"] = "WSUS server", ["connection_type"] = 1, ["daemon_guid"] = "d-1" }).ToString());
             JObject Deployment(string id, string name, string to) => new JObject
             {
                 ["id"] = id, ["package_name"] = name, ["manufacturer"] = "Contoso Ltd.", ["template_name"] = "", ["deployed_version"] = "11.4.2.0",

@@ -125,6 +125,7 @@ namespace PatchPublisher.Tests.Svm
             var sps = new SpsSubscriptionPatchData();
             sps.SpsSubscribePatchData.ConnectionIds.Add(connection);
             sps.SpsSubscribePatchData.SpsTemplateData.Add(new SpsTemplateData { TemplateId = "7001", TemplateName = "Contoso Reader 11.x", Version = "11.4.2.0" });
+            vpm.VpmSubscribePatchData.ForceTrigger = sps.SpsSubscribePatchData.ForceTrigger = "true"; // a task each, now
 
             Assert.NotNull((await Svm.SaveSubscribedPatch<JObject>(PatchViewType.Vpm, Settings, new Subscription(vpm.VpmSubscribePatchData), Progress)).Data);
             Assert.NotNull((await Svm.SaveSubscribedPatch<JObject>(PatchViewType.Template, Settings, new Subscription(sps.SpsSubscribePatchData), Progress)).Data);
