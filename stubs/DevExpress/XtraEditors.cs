@@ -584,12 +584,13 @@ namespace DevExpress.XtraEditors
                 Controls.Add(Inner);
             }
             var panel = Inner;
+            var table = panel as TableLayoutPanel;
             panel.SuspendLayout();
             panel.Controls.Clear();
             buttons.Clear();
             int n = Properties.Items.Count;
             int cols = Properties.Columns > 0 ? Properties.Columns : Math.Max(1, n);
-            if (panel is TableLayoutPanel table)
+            if (table != null)
             {
                 table.ColumnCount = cols;
                 table.RowCount = Math.Max(1, (n + cols - 1) / cols);
@@ -602,7 +603,7 @@ namespace DevExpress.XtraEditors
                 var rb = new RadioButton { Text = item.Description ?? "", AutoSize = true, Enabled = item.Enabled && !Properties.ReadOnly, Visible = item.Visible, Tag = item };
                 rb.CheckedChanged += (s, e) => { if (!Syncing && rb.Checked) Select(buttons.IndexOf(rb), SetValueFromInner); };
                 buttons.Add(rb);
-                if (panel is TableLayoutPanel grid) grid.Controls.Add(rb, i % cols, i / cols); else panel.Controls.Add(rb);
+                if (table != null) table.Controls.Add(rb, i % cols, i / cols); else panel.Controls.Add(rb);
             }
             panel.ResumeLayout();
             ShowValue();

@@ -1688,10 +1688,12 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 sub["connection_ids"] = new JArray(connections);
                 sub["status"] = 1;
                 sub["updated_on"] = J.Now();
+                if (!J.Flag(sd.S("force_trigger")))
+                    continue; // a task for the current version only when the save asks to trigger now
                 var product = vpm != null ? Product(vpm.S("product_id")) : Product(template.S("product_id"));
                 var options = template != null ? (JObject)(template["wizard"]?.DeepClone() ?? new JObject()) : new JObject();
                 foreach (var p in sd.Properties()) options[p.Name] = p.Value.DeepClone();
-                foreach (var c in J.Flag(sd.S("force_trigger")) ? connections : new List<string>())
+                foreach (var c in connections)
                 {
                     Publish(r, Connection(c), product, vpm, options, new JObject { ["subscription_id"] = sub["subscription_id"], ["template_id"] = template?["template_id"] });
                     queued++;
@@ -1723,11 +1725,15 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["vuln_threat_score"] = s.I("vuln_threat_score"),
                 ["custom_naming"] = Bit(s.S("custom_naming")),
                 ["version"] = s.S("version") ?? s.S("item_version"),
-                ["assignment_connections"] = new JArray((s["assignment_connections"] as JArray ?? new JArray()).Where(a => a.S("connection_id") == c).Select(a => a.DeepClone())),
-                ["sccm_deployments"] = new JArray((s["sccm_deployments"] as JArray ?? new JArray()).Where(d => d.S("connection_id") == c).Select(d => d.DeepClone()))
+                ["assignment_connections"] = OfConnection(s["assignment_connections"], c),
+                ["sccm_deployments"] = OfConnection(s["sccm_deployments"], c)
             })).ToList();
             return Rows(rows, rows.Count);
         }
+
+        /// <summary>The entries of a list (assignments, deployments) that belong to one connection.</summary>
+        private static JArray OfConnection(JToken list, string connectionId) =>
+            new JArray((list as JArray ?? new JArray()).Where(e => e.S("connection_id") == connectionId).Select(e => e.DeepClone()));
 
         private HostResponse SetSubscriptionStatus(HostRequest r, string key, int status)
         {

@@ -309,7 +309,8 @@ namespace PatchPublisher.Tests.DesktopPatches
                 var view = VpmViewAt("3002");
                 On<PatchSubscriptionForm>(f =>
                 {
-                    Until(() => ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).Properties.GetItems().Count == 3, "the connections");
+                    // The title comes last in the form's load, after the radio groups' defaults.
+                    Until(() => ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).Properties.GetItems().Count == 3 && f.Text.EndsWith("Fabrikam Zip"), "the connections");
                     Pick(f, "ConfigMgr site");
                     Choose(f, "radioGroupTrigger", 0); // now, for the current version
                     On<SCCMDeploymentsSubscriptionForm>(DeployToPilotWorkstations);
