@@ -23,6 +23,30 @@ namespace Welrotec.PatchPublisher.Logging
             : base(true) => 
             ConfiguredEventListener.Get();
 
+        /// <summary>
+        /// True where EventSource is an empty shell that delivers no events (Mono): there the
+        /// events go to the listeners through ConfiguredEventListener.Dispatch.
+        /// </summary>
+        internal static readonly bool InertEventSource = Type.GetType("Mono.Runtime") != null;
+
+        /// <summary>
+        /// Every event method below writes through here.
+        /// </summary>
+        [NonEvent]
+        private new void WriteEvent(int eventId, params object[] args)
+        {
+            if (!InertEventSource)
+            {
+                base.WriteEvent(eventId, args);
+                return;
+            }
+
+            var attribute = typeof(Logger).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Select(m => m.GetCustomAttribute<EventAttribute>()).First(a => a?.EventId == eventId);
+            // An event that names no level is Informational, as .NET reads it (Mono's attribute says LogAlways).
+            ConfiguredEventListener.Dispatch(attribute.Level == EventLevel.LogAlways ? EventLevel.Informational : attribute.Level, attribute.Message, args);
+        }
+
         public static Logger Log
         {
             get

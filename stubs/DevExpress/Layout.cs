@@ -81,8 +81,30 @@ namespace DevExpress.Utils.Layout
         /// <summary>With AutoScroll, cells sized to their content (AutoSize) scroll where they are wider than the panel.</summary>
         protected override void OnLayout(LayoutEventArgs levent)
         {
+            if (Visible) FitCells();
             base.OnLayout(levent);
             if (AutoScroll && AutoSize) AutoScrollMinSize = new System.Drawing.Size(GetColumnWidths().Sum(), 0);
+        }
+        /// <summary>
+        /// An Absolute row is no lower than its tallest control needs (a label's text, a radio group's items, a list's
+        /// minimum height, with margins); a control neither docked nor stretched widens to what it shows, up to its cell.
+        /// </summary>
+        void FitCells()
+        {
+            var widths = GetColumnWidths();
+            var heights = Rows.Select(r => r.EffectiveSize).ToArray();
+            foreach (Control c in Controls)
+            {
+                int row = GetRow(c), column = GetColumn(c);
+                if (!c.Visible || row < 0 || row >= heights.Length || column < 0 || column >= widths.Length) continue;
+                if (c.Dock == DockStyle.None && (c.Anchor & AnchorStyles.Right) == 0 && !c.AutoSize)
+                    c.Width = Math.Max(c.Width, Math.Min(c.GetPreferredSize(Size.Empty).Width, widths[column] - c.Margin.Horizontal));
+                bool sizesItself = c.AutoSize || c is BaseEdit edit && edit.AutoSizeInLayoutControl;
+                if (GetRowSpan(c) == 1)
+                    heights[row] = Math.Max(heights[row], c.Margin.Vertical + Math.Max(c.MinimumSize.Height, sizesItself ? c.GetPreferredSize(new Size(c.Width, 0)).Height : 0));
+            }
+            for (int i = 0; i < heights.Length && i < RowStyles.Count; i++)
+                if (RowStyles[i].SizeType == SizeType.Absolute && RowStyles[i].Height != heights[i]) RowStyles[i].Height = heights[i];
         }
     }
 

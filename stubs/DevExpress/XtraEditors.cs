@@ -263,7 +263,7 @@ namespace DevExpress.XtraEditors
             buttonPanel.Controls.Clear();
             foreach (var b in ButtonsToShow())
             {
-                var btn = new Button { Text = b.Glyph, Width = 22, Height = Math.Max(18, Height), Margin = Padding.Empty, Enabled = b.Enabled && Enabled, Visible = b.Visible, FlatStyle = FlatStyle.Flat, TabStop = false };
+                var btn = new Button { Text = b.Glyph, Width = 22, Height = Math.Max(18, Height), Margin = Padding.Empty, Enabled = b.Enabled, Visible = b.Visible, FlatStyle = FlatStyle.Flat, TabStop = false };
                 var button = b;
                 btn.Click += (s, e) => { OnEditorButtonClick(button); OnClick(e); };
                 buttonPanel.Controls.Add(btn);
@@ -607,7 +607,14 @@ namespace DevExpress.XtraEditors
             }
             panel.ResumeLayout();
             ShowValue();
+            if (AutoSizeInLayoutControl) Height = ItemsHeight(Width);
         }
+        /// <summary>With AutoSizeInLayoutControl, as high as its items whatever height it is given.</summary>
+        int ItemsHeight(int width) => Inner.GetPreferredSize(new Size(width, 0)).Height;
+        public override Size GetPreferredSize(Size proposedSize) => AutoSizeInLayoutControl ? new Size(Width, ItemsHeight(Width)) : base.GetPreferredSize(proposedSize);
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+            => base.SetBoundsCore(x, y, width, AutoSizeInLayoutControl && Inner != null ? ItemsHeight(width) : height, specified);
+        protected override void OnFontChanged(EventArgs e) { base.OnFontChanged(e); if (AutoSizeInLayoutControl) Height = ItemsHeight(Width); }
     }
 
     /// <summary>A picture (PictureBox inside); EditValue is an Image or its bytes.</summary>
@@ -931,6 +938,9 @@ namespace DevExpress.XtraEditors
         public DefaultBoolean AllowHtmlDraw { get; set; }
         public new BorderStyles BorderStyle { get; set; }
         public ToolTipController ToolTipController { get => toolTipController; set { toolTipController = value; value?.Attach(this); } }
+        /// <summary>Wide enough for its longest item beside the check box.</summary>
+        public override Size GetPreferredSize(Size proposedSize)
+            => new Size(base.Items.Cast<object>().Select(i => TextRenderer.MeasureText(GetItemText(i), Font).Width).DefaultIfEmpty(0).Max() + 24, Height);
         void Rebuild()
         {
             syncing = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics.Tracing;
 using System.Linq;
 
@@ -10,14 +11,38 @@ namespace Welrotec.PatchPublisher.Logging.Events
 
 		public bool Enabled {get; set;} = true;
 
-		protected ConfiguredEventListener(EventLevel level) : base() => 
+		/// <summary>
+		/// The listeners that Logger hands its events to itself where EventSource delivers none
+		/// (Mono's EventSource is an empty shell).
+		/// </summary>
+		static readonly List<ConfiguredEventListener> Live = new List<ConfiguredEventListener>();
+
+		protected ConfiguredEventListener(EventLevel level) : base()
+		{
 			EventLevel = level;
+			if (Logger.InertEventSource)
+				lock (Live)
+					Live.Add(this);
+		}
 
 		/// <summary>
 		/// First letter of the level name, e.g. 'E' for Error.
 		/// </summary>
-		protected char Level(EventWrittenEventArgs eventData) => 
-			eventData.Level.ToString()[0];
+		protected char Level(EventLevel level) => 
+			level.ToString()[0];
+
+		/// <summary>
+		/// Logger's way in where EventSource delivers nothing: every live listener gets the event
+		/// as it would from EventSource.
+		/// </summary>
+		internal static void Dispatch(EventLevel level, string message, object[] payload)
+		{
+			ConfiguredEventListener[] listeners;
+			lock (Live)
+				listeners = Live.ToArray();
+			foreach (var listener in listeners)
+				listener.Write(level, message, payload);
+		}
 
 		public static ConfiguredEventListener Get() => 
 			FileEventListener.Create();
@@ -31,7 +56,10 @@ namespace Welrotec.PatchPublisher.Logging.Events
 			}
 		}
 
-		protected override void OnEventWritten(EventWrittenEventArgs eventData)
+		protected override void OnEventWritten(EventWrittenEventArgs eventData) =>
+			Write(eventData.Level, eventData.Message, eventData.Payload?.ToArray());
+
+		void Write(EventLevel level, string template, object[] payload)
 		{
 			if (!Enabled)
 			{
@@ -40,18 +68,18 @@ namespace Welrotec.PatchPublisher.Logging.Events
 
 			// EventLevel numbers grow with detail, so events more verbose than the configured
 			// level are dropped; LogAlways lets everything through.
-			if (EventLevel != EventLevel.LogAlways && EventLevel < eventData.Level)
+			if (EventLevel != EventLevel.LogAlways && EventLevel < level)
 			{
 				return;
 			}
 
-			var message = eventData.Message != null 
-				? string.Format(eventData.Message, eventData.Payload?.ToArray() ?? throw new InvalidOperationException())
-				: "(" + string.Join(", ", eventData.Payload?.Select(o => o.ToString())) + ")";
+			var message = template != null 
+				? string.Format(template, payload ?? throw new InvalidOperationException())
+				: "(" + string.Join(", ", payload?.Select(o => o.ToString())) + ")";
 
-			WriteCore(eventData, message);
+			WriteCore(level, message);
 		}
 
-		protected abstract void WriteCore(EventWrittenEventArgs eventData, string message);
+		protected abstract void WriteCore(EventLevel level, string message);
 	}
 }

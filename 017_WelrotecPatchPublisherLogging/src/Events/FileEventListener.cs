@@ -81,7 +81,7 @@ namespace Welrotec.PatchPublisher.Logging.Events
             }
         }
         
-        protected override void WriteCore(EventWrittenEventArgs eventData, string message)
+        protected override void WriteCore(EventLevel level, string message)
         {
             try
             {
@@ -116,7 +116,7 @@ namespace Welrotec.PatchPublisher.Logging.Events
                     // Writes happen under fileMutex so the size check, rotation and append act as
                     // one step per listener.
                     File.AppendAllLines(logFile,
-                        new[] {$"[{DateTimeOffset.Now.ToLocalTime():dd/MM/yyyy HH:mm:ss}|{Level(eventData)}] {message}"});
+                        new[] {$"[{DateTimeOffset.Now.ToLocalTime():dd/MM/yyyy HH:mm:ss}|{Level(level)}] {message}"});
                 }
             }
             catch(UnauthorizedAccessException ex)

@@ -363,13 +363,21 @@ namespace PatchPublisher.Tests.DesktopPatches
             Until(() => Enumerable.Range(0, gv.RowCount).Any(i => gv.GetRow(i) is ProductVpm p && p.VpmId == "3002" && p.Subscribed == 1), "the reload");
             Focus<ProductVpm>(view, "gridViewVpm", p => p.VpmId == "3002");
             var reopened = new List<string>();
+            var opened = false;
             On<PatchSubscriptionForm>(f =>
             {
                 Until(() => ((Control)Field(f, "btnUnsubscribe")).Visible, "the subscription's details");
-                reopened = ((CheckedComboBoxEdit)Field(f, "checkedComboEditConnections")).Properties.GetItems().GetCheckedValues().Select(v => v.ToString()).ToList();
+                var combo = (CheckedComboBoxEdit)Field(f, "checkedComboEditConnections");
+                reopened = combo.Properties.GetItems().GetCheckedValues().Select(v => v.ToString()).ToList();
+                // The box was disabled while the form loaded; its drop-down button opens the list.
+                ClickAt(DesktopWizards.SpsWizardTests.AllControls(combo).OfType<Button>().Single());
+                var list = (ToolStripDropDown)Field(combo, "dropDown");
+                opened = list?.Visible == true;
+                list?.Close();
                 ClickAt((Button)Field(f, "btnCancel"));
             });
             Menu(view, "Edit Subscription");
+            Assert.True(opened, "the list from the drop-down button");
             Assert.Equal(new[] { "Intune tenant ( Intune )", "WSUS server ( WSUS )" }, reopened);
         }
 

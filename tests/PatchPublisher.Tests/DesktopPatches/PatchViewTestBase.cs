@@ -162,7 +162,7 @@ namespace PatchPublisher.Tests.DesktopPatches
         }
 
         /// <summary>A left mouse click at a point of a control shown on top there: button down and up sent to its window, as Mono's X11 driver hands a click on.</summary>
-        protected static void MouseClick(Control control, System.Drawing.Point point)
+        protected internal static void MouseClick(Control control, System.Drawing.Point point)
         {
             AssertOnTop(control, point);
             var windows = typeof(Control).Assembly;

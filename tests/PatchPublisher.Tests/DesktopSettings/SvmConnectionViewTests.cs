@@ -44,6 +44,25 @@ namespace PatchPublisher.Tests.DesktopSettings
         }
 
         [DisplayFact]
+        public void AFailedSignInIsWrittenToTheUiLogFileAtTheLevelSaved()
+        {
+            var view = Open<ToolSettingsControl>();
+            WaitFor(() => Field<LabelControl>(view, "labelControlConnectionStatus").Text == "Connection Active", "the token check");
+            var logFile = Path.Combine(Path.GetTempPath(), "svm-ui-" + Guid.NewGuid().ToString("N") + ".log");
+            Field<ComboBoxEdit>(view, "comboBoxEditLogLevel").SelectedItem = "Informational";
+            Field<TextEdit>(view, "textEditUILogFile").Text = logFile;
+            view.SaveViewData();
+
+            Field<TextEdit>(view, "textEditSiteUrl").Text = "127.0.0.1";
+            Field<TextEdit>(view, "textEditPassword").Text = "wrong";
+            Click(view, "buttonTest_Click");
+            WaitFor(() => Output.Contains("Test SVM connection failed!"), "the refusal");
+            var lines = File.ReadAllLines(logFile);
+            Assert.Contains(lines, l => l.Contains("|I] INFO: Test SVM Connection"));
+            Assert.Contains(lines, l => l.Contains("|I] ERROR: "));
+        }
+
+        [DisplayFact]
         public void SsoSignInOpensTheBrowserAtTheIdentityProviderAndRefusesAMissingOrNonSsoEmail()
         {
             var view = Open<ToolSettingsControl>();

@@ -107,6 +107,12 @@ namespace PatchPublisher.Tests.DesktopWizards
                     Assert.Equal("Create Update Package Wizard", form.Text);
                     WizardKit.Pump(() => wizard.SelectedPage.Controls.Count > 0);
                     WizardKit.Find<Control>(form, "description").Text = "Two files, one rule";
+                    // The installer's options, picked with the mouse: the restart group's second choice, the shortcut's tick.
+                    var options = WizardKit.Find<Control>(form, "optionalParameters");
+                    var force = AllControls(options).OfType<RadioButton>().Single(b => b.Text == "Force restart");
+                    DesktopPatches.PatchViewTestBase.MouseClick(force, new System.Drawing.Point(6, force.Height / 2));
+                    var shortcut = AllControls(options).OfType<DevExpress.XtraEditors.CheckedListBoxControl>().Single();
+                    DesktopPatches.PatchViewTestBase.MouseClick(shortcut, new System.Drawing.Point(8, shortcut.GetItemRectangle(0).Top + shortcut.ItemHeight / 2));
                     NextUntil(wizard, "wizardPagePackageContents");
                     // The German installer as a second file, chosen in the localised files dialog.
                     var failures = new List<Exception>();
@@ -132,6 +138,7 @@ namespace PatchPublisher.Tests.DesktopWizards
                     Assert.Equal("Update", (string)xml.Element("packageType"));
                     Assert.Equal("Two files, one rule", (string)xml.Element("description"));
                     Assert.Equal("js", (string)xml.Element("source"));
+                    Assert.Contains("var optionalParams = \" /forcerestart SHORTCUT=1\";", (string)xml.Element("execute"));
                     Assert.Equal(new[] { "1001/ContosoReader_11.4.2_x64.msi", "1001/German/ContosoReader_11.4.2_x64.msi" }, xml.Element("packageFiles").Elements("packageFile").Select(e => ((string)e).Substring(((string)e).IndexOf("/sps/") + 5)));
                     Assert.Equal(@"%PROGRAMFILES%\Contoso\Reader\reader.exe", (string)xml.Element("applicabilityPaths").Element("applicabilityPath"));
                     Assert.Equal(("11.0.0.0", "11.4.2.0", "2"), ((string)xml.Element("minVersion"), (string)xml.Element("secureVersion"), (string)xml.Element("systemApplicability")));
