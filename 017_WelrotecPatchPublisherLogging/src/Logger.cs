@@ -29,6 +29,9 @@ namespace Welrotec.PatchPublisher.Logging
         /// </summary>
         internal static readonly bool InertEventSource = Type.GetType("Mono.Runtime") != null;
 
+        /// <summary>The [Event] attributes by id, read once on the first event where EventSource is inert.</summary>
+        private static Dictionary<int, EventAttribute> eventAttributes;
+
         /// <summary>
         /// Every event method below writes through here.
         /// </summary>
@@ -41,8 +44,10 @@ namespace Welrotec.PatchPublisher.Logging
                 return;
             }
 
-            var attribute = typeof(Logger).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .Select(m => m.GetCustomAttribute<EventAttribute>()).First(a => a?.EventId == eventId);
+            if (eventAttributes == null)
+                eventAttributes = typeof(Logger).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .Select(m => m.GetCustomAttribute<EventAttribute>()).Where(a => a != null).ToDictionary(a => a.EventId);
+            var attribute = eventAttributes[eventId];
             // An event that names no level is Informational, as .NET reads it (Mono's attribute says LogAlways).
             ConfiguredEventListener.Dispatch(attribute.Level == EventLevel.LogAlways ? EventLevel.Informational : attribute.Level, attribute.Message, args);
         }
