@@ -86,7 +86,7 @@ namespace Welrotec.PatchPublisher.Logging
         public void Debug(string message) => 
             WriteEvent(13, message);
 
-        [Event(14, Message = "ERROR: {0}")]
+        [Event(14, Level = EventLevel.Error, Message = "ERROR: {0}")]
         public void Error(string message) => 
             WriteEvent(14, message);
 

@@ -585,6 +585,7 @@ namespace DevExpress.XtraEditors
             }
             var panel = Inner;
             var table = panel as TableLayoutPanel;
+            bool share = table != null && !AutoSizeInLayoutControl;
             panel.SuspendLayout();
             panel.Controls.Clear();
             buttons.Clear();
@@ -596,11 +597,16 @@ namespace DevExpress.XtraEditors
                 table.RowCount = Math.Max(1, (n + cols - 1) / cols);
                 table.ColumnStyles.Clear();
                 for (int c = 0; c < cols; c++) table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / cols));
+                // The rows share the editor's height, as DevExpress does, unless it is as high as its items.
+                table.RowStyles.Clear();
+                for (int r = 0; r < table.RowCount; r++) table.RowStyles.Add(share ? new RowStyle(SizeType.Percent, 100f / table.RowCount) : new RowStyle(SizeType.AutoSize));
             }
             for (int i = 0; i < n; i++)
             {
                 var item = Properties.Items[i];
                 var rb = new RadioButton { Text = item.Description ?? "", AutoSize = true, Enabled = item.Enabled && !Properties.ReadOnly, Visible = item.Visible, Tag = item };
+                // Centred in its share of the height, which may hold no more than the item itself.
+                if (share) { rb.Anchor = AnchorStyles.Left; rb.Margin = new Padding(rb.Margin.Left, 0, rb.Margin.Right, 0); }
                 rb.CheckedChanged += (s, e) => { if (!Syncing && rb.Checked) Select(buttons.IndexOf(rb), SetValueFromInner); };
                 buttons.Add(rb);
                 if (table != null) table.Controls.Add(rb, i % cols, i / cols); else panel.Controls.Add(rb);

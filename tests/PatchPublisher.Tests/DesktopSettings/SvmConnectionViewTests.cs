@@ -49,7 +49,7 @@ namespace PatchPublisher.Tests.DesktopSettings
             var view = Open<ToolSettingsControl>();
             WaitFor(() => Field<LabelControl>(view, "labelControlConnectionStatus").Text == "Connection Active", "the token check");
             var logFile = Path.Combine(Path.GetTempPath(), "svm-ui-" + Guid.NewGuid().ToString("N") + ".log");
-            Field<ComboBoxEdit>(view, "comboBoxEditLogLevel").SelectedItem = "Informational";
+            Field<ComboBoxEdit>(view, "comboBoxEditLogLevel").SelectedItem = "Error";
             Field<TextEdit>(view, "textEditUILogFile").Text = logFile;
             view.SaveViewData();
 
@@ -58,8 +58,8 @@ namespace PatchPublisher.Tests.DesktopSettings
             Click(view, "buttonTest_Click");
             WaitFor(() => Output.Contains("Test SVM connection failed!"), "the refusal");
             var lines = File.ReadAllLines(logFile);
-            Assert.Contains(lines, l => l.Contains("|I] INFO: Test SVM Connection"));
-            Assert.Contains(lines, l => l.Contains("|I] ERROR: "));
+            Assert.Contains(lines, l => l.Contains("|E] ERROR: Invalid username or password."));
+            Assert.DoesNotContain(lines, l => l.Contains("INFO: ") || l.Contains("DEBUG: "));
         }
 
         [DisplayFact]

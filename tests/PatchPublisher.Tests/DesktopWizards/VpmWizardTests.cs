@@ -104,6 +104,11 @@ namespace PatchPublisher.Tests.DesktopWizards
                         var wizard = WizardKit.Find<WizardControl>(form, "vpmPatchWizard");
                         WizardKit.Find<Control>(form, "description").Text = "Two connections, two languages";
                         NextUntil(wizard, "wizardPageRules");
+                        // "Apply Package To": the third choice is read in full inside the group's own height and picked with the mouse.
+                        var applicability = WizardKit.Find<RadioGroup>(form, "systemApplicability");
+                        var both = SpsWizardTests.AllControls(applicability).OfType<RadioButton>().Single(b => b.Text == "Both 32-bit and 64-bit systems");
+                        Assert.True(applicability.ClientRectangle.Contains(applicability.RectangleToClient(both.RectangleToScreen(both.ClientRectangle))), "the third choice is cut off");
+                        DesktopPatches.PatchViewTestBase.MouseClick(both, new System.Drawing.Point(6, both.Height / 2));
                         foreach (var item in WizardKit.Find<CheckedListBoxControl>(form, "languages").Items.Where(i => i.Value.Equals("French") || i.Value.Equals("German")))
                             item.CheckState = CheckState.Checked;
                         WizardKit.Find<CheckEdit>(form, "onlyLanguages").Checked = true;
@@ -131,6 +136,7 @@ namespace PatchPublisher.Tests.DesktopWizards
                         Assert.Equal(("1001", "Contoso Reader", "Contoso Ltd.", "win64"), ((string)xml.Element("productID"), (string)xml.Element("productName"), (string)xml.Element("vendor"), (string)xml.Element("updatePackageArchitecture")));
                         Assert.Equal((string)data["guid"], (string)xml.Element("GUID"));
                         Assert.Equal("Two connections, two languages", (string)xml.Element("description"));
+                        Assert.Equal("2", (string)xml.Element("systemApplicability"));
                         Assert.Equal("/qn /norestart", (string)xml.Element("silentParams"));
                         Assert.Contains("var silentParams = \"/qn /norestart\";", (string)xml.Element("execute"));
                         Assert.Contains("var guid = \"" + (string)data["guid"] + "\";", (string)xml.Element("execute"));
