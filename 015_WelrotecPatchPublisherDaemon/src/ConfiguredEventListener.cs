@@ -5,6 +5,7 @@ using System.Diagnostics.Tracing;
 using System.Linq;
 using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Core.Settings;
+using Welrotec.PatchPublisher.Logging.Events;
 
 namespace Welrotec.PatchPublisher.Daemon
 {
@@ -30,7 +31,7 @@ namespace Welrotec.PatchPublisher.Daemon
         protected ConfiguredEventListener(EventLevel level)
         {
             EventLevel = level;
-            if (DaemonLogger.InertEventSource)
+            if (InertEventSource.Active)
                 lock (Live)
                     Live.Add(this);
         }

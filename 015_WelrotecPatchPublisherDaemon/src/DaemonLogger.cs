@@ -9,6 +9,7 @@ using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Text.RegularExpressions;
+using Welrotec.PatchPublisher.Logging.Events;
 
 namespace Welrotec.PatchPublisher.Daemon
 {
@@ -33,12 +34,6 @@ namespace Welrotec.PatchPublisher.Daemon
         /// </summary>
         private DaemonLogger() : base(true) { }
 
-        /// <summary>
-        /// True where EventSource is an empty shell that delivers no events (Mono): there the
-        /// events go to the daemon's listeners through ConfiguredEventListener.Dispatch.
-        /// </summary>
-        internal static readonly bool InertEventSource = Type.GetType("Mono.Runtime") != null;
-
         private static Dictionary<int, EventAttribute> eventAttributes;
 
         /// <summary>
@@ -47,20 +42,14 @@ namespace Welrotec.PatchPublisher.Daemon
         [NonEvent]
         private new void WriteEvent(int eventId, params object[] args)
         {
-            if (!InertEventSource)
+            if (!InertEventSource.Active)
             {
                 base.WriteEvent(eventId, args);
                 return;
             }
 
             if (eventAttributes == null)
-            {
-                eventAttributes = typeof(DaemonLogger).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Select(m => m.GetCustomAttribute<EventAttribute>())
-                    .Where(a => a != null)
-                    .GroupBy(a => a.EventId)
-                    .ToDictionary(g => g.Key, g => g.First());
-            }
+                eventAttributes = InertEventSource.Attributes(typeof(DaemonLogger));
 
             eventAttributes.TryGetValue(eventId, out var attribute);
             ConfiguredEventListener.Dispatch(Name, eventId, attribute?.Level ?? EventLevel.Informational, attribute?.Message, args);

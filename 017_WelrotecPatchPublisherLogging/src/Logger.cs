@@ -23,12 +23,6 @@ namespace Welrotec.PatchPublisher.Logging
             : base(true) => 
             ConfiguredEventListener.Get();
 
-        /// <summary>
-        /// True where EventSource is an empty shell that delivers no events (Mono): there the
-        /// events go to the listeners through ConfiguredEventListener.Dispatch.
-        /// </summary>
-        internal static readonly bool InertEventSource = Type.GetType("Mono.Runtime") != null;
-
         /// <summary>The [Event] attributes by id, read once on the first event where EventSource is inert.</summary>
         private static Dictionary<int, EventAttribute> eventAttributes;
 
@@ -38,15 +32,14 @@ namespace Welrotec.PatchPublisher.Logging
         [NonEvent]
         private new void WriteEvent(int eventId, params object[] args)
         {
-            if (!InertEventSource)
+            if (!InertEventSource.Active)
             {
                 base.WriteEvent(eventId, args);
                 return;
             }
 
             if (eventAttributes == null)
-                eventAttributes = typeof(Logger).GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Select(m => m.GetCustomAttribute<EventAttribute>()).Where(a => a != null).ToDictionary(a => a.EventId);
+                eventAttributes = InertEventSource.Attributes(typeof(Logger));
             var attribute = eventAttributes[eventId];
             // An event that names no level is Informational, as .NET reads it (Mono's attribute says LogAlways).
             ConfiguredEventListener.Dispatch(attribute.Level == EventLevel.LogAlways ? EventLevel.Informational : attribute.Level, attribute.Message, args);

@@ -20,7 +20,7 @@ namespace Welrotec.PatchPublisher.Logging.Events
 		protected ConfiguredEventListener(EventLevel level) : base()
 		{
 			EventLevel = level;
-			if (Logger.InertEventSource)
+			if (InertEventSource.Active)
 				lock (Live)
 					Live.Add(this);
 		}
