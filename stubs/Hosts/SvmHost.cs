@@ -1546,7 +1546,10 @@ namespace Welrotec.PatchPublisher.Stubs.Hosts
                 ["special_minimum_version"] = specialMin,
                 ["criticality"] = Advisory(product?.S("vuln_id"))?.I("criticality") ?? 0,
                 ["publish_type"] = int.TryParse(First(options, "packageType"), out var type) ? type : 1,
-                ["package_system"] = arch == "21" || arch == "win32" ? "only32" : arch == "22" || arch == "win64" ? "only64" : "both32and64",
+                // The rules page's "Apply Package To" (VPM) or "Applies to:" (SPS) index, in that page's order; else the architecture.
+                ["package_system"] = int.TryParse(xml?.Element("systemApplicability")?.Value, out var system) && system >= 0 && system < 3
+                    ? (vpm != null ? new[] { "only32", "only64", "both32and64" } : new[] { "both32and64", "only32", "only64" })[system]
+                    : arch == "21" || arch == "win32" ? "only32" : arch == "22" || arch == "win64" ? "only64" : "both32and64",
                 ["secunia_custom_naming"] = J.Flag(First(options, "customNaming", "custom_naming")),
                 ["always_installable"] = J.Flag(First(options, "always_trigger") ?? xml?.Element("applicabilityPaths")?.Element("alwaysInstallable")?.Value),
                 ["package_only_langs"] = J.Flag(xml?.Element("onlyLanguages")?.Value) ? new JArray(languages) : new JArray(),

@@ -150,7 +150,7 @@ namespace PatchPublisher.Tests.DesktopWizards
                         var assignment = (JObject)((JArray)data["assignment_connections"]).Single();
                         Assert.Equal((3, "All Devices"), ((int)assignment["connection_id"], (string)assignment["group_name"]));
                         Assert.Equal(2, ((JArray)k.Hosts.Svm.Snapshot("tasks")).Count);
-                        Assert.All((JArray)k.Hosts.Svm.Snapshot("tasks"), t => Assert.Equal(("[1036,1031]", 1036), (t["data"]["package_only_langs"].ToString(Newtonsoft.Json.Formatting.None), (int)t["data"]["primary_language"])));
+                        Assert.All((JArray)k.Hosts.Svm.Snapshot("tasks"), t => Assert.Equal(("[1036,1031]", 1036, "both32and64"), (t["data"]["package_only_langs"].ToString(Newtonsoft.Json.Formatting.None), (int)t["data"]["primary_language"], (string)t["data"]["package_system"])));
                     }); });
                 }
             }
