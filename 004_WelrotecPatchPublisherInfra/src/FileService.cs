@@ -131,7 +131,7 @@ namespace Welrotec.PatchPublisher.Infra
         {
             try
             {
-                if (IsFileLocked(filePath))
+                if (File.Exists(filePath) && IsFileLocked(filePath))
                 {
                     if (retryCount == 0)
                     {
@@ -318,9 +318,8 @@ namespace Welrotec.PatchPublisher.Infra
                 return;
             }
 
-            // OpenOrCreate makes a missing source an empty file, so the copy yields an empty
-            // destination instead of throwing.
-            using (Stream source = File.Open(sourcePath, FileMode.OpenOrCreate))
+            // A missing source throws before the destination is created; the source is only read.
+            using (Stream source = File.Open(sourcePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (Stream destination = File.Create(destinationPath))
                 await source.CopyToAsync(destination);
         }
