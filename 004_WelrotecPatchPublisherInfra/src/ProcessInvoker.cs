@@ -29,8 +29,8 @@ namespace Welrotec.PatchPublisher.Infra
                 using (Process process = Process.Start(processStartInfo))
                 {
                     // Reads all of stdout before waiting for exit; waiting first could deadlock on
-                    // a full pipe. Stderr is redirected but never read, so a tool that writes a
-                    // lot to it can block.
+                    // a full pipe. Stderr is drained asynchronously and its text is discarded.
+                    process?.BeginErrorReadLine();
                     string consoleUpdate = process?.StandardOutput.ReadToEnd();
                     process?.WaitForExit();
 
