@@ -28,6 +28,7 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
         /// SaveConfiguration. The same instance is exposed through Configuration.
         /// </summary>
         private SigningConfiguration _configuration;
+        private bool _saveSucceeded;
         private PfxCertificatePanel _pfxPanel;
         private CertStorePanel _certStorePanel;
         private CustomSigningPanel _customPanel;
@@ -184,7 +185,15 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
             catch (Exception ex)
             {
                 // Load errors are reported but not rethrown. If the failure happens before the
-                // default is assigned, _configuration can still be null.
+                // default is assigned, the default configuration is used.
+                if (_configuration == null)
+                {
+                    _configuration = new SigningConfiguration
+                    {
+                        SigningType = SigningType.None,
+                        AutoSignEnabled = true
+                    };
+                }
                 Logging.Logger.Error(ex.Message);
                 XtraMessageBox.Show($"Error loading configuration: {ex.Message}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -195,6 +204,7 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
         /// </summary>
         private void SaveConfiguration()
         {
+            _saveSucceeded = false;
             try
             {
                 Logging.Logger.Info("[DigitalSignatureWizard] Saving configuration");
@@ -251,6 +261,7 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
 
                 Logging.Logger.Info($"[DigitalSignatureWizard] Persisting configuration to: {configPath}");
                 DigitalSignatureSettings.SaveConfiguration(_configuration, configPath);
+                _saveSucceeded = true;
                 Logging.Logger.Info("[DigitalSignatureWizard] Configuration saved successfully");
             }
             catch (Exception ex)
@@ -383,6 +394,10 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
             }
 
             SaveConfiguration();
+            if (!_saveSucceeded)
+            {
+                return;
+            }
 
             XtraMessageBox.Show("Digital signature configuration saved successfully.",
                 "Success", MessageBoxButtons.OK, MessageBoxIcon.Information);
