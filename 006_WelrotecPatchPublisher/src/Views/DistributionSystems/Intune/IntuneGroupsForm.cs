@@ -134,7 +134,10 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.Intune
                 e.Handled = true;
                 // Uses the last edited text; Enter is marked handled so the editor does not also
                 // act on the key.
-                this.simpleButtonSearch_ClickAsync(sender, e);
+                if (simpleButtonSearch.Enabled)
+                {
+                    this.simpleButtonSearch_ClickAsync(sender, e);
+                }
             }
         }
 
