@@ -362,16 +362,17 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
                     // Pre-select distribution points that are already selected
                     for (int i = 0; i < gridViewDistribution.DataRowCount; i++)
                     {
-                        // Relies on grid row i being the same item as list index i. This holds
-                        // while the view adds no sorting or filtering over the bound list.
-                        var dp = result.DistributionPoints[i];
+                        // Reads the item through row handle i, so it matches the row shown even
+                        // when the view sorts the bound list.
+                        var dp = gridViewDistribution.GetRow(i) as CMDistributionPoint;
                         if (dp != null)
                         {
                             bool shouldSelect = false;
                             
                             // First check if it's in deployment config (saved from JSON)
                             if (_deploymentConfig.SelectedDistributionPoints != null && 
-                                _deploymentConfig.SelectedDistributionPoints.Contains(dp.NALPath))
+                                _deploymentConfig.SelectedDistributionPoints.Contains(dp.NALPath) &&
+                                _allSelectedDistributionPoints.ContainsKey(dp.NALPath))
                             {
                                 shouldSelect = true;
                                 Logging.Logging.Logger.Info($"DistributionSelectionDialog - DP {dp.NALPath} found in deployment config");
@@ -455,15 +456,16 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
                     // Pre-select distribution groups that are already selected
                     for (int i = 0; i < gridViewDistribution.DataRowCount; i++)
                     {
-                        // Same row-index-to-list-index rule as the points loop.
-                        var dpg = result.DistributionPointGroups[i];
+                        // Same row-handle lookup as the points loop.
+                        var dpg = gridViewDistribution.GetRow(i) as CMDistributionPointGroup;
                         if (dpg != null)
                         {
                             bool shouldSelect = false;
                             
                             // First check if it's in deployment config (saved from JSON)
                             if (_deploymentConfig.SelectedDistributionGroups != null && 
-                                _deploymentConfig.SelectedDistributionGroups.Contains(dpg.GroupID))
+                                _deploymentConfig.SelectedDistributionGroups.Contains(dpg.GroupID) &&
+                                _allSelectedDistributionGroups.ContainsKey(dpg.GroupID))
                             {
                                 shouldSelect = true;
                                 Logging.Logging.Logger.Info($"DistributionSelectionDialog - DPG {dpg.GroupID} found in deployment config");
@@ -574,14 +576,17 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
                 else
                     _currentPageDistributionGroups = 0;
                     
-                // The current page's checkboxes are not saved before this reload. Only Prev/Next,
-                // tab changes and OK save them.
+                // The current page's checkboxes are saved before this reload, as Prev/Next,
+                // tab changes and OK do.
+                SaveCurrentTabSelections();
                 await LoadDistributionDataAsync();
             }
         }
 
         private async void btnSearch_Click(object sender, EventArgs e)
         {
+            SaveCurrentTabSelections();
+            
             // Reset to first page when searching
             if (tabControlDistribution.SelectedTabPageIndex == 0)
                 _currentPageDistributionPoints = 0;
