@@ -165,10 +165,10 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
                 
                 // The connection may be in the dropdown but not in settings, or may be another
                 // distribution system type; the "as" cast gives null in both cases. An error label
-                // is shown and no control is created, so _currentDeploymentControl keeps any
-                // earlier value.
+                // is shown and no control is created, so _currentDeploymentControl is cleared.
                 if (configMgrConnection == null)
                 {
+                    _currentDeploymentControl = null;
                     Label errorLabel = new Label
                     {
                         Text = $"ConfigMgr connection '{_selectedConnectionName}' not found in settings.\n\n" +
