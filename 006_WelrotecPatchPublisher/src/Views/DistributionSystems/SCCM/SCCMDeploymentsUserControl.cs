@@ -505,9 +505,9 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
         }
 
         /// <summary>
-        /// In multi-connection mode, an entry already stored for the connection takes precedence
-        /// over the current edits, and only its ConnectionName is overwritten. Only the first entry
-        /// is used. If nothing is stored, a new model is built from _deploymentConfig. That model
+        /// In multi-connection mode, for a connection other than the current one, an entry already
+        /// stored for it is returned, and only its ConnectionName is overwritten. Only the first entry
+        /// is used. Otherwise, a new model is built from _deploymentConfig. That model
         /// shares the configuration's distribution lists instead of copying them.
         /// </summary>
         public SCCMDeploymentModel GetDeploymentModel(int connectionId, string connectionName)
@@ -515,7 +515,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
             Logger.Info($"SCCMDeploymentsUserControl - GetDeploymentModel called for connectionId={connectionId}, connectionName='{connectionName}'");
 
             // First, check if there's a saved deployment in ManageSCCMDeploymentsList
-            if (_isMultiConnectionMode)
+            if (_isMultiConnectionMode && connectionId != _currentConnectionId)
             {
                 var savedDeployments = ManageSCCMDeploymentsList.GetDeploymentsByConnection(connectionId);
                 if (savedDeployments != null && savedDeployments.Count > 0)
@@ -610,6 +610,12 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
             {
                 Logger.Info($"SCCMDeploymentsUserControl - Saving deployment for connection ID: {_currentConnectionId}, Name: '{_selectedConnectionName}'");
                 var deploymentModel = GetDeploymentModel(_currentConnectionId, _selectedConnectionName);
+                // The edited entry replaces the connection's stored ones, so a changed collection,
+                // action or purpose leaves no old deployment beside it.
+                foreach (var old in ManageSCCMDeploymentsList.GetDeploymentsByConnection(_currentConnectionId))
+                {
+                    ManageSCCMDeploymentsList.RemoveDeployment(old);
+                }
                 ManageSCCMDeploymentsList.AddOrUpdateDeployment(deploymentModel);
                 Logger.Info("SCCMDeploymentsUserControl - Deployment saved successfully");
             }
@@ -646,7 +652,9 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
                 }
 
                 // Get SVM Connection object to retrieve ConnectionId
-                var svmConnection = _configMgrConnections.FirstOrDefault(c => c.ConnectionName.Contains(connectionName));
+                var svmConnection = cbeConnectionSelect.SelectedIndex >= 0 && cbeConnectionSelect.SelectedIndex < _configMgrConnections.Count
+                    ? _configMgrConnections[cbeConnectionSelect.SelectedIndex]
+                    : _configMgrConnections.FirstOrDefault(c => c.ConnectionName.Contains(connectionName));
 
                 if (svmConnection == null)
                 {
