@@ -165,9 +165,9 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.Tanium
 
             if (taniumSettings.ServerUrl != null)
             {
-                // Only the host is shown; GetTaniumServerUri rebuilds the address with https, so
-                // any stored path, port or other scheme is dropped on the next save.
-                textEditUrl.Text = taniumSettings.ServerUrl.Host;
+                // Only the host and a port other than 443 are shown; GetTaniumServerUri rebuilds the
+                // address with https, so any stored path or other scheme is dropped on the next save.
+                textEditUrl.Text = taniumSettings.ServerUrl.Authority;
             }
 
             LoadComputerGroups(taniumSettings);
@@ -227,7 +227,10 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.Tanium
             // An empty host gives a null URI instead of an exception from UriBuilder.
             if (string.IsNullOrEmpty(textEditUrl.Text)) return null;
 
-            return new UriBuilder(Uri.UriSchemeHttps, $"{textEditUrl.Text}").Uri;
+            // A typed address keeps its host and port; the scheme stays https.
+            var text = textEditUrl.Text;
+            var entered = new UriBuilder(text.Contains("://") ? text : $"{Uri.UriSchemeHttps}://{text}").Uri;
+            return new UriBuilder(Uri.UriSchemeHttps, entered.Host, entered.IsDefaultPort ? -1 : entered.Port).Uri;
         }
 
         private void LoadComputerGroups(TaniumDistributionSystem settings)
