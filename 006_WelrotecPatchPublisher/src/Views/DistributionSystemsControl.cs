@@ -266,14 +266,22 @@ namespace Welrotec.PatchPublisher.Views
                 patchPublisherToolView.HandleButtonStatus(ViewStatus.Completed);
                 return;
             }
-            var testResponse = await currentDistributionSystemView.TestConnection(oldName, currentDistributionSystemView.AssignmentGroupIds);
-            // Saving, refreshing the tree and restarting the service happen only on a successful
-            // test. On failure the entered details stay unsaved.
-            if (testResponse.Data)
+            try
             {
-                SaveViewData();
-                RefreshTree();
-                await this.svmService.RestartDaemonService(progress);
+                var testResponse = await currentDistributionSystemView.TestConnection(oldName, currentDistributionSystemView.AssignmentGroupIds);
+                // Saving, refreshing the tree and restarting the service happen only on a successful
+                // test. On failure the entered details stay unsaved.
+                if (testResponse.Data)
+                {
+                    SaveViewData();
+                    RefreshTree();
+                    await this.svmService.RestartDaemonService(progress);
+                }
+            }
+            catch (Exception ex)
+            {
+                this.logger.LogException(ex);
+                messagePublisher.ReportError(ex.Message);
             }
             patchPublisherToolView.SetReadyStatus();
             patchPublisherToolView.HandleButtonStatus(ViewStatus.Completed);
