@@ -119,9 +119,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 return;
 
             labelControlProductName.Text = labelProductName.ToolTip = _selectedRow.ProductName;
-            // Assumes an AdminStudio connection exists. _adminStudio is not null-checked here,
-            // unlike in LoadAvailableWorkflowsAsync.
-            labelControlSource.Text = labelControlSource.ToolTip = _adminStudio.ConnectionName;
+            // When no AdminStudio connection exists the source is left empty.
+            labelControlSource.Text = labelControlSource.ToolTip = _adminStudio?.ConnectionName;
             labelControlVendor.Text = labelControlVendor.ToolTip = _selectedRow.VendorName;
             // PatchedVersion takes precedence; SecureVersion is shown only when PatchedVersion is
             // null or empty.
