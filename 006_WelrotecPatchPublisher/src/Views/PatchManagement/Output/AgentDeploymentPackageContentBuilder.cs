@@ -251,10 +251,10 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
                 var control = controls[0] as CheckedComboBoxEdit;
 
                 // EditValue holds checked connection ids joined by commas. For example, "3,7" adds
-                // 3 and 7. If the control or its value is null, the chain yields null and AddRange
-                // throws. A non-numeric item makes Convert.ToInt32 throw.
+                // 3 and 7. If the control or its value is null or empty, nothing is added. A
+                // non-numeric item makes Convert.ToInt32 throw.
                 spsPatchWizardData.ConnectionIds.AddRange(
-                    control?.EditValue?.ToString()?.Split(',')?.Select<string, int>(item => Convert.ToInt32(item)));
+                    control?.EditValue?.ToString()?.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)?.Select<string, int>(item => Convert.ToInt32(item)) ?? Enumerable.Empty<int>());
             }
             return this;
         }
