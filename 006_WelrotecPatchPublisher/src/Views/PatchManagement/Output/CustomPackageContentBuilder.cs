@@ -271,9 +271,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
 
                         // EditValue is a comma-separated list of checked IDs, and each ID must
                         // parse as an integer. With nothing selected, EditValue is null, so
-                        // AddRange gets a null sequence.
+                        // AddRange gets an empty sequence.
                         spsPatchWizardData.ConnectionIds.AddRange(
-                            checkedComboBoxEdit.EditValue?.ToString()?.Split(',').Select(item => Convert.ToInt32(item)));
+                            checkedComboBoxEdit.EditValue?.ToString()?.Split(',').Select(item => Convert.ToInt32(item)) ?? Enumerable.Empty<int>());
                     }
                     break;
                 case PublishType.Template:
