@@ -243,9 +243,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
                     {
                         var checkedComboBox = checkedComboBoxConnectionsArrays[0] as CheckedComboBoxEdit;
                         // EditValue is read as a comma-separated list of integer ids, e.g. "3,7"
-                        // adds 3 and 7. A null EditValue makes the argument to AddRange null, and
+                        // adds 3 and 7. A null or empty EditValue adds nothing, and
                         // a part that is not an integer makes Convert.ToInt32 throw.
-                        spsPatchWizardData.ConnectionIds.AddRange(checkedComboBox.EditValue?.ToString()?.Split(',').Select(item => Convert.ToInt32(item)));
+                        spsPatchWizardData.ConnectionIds.AddRange((checkedComboBox.EditValue?.ToString() ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(item => Convert.ToInt32(item)));
                     }
                     break;
                 case PublishType.Template:
