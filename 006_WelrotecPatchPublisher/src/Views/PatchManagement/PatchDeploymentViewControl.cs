@@ -151,7 +151,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             {
                 // Delete is always listed. Manage Assignments is listed only for Intune rows. Both
                 // are shown disabled rather than hidden when the rules above are not met.
-                if (menu == "Delete" || (menu == "Manage Assignments" && productPatchDeployment.PublishedTo == "Intune"))
+                if (menu == "Delete" || (menu == "Manage Assignments" && productPatchDeployment?.PublishedTo == "Intune"))
                 {
                     //create new context menu to view
                     DevExpress.Utils.Menu.DXMenuItem menuItem = CreateMenuItem(view, menu);
