@@ -216,7 +216,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             // Get Distribution Connections
             connections = await _uiHelper.GetSvmDistributionConnections<List<SvmConnection>>(_progress);
 
-            if (connections?.Count <= 0)
+            if (connections == null || connections.Count <= 0)
                 return;
 
             // Mac packages (type PKG or DMG) may only go to Intune. Both the data source and the
@@ -1088,7 +1088,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         /// <summary>
         /// Only a successful response closes the dialog, shows the message and refreshes the parent
         /// grid; on failure the dialog stays open with its inputs as they were. The assignment and
-        /// deployment lists, however, are already cleared by the time the response arrives.
+        /// deployment lists are cleared only after a successful response.
         /// </summary>
         private async void btnSave_Click(object sender, EventArgs e)
         {
@@ -1098,6 +1098,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 var response = await _svmService.SaveSubscribedPatch<VpmSubscriptionPatchData>(_patchViewType, patchPublisherSettings, GetVpmSubscriptionData(),  _progress);
                 if (response.IsSuccess)
                 {
+                    ManageIntuneAssignmentsList.ClearAssignmentsList();
+                    ManageSCCMDeploymentsList.ClearDeploymentsList();
                     Close();
                     _messageBoxService.ShowInfo("Patch subscribed successfully", "Success");
                     await (_parent as VendorPatchViewControl).LoadVpmGrid("0");
@@ -1108,6 +1110,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 var response = await _svmService.SaveSubscribedPatch<SpsSubscriptionPatchData>(_patchViewType, patchPublisherSettings, GetSpsSubscriptionData(), _progress);
                 if (response.IsSuccess)
                 {
+                    ManageIntuneAssignmentsList.ClearAssignmentsList();
+                    ManageSCCMDeploymentsList.ClearDeploymentsList();
                     Close();
                     _messageBoxService.ShowInfo("Patch subscribed successfully", "Success");
                     (_parent as TemplatePatchViewControl).LoadViewData(patchPublisherSettings);
@@ -1117,9 +1121,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
         private VpmSubscriptionPatchData GetVpmSubscriptionData()
         {
-            // Reading the deployment and assignment lists here empties them at the end of this
-            // method, so this must run only once per save and only after the user has finished
-            // managing assignments and deployments.
+            // This reads the deployment and assignment lists without emptying them; btnSave_Click
+            // clears them only after a successful save, so a retry still sends them.
             var vpmSubscriptionPatchData = new VpmSubscriptionPatchData();
             // The flags are sent as "true"/"false" strings, while the server returns "1" for true
             // when loading. Radio index 0 maps to "true" for both flags.
@@ -1144,10 +1147,6 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             vpmSubscriptionPatchData.VpmSubscribePatchData.Version = textEditPatchedVersion.Text;
             vpmSubscriptionPatchData.VpmSubscribePatchData.IntuneAssignmentConnections = ManageIntuneAssignmentsList.GetAllConnectionsAssignmentGroups();
             vpmSubscriptionPatchData.VpmSubscribePatchData.SCCMDeployments = ManageSCCMDeploymentsList.GetAllDeployments();
-            // The Intune and SCCM lists are static and shared across dialog instances, so they are
-            // cleared as soon as their contents have been copied into the request.
-            ManageIntuneAssignmentsList.ClearAssignmentsList();
-            ManageSCCMDeploymentsList.ClearDeploymentsList();
             return vpmSubscriptionPatchData;
         }
 
@@ -1172,10 +1171,6 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             spsSubscriptionPatchData.SpsSubscribePatchData.Version = textEditPatchedVersion.Text;
             spsSubscriptionPatchData.SpsSubscribePatchData.IntuneAssignmentConnections = ManageIntuneAssignmentsList.GetAllConnectionsAssignmentGroups();
             spsSubscriptionPatchData.SpsSubscribePatchData.SCCMDeployments = ManageSCCMDeploymentsList.GetAllDeployments();
-            // Cleared right after copying for the same reason as in the vendor path: the static
-            // lists would otherwise carry this template's entries into the next dialog.
-            ManageIntuneAssignmentsList.ClearAssignmentsList();
-            ManageSCCMDeploymentsList.ClearDeploymentsList();
             return spsSubscriptionPatchData;
         }
 
