@@ -232,7 +232,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             StringBuilder affectedSoftwareDetails = new StringBuilder();
             string keyLabelText = affectedSoftwareKeyText;
 
-            List<List<object>> dataResultSet = this.advisoryInformation.affectedSoftware?.Count > 0 ? this.advisoryInformation.affectedSoftware : this.advisoryInformation.affectedOs;
+            List<List<object>> dataResultSet = this.advisoryInformation.affectedSoftware?.Count > 0 ? this.advisoryInformation.affectedSoftware : (this.advisoryInformation.affectedOs ?? this.advisoryInformation.affectedSoftware);
             if (dataResultSet == this.advisoryInformation.affectedOs)
             {
                 keyLabelText = operatingSystemKeyText;
