@@ -302,8 +302,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
                 ProductSps productSps = new ProductSps();
                 var smartGroups = comboBoxEditSmartGroups.SelectedItem as ProductSpsSmartGroup;
-                // If no smart group is selected, the cast gives null and this line throws.
-                await LoadSpsGrid(smartGroups.SmartGroupId, productSps);
+                // If no smart group is selected, the cast gives null and the grid is not reloaded.
+                if (smartGroups != null)
+                {
+                    await LoadSpsGrid(smartGroups.SmartGroupId, productSps);
+                }
                 await ShowHideColumns();
             }
         }
