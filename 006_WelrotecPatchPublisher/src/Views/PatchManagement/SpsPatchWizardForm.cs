@@ -311,6 +311,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 						spsPatchWizard.SelectedPage = completionWizardPage;
 						return;
 					}
+					spsPatchWizard.SelectedPage = completionWizardPage;
+					return;
 				}
 			}
 			if (e.Page.Name == "wizardPageManageAssignments" && packageConnectionDetailsControl.manageAssignmentValue)
