@@ -157,6 +157,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             // row.
             RowSelected = view.GetRow(rowHandle);
             ProductTemplate prodPatch = RowSelected as ProductTemplate;
+            if (prodPatch == null) return;
+            view.FocusedRowHandle = rowHandle;
 
             foreach (string contextMenuText in MenuItems)
             {
@@ -252,8 +254,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         {
             if (gridViewPatchTemplate?.FocusedRowHandle >= 0)
             {
-                // RowSelected is taken from the focused row here, which can differ from the row
-                // the context menu was opened on.
+                // RowSelected is taken from the focused row here; the context menu focuses the
+                // row it was opened on.
                 RowSelected = gridViewPatchTemplate.GetRow(gridViewPatchTemplate.FocusedRowHandle);
 
                 SpsPatchWizardForm patchWizardForm = new SpsPatchWizardForm(this, SpsPackageType.Template, messagePublisher, messageBoxService, svmService, cacheService, patchPublisherToolView, distributionService);
