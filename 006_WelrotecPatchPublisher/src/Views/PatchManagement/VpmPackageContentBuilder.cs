@@ -214,9 +214,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             if (checkedComboBoxControl.Length > 0)
             {
                 // EditValue holds a comma-separated list of ids, so "3,7" becomes [3, 7]; an empty
-                // selection gives a null list, which then fails at Count, and a non-numeric item
+                // selection gives an empty list, and a non-numeric item
                 // makes Convert.ToInt32 throw.
-                var selectedConnections = ((CheckedComboBoxEdit)checkedComboBoxControl[0]).EditValue?.ToString()?.Split(',').Select(item => Convert.ToInt32(item)).ToList();
+                var selectedConnections = ((CheckedComboBoxEdit)checkedComboBoxControl[0]).EditValue?.ToString()?.Split(',').Where(item => !string.IsNullOrWhiteSpace(item)).Select(item => Convert.ToInt32(item)).ToList() ?? new List<int>();
                 Logger.Info($"VpmPackageContentBuilder - BuildForPage5: Found {selectedConnections.Count} checked connection(s): {string.Join(", ", selectedConnections)}");
 
                 // Get connections that have SCCM deployments or Intune assignments
