@@ -93,7 +93,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 
                 // With no connections, Build is disabled and the pickers keep their earlier
                 // DataSource.
-                if (this.connections.Count <= 0)
+                if (this.connections == null || this.connections.Count <= 0)
                 {
                     this.simpleButtonBuild.Enabled = false;
                     return;
