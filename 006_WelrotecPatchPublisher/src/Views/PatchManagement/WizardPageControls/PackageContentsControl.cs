@@ -340,7 +340,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                             var temp = string.Format(PatchWizardScriptConstants.JsProductRegExpTextReplace, product);
                             // Backslashes are doubled so that the regex survives being placed
                             // inside a script string literal; for example `a\d` becomes `a\\d`.
-                            // The Uninstall branch below does not do this.
+                            // The Uninstall branch below does the same.
                             temp = temp.Replace("\\", "\\\\");
                             productRegexpString.Add(temp);
                         }
@@ -371,6 +371,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                         foreach (var productRegexps in PackageInfo.PatchInfo.ProductNameRegexp)
                         {
                             var temp = string.Format(PatchWizardScriptConstants.JsProductRegExpTextReplace, productRegexps);
+                            temp = temp.Replace("\\", "\\\\");
                             productRegexpString.Add(temp);
                         }
 
@@ -1100,15 +1101,14 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                             return;
                         }
                     }
-                    // This runs once per grid row, so every local additional package is copied
-                    // again for each row. Each copy also uses the filename of the current row, not
-                    // the package's own name.
+                    // Local additional packages are copied once, on the first grid row, and each
+                    // copy uses the package's own file name.
                     foreach (AdditionalPackage Package in this.AdditionalPack)
                     {
-                        if (!string.IsNullOrWhiteSpace(Package.PackageLocalPath))
+                        if (row == 0 && !string.IsNullOrWhiteSpace(Package.PackageLocalPath))
                         {
                             additionalFiles.Add(CopyLocalFile(Package.PackageLocalPath, new PackageCacheOptions(category,
-                                                                                                filename,
+                                                                                                Path.GetFileName(Package.PackageLocalPath),
                                                                                                 CacheConflict.Allow,
                                                                                                 3,
                                                                                                 0.5,
@@ -1157,10 +1157,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                                 messageboxService.ShowInfo("Failed to download file from the specified URL.", "Error");
                                 return;
                             }
-                            // A failed status is retried only while attempts remain. On the last
-                            // attempt this branch falls through to the download even when the
-                            // status is not a success, so the cache entry gets whatever body the
-                            // server returned.
+                            // A failed status is retried only while attempts remain. A failure on
+                            // the last attempt ends the build without saving the response body.
                             if (!response.IsSuccessStatusCode
                                                         && attempt < options.MaxAttempts)
                             {
@@ -1173,6 +1171,12 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                             }
                             else
                             {
+                                if (!response.IsSuccessStatusCode)
+                                {
+                                    this.labelSpsLocation.Text = string.Empty;
+                                    messageboxService.ShowInfo("Failed to download file from the specified URL.", "Error");
+                                    return;
+                                }
                                 file = await PackageCacheEntry.DownloadAsync(response, options);
                                 multiplePath.Add(file.LocalPath);
                                 break;
@@ -1336,9 +1340,10 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                 }
             };
             proc.Start();
+            proc.StandardOutput.ReadToEnd();
             proc.WaitForExit();
             // The exit code of sps.exe is not read. Success is judged only by whether the output
-            // file exists. Standard output is redirected but never read.
+            // file exists. Standard output is read only to drain it.
             if (!File.Exists(spsBuildPath))
             {
                 throw new WorkExecutionException("Error building SPS package '" + spsBuildPath + "'.");
