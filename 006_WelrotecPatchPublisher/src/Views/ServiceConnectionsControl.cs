@@ -152,9 +152,9 @@ namespace Welrotec.PatchPublisher.Views
                 return;
             }
 
-            // With no connections stored, there is nothing selected to update, so the save is
-            // forced down the add path whatever IsNewConnection held.
-            if (!toolSettings.IsAnyServiceConnection())
+            // With no connections stored, or none selected, there is nothing selected to update,
+            // so the save is forced down the add path whatever IsNewConnection held.
+            if (!toolSettings.IsAnyServiceConnection() || serviceConnectionTreeList.GetSelectedServiceConnection() == null)
             {
                 IsNewConnection = true;
             }
@@ -338,8 +338,10 @@ namespace Welrotec.PatchPublisher.Views
             if (result.Data)
             {
                 SaveViewData();
-                // Rebuilding the tree moves focus back to the first connection.
+                // Rebuilding the tree moves focus back to the first connection, so the saved
+                // connection is focused again afterwards.
                 RefreshTree();
+                FocusServiceConnection(textEditConnectionName.Text);
                 messagePublisher.ReportProgress("Test service connection successful.");
             }
 
@@ -390,6 +392,15 @@ namespace Welrotec.PatchPublisher.Views
         private void RefreshTree()
         {
             SetDistributionTreeData();
+        }
+
+        private void FocusServiceConnection(string connectionName)
+        {
+            var index = toolSettings.ServiceConnections?.OrderBy(x => x.ConnectionName).ToList().FindIndex(x => x.ConnectionName == connectionName) ?? -1;
+            if (index >= 0 && index < serviceConnectionTreeList.Nodes[0].Nodes.Count)
+            {
+                serviceConnectionTreeList.FocusedNode = serviceConnectionTreeList.Nodes[0].Nodes[index];
+            }
         }
         
         private IServiceConnectionContext CreateConnectionContext()
