@@ -198,9 +198,12 @@ namespace Welrotec.PatchPublisher.Views
             }
             else
             {
-                // A failed sign-in still stores the result data as the token along with the
-                // entered email.
-                toolSettings.SvmToken = loginResult.Data;
+                // A failed sign-in stores the result data as the token only when no token exists,
+                // and stores the entered email.
+                if (string.IsNullOrEmpty(toolSettings.SvmToken))
+                {
+                    toolSettings.SvmToken = loginResult.Data;
+                }
                 toolSettings.SsoEmail = textEditEmail.Text;
 
                 ViewModelExtensions.LogError(loginResult.Error);
@@ -514,8 +517,11 @@ namespace Welrotec.PatchPublisher.Views
             }
             else
             {
-                // The failed result's data is still stored as the token.
-                toolSettings.SvmToken = validateResult.Data;
+                // The failed result's data is stored as the token only when no token exists.
+                if (string.IsNullOrEmpty(toolSettings.SvmToken))
+                {
+                    toolSettings.SvmToken = validateResult.Data;
+                }
 
                 ViewModelExtensions.LogError(validateResult.Error);
                 textEditPassword.Text = string.Empty;
