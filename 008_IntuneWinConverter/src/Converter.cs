@@ -152,6 +152,12 @@ namespace IntuneWinConverter
                     string destinationFileName = fileNameTobeRenamed + Path.GetExtension(sourceFile);
                     string destinationFilePath = Path.Combine(Path.GetDirectoryName(sourceFile), destinationFileName);
 
+                    // The target name is already the file's own name, so there is nothing to move.
+                    if (string.Equals(Path.GetFullPath(destinationFilePath), fi.FullName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        return destinationFilePath;
+                    }
+
                     // An existing file with the target name is deleted first, because MoveTo fails
                     // when the destination exists.
                     if (File.Exists(destinationFilePath))
