@@ -79,13 +79,19 @@ namespace WorkspaceOnePlugin.Extensions
 			response.Error.Message = exception.Message;
 			if (exception.Response != null)
 			{
-				// If there is the error message from the server, the message is stored in the response.Error.Message
-				var responseString = new System.IO.StreamReader(exception.Response.GetResponseStream()).ReadToEnd();
-				// The server's error body is taken to be JSON with a message field; a body that is
-				// not JSON makes this throw.
-				dynamic obj = JsonConvert.DeserializeObject(responseString);
+				try
+				{
+					// If there is the error message from the server, the message is stored in the response.Error.Message
+					var responseString = new System.IO.StreamReader(exception.Response.GetResponseStream()).ReadToEnd();
+					// The server's error body is taken to be JSON with a message field; a body that is
+					// not JSON leaves the message as it is.
+					dynamic obj = JsonConvert.DeserializeObject(responseString);
 
-				response.Error.Message += String.Format(" {0}", obj.message);
+					response.Error.Message += String.Format(" {0}", obj.message);
+				}
+				catch (Exception)
+				{
+				}
 			}
 			response.Error.Data = exception.Data;
 			response.Error.Exception = exception.GetBaseException();
