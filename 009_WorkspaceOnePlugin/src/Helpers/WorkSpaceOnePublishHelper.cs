@@ -33,10 +33,9 @@ namespace WorkspaceOnePlugin.Helpers
 
             try
             {
-                // Only JsonData is copied, so status and error details from the call are not kept
-                // here.
+                // The REST result is returned directly, so status and error details are kept.
                 var response = restHelper.JsonWebRequestCall(responseParams.AppEndPoint, responseParams.HttpMethod, settings);
-                httpResponse.JsonData = response.JsonData;
+                return response;
             }
             catch (WebException we)
             {
@@ -58,7 +57,7 @@ namespace WorkspaceOnePlugin.Helpers
             try
             {
                 var response = restHelper.JsonWebRequestCall(responseParams.AppEndPoint, responseParams.HttpMethod, settings);
-                httpResponse.JsonData = response.JsonData;
+                return response;
             }
             catch (WebException we)
             {
@@ -146,12 +145,13 @@ namespace WorkspaceOnePlugin.Helpers
             var transactionId = WorkSpaceOneContracts.DefaultTransactionId;
             var fileSize = DiskUtilitySlim.GetFileSize(filePath);
             var committedFileSize = 0L;
-            // Caps the number of chunk posts. Integer division: with a size of 10 and a usable
-            // chunk of 4, the cap is 2.
-            var totalUploadTryCount = fileSize / (WorkSpaceOneContracts.MaxChunkUploadSize - WorkSpaceOneContracts.MaxParamsDataSize);
+            // Caps the number of chunk posts. Rounded up: with a size of 10 and a usable
+            // chunk of 4, the cap is 3.
+            var usableChunkSize = WorkSpaceOneContracts.MaxChunkUploadSize - WorkSpaceOneContracts.MaxParamsDataSize;
+            var totalUploadTryCount = (fileSize + usableChunkSize - 1) / usableChunkSize;
 
             // The loop ends once the server's committed size reaches the file size or the cap is
-            // hit. A file smaller than one chunk gives a cap of 0, so nothing is posted.
+            // hit. A file smaller than one chunk gives a cap of 1.
             while ((committedFileSize < fileSize) && (uploadCountTracker < totalUploadTryCount))
             {
                 var responseParams = new ResponseParams(HttpMethod.Post, Contracts.BulkUploadEndPoint(targetGroupId, transactionId));
