@@ -286,7 +286,8 @@ namespace WorkspaceOnePlugin
 					dynamic responseData = JsonConvert.DeserializeObject(response.JsonData);
 					foreach (var item in responseData.Application)
 					{
-						if (appVersion.StartsWith(item.AppVersion.ToString()))
+						string itemVersion = item.AppVersion.ToString();
+						if (appVersion == itemVersion || appVersion.StartsWith(itemVersion + "."))
 						{
 							Logging.Logger.Info(string.Format("Application is detected in Workspace ONE. (Id: {0})", item.Id.Value.ToString()));
 							// Only an application that is both "Assigned" and "Active" blocks the
