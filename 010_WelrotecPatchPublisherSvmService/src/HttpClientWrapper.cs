@@ -11,6 +11,7 @@ using System;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Linq;
 using System.Net.Security;
 using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
@@ -32,8 +33,7 @@ namespace Welrotec.PatchPublisher.SvmService
         private readonly IPatchPublisherSettings settings;
 
         /// <summary>
-        /// This field is public and reset in InitializeClient, so the token passed to the
-        /// constructor is replaced by one that never cancels.
+        /// This field is public and holds the token passed to the constructor.
         /// </summary>
         public CancellationToken cancellationToken;
 
@@ -63,8 +63,6 @@ namespace Welrotec.PatchPublisher.SvmService
 
         private void InitializeClient()
         {
-            cancellationToken = new CancellationToken(false);
-
             var handler = GetHttpMessageHandler();
 
             client = handler != null ? new HttpClient(handler) : new HttpClient();
@@ -83,12 +81,15 @@ namespace Welrotec.PatchPublisher.SvmService
 
             try
             {
-                // The request message is built once and reused on every retry.
+                // A new request message is built for every send.
                 if (!string.IsNullOrEmpty(dn))
                 {
-                    var requestMessage = new HttpRequestMessage(HttpMethod.Get, url);
-                    requestMessage.Headers.Add("dn", dn);
-                    return await RetrySendAsync(url, u => client.SendAsync(requestMessage, cancellationToken));
+                    return await RetrySendAsync(url, u =>
+                    {
+                        var requestMessage = new HttpRequestMessage(HttpMethod.Get, u);
+                        requestMessage.Headers.Add("dn", dn);
+                        return client.SendAsync(requestMessage, cancellationToken);
+                    });
                 }
 
                 return await RetrySendAsync(url, u => client.GetAsync(u, cancellationToken));
@@ -115,8 +116,8 @@ namespace Welrotec.PatchPublisher.SvmService
 
                 Logger.Info($"HttpRequest - Url: {url}, Method: Post, Data: {serializedData}");
 
-                // The same content object is sent on every retry.
-                return await RetrySendAsync(url, u => client.PostAsync(u, content, cancellationToken), compress);
+                // A new content object is built for every send.
+                return await RetrySendAsync(url, u => client.PostAsync(u, new JsonContent(data, compress), cancellationToken), compress);
             }
             catch (HttpRequestException ex)
             {
@@ -190,8 +191,10 @@ namespace Welrotec.PatchPublisher.SvmService
                 {
                     // Any exception other than HttpRequestException, including a cancellation or a
                     // failed reauthentication, is logged here and the last response is returned.
-                    // That response can be null.
+                    // When no response exists yet, the exception is thrown again.
                     Logger.LogException(ex);
+                    if (response == null)
+                        throw;
                     return response;
                 }
 
@@ -250,8 +253,7 @@ namespace Welrotec.PatchPublisher.SvmService
             var accountToken = overrideAccountToken ?? settings.SvmToken;
             var refreshToken = overrideRefreshToken ?? settings.RefreshToken;
 
-            // At least one token must be present. Whitespace is treated as missing here, but the
-            // ?? below only skips null.
+            // At least one token must be present. Whitespace is treated as missing here and below.
             if (string.IsNullOrWhiteSpace(accountToken) && string.IsNullOrWhiteSpace(refreshToken))
             {
                 Logger.Info("No RefreshToken or AccountAuthToken");
@@ -259,7 +261,7 @@ namespace Welrotec.PatchPublisher.SvmService
             }
 
             client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Token", refreshToken ?? accountToken);
+                new AuthenticationHeaderValue("Token", string.IsNullOrWhiteSpace(refreshToken) ? accountToken : refreshToken);
 
             using var response = await RetryPostAsync(UriConstants.AuthApi,
                 new AuthRequest(settings.MachineGuid, settings.DaemonName));
@@ -317,7 +319,7 @@ namespace Welrotec.PatchPublisher.SvmService
                 if (sslErrors == SslPolicyErrors.None)
                     return true;
 
-                return x509Certificate.Equals(certificate);
+                return x509Certificate.GetRawCertData().SequenceEqual(certificate.GetRawCertData());
             }
         }
 
