@@ -35,7 +35,7 @@ namespace WorkspaceOneConverter.Builders.WorkFlows
                 ConnectingOperator = Enums.ConnectingOperatorType.And.GetDescription(),
                 Criteria = new Criteria
                 {
-                    Property = "Type",
+                    Property = "Value",
                     Operator = "StringContains",
                     Value = registryValue
                 }
