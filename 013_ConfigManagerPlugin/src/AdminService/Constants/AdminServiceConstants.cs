@@ -35,10 +35,10 @@ namespace ConfigManagerPlugin.AdminService.Constants
         public const int UninstallAction = 3;
         
         // Offer Types
-        public const int RequiredOfferType = 2;
+        public const int RequiredOfferType = 0;
         /// <summary>
         /// Same values as OfferTypeID on ApplicationAssignmentRequest.
         /// </summary>
-        public const int AvailableOfferType = 0;
+        public const int AvailableOfferType = 2;
     }
 }
