@@ -199,6 +199,7 @@ namespace ConfigManagerPlugin
             if (di == null)
             {
                 di = new AppDisplayInfo();
+                sccmApp.DisplayInfo.Add(di);
             }
 
             di.Language = System.Globalization.CultureInfo.CurrentCulture.Name;
