@@ -155,7 +155,8 @@ namespace ConfigManagerPlugin
             if (Path.GetExtension(contentPath).Equals(".msi", StringComparison.OrdinalIgnoreCase) &&
                    !string.IsNullOrEmpty(svmData.ProductCode))
             {
-                return $"msiexec /x {{{svmData.ProductCode}}} /q /norestart";
+                var productCode = svmData.ProductCode.Trim('{', '}');
+                return $"msiexec /x {{{productCode}}} /q /norestart";
             }
             else if (!string.IsNullOrEmpty(svmData.UninstallCommandLine))
             {
@@ -388,10 +389,10 @@ namespace ConfigManagerPlugin
             // One content ID is created per build and referenced by both the install and uninstall
             // actions and by CustomData.
             xml.AppendLine($"        <Content ContentId=\"{contentId}\" Version=\"1\">");
-            // The file name and location are inserted without XML escaping, so characters such as
-            // "&" in a path reach the XML as they are.
-            xml.AppendLine($"          <File Name=\"{fileName}\" Size=\"{fileSize}\"/>");
-            xml.AppendLine($"          <Location>{location}</Location>");
+            // The file name and location are XML-escaped, so characters such as "&" in a path
+            // do not break the XML.
+            xml.AppendLine($"          <File Name=\"{EscapeXml(fileName)}\" Size=\"{fileSize}\"/>");
+            xml.AppendLine($"          <Location>{EscapeXml(location)}</Location>");
             xml.AppendLine("          <PeerCache>true</PeerCache>");
             xml.AppendLine("          <OnFastNetwork>Download</OnFastNetwork>");
             xml.AppendLine("          <OnSlowNetwork>DoNothing</OnSlowNetwork>");
@@ -708,6 +709,7 @@ namespace ConfigManagerPlugin
                     script.AppendLine("            if ($current -gt $minimum -and $current -lt $maximum) {");
                     script.AppendLine("                 Clear-Host");
                     script.AppendLine("                 write-host *> $null  #mandatory to make the package as applicable");
+                    script.AppendLine("                exit 0");
                     script.AppendLine("            } elseif($current -eq $maximum) {");
                     script.AppendLine("                write-host \"Product installed\"");
                     script.AppendLine("                exit 0");
@@ -1075,7 +1077,7 @@ namespace ConfigManagerPlugin
                 script.AppendLine("exit 0");
                 script.AppendLine("}");
                 script.AppendLine("$apps = Get-ItemProperty $reg_path -ErrorAction SilentlyContinue | Where-Object {");
-                script.AppendLine("$_.DisplayName -like \"*$reg_name*\" -and $_.DisplayVersion -lt $reg_version");
+                script.AppendLine("$_.DisplayName -like \"*$reg_name*\" -and [version]$_.DisplayVersion -lt [version]$reg_version");
                     script.AppendLine("}");
 
                 script.AppendLine("if ($apps) {");
