@@ -90,6 +90,7 @@ namespace Welrotec.PatchPublisher.Controller
             DeploymentType = packageType;
             Icon = icon;
             PluginVersion = version;
+            SupportedInterfaces = new List<string>();
         }
     }
 }
