@@ -368,8 +368,7 @@ namespace Welrotec.PatchPublisher.Controller.SPS
                 }
             }
 
-            // With no PatchedVersion, SecureVersionForUninstall throws a NullReferenceException,
-            // not an SdpException.
+            // With no PatchedVersion, SecureVersionForUninstall returns null.
             return TestableDetails.CreateInstalledRule(ext, Meta.Config.PackageName, Meta.Config.PackagePaths, Meta.SecureVersionForUninstall());
         }
 
@@ -433,8 +432,8 @@ namespace Welrotec.PatchPublisher.Controller.SPS
                 }
 
                 // Other types cover the whole major version, for example 5.2.1 gives
-                // 5.99999.99999.99999; PatchedVersion must not be null.
-                return new Version(Config.PatchedVersion.Major, 99999, 99999, 99999);
+                // 5.99999.99999.99999; a missing PatchedVersion gives null.
+                return Config.PatchedVersion == null ? null : new Version(Config.PatchedVersion.Major, 99999, 99999, 99999);
             }
         }
     }
