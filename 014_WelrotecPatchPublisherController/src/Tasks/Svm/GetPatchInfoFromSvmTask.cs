@@ -21,8 +21,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 
 				var result = await GetPatchInfoByType<T>(settings, requestContext, reportMessage);
 
-				// Only a null response counts as failure; an empty response after a JSON error
-				// reports completed.
+				// Only a null response counts as failure; a JSON error also yields null.
 				reportMessage(result != null ? "Fetching patch information from SVM completed." : "Fetching patch information from SVM failed.");
 
 				return result;
@@ -58,7 +57,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 			catch (JsonSerializationException ex)
 			{
 				Logging.Logging.Logger.LogException(ex);
-				return new Response<T>();
+				return null;
 			}
 			catch (Exception ex)
 			{
