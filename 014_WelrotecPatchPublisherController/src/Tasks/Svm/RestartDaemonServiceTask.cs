@@ -67,7 +67,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 				{
 					reportMessage("Service is already running. Restarting the service...");
 					service.Stop();
-					await Task.Delay(Constants.WaitingMilliseconds);
+					await Task.Run(() => service.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromMilliseconds((double)Constants.WaitingMilliseconds * (MaxLimit + 1))));
 					service.Start();
 					await Task.Delay(Constants.WaitingMilliseconds);
 				}
