@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 
@@ -21,7 +22,7 @@ namespace Welrotec.PatchPublisher.Daemon
             if (sslErrors == SslPolicyErrors.None)
                 return true;
 
-            return x509Certificate.Equals(certificate);
+            return x509Certificate.GetRawCertData().SequenceEqual(certificate.GetRawCertData());
         }
     }
 }
