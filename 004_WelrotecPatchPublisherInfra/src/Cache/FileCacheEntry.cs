@@ -121,7 +121,7 @@ namespace Welrotec.PatchPublisher.Infra.Cache
 
             // Name order: the name given by the caller, then the Content-Disposition header, then
             // the last URI segment.
-            string name = options.FileName ?? response.Content.Headers.ContentDisposition?.FileName ?? options.Uri.Segments.Last();
+            string name = options.FileName ?? response.Content.Headers.ContentDisposition?.FileName?.Trim('"') ?? options.Uri.Segments.Last();
             // A missing Content-Length counts as 0, so it is never refused as too large. The limit
             // only applies when the server sends the length.
             var length = response.Content.Headers.ContentLength ?? 0;
