@@ -919,6 +919,15 @@ namespace Welrotec.PatchPublisher.Daemon
             // own values stay in place for the rest.
             foreach (var kvp in this.Values)
             {
+                var list = kvp.Value as List<object>;
+                if (list != null && kvp.Key.PropertyType.IsArray)
+                {
+                    var dest = Array.CreateInstance(kvp.Key.PropertyType.GetElementType(), list.Count);
+                    Array.Copy(list.ToArray(), dest, list.Count);
+                    kvp.Key.SetValue(instance, dest);
+                    continue;
+                }
+
                 kvp.Key.SetValue(instance, kvp.Value);
             }
         }
