@@ -83,6 +83,9 @@ namespace Welrotec.PatchPublisher.Daemon.CommandLine
                     : new StreamWriter(outputFile))
             using (var jwriter = new JsonTextWriter(writer))
             {
+                // Standard output is ASCII, so text outside it is written as \uXXXX escapes.
+                if (string.IsNullOrWhiteSpace(outputFile))
+                    jwriter.StringEscapeHandling = StringEscapeHandling.EscapeNonAscii;
                 // With no format given, output is indented. An explicit Raw (0) or a bare Compress
                 // leaves it unindented, since neither carries the Indent bit.
                 if ((outputFormat ?? OutputFormat.Indent).HasFlag(OutputFormat.Indent))
