@@ -64,9 +64,9 @@ namespace Welrotec.PatchPublisher.Daemon
         public string ServerCertificateFile { get; set; }
 
         /// <summary>
-        /// LogValue marks this value for inclusion when LogConfiguration dumps the settings.
+        /// LogValue = false keeps this value out of the settings dump written by LogConfiguration.
         /// </summary>
-        [RegValue("SVMPatch", "AccountAuthToken", LogValue = true)]
+        [RegValue("SVMPatch", "AccountAuthToken", LogValue = false)]
         public string AccountToken { get; set; }
 
         [RegValue("SVMPatch", "RefreshToken")]
