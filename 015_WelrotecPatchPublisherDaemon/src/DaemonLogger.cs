@@ -98,6 +98,7 @@ namespace Welrotec.PatchPublisher.Daemon
         /// Routes the logging interface's exception call to the ignored-exception event, at Warning
         /// level, with stack traces.
         /// </summary>
+        [NonEvent]
         public void LogException(Exception ex)
         {
             IgnoredException(ex);
