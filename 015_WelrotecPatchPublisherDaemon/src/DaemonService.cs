@@ -124,8 +124,8 @@ namespace Welrotec.PatchPublisher.Daemon
             var task = PollSvmIndefinitely((IServiceProvider)localServices);
             try
             {
-                // The stop token ends this wait, even while the polling task is still finishing.
-                task.Wait(cancelSource.Token);
+                // Waits until the polling task has finished, including any work in progress at stop.
+                task.Wait();
             }
             catch (OperationCanceledException)
             {
