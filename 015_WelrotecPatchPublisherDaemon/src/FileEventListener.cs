@@ -29,9 +29,9 @@ namespace Welrotec.PatchPublisher.Daemon
                 for (var i = 0; i < parts.Length; i++)
                 {
                     var part = parts[i];
-                    // An empty segment, for example from a doubled separator, would fail on
+                    // An empty segment, for example from a doubled separator, is skipped before
                     // part[0].
-                    if (part[0] == '<' && part[part.Length - 1] == '>' && Enum.TryParse(part.Substring(1, part.Length - 2), out Environment.SpecialFolder folder))
+                    if (part.Length > 0 && part[0] == '<' && part[part.Length - 1] == '>' && Enum.TryParse(part.Substring(1, part.Length - 2), out Environment.SpecialFolder folder))
                         parts[i] = Environment.GetFolderPath(folder);
                 }
                 logFile = Path.Combine(parts);
@@ -40,7 +40,8 @@ namespace Welrotec.PatchPublisher.Daemon
             // A file already at 16 MB or more at startup is renamed aside before any new writes.
             if (info.Exists && info.Length >= sizeLimit) LogFileHelper.RenameUiLogFileWithTimestamp(logFile);
             // Creates the directory so the first append does not fail on a missing folder.
-            Directory.CreateDirectory(Path.GetDirectoryName(logFile) ?? throw new InvalidOperationException());
+            var logDirectory = Path.GetDirectoryName(logFile) ?? throw new InvalidOperationException();
+            if (logDirectory.Length > 0) Directory.CreateDirectory(logDirectory);
 
             this.logFile = logFile;
             this.logMaxKb = logMaxKb;
@@ -66,7 +67,8 @@ namespace Welrotec.PatchPublisher.Daemon
                 lock (fileMutex)
                 {
                     // Rotation is checked on every write: the file is deleted when no backup
-                    // suffix is set, otherwise moved to a name with a local timestamp inserted
+                    // suffix is set, otherwise moved (or appended, if that backup exists) to a
+                    // name with a local timestamp inserted
                     // before the extension.
                     if (logMaxKb > 0 &&
                         File.Exists(logFile) &&
@@ -79,7 +81,14 @@ namespace Welrotec.PatchPublisher.Daemon
                             // backupSuffix is a date format string; with "_yyyyMMdd", "daemon.log"
                             // becomes "daemon_20240305.log".
                             var newFilename = Path.GetFileNameWithoutExtension(logFile) + DateTimeOffset.Now.ToLocalTime().ToString(backupSuffix) + Path.GetExtension(logFile);
-                            File.Move(logFile, Path.Combine(Path.GetDirectoryName(logFile), newFilename));
+                            var backupFile = Path.Combine(Path.GetDirectoryName(logFile), newFilename);
+                            if (File.Exists(backupFile))
+                            {
+                                File.AppendAllText(backupFile, File.ReadAllText(logFile));
+                                File.Delete(logFile);
+                            }
+                            else
+                                File.Move(logFile, backupFile);
                         }
                     }
 
