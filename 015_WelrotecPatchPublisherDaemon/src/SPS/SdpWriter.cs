@@ -343,6 +343,8 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
             {
                 if (Config.SpsPackageType == SpsPackageType.Install || Config.SpsPackageType == SpsPackageType.AgentDeployment)
                     return Config.PatchedVersion;
+                if (Config.PatchedVersion == null)
+                    return null;
                 // Custom packages should always use an absurdly high version for uninstallation to avoid confusion.
                 return new Version(Config.PatchedVersion.Major, 99999, 99999, 99999);
             }
