@@ -46,8 +46,8 @@ namespace Welrotec.PatchPublisher.Daemon
         private object GetServiceLocked(Type serviceType)
         {
             // Factory results are checked before fixed registrations for the same type.
-            if (dynamicServices.TryGetValue(serviceType, out var service) ||
-                services.TryGetValue(serviceType, out service))
+            if ((dynamicServices.TryGetValue(serviceType, out var service) ||
+                services.TryGetValue(serviceType, out service)) && service != null)
             {
                 DaemonLogger.Log.Trace($"GetService({serviceType.Name}) returning cached {service.GetType().Name}");
                 return service;
