@@ -212,14 +212,16 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
             {
                 if (!string.IsNullOrEmpty(dn))
                 {
-                    // The request message is built once and reused for every try. An
-                    // HttpRequestMessage can be sent only once, so a second send of this instance
-                    // throws.
-                    var requestMessage = new HttpRequestMessage(HttpMethod.Get, url);
-                    requestMessage.Headers.Add("dn", dn);
+                    // A new request message is built for every try, because an
+                    // HttpRequestMessage can be sent only once.
                     // The dn header is added only when a distinguished name was found; otherwise a
                     // plain GET is sent.
-                    return await RetrySendAsync(url, u => _client.SendAsync(requestMessage, _cancelToken), null);
+                    return await RetrySendAsync(url, u =>
+                    {
+                        var requestMessage = new HttpRequestMessage(HttpMethod.Get, u);
+                        requestMessage.Headers.Add("dn", dn);
+                        return _client.SendAsync(requestMessage, _cancelToken);
+                    }, null);
                 }
 
                 return await RetrySendAsync(url, u => _client.GetAsync(u, _cancelToken), null);
