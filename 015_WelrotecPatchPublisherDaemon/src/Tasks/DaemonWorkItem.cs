@@ -307,6 +307,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
                 }
             };
             p.Start();
+            p.StandardOutput.ReadToEnd();
             p.WaitForExit();
             if (!File.Exists(spsBuildPath))
             {
