@@ -32,6 +32,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
             // One package id is shared by every server in the loop; each server publishes and
             // approves under this same id.
             Guid agentPackageGuid = Guid.NewGuid();
+            bool previousPackagesRemoved = false;
             List<object> failures = new List<object>();
             IWsusApi wsus = services.GetService<IWsusApi>();
 
@@ -50,10 +51,12 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
                 /* Cleanup any previous Agent SPS packages to not clutter WSUS */
                 var existingSpsPackages = wsus.GetUpdates(UpdateSources.Other)
                     .Where(
-                        u => u.Description.Contains(matchProduct) 
+                        u => !previousPackagesRemoved
+                        && u.Description.Contains(matchProduct) 
                         && u.Description.Contains(matchVersion)
                     )
                     .ToList();
+                previousPackagesRemoved = true;
 
                 // Only packages with the same major version are removed; a package already deleted
                 // in a previous iteration is ignored.
