@@ -755,7 +755,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
             DaemonLogger.Log.Info($"[{logTag}] Inner installer identified: {installerFilename}");
 
             // Update task data so downstream publishers point at the extracted installer
-            data.PackageExtractedFilePath = "\\" + extractionFolderName + "\\" + installerFilename;
+            data.PackageExtractedFilePath = "\\" + cacheSubPath + "\\" + installerFilename;
             data.RootExtractedFolder = stagingDir;
 
             // Allocate a cache entry for the extracted installer in a sub directory
