@@ -145,8 +145,7 @@ namespace Welrotec.PatchPublisher.Daemon.Utility
                         return RunExe(string.Format("\"{0}\" /extract \"{1}\"", file, targetDirectory), 1000000) == 0;
                 }
                 
-                ExtractFiles(file, targetDirectory);
-                return true;
+                return ExtractFiles(file, targetDirectory);
 
             }
             catch (Exception ex)
@@ -385,8 +384,9 @@ namespace Welrotec.PatchPublisher.Daemon.Utility
             try
             {
                 var process = Process.Start(startinfo);
+                var errorTask = process.StandardError.ReadToEndAsync();
                 process.StandardOutput.ReadToEnd();
-                var error = process.StandardError.ReadToEnd();
+                var error = errorTask.Result;
 
                 if (!string.IsNullOrEmpty(error))
                 {
