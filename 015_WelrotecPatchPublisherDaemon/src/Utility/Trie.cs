@@ -40,9 +40,10 @@ namespace Welrotec.PatchPublisher.Daemon.Utility
                 {
                     currentNode = next;
                     // A phrase ends here
-                    if (next.Children.Count == 1 && next.Children[0].Value == '$')
+                    var end = next.Children.FirstOrDefault(x => x.Value == '$');
+                    if (end != null)
                     {
-                        return next.PhraseId;
+                        return end.PhraseId;
                     }
                     i++;
                 }
