@@ -18,8 +18,8 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
             _computer = computer;
             FullName = computer.FullDomainName;
             Id = computer.Id;
-            // Throws if the server reports no IP address for the computer.
-            IPAddress = computer.IPAddress.ToString();
+            // Null if the server reports no IP address for the computer.
+            IPAddress = computer.IPAddress?.ToString();
             LastReportedInventoryTime = computer.LastReportedInventoryTime;
             LastReportedStatusTime = computer.LastReportedStatusTime;
             LastSyncResult = computer.LastSyncResult;
