@@ -42,9 +42,9 @@ namespace Welrotec.PatchPublisher.Logging
                     ResolveSpecialFolder(Constants.DefaultLogFile);
                 }
 
-                var logFile = settingsFile.log_file.ToString();
+                string logFile = settingsFile.log_file.ToString();
                 // An empty log_file entry also falls back to the default path.
-                return !string.IsNullOrEmpty(logFile) ? logFile : ResolveSpecialFolder(Constants.DefaultLogFile);
+                return !string.IsNullOrEmpty(logFile) ? ResolveSpecialFolder(logFile) : ResolveSpecialFolder(Constants.DefaultLogFile);
             }
             catch
             {
