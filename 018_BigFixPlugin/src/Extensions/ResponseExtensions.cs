@@ -70,8 +70,10 @@ namespace BigFixPlugin.Extensions
             {
                 // The server's error body is appended to the message, which makes the failure
                 // easier to diagnose.
-                StreamReader sr = new StreamReader(exception.Response.GetResponseStream());
-                response.Error.Message += " '" + sr.ReadToEnd() + "'";
+                using (StreamReader sr = new StreamReader(exception.Response.GetResponseStream()))
+                {
+                    response.Error.Message += " '" + sr.ReadToEnd() + "'";
+                }
             }
 
             response.Error.Data = exception.Data;
