@@ -182,7 +182,7 @@ namespace BigFixPlugin.Helpers
                     {
                         targetFiles.Add("(value of variable \"USERPROFILE\" of environment & \"" + fp.FilePath + "\")");
                     }
-                    else if (csidl == 48)
+                    else if (csidl == 42)
                     {
                         targetFiles.Add("(value of variable \"ProgramFiles(x86)\" of environment & \"" + fp.FilePath + "\")");
                     }
@@ -295,7 +295,7 @@ namespace BigFixPlugin.Helpers
             // arguments are given.
             if (sMainProgram.EndsWith(".msi", StringComparison.OrdinalIgnoreCase))
             {
-                sLaunch = "run msiexec.exe /i \"__Download\\" + sMainProgram + "\"";
+                sLaunch = "wait msiexec.exe /i \"__Download\\" + sMainProgram + "\"";
                 sLaunch +=
                         !string.IsNullOrEmpty(svmTaskData.InstallCommandArgs)
                             ? " " + svmTaskData.InstallCommandArgs
