@@ -160,12 +160,16 @@ namespace TaniumPlugin.Helpers
                                 requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse("text/plain");
                                 httpResponseMessage = await client.SendAsync(requestMessage);
                                 // Each chunk overwrites the response, so the caller only sees the
-                                // status of the last chunk. A failing chunk does not stop the
+                                // status of the last chunk sent. A failing chunk stops the
                                 // loop.
                                 response.SetResponse(httpResponseMessage, httpMethod);
                                 total_Bytes_sent += contentLength;
                                 Logging.Logger.Info("Response status: " + (int)httpResponseMessage.StatusCode + " Json Response: " + response.JsonData);
                                 Logging.Logger.Info($"Sent {total_Bytes_sent}/{data.FileSize} bytes");
+                                if (!httpResponseMessage.IsSuccessStatusCode)
+                                {
+                                    break;
+                                }
                             }
                         }
                     }
