@@ -83,15 +83,15 @@ namespace ConfigManagerExtension
             {
                 // The message is chosen by which extended status class the provider returned; any
                 // other class keeps the previous LastErrorMessage.
-                if (string.Equals(ex.ErrorInformation.ClassPath.ToString(), "SMS_ExtendedStatus",
+                if (string.Equals(ex.ErrorInformation?.ClassPath?.ToString(), "SMS_ExtendedStatus",
                     StringComparison.OrdinalIgnoreCase))
                     LastErrorMessage = $"ConfigMgr provider exception - {ex.Message}";
-                else if (string.Equals(ex.ErrorInformation.ClassPath.ToString(), "__ExtendedStatus",
+                else if (string.Equals(ex.ErrorInformation?.ClassPath?.ToString(), "__ExtendedStatus",
                     StringComparison.OrdinalIgnoreCase))
                     LastErrorMessage = $"WMI exception - {ex.Message}";
 
                 Logging.Logger.Error(LastErrorMessage);
-                var errorString = $"Error Code: {ex.ErrorCode.ToString()}, Parameter Info: {ex.ErrorInformation["ParameterInfo"].ToString()}, Operation: {ex.ErrorInformation["Operation"].ToString()}, Provider Name: {ex.ErrorInformation["ProviderName"].ToString()}";
+                var errorString = $"Error Code: {ex.ErrorCode.ToString()}, Parameter Info: {ex.ErrorInformation?["ParameterInfo"]?.ToString()}, Operation: {ex.ErrorInformation?["Operation"]?.ToString()}, Provider Name: {ex.ErrorInformation?["ProviderName"]?.ToString()}";
                 Logging.Logger.Error(errorString);
             }
             catch (Exception e)
