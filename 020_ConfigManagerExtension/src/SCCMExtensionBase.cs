@@ -136,7 +136,7 @@ namespace ConfigManagerExtension
                 // With no login part the current Windows identity is used and the password is not
                 // required; a null UserName throws in GetLogin and is reported through the catch
                 // below.
-                if (string.IsNullOrEmpty(login))
+                if (string.IsNullOrEmpty(login) || IsLocalMachine(Server))
                 {
                     Logging.Logger.Info("Connecting using Windows Authentication...");
                     Scope = new ManagementScope(path);
