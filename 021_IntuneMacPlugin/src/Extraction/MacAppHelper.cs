@@ -97,8 +97,8 @@ namespace IntuneMacPlugin.Extraction
             return null;
         }
         /// <summary>
-        /// Later files overwrite earlier values, so the last valid plist wins over the
-        /// shortest-path root.
+        /// The first valid plist with a bundle identifier wins, so the shortest-path root
+        /// leads.
         /// </summary>
         public PackageDetails GetPlistPackageInformation(IEnumerable<string> files)
         {
@@ -114,6 +114,8 @@ namespace IntuneMacPlugin.Extraction
                         bundleId = plist.GetValueByKey("CFBundleIdentifier");
                     if (!string.IsNullOrEmpty(plist.GetValueByKey("CFBundleShortVersionString")))
                         cfBundleShortVersion = plist.GetValueByKey("CFBundleShortVersionString");
+                    if (!string.IsNullOrEmpty(bundleId))
+                        break;
                 }
             }
 
