@@ -39,14 +39,15 @@ namespace IntuneMacPlugin.Extraction
                     //If not mapping file is available - discover with Plist
 
                     List<string> plistFile = new List<string>();
-                    // The plists found here are not read, so this path leaves packageDetails
-                    // empty.
+                    // The first plists found here are read for the package details.
                     foreach (string payLoadFile in _appHelper.GetPayloadFiles(targetDirectory))
                     {
                         plistFile = _appHelper.GetRootAppPlists(payLoadFile, targetDirectory).ToList();
                         if (plistFile != null && plistFile.Count > 0)
                             break;
                     }
+                    if (plistFile != null && plistFile.Count > 0)
+                        return _appHelper.GetPlistPackageInformation(plistFile) ?? packageDetails;
                 }
             }
             return packageDetails;
@@ -54,8 +55,8 @@ namespace IntuneMacPlugin.Extraction
         public void ReadDistributIonFile(string distFile)
         {
             XDocument doc = XDocument.Load(distFile);
-            // When a locator search exists, the bundle ID comes only from it, and the pkg-ref
-            // paths below are skipped even if the search finds no ID.
+            // When a locator search exists, the bundle ID comes from it first, and the pkg-ref
+            // paths below run only if the search finds no ID.
             var search = doc.Root.Elements("locator").Elements("search").FirstOrDefault();
             if (search != null)
             {
@@ -67,7 +68,7 @@ namespace IntuneMacPlugin.Extraction
                 }
             }
 
-            if (search == null)
+            if (search == null || packageDetails.BundleId == null)
             {
                 // Elements never returns null, so the null check always passes, and only the Count
                 // decides the branch.
