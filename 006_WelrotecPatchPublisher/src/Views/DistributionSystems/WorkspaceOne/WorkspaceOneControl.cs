@@ -82,9 +82,9 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne
                 : ws1Settings.ConnectionName;
             if (ws1Settings.ServerUrl != null)
             {
-                // Only the host is shown, so the port and path of the stored URL are not
-                // round-tripped through this field.
-                textEditServer.Text = ws1Settings.ServerUrl.Host;
+                // Only the host and a port other than 443 are shown, so the path of the stored URL
+                // is not round-tripped through this field.
+                textEditServer.Text = ws1Settings.ServerUrl.Authority;
             }
             // The enum value is used directly as the combo index, so AuthorizationType values must
             // stay in the same order as the "Basic", "Certificate" items.
@@ -168,7 +168,10 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne
             if (string.IsNullOrEmpty(textEditServer.Text))
                 return null;
 
-            return new UriBuilder(Uri.UriSchemeHttps, textEditServer.Text).Uri;
+            // A typed address keeps its host and port; the scheme stays https.
+            var text = textEditServer.Text;
+            var entered = new UriBuilder(text.Contains("://") ? text : $"{Uri.UriSchemeHttps}://{text}").Uri;
+            return new UriBuilder(Uri.UriSchemeHttps, entered.Host, entered.IsDefaultPort ? -1 : entered.Port).Uri;
         }
 
         private void LoadAssignmentGroups(WorkspaceOneDistributionSystem settings)
