@@ -277,7 +277,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     // ConnectionId is stored as a string on the row, so each connection id is
                     // converted to a string before comparing. If nothing matches, no form is
                     // shown.
-                    var connection = connections.FindAll(conn => conn.ConnectionId.ToString() == productPatchDeployment.ConnectionId);
+                    var connection = connections?.FindAll(conn => conn.ConnectionId.ToString() == productPatchDeployment.ConnectionId) ?? new List<SvmConnection>();
                     if (connection.Count == 0)
                     {
                         this.messageBoxService.ShowError("Connection details missing", "Error!");

@@ -201,7 +201,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                     connections = await uiHelper.GetSvmDistributionConnections<List<SvmConnection>>(progress);
                 }
 
-                if (connections.Count <= 0)
+                if (connections == null || connections.Count <= 0)
                 {
                     // With no connections, the page switches to "Save as a Template". That raises
                     // SelectedIndexChanged, which hides the package panel and shows the template
