@@ -83,6 +83,7 @@ namespace Welrotec.PatchPublisher.Logging
         public void Error(string message) => 
             WriteEvent(14, message);
 
+        [NonEvent]
         public void LogException(Exception ex) => 
             IgnoredException(ex);
 

@@ -142,12 +142,12 @@ namespace Welrotec.PatchPublisher.Logging
             }
 
             // Splitting on both separators lets settings use either slash; an empty segment from a
-            // doubled slash would throw on part[0].
+            // doubled slash is skipped before part[0].
             var parts = logFile.Split(new[] { '/', '\\' });
             for (int i = 0; i < parts.Length; i++)
             {
                 var part = parts[i];
-                if (part[0] == '<' && part[part.Length - 1] == '>'
+                if (part.Length > 0 && part[0] == '<' && part[part.Length - 1] == '>'
                     && Enum.TryParse(part.Substring(1, part.Length - 2), out Environment.SpecialFolder folder))
                 {
                     parts[i] = Environment.GetFolderPath(folder);

@@ -32,9 +32,9 @@ namespace Welrotec.PatchPublisher.Logging.Events
                 for (var i = 0; i < pieces.Length; i++)
                 {
                     var piece = pieces[i];
-                    // An empty segment, such as one from a doubled separator, makes piece[0] throw
-                    // here.
-                    if (piece[0] == '<' && piece[piece.Length - 1] == '>' && Enum.TryParse(piece.Substring(1, piece.Length - 2),
+                    // An empty segment, such as one from a doubled separator, is skipped before
+                    // piece[0].
+                    if (piece.Length > 0 && piece[0] == '<' && piece[piece.Length - 1] == '>' && Enum.TryParse(piece.Substring(1, piece.Length - 2),
                         out Environment.SpecialFolder sf))
                     {
                         pieces[i] = Environment.GetFolderPath(sf);
@@ -53,9 +53,10 @@ namespace Welrotec.PatchPublisher.Logging.Events
                 LogFileHelper.RenameUiLogFileWithTimestamp(logFile);
             }
             
-            // A bare file name with no directory makes GetDirectoryName return empty, so creation
-            // fails rather than using the working directory.
-            Directory.CreateDirectory(Path.GetDirectoryName(logFile) ?? throw new InvalidOperationException());
+            // A bare file name with no directory makes GetDirectoryName return empty, so the
+            // working directory is used.
+            var logDirectory = Path.GetDirectoryName(logFile) ?? throw new InvalidOperationException();
+            if (logDirectory.Length > 0) Directory.CreateDirectory(logDirectory);
             this.logFile = logFile;
             this.logMaxKb = logMaxKb;
             this.backupSuffix = backupSuffix;
