@@ -82,7 +82,11 @@ namespace WorkspaceOnePlugin.Extensions
 				try
 				{
 					// If there is the error message from the server, the message is stored in the response.Error.Message
-					var responseString = new System.IO.StreamReader(exception.Response.GetResponseStream()).ReadToEnd();
+					string responseString;
+					using (var reader = new System.IO.StreamReader(exception.Response.GetResponseStream()))
+					{
+						responseString = reader.ReadToEnd();
+					}
 					// The server's error body is taken to be JSON with a message field; a body that is
 					// not JSON leaves the message as it is.
 					dynamic obj = JsonConvert.DeserializeObject(responseString);
