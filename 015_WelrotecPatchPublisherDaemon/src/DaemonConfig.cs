@@ -41,10 +41,10 @@ namespace Welrotec.PatchPublisher.Daemon
         [RegValue("SVMPatch", "SvmUserName")]
         public string SvmUsername { get; set; }
 
-        [RegValue("SVMPatch", "SvmPassword")]
+        [RegValue("SVMPatch", "SvmPassword", LogValue = false)]
         public string SvmPassword { get; set; }
 
-        [RegValue("SVMPatch", "SvmToken")]
+        [RegValue("SVMPatch", "SvmToken", LogValue = false)]
         public string SvmToken { get; set; }
 
         [RegValue("SVMPatch", "WsusPkgFileCleanup")]
@@ -69,10 +69,10 @@ namespace Welrotec.PatchPublisher.Daemon
         [RegValue("SVMPatch", "AccountAuthToken", LogValue = false)]
         public string AccountToken { get; set; }
 
-        [RegValue("SVMPatch", "RefreshToken")]
+        [RegValue("SVMPatch", "RefreshToken", LogValue = false)]
         public string RefreshToken { get; set; }
 
-        [RegValue("SVMPatch", "TempToken")]
+        [RegValue("SVMPatch", "TempToken", LogValue = false)]
         public string TempToken { get; set; }
 
         [RegValue("GUID", "GUID")]
