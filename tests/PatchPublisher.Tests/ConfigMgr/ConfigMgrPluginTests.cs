@@ -59,19 +59,19 @@ namespace PatchPublisher.Tests.ConfigMgr
             new DistributionService().TestConnection(new DistributionSystemTestConnectionContext(Connection(password), true, null),
                 Settings(), Welrotec.PatchPublisher.Logging.Logging.Logger, new Progress(progress));
 
-        private Task<Response<IPluginResult>> Publish(string password = Password)
+        private Task<Response<IPluginResult>> Publish(string password = Password, string fileName = "FooReader_2.1_setup.exe", string productCode = null)
         {
-            var (actionData, connection) = PublishRequest(password);
+            var (actionData, connection) = PublishRequest(password, fileName, productCode);
             return new DistributionService().PublishPackage(new DistributionSystemContext(connection), actionData,
                 Settings(), Welrotec.PatchPublisher.Logging.Logging.Logger);
         }
 
-        private (ConfigMgrActionData, ConfigManagerDistributionSystem) PublishRequest(string password)
+        private (ConfigMgrActionData, ConfigManagerDistributionSystem) PublishRequest(string password, string fileName = "FooReader_2.1_setup.exe", string productCode = null)
         {
             var cache = Path.Combine(folder, "cache", Guid.NewGuid().ToString());
             Directory.CreateDirectory(cache);
             Directory.CreateDirectory(Share);
-            var package = Path.Combine(cache, "FooReader_2.1_setup.exe");
+            var package = Path.Combine(cache, fileName);
             File.WriteAllBytes(package, new byte[] { 0x4d, 0x5a, 0x90, 0, 3, 0, 0, 0, 4 });
             var task = new JObject
             {
@@ -80,7 +80,8 @@ namespace PatchPublisher.Tests.ConfigMgr
                 ["product_name"] = "Foo Reader",
                 ["vendor_name"] = "Foo Corp",
                 ["special_version"] = "2.1.0.5",
-                ["filename"] = "FooReader_2.1_setup.exe",
+                ["filename"] = fileName,
+                ["product_code"] = productCode,
                 ["package_arguments"] = "/S",
                 ["publish_type"] = 1,
                 ["package_paths"] = new JArray(new JObject { ["csidls"] = new JArray(38), ["path_data"] = "\\Foo\\foo.exe" }),
@@ -147,6 +148,16 @@ namespace PatchPublisher.Tests.ConfigMgr
             Assert.True(again.IsSuccess, again.Error?.Message);
             Assert.Equal(((ConfigMgrResult)again.Data).CI_ID, (int)Assert.Single(hosts.ConfigMgr.Applications)["CI_ID"]);
             Assert.Single(hosts.ConfigMgr.Assignments);
+        }
+
+        [Fact]
+        public async Task AnMsiIsUninstalledByItsProductCodeInOnePairOfBraces()
+        {
+            var result = await Publish(fileName: "FooReader_2.1.msi", productCode: "{11111111-2222-3333-4444-555555555555}");
+
+            Assert.True(result.IsSuccess, result.Error?.Message);
+            var sdm = (string)Assert.Single(hosts.ConfigMgr.Applications)["SDMPackageXML"];
+            Assert.Contains("msiexec /x {11111111-2222-3333-4444-555555555555} /q /norestart", sdm);
         }
 
         [Fact]

@@ -78,6 +78,23 @@ namespace PatchPublisher.Tests.Daemon
             }
         }
 
+        [Fact]
+        public void AlwaysInstallableCustomPackageWithoutAVersionIsPublished()
+        {
+            using (var env = new DaemonEnvironment())
+            {
+                var data = PublishData(env, Guid.NewGuid(), out _);
+                data["publish_type"] = 4;
+                data["always_installable"] = true;
+                data.Remove("patched_version");
+                data.Remove("special_version");
+
+                var update = Run(env, DaemonEnvironment.Task("custom", "publish_package", data)).For("custom");
+
+                Assert.True(update.Status == DaemonTaskStatus.Complete, update.Reason);
+            }
+        }
+
         private static IUpdateServer Wsus() => AdminProxy.GetUpdateServer("localhost", false, 8530);
 
         private static Guid Publish(DaemonEnvironment env)

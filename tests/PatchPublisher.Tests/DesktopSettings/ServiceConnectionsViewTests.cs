@@ -42,6 +42,17 @@ namespace PatchPublisher.Tests.DesktopSettings
             Click(view, "ButtonTestConnection_Click");
             WaitFor(() => Shown.Count(s => s == "Success") == 2 && Output.Contains("Updating monitored directory..."), "the update");
             Assert.Equal(saved.MonitoredDirectoryId, ((Welrotec.PatchPublisher.Core.Model.ServiceConnection)SavedSettings.ServiceConnections.Single()).MonitoredDirectorySettings.MonitoredDirectoryId);
+
+            // With the tree's root focused, another name is added as a second connection, which then
+            // stays focused, so testing again updates it and leaves the first one as it was.
+            var tree = Field<Welrotec.PatchPublisher.Controls.Core.ASTreeListControl>(view, "serviceConnectionTreeList");
+            tree.FocusedNode = tree.Nodes[0];
+            Field<TextEdit>(view, "textEditConnectionName").Text = "AdminStudio two";
+            Click(view, "ButtonTest_Click");
+            WaitFor(() => SavedSettings.ServiceConnections.Count() == 2, "the second connection");
+            Click(view, "ButtonTest_Click");
+            WaitFor(() => Output.Contains("Test service connection successful."), "the second test");
+            Assert.Equal(new[] { "AdminStudio one", "AdminStudio two" }, SavedSettings.ServiceConnections.Select(c => c.ConnectionName).OrderBy(n => n));
         }
     }
 }

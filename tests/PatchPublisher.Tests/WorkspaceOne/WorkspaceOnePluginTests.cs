@@ -117,6 +117,12 @@ namespace PatchPublisher.Tests.WorkspaceOne
             Assert.Equal(result.Uuid, ((Ws1Result)updated.Data).Uuid);
             app = (JObject)Assert.Single(hosts.WorkspaceOne.Apps);
             Assert.Equal("\"FooReaderSetup.exe\" /quiet", (string)app["DeploymentOptions"]["HowToInstall"]["InstallCommand"]);
+
+            // A longer version that begins with the same digits is a new application beside it.
+            var newer = await Publish(new { VendorPatchModuleId = "vpm-1", patched_version = "2.1.0.50" });
+
+            Assert.True(newer.IsSuccess, newer.Error?.Message);
+            Assert.Equal(2, hosts.WorkspaceOne.Apps.Count());
         }
 
         [Fact]
