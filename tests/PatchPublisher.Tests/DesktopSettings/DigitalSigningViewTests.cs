@@ -55,6 +55,27 @@ namespace PatchPublisher.Tests.DesktopSettings
         }
 
         [DisplayFact]
+        public void AnUnreadableConfigurationIsReplacedBySavingNoSigning()
+        {
+            var before = File.Exists(ConfigPath) ? File.ReadAllText(ConfigPath) : null;
+            Directory.CreateDirectory(Path.GetDirectoryName(ConfigPath));
+            File.WriteAllText(ConfigPath, "{ not json");
+            try
+            {
+                var wizard = Field<DigitalSignatureWizard>(Open<DigitalSigningControl>(), "digitalSignatureWizard");
+                Field<RadioButton>(wizard, "radioNone").Checked = true;
+                Click(wizard, "btnSave_Click");
+
+                Assert.Equal(new[] { "Error", "Success" }, Shown);
+                Assert.Equal(SigningType.None, DigitalSignatureSettings.LoadConfiguration(ConfigPath).SigningType);
+            }
+            finally
+            {
+                if (before == null) File.Delete(ConfigPath); else File.WriteAllText(ConfigPath, before);
+            }
+        }
+
+        [DisplayFact]
         public void StoreCertificateIsChosenTestedAndSaved()
         {
             var dir = Path.Combine(Path.GetTempPath(), "desktop-signing-" + Guid.NewGuid().ToString("N"));
