@@ -47,7 +47,7 @@ namespace ConfigManagerPlugin.AdminService.Models
         public string TargetCollectionID { get; set; }
 
         /// <summary>
-        /// Type of deployment (0=Available, 2=Required)
+        /// Type of deployment (0=Required, 2=Available)
         /// </summary>
         [JsonProperty("OfferTypeID")]
         public int OfferTypeID { get; set; }
