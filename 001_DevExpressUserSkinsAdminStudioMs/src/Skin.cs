@@ -12,8 +12,7 @@ namespace DevExpress.UserSkins.AdminStudio.MsixEditor
             {
                 // Returns a fresh two-element array each call, so callers may modify it without
                 // affecting later reads.
-                var listOfStringStrings = new string[2] { "My Office 2019 Colorful", "my office 2019 colorful." };
-                return listOfStringStrings;
+                return new string[2] { "My Office 2019 Colorful", "my office 2019 colorful." };
             }
         }
     }

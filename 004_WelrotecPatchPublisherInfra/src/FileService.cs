@@ -57,9 +57,7 @@ namespace Welrotec.PatchPublisher.Infra
                 return new List<string>();
             }
             // Lazily evaluated, so the directory is enumerated when the caller iterates, not here.
-            var result = directoryInfo.GetFiles(filter, SearchOption.AllDirectories).Select(x => x.FullName);
-
-            return result;
+            return directoryInfo.GetFiles(filter, SearchOption.AllDirectories).Select(x => x.FullName);
         }
 
         /// <summary>

@@ -11,16 +11,16 @@ namespace Welrotec.PatchPublisher.Infra
         /// </summary>
         public static void ShowHelp(string KeyName, string topic)
         {
-            var helFilePath = string.Empty;
+            var helpFilePath = string.Empty;
             var registryLocation = @"Software\Welrotec\PatchPublisher\7.33";
             using (var openSubKey = Registry.LocalMachine.OpenSubKey(registryLocation))
             {
                 if (openSubKey != null)
                 {
-                    helFilePath = (string)openSubKey.GetValue(KeyName);
+                    helpFilePath = (string)openSubKey.GetValue(KeyName);
                 }
             }
-            Help.ShowHelp(null, helFilePath, HelpNavigator.Topic, topic);
+            Help.ShowHelp(null, helpFilePath, HelpNavigator.Topic, topic);
         }
     }
 }

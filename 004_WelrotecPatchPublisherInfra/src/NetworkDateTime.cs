@@ -23,10 +23,10 @@ namespace Welrotec.PatchPublisher.Infra
                 WebRequest request = WebRequest.Create("http://www.microsoft.com");
                 using (WebResponse response = request.GetResponse())
                 {
-                    string todaysDates = response.Headers["date"];
+                    string dateHeader = response.Headers["date"];
                     // AssumeUniversal with default styles yields local time, e.g. "Mon, 01 Jun 2020
                     // 10:00:00 GMT" becomes 12:00 at UTC+2.
-                    return DateTime.ParseExact(todaysDates, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat, DateTimeStyles.AssumeUniversal);
+                    return DateTime.ParseExact(dateHeader, "ddd, dd MMM yyyy HH:mm:ss 'GMT'", CultureInfo.InvariantCulture.DateTimeFormat, DateTimeStyles.AssumeUniversal);
                 }
             }
             catch (Exception ex)

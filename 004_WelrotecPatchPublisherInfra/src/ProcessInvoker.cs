@@ -31,15 +31,15 @@ namespace Welrotec.PatchPublisher.Infra
                     // Reads all of stdout before waiting for exit; waiting first could deadlock on
                     // a full pipe. Stderr is drained asynchronously and its text is discarded.
                     process?.BeginErrorReadLine();
-                    string consoleUpdate = process?.StandardOutput.ReadToEnd();
+                    string standardOutput = process?.StandardOutput.ReadToEnd();
                     process?.WaitForExit();
 
                     // Success is judged from stdout: any occurrence of "Error" counts as failure,
                     // whatever the exit code.
-                    if (string.IsNullOrEmpty(consoleUpdate) || !consoleUpdate.Contains("Error"))
+                    if (string.IsNullOrEmpty(standardOutput) || !standardOutput.Contains("Error"))
                         return true;
 
-                    errorMessage = GetParsedMessage(consoleUpdate);
+                    errorMessage = GetParsedMessage(standardOutput);
                     return false;
                 }
             }

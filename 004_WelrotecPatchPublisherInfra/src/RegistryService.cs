@@ -139,14 +139,14 @@ namespace Welrotec.PatchPublisher.Infra
                 {
                     using (var subKey = baseKey.OpenSubKey(regRootAttribute.Key))
                     {
-                        var ht = new Dictionary<string, object>();
+                        var values = new Dictionary<string, object>();
 
                         foreach (string name in names)
                         {
-                            ht.Add(name, subKey?.GetValue(name));
+                            values.Add(name, subKey?.GetValue(name));
                         }
 
-                        return ht;
+                        return values;
                     }
                 }
             }
@@ -369,7 +369,7 @@ namespace Welrotec.PatchPublisher.Infra
             };
             // GetValuesByNames can return null, and then this call throws; a missing value becomes
             // version 0.0.0.0.
-            var regValues = RegistryService.GetValuesByNames(regNames).TryGetValue("Version", out object regVersion);
+            _ = RegistryService.GetValuesByNames(regNames).TryGetValue("Version", out object regVersion);
             return new Version($"{regVersion??"0.0.0.0"}");
         }
     }

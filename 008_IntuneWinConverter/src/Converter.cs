@@ -101,19 +101,19 @@ namespace IntuneWinConverter
             try
             {
                 System.Diagnostics.Process proc = System.Diagnostics.Process.Start(oInfo);
-                int nTime = 0;
-                int nInt = 20000;
+                int elapsedMs = 0;
+                int pollIntervalMs = 20000;
                 bool bExit = false;
 
                 while (!bExit)
                 {
-                    Thread.Sleep(nInt);
-                    nTime += nInt;
+                    Thread.Sleep(pollIntervalMs);
+                    elapsedMs += pollIntervalMs;
                     if (proc.HasExited)
                     {
                         return proc.ExitCode;
                     }
-                    else if (nTime > nWait)
+                    else if (elapsedMs > nWait)
                     {
                         bExit = true;
                     }

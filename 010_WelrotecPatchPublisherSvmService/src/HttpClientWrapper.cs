@@ -71,7 +71,7 @@ namespace Welrotec.PatchPublisher.SvmService
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
             client.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("gzip", 1));
             client.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("*", 0.5));
-            client.DefaultRequestHeaders.Add("User-Agent", "Software Vulnerability Manager Patch Daemon");
+            client.DefaultRequestHeaders.Add("User-Agent", SvmServiceConstants.UserAgent);
             client.Timeout = TimeSpan.FromSeconds(TimeOut);
         }
 
@@ -105,7 +105,7 @@ namespace Welrotec.PatchPublisher.SvmService
         /// </summary>
         public bool IsAuthenticated => !string.IsNullOrEmpty(settings.SvmToken);
 
-        public async Task<HttpResponseMessage> RetryPostAsync<T>(string url, T data, DataCompression compress = 0)
+        public async Task<HttpResponseMessage> RetryPostAsync<T>(string url, T data, DataCompression compress = DataCompression.None)
         {
             string serializedData;
 
@@ -174,10 +174,10 @@ namespace Welrotec.PatchPublisher.SvmService
                     {
                         if (response.IsSuccessStatusCode)
                         {
-                            settings.OverrideSvmPoll("ServerDisabled");
+                            settings.OverrideSvmPoll(SvmServiceConstants.DaemonDisabledTag);
                         }
 
-                        settings.OverrideSvmPoll("Server5xx");
+                        settings.OverrideSvmPoll(SvmServiceConstants.RetryTag);
                         await settings.Save();
 
                         break; // just exit the loop at this point
@@ -225,7 +225,7 @@ namespace Welrotec.PatchPublisher.SvmService
                     // This runs once attempts are used up. If no response was ever received, the
                     // last request exception is thrown again; otherwise the last 5xx response is
                     // returned.
-                    settings.OverrideSvmPoll("Server5xx", SvmServiceConstants.Svm5xxPollDelay);
+                    settings.OverrideSvmPoll(SvmServiceConstants.RetryTag, SvmServiceConstants.Svm5xxPollDelay);
 
                     if (response == null)
                         throw requestException;
@@ -272,7 +272,7 @@ namespace Welrotec.PatchPublisher.SvmService
                 // A 401 from the auth endpoint sets the "ServerDisabled" poll override before the
                 // exception is thrown.
                 if (response.StatusCode == HttpStatusCode.Unauthorized)
-                    settings.OverrideSvmPoll("ServerDisabled", SvmServiceConstants.SvmDisabledPollDelay,
+                    settings.OverrideSvmPoll(SvmServiceConstants.DaemonDisabledTag, SvmServiceConstants.SvmDisabledPollDelay,
                         SvmServiceConstants.SvmDisabledPollDelayMax);
                 throw new AuthenticationException(response.ReasonPhrase);
             }

@@ -48,7 +48,7 @@ namespace Welrotec.PatchPublisher.SvmService
         {
             Logging.Logging.Logger.Info("Executing method GetDistributionConnectionsFromSvm");
 
-            using (var response = await client.RetryGetAsync(uriBuilder.BuidGetSvmDataByTypeUri(requestContext), GetJoinedDomain()))
+            using (var response = await client.RetryGetAsync(uriBuilder.BuildGetSvmDataByTypeUri(requestContext), GetJoinedDomain()))
             {
                 var result = await response.ReadObjectAsync<SvmDataResult<T>>();
                 result.ThrowIfNull(MessageConstants.SvmResponseError);
@@ -984,9 +984,9 @@ namespace Welrotec.PatchPublisher.SvmService
 
             for (var attempt = 1; attempt <= options.MaxAttempts; attempt++)
             {
-                var x = await client.DownloadAsync(options.Uri);
+                var response = await client.DownloadAsync(options.Uri);
 
-                if (!x.IsSuccessStatusCode && attempt < options.MaxAttempts)
+                if (!response.IsSuccessStatusCode && attempt < options.MaxAttempts)
                 {
                     attemptDelay = attemptDelay.Add(attemptDelay);
                     await Task.Delay(attemptDelay);
@@ -994,7 +994,7 @@ namespace Welrotec.PatchPublisher.SvmService
                 }
 
 
-                var fileCacheEntry = await GetFileCacheAsync(x, options);
+                var fileCacheEntry = await GetFileCacheAsync(response, options);
                 if (fileCacheEntry == null)
                 {
                     break;

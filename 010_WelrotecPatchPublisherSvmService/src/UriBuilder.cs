@@ -184,12 +184,11 @@ namespace Welrotec.PatchPublisher.SvmService
         /// </summary>
         /// <param name="requestContext"> SvmDataRequestContext</param>
         /// <returns>uri</returns>
-        internal string BuidGetSvmDataByTypeUri(ISvmDataRequestContext requestContext)
+        internal string BuildGetSvmDataByTypeUri(ISvmDataRequestContext requestContext)
         {
             // Only the request type chooses the template. The concrete context type must match
             // that type for the cast below to work.
-            var dataRequestType = requestContext.DataRequestType;
-            switch (dataRequestType)
+            switch (requestContext.DataRequestType)
             {
                 // This case casts to SvmTemplateDataRequestContext, so a context of another class
                 // with this request type throws InvalidCastException.
@@ -723,9 +722,8 @@ namespace Welrotec.PatchPublisher.SvmService
         /// </summary>
         internal string BuildAdminStudioConnectionUri(string serviceConnectionHost)
         {
-            var FinalUri =String.Format(UriConstants.AdminStudioConnectionUriTemplate,
+            return String.Format(UriConstants.AdminStudioConnectionUriTemplate,
                 serviceConnectionHost);
-            return FinalUri;
         }
 
         internal string BuildGetPackageStatusDetailsUri(string packageRequestId)

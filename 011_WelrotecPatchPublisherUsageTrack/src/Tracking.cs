@@ -45,9 +45,9 @@ namespace Welrotec.PatchPublisher.UsageTracker
 
             try
             {
-                var current = new DateTime(long.Parse(lastRun));
+                var lastRunTime = new DateTime(long.Parse(lastRun));
                 var now = DateTime.Now;
-                var span = now.Subtract(current);
+                var span = now.Subtract(lastRunTime);
                 return span.Days > UsageTrackerConstants.RemindDays;
             }
             catch (Exception ex)

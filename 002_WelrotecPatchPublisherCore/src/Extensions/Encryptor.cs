@@ -63,9 +63,9 @@ namespace Welrotec.PatchPublisher.Core.Extensions
         /// <returns></returns>
         public static string EncryptForServer(string plaintext, string passPhrase)
         {
-            string key = "REPLACE_WITH_IV_";
+            string iv = "REPLACE_WITH_IV_";
             byte[] keyBytes = System.Security.Cryptography.SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(passPhrase));
-            byte[] ivBytes = Encoding.UTF8.GetBytes(key.Substring(0, 16));
+            byte[] ivBytes = Encoding.UTF8.GetBytes(iv.Substring(0, 16));
 
             using var aes = Aes.Create();
 

@@ -139,9 +139,9 @@ namespace Welrotec.PatchPublisher.Infra.Cache
             using (var dest = File.Open(entry.LocalPath, FileMode.Create))
             {
                 // Buffer size for the copy: 3 MiB.
-                const int sizeInMb = 3 * 1024 * 1024;
+                const int copyBufferSize = 3 * 1024 * 1024;
 
-                await src.CopyToAsync(dest, sizeInMb, cancel);
+                await src.CopyToAsync(dest, copyBufferSize, cancel);
             }
 
             Logger.Log.Info($"File download complete: {name} from {options.Uri}");

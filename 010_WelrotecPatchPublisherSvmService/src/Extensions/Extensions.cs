@@ -74,7 +74,7 @@ namespace Welrotec.PatchPublisher.SvmService.Extensions
             {
                 try
                 {
-                    var settingsInJson = ((IJsonService)new Infra.JsonService()).Serialize(settings, JsonNamingStrategy.None);
+                    var settingsInJson = new Infra.JsonService().Serialize(settings, JsonNamingStrategy.None);
 
                     // An empty serialization result is treated as a failure so an empty file never
                     // replaces the existing settings.
@@ -200,12 +200,12 @@ namespace Welrotec.PatchPublisher.SvmService.Extensions
                     Logging.Logging.Logger.Info(result);
 
                     // Parse the XML string
-                    XDocument packRequestReadOnly = XDocument.Load(new StringReader(result));
+                    XDocument responseDocument = XDocument.Load(new StringReader(result));
                     // Fetch the Content-Type header node.
-                    var responseHeader = packRequestReadOnly.Root.Elements("headers").Elements("httpHeaders")
+                    var responseHeader = responseDocument.Root.Elements("headers").Elements("httpHeaders")
                          .Elements("Content-Type").FirstOrDefault();
                     // Fetch the data node.
-                    var responseData = packRequestReadOnly.Root.Elements("data").FirstOrDefault();
+                    var responseData = responseDocument.Root.Elements("data").FirstOrDefault();
                     //Check  If parsed XML string does not contain data node, return default values.
                     if(responseData == null)
                     {
@@ -221,8 +221,7 @@ namespace Welrotec.PatchPublisher.SvmService.Extensions
                             // Takes the part of the data text after the first colon and wraps it
                             // as a package_request_id JSON value. For data "id:42" the JSON built
                             // is { 'package_request_id' : 42 }.
-                            var json = JsonConvert.DeserializeObject<T>("{ 'package_request_id' : " + responseData.Value.Split(':')[1] + " }");
-                            return json;
+                            return JsonConvert.DeserializeObject<T>("{ 'package_request_id' : " + responseData.Value.Split(':')[1] + " }");
                         default:
                             // The serializer is used to deserialize the data node of the response XML.
                             var serializer = new XmlSerializer(typeof(T));
@@ -246,8 +245,7 @@ namespace Welrotec.PatchPublisher.SvmService.Extensions
             try
             {
                 dynamic deserializeObject = JsonConvert.DeserializeObject(data);
-                var result = JsonConvert.SerializeObject(deserializeObject, Newtonsoft.Json.Formatting.Indented);
-                return result;
+                return JsonConvert.SerializeObject(deserializeObject, Newtonsoft.Json.Formatting.Indented);
             }
             catch (Exception)
             {

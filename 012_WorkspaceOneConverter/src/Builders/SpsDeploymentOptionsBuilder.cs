@@ -44,11 +44,11 @@ namespace WorkspaceOneConverter.Builders
         {
             return new HowToInstall
             {
-                InstallContext = "DEVICE",
+                InstallContext = Constants.Device,
                 DeviceRestart = GetRestartValue(),
-                RetryCount = 3,
-                RetryIntervalInMinutes = 5,
-                InstallTimeoutInMinutes = 60,
+                RetryCount = Constants.RetryCount,
+                RetryIntervalInMinutes = Constants.RetryIntervalInMinutes,
+                InstallTimeoutInMinutes = Constants.InstallTimeoutInMinutes,
                 InstallCommand = GetInstallCommandLine(),
                 AdminPrivileges = true
 
@@ -59,7 +59,7 @@ namespace WorkspaceOneConverter.Builders
         {
             // Only a first restart code of 3 forces a restart; an empty list gives 0 and so no
             // restart.
-            return _svmData.DeviceRestart.FirstOrDefault().Equals(3) ? "ForceRestart" : "DoNotRestart";
+            return _svmData.DeviceRestart.FirstOrDefault().Equals(Constants.DeviceRestartValue) ? Constants.ForceRestart : Constants.DoNotRestart;
         }
 
         private string GetInstallCommandLine()
@@ -113,12 +113,12 @@ namespace WorkspaceOneConverter.Builders
         {
             // The 64-bit and Wow6432Node keys are both checked, so a marker written by either a
             // 32-bit or a 64-bit process is found.
-            return string.Format(@"HKLM\Software\Galmevik\Updates\Installed\{0}", _svmData.ApplicationUniqueId);
+            return string.Format(Constants.RegistryPathTemplate, _svmData.ApplicationUniqueId);
         }
 
         private string GetResolvedRegistryWow64Path()
         {
-            return string.Format(@"HKLM\Software\Wow6432Node\Galmevik\Updates\Installed\{0}", _svmData.ApplicationUniqueId);
+            return string.Format(Constants.RegistryWow64PathTemplate, _svmData.ApplicationUniqueId);
         }
 
         private WhenToCallInstallComplete GetWhenToCallInstallCompleteOptions()
@@ -126,7 +126,7 @@ namespace WorkspaceOneConverter.Builders
             return new WhenToCallInstallComplete
             {
                 CriteriaList = GetCriteriaList(),
-                IdentifyApplicationBy = "DefiningCriteria",
+                IdentifyApplicationBy = Constants.DefiningCriteria,
                 UseAdditionalCriteria = true
             };
         }
@@ -136,7 +136,7 @@ namespace WorkspaceOneConverter.Builders
             var criteriaList = new List<IDataContingency>();
             criteriaList.Add(_builder.GetRegistryExistsDataContingency(VersionConditionType.EqualTo, _svmData.ApplicationUniqueId, GetResolvedRegistryPath(), LogicalConditionType.Or));
             // The Wow64 entry ends the list only when there are no file paths after it.
-            criteriaList.Add(_builder.GetRegistryExistsDataContingency(VersionConditionType.EqualTo, _svmData.ApplicationUniqueId, GetResolvedRegistryWow64Path(), _paths.ToList().Count().Equals(0) ? LogicalConditionType.End : LogicalConditionType.Or));
+            criteriaList.Add(_builder.GetRegistryExistsDataContingency(VersionConditionType.EqualTo, _svmData.ApplicationUniqueId, GetResolvedRegistryWow64Path(), _paths.Length == 0 ? LogicalConditionType.End : LogicalConditionType.Or));
             var version = _svmData.PackageType == SpsPackageType.Uninstall ? new System.Version(_svmData.ApplicationVersion.Major, 99999, 99999, 99999) : _svmData.ApplicationVersion;
             foreach (var path in _paths)
             {

@@ -42,11 +42,11 @@ namespace WorkspaceOneConverter.Builders
         {
             return new HowToInstall
             {
-                InstallContext = "DEVICE",
+                InstallContext = Constants.Device,
                 DeviceRestart = GetRestartValue(),
-                RetryCount = 3,
-                RetryIntervalInMinutes = 5,
-                InstallTimeoutInMinutes = 60,
+                RetryCount = Constants.RetryCount,
+                RetryIntervalInMinutes = Constants.RetryIntervalInMinutes,
+                InstallTimeoutInMinutes = Constants.InstallTimeoutInMinutes,
                 InstallCommand = GetInstallCommandLine(),
                 AdminPrivileges = true
 
@@ -55,7 +55,7 @@ namespace WorkspaceOneConverter.Builders
 
         private string GetRestartValue()
         {
-            return _svmData.DeviceRestart.FirstOrDefault().Equals(3) ? "ForceRestart" : "DoNotRestart";
+            return _svmData.DeviceRestart.FirstOrDefault().Equals(Constants.DeviceRestartValue) ? Constants.ForceRestart : Constants.DoNotRestart;
         }
 
         private string GetInstallCommandLine()
@@ -114,7 +114,7 @@ namespace WorkspaceOneConverter.Builders
             return new WhenToCallInstallComplete
             {
                 CriteriaList = GetCriteriaList(),
-                IdentifyApplicationBy = "DefiningCriteria",
+                IdentifyApplicationBy = Constants.DefiningCriteria,
                 UseAdditionalCriteria = true
             };
         }
@@ -126,7 +126,7 @@ namespace WorkspaceOneConverter.Builders
             // Only MSI packages get the app-exists check by product code; it ends the list only
             // when there are no file paths.
             if (Path.GetExtension(_svmData.PackageFilePath).ToLower() == ".msi")
-                criteriaList.Add(_builder.GetAppExistsDataContingency(VersionConditionType.EqualTo, _paths.ToList().Count().Equals(0) ? LogicalConditionType.End : LogicalConditionType.Or));
+                criteriaList.Add(_builder.GetAppExistsDataContingency(VersionConditionType.EqualTo, _paths.Length == 0 ? LogicalConditionType.End : LogicalConditionType.Or));
             foreach (var path in _paths)
             {
                 // A newer file also counts as done for always-installable tasks.

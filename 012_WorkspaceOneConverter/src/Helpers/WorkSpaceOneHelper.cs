@@ -42,8 +42,8 @@ namespace WorkspaceOneConverter.Helpers
 		{
 			var model = new Model()
 			{
-				ModelId = 83,
-				ModelName = "Desktop"
+				ModelId = Constants.DesktopModelId,
+				ModelName = Constants.DesktopModelName
 			};
 			return new SupportedModel() { Model = { model } };
 		}
@@ -58,7 +58,7 @@ namespace WorkspaceOneConverter.Helpers
 				UseCustomScript = true,
 				CustomScript =
 				{
-					CustomScriptType = "INPUT",
+					CustomScriptType = Constants.Input,
 					UninstallCommand = svmData.UninstallCommandLine
 				}
 			};

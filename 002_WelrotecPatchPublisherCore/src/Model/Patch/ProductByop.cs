@@ -1,4 +1,5 @@
 using System;
+using Welrotec.PatchPublisher.Core.Model.Enum;
 using Newtonsoft.Json;
 
 namespace Welrotec.PatchPublisher.Core.Model.Patch
@@ -85,16 +86,16 @@ namespace Welrotec.PatchPublisher.Core.Model.Patch
                // outside 1 to 4 falls to the default.
                switch (intCriticality)
                {
-                   case 4:
+                   case (int)CriticalityType.LessCritical:
                        return "Less critical";
 
-                   case 3:
+                   case (int)CriticalityType.ModeratelyCritical:
                        return "Moderately critical";
 
-                   case 2:
+                   case (int)CriticalityType.HighlyCritical:
                        return "Highly critical";
 
-                   case 1:
+                   case (int)CriticalityType.ExtremelyCritical:
                        return "Extremely critical";
 
                    default:

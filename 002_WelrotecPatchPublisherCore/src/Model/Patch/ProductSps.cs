@@ -221,22 +221,22 @@ namespace Welrotec.PatchPublisher.Core.Model.Patch
             var vulnDate = Convert.ToDateTime(detectedDate);
             // Rebuilds the value as UTC so the conversion below shifts it into local time instead
             // of treating it as already local.
-            var changeDateTime = new DateTime(vulnDate.Year, vulnDate.Month, vulnDate.Day, vulnDate.Hour, vulnDate.Minute, vulnDate.Second, DateTimeKind.Utc);
-            var timezoneInfo = TimeZoneInfo.ConvertTime(changeDateTime, TimeZoneInfo.Local);
-            var ts = new TimeSpan(DateTime.Now.Ticks - timezoneInfo.Ticks);
+            var utcDetectedTime = new DateTime(vulnDate.Year, vulnDate.Month, vulnDate.Day, vulnDate.Hour, vulnDate.Minute, vulnDate.Second, DateTimeKind.Utc);
+            var localDetectedTime = TimeZoneInfo.ConvertTime(utcDetectedTime, TimeZoneInfo.Local);
+            var elapsed = new TimeSpan(DateTime.Now.Ticks - localDetectedTime.Ticks);
             // The absolute value is used only for the thresholds; a future date still passes
-            // through them, while the ts components stay negative.
-            var delta = Math.Abs(ts.TotalSeconds);
+            // through them, while the elapsed components stay negative.
+            var delta = Math.Abs(elapsed.TotalSeconds);
 
             if (delta < 60)
-                return ts.Seconds == 1 ? "one second ago " : string.Concat(ts.Seconds, " seconds ago ");
+                return elapsed.Seconds == 1 ? "one second ago " : string.Concat(elapsed.Seconds, " seconds ago ");
 
             if (delta < 120)
                 return "a minute ago ";
 
             // Spans of 45 to 90 minutes (2700 to 5400 seconds) are rounded to "an hour ago".
             if (delta < 2700)
-                return string.Concat(ts.Minutes, " minutes ago ");
+                return string.Concat(elapsed.Minutes, " minutes ago ");
 
             if (delta < 5400)
                 return "an hour ago ";
@@ -244,23 +244,23 @@ namespace Welrotec.PatchPublisher.Core.Model.Patch
             // Under a day shows whole hours only, e.g. 5 hours 40 minutes gives "0 days, 5 hours
             // ago".
             if (delta < 86400)
-                return string.Concat("0 days, ", ts.Hours, " hours ago ");
+                return string.Concat("0 days, ", elapsed.Hours, " hours ago ");
 
             if (delta < 172800)
                 return "yesterday ";
 
             if (delta < 2592000)
             {
-                Days = ts.Days;
-                // Within this range ts.Days is at least 2, so the day-and-hours branch is reached
+                Days = elapsed.Days;
+                // Within this range elapsed.Days is at least 2, so the day-and-hours branch is reached
                 // only if the thresholds change.
-                return Days >= 2 ? string.Concat(ts.Days, " days ago ") : string.Concat(ts.Days, " day ", ts.Hours, " hours ago ");
+                return Days >= 2 ? string.Concat(elapsed.Days, " days ago ") : string.Concat(elapsed.Days, " day ", elapsed.Hours, " hours ago ");
             }
 
             // Months are 30-day blocks rounded down, e.g. 75 days gives 2 months; 30 to 59 days
             // gives "one month ago".
-            int months = Convert.ToInt32(Math.Floor((double)ts.Days / 30));
-            Days = ts.Days;
+            int months = Convert.ToInt32(Math.Floor((double)elapsed.Days / 30));
+            Days = elapsed.Days;
             return months > 1 ? string.Concat(months, " months ago ") : "one month ago ";
         }
 

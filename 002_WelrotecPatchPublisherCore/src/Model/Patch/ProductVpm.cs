@@ -1,4 +1,5 @@
 using System;
+using Welrotec.PatchPublisher.Core.Model.Enum;
 using Welrotec.PatchPublisher.Core.Extensions;
 using Newtonsoft.Json;
 
@@ -117,16 +118,16 @@ namespace Welrotec.PatchPublisher.Core.Model.Patch
                int intCriticality = string.IsNullOrEmpty(VulnerabilityCriticality) ? 0 : Convert.ToInt32(VulnerabilityCriticality);
                switch (intCriticality)
                {
-                   case 4:
+                   case (int)CriticalityType.LessCritical:
                        return "Less critical";
 
-                   case 3:
+                   case (int)CriticalityType.ModeratelyCritical:
                        return "Moderately critical";
 
-                   case 2:
+                   case (int)CriticalityType.HighlyCritical:
                        return "Highly critical";
 
-                   case 1:
+                   case (int)CriticalityType.ExtremelyCritical:
                        return "Extremely critical";
 
                    default:
@@ -520,7 +521,7 @@ namespace Welrotec.PatchPublisher.Core.Model.Patch
        {
            // Divides by 1024 raised to the unit's position. Example: 3221225472 bytes in GB is
            // 3.0.
-           return (value / (double)Math.Pow(1024, (Int64)unit));
+           return (value / Math.Pow(1024, (Int64)unit));
        }
     }
 }

@@ -212,7 +212,7 @@ namespace Welrotec.PatchPublisher.Core.Model.Patch
         {
             // Divides by 1024 raised to the unit's ordinal and always shows two decimals, rounded
             // by the current culture's formatting.
-            return (value / (double)Math.Pow(1024, (Int64)unit)).ToString("0.00");
+            return (value / Math.Pow(1024, (Int64)unit)).ToString("0.00");
         }
 
         [JsonProperty("has_download")]

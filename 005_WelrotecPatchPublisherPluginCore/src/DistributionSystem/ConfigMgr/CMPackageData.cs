@@ -41,7 +41,7 @@ namespace Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.ConfigMgr
 		private string _deploymentID;
 		private string _deploymentScopeID;
 		private string _applicationName;
-		private int _applicationVersion;
+		private int _applicationRevision;
 		private string _applicationID;
 		private string _applicationScopeID;
 
@@ -210,8 +210,8 @@ namespace Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.ConfigMgr
 
 		public int CMApplicationRevision
 		{
-			get { return _applicationVersion; }
-			set { _applicationVersion = _applicationVersion.ValidateAndSet(value, _mergeValues); }
+			get { return _applicationRevision; }
+			set { _applicationRevision = _applicationRevision.ValidateAndSet(value, _mergeValues); }
 		}
 
 		public string CMApplicationName

@@ -43,7 +43,7 @@ namespace Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune
 		/// </summary>
 		public static IntuneAssignmentsModel ConvertToIntuneAssignmentsModel(IntuneAssignments assignments)
 		{
-			IntuneAssignmentsModel assignmentModel = new IntuneAssignmentsModel()
+			return new IntuneAssignmentsModel()
 			{
 				ConnectionId = assignments.ConnectionId,
 				Intent = (int)assignments.IntentType,
@@ -52,7 +52,6 @@ namespace Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune
 				GroupId = assignments.GroupObjectID,
 				GroupCategory = assignments.GroupCategory
 			};
-			return assignmentModel;
 		}
 
 		/// <summary>
@@ -61,18 +60,17 @@ namespace Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune
 		/// </summary>
 		public static IntuneAssignments ConvertBackToIntuneAssignments(IntuneAssignmentsModel assignmentsModel)
 		{
-			IntuneAssignments assignments = new IntuneAssignments
+			return new IntuneAssignments
 			{
 				ConnectionId = assignmentsModel.ConnectionId,
 				IntentType = (ActionType)assignmentsModel.Intent,
-				IsIncluded = assignmentsModel.GroupIncludeExclude == 1 ? true : false,
+				IsIncluded = assignmentsModel.GroupIncludeExclude == 1,
 				GroupName = assignmentsModel.GroupName,
 				GroupObjectID = assignmentsModel.GroupId,
 				GroupCategory = assignmentsModel.GroupCategory,
 				Availability = "As soon as possible",
 				InstallationDeadline = "As soon as possible"
 			};
-			return assignments;
 		}
 	}
 }

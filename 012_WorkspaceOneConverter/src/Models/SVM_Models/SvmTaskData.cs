@@ -20,7 +20,7 @@ namespace WorkspaceOneConverter.Models.SVM_Models
 		{
 			PrimaryLanguage = 1033;
 			PackagePaths = new List<PackagePath>();
-			UninstallCommandLine = "uninstall.exe /s";
+			UninstallCommandLine = Constants.TempUnInstall;
 		}
 
 		[JsonProperty("primary_language")]

@@ -112,14 +112,14 @@ namespace Welrotec.PatchPublisher.Extensions
         /// </summary>
         public static List<string> GetEnumDescriptionValues(Type type)
         {
-            var ret = new List<string>();
-            foreach (var point in type.GetEnumValues())
+            var descriptions = new List<string>();
+            foreach (var enumValue in type.GetEnumValues())
             {
-                var attribute = (type.GetMember(point.ToString()).First())
+                var attribute = (type.GetMember(enumValue.ToString()).First())
                     .GetCustomAttribute<DescriptionAttribute>();
-                ret.Add(((attribute != null) ? attribute.Description : point.ToString()));
+                descriptions.Add(((attribute != null) ? attribute.Description : enumValue.ToString()));
             }
-            return ret;
+            return descriptions;
         }
     }
 }
