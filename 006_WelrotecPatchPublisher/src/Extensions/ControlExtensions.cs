@@ -36,9 +36,9 @@ namespace Welrotec.PatchPublisher.Extensions
         /// Items are the enum member names as strings, so SelectedItem is a name and has to be
         /// parsed back to get the enum value.
         /// </summary>
-        public static void AddEnumToCombo(this ComboBoxEdit comboDistributionType, Type enumType)
+        public static void AddEnumToCombo(this ComboBoxEdit comboBox, Type enumType)
         {
-            ComboBoxItemCollection itemCollection = comboDistributionType.Properties.Items;
+            ComboBoxItemCollection itemCollection = comboBox.Properties.Items;
             object[] items = Enum.GetNames(enumType);
             itemCollection.AddRange(items);
         }
@@ -77,7 +77,7 @@ namespace Welrotec.PatchPublisher.Extensions
             var label = param.BuildLabelAndReturn();
             AddControlToLayout(layout, label, rowNumber, 0);
 
-            switch (Convert.ToInt32(param.Type))
+            switch (param.Type)
             {
                 case 0:
                     {
@@ -102,7 +102,7 @@ namespace Welrotec.PatchPublisher.Extensions
             // selected become unchecked. This must run before the editor is built, because the
             // editor reads Checked.
             param.Options.ForEach(x => x.Checked = selected.Contains(x.Value));
-            switch (Convert.ToInt32(param.Type))
+            switch (param.Type)
             {
                 case 0:
                     {

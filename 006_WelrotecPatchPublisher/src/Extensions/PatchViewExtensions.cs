@@ -75,8 +75,8 @@ namespace Welrotec.PatchPublisher.Extensions
         /// <param name="requestType">Cuttent request type</param>
         /// <param name="product">Current Sps product Object</param>
         /// <param name="spsPackageType">Sps Package Type (default should be SPSPackage)</param>
-        /// <param name="canBeAnything">Object that will be ether SpsScriptType or SupportedPlatform (default should BE the first SpsScriptType which should be DP if obj isn't passed as parameter)</param>
-        internal static IPatchInfoRequestContext BuildSpsRequestContextByType(this PatchInfoRequestType requestType, ProductSps product, SpsPackageType spsPackageType = SpsPackageType.Install, object canBeAnything = null, bool isMultilingual = false)
+        /// <param name="scriptType">Object that will be ether SpsScriptType or SupportedPlatform (default should BE the first SpsScriptType which should be DP if obj isn't passed as parameter)</param>
+        internal static IPatchInfoRequestContext BuildSpsRequestContextByType(this PatchInfoRequestType requestType, ProductSps product, SpsPackageType spsPackageType = SpsPackageType.Install, object scriptType = null, bool isMultilingual = false)
         {
 
             switch (requestType)
@@ -109,7 +109,7 @@ namespace Welrotec.PatchPublisher.Extensions
                 case PatchInfoRequestType.SpsScript:
                     // A missing argument or one that is not an SpsScriptType both fall back to DP,
                     // so passing a SupportedPlatform here still requests the DP script.
-                    SpsScriptType spsScriptType = (SpsScriptType)(canBeAnything == null ? SpsScriptType.js : (canBeAnything is SpsScriptType ? canBeAnything : SpsScriptType.js));
+                    SpsScriptType spsScriptType = (SpsScriptType)(scriptType == null ? SpsScriptType.js : (scriptType is SpsScriptType ? scriptType : SpsScriptType.js));
                     return new SpsScriptRequestContext(spsScriptType.ToString(), spsPackageType)
                     {
                         Multilingual = isMultilingual ? "1" : "0"
@@ -127,8 +127,8 @@ namespace Welrotec.PatchPublisher.Extensions
         /// <param name="requestType">Cuttent request type</param>
         /// <param name="product">Current Sps product Object</param>
         /// <param name="spsPackageType">Sps Package Type (default should be SPSScript)</param>
-        /// <param name="canBeAnything">Object that will be ether SpsScriptType or SupportedPlatform (default should BE the first SpsScriptType which should be DP if obj isn't passed as parameter)</param>
-        internal static IPatchInfoRequestContext BuildTemplateRequestContextByType(this PatchInfoRequestType requestType, SpsTemplateInfo product, SpsPatchInfo patchInfo, SpsPackageType spsPackageType = SpsPackageType.Install, object canBeAnything = null, bool isMultilingual = false)
+        /// <param name="scriptType">Object that will be ether SpsScriptType or SupportedPlatform (default should BE the first SpsScriptType which should be DP if obj isn't passed as parameter)</param>
+        internal static IPatchInfoRequestContext BuildTemplateRequestContextByType(this PatchInfoRequestType requestType, SpsTemplateInfo product, SpsPatchInfo patchInfo, SpsPackageType spsPackageType = SpsPackageType.Install, object scriptType = null, bool isMultilingual = false)
         {
 
             switch (requestType)
@@ -163,7 +163,7 @@ namespace Welrotec.PatchPublisher.Extensions
                 case PatchInfoRequestType.SpsScript:
                     // A missing argument or one that is not an SpsScriptType both fall back to DP,
                     // so passing a SupportedPlatform here still requests the DP script.
-                    SpsScriptType spsScriptType = (SpsScriptType)(canBeAnything == null ? SpsScriptType.js : (canBeAnything is SpsScriptType ? canBeAnything : SpsScriptType.js));
+                    SpsScriptType spsScriptType = (SpsScriptType)(scriptType == null ? SpsScriptType.js : (scriptType is SpsScriptType ? scriptType : SpsScriptType.js));
                     // The package type is always SpsPackage here, whatever the spsPackageType
                     // argument holds, so that argument changes nothing in this branch.
                     return new SpsScriptRequestContext(spsScriptType.ToString(), SpsPackageType.Install)
@@ -219,36 +219,36 @@ namespace Welrotec.PatchPublisher.Extensions
         {
             return new VpmPatchViewRequestContext(smartGroupId)
             {
-                DownloadOnly = svmCheckLoginResult.VpmDownloadOnly != null ? (int)svmCheckLoginResult.VpmDownloadOnly.CheckForIsNullOrEmptyAndReturn() : 0,
-                MyEnvironmentProducts = svmCheckLoginResult.VpmMyEnvironmentProducts != null ? (int)svmCheckLoginResult.VpmMyEnvironmentProducts.CheckForIsNullOrEmptyAndReturn() : 0,
-                NotMyEnvironmentProducts = svmCheckLoginResult.VpmNotMyEnvironmentProducts != null ? (int)svmCheckLoginResult.VpmNotMyEnvironmentProducts.CheckForIsNullOrEmptyAndReturn() : 0,
-                ReadyDeploy = svmCheckLoginResult.VpmReadyDeploy != null ? (int)svmCheckLoginResult.VpmReadyDeploy.CheckForIsNullOrEmptyAndReturn() : 0,
-                MacDownload = svmCheckLoginResult.VpmMacdownload != null ? (int)svmCheckLoginResult.VpmMacdownload.CheckForIsNullOrEmptyAndReturn() : 0,
-                ShowSolutions = svmCheckLoginResult.VpmHideMicrosoftProducts != null ? (int)svmCheckLoginResult.VpmHideMicrosoftProducts.CheckForIsNullOrEmptyAndReturn() : 0,
-                HideMicrosoftProducts = svmCheckLoginResult.VpmHideMicrosoftProducts != null ? (int)svmCheckLoginResult.VpmHideMicrosoftProducts.CheckForIsNullOrEmptyAndReturn() : 0,
-                ProductsPatched = svmCheckLoginResult.VpmProductsPatched != null ? (int)svmCheckLoginResult.VpmProductsPatched.CheckForIsNullOrEmptyAndReturn() : 0,
-                DigitallySigned = svmCheckLoginResult.VpmDigitallySigned != null ? (int)svmCheckLoginResult.VpmDigitallySigned.CheckForIsNullOrEmptyAndReturn() : 0,
+                DownloadOnly = svmCheckLoginResult.VpmDownloadOnly != null ? svmCheckLoginResult.VpmDownloadOnly.CheckForIsNullOrEmptyAndReturn() : 0,
+                MyEnvironmentProducts = svmCheckLoginResult.VpmMyEnvironmentProducts != null ? svmCheckLoginResult.VpmMyEnvironmentProducts.CheckForIsNullOrEmptyAndReturn() : 0,
+                NotMyEnvironmentProducts = svmCheckLoginResult.VpmNotMyEnvironmentProducts != null ? svmCheckLoginResult.VpmNotMyEnvironmentProducts.CheckForIsNullOrEmptyAndReturn() : 0,
+                ReadyDeploy = svmCheckLoginResult.VpmReadyDeploy != null ? svmCheckLoginResult.VpmReadyDeploy.CheckForIsNullOrEmptyAndReturn() : 0,
+                MacDownload = svmCheckLoginResult.VpmMacdownload != null ? svmCheckLoginResult.VpmMacdownload.CheckForIsNullOrEmptyAndReturn() : 0,
+                ShowSolutions = svmCheckLoginResult.VpmHideMicrosoftProducts != null ? svmCheckLoginResult.VpmHideMicrosoftProducts.CheckForIsNullOrEmptyAndReturn() : 0,
+                HideMicrosoftProducts = svmCheckLoginResult.VpmHideMicrosoftProducts != null ? svmCheckLoginResult.VpmHideMicrosoftProducts.CheckForIsNullOrEmptyAndReturn() : 0,
+                ProductsPatched = svmCheckLoginResult.VpmProductsPatched != null ? svmCheckLoginResult.VpmProductsPatched.CheckForIsNullOrEmptyAndReturn() : 0,
+                DigitallySigned = svmCheckLoginResult.VpmDigitallySigned != null ? svmCheckLoginResult.VpmDigitallySigned.CheckForIsNullOrEmptyAndReturn() : 0,
                 LanguagesSelected = svmCheckLoginResult.VpmLangSelected,
-                DeployTypeExe = svmCheckLoginResult.VpmDeployTypeExe != null ? (int)svmCheckLoginResult.VpmDeployTypeExe.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypeMsi = svmCheckLoginResult.VpmDeployTypeMsi != null ? (int)svmCheckLoginResult.VpmDeployTypeMsi.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypeMsix = svmCheckLoginResult.VpmDeployTypeMsix != null ? (int)svmCheckLoginResult.VpmDeployTypeMsix.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypeMsp = svmCheckLoginResult.VpmDeployTypeMsp != null ? (int)svmCheckLoginResult.VpmDeployTypeMsp.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypeMsu = svmCheckLoginResult.VpmDeployTypeMsu != null ? (int)svmCheckLoginResult.VpmDeployTypeMsu.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypePortable = svmCheckLoginResult.VpmDeployTypePortable != null ? (int)svmCheckLoginResult.VpmDeployTypePortable.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypeWinZipped = svmCheckLoginResult.VpmDeployTypeWinZipped != null ? (int)svmCheckLoginResult.VpmDeployTypeWinZipped.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypeWinOthers = svmCheckLoginResult.VpmDeployTypeWinOthers != null ? (int)svmCheckLoginResult.VpmDeployTypeWinOthers.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypeDmg = svmCheckLoginResult.VpmDeployTypeDmg != null ? (int)svmCheckLoginResult.VpmDeployTypeDmg.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypePkg = svmCheckLoginResult.VpmDeployTypePkg != null ? (int)svmCheckLoginResult.VpmDeployTypePkg.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypeMacZipped = svmCheckLoginResult.VpmDeployTypeMacZipped != null ? (int)svmCheckLoginResult.VpmDeployTypeMacZipped.CheckForIsNullOrEmptyAndReturn() : 0,
-                DeployTypeMacOthers = svmCheckLoginResult.VpmDeployTypeMacOthers != null ? (int)svmCheckLoginResult.VpmDeployTypeMacOthers.CheckForIsNullOrEmptyAndReturn() : 0,
-                ArchWin64 = svmCheckLoginResult.VpmArchWin64 != null ? (int)svmCheckLoginResult.VpmArchWin64.CheckForIsNullOrEmptyAndReturn() : 0,
-                ArchWin32 = svmCheckLoginResult.VpmArchWin32 != null ? (int)svmCheckLoginResult.VpmArchWin32.CheckForIsNullOrEmptyAndReturn() : 0,
-                ArchArm = svmCheckLoginResult.VpmArchArm != null ? (int)svmCheckLoginResult.VpmArchArm.CheckForIsNullOrEmptyAndReturn() : 0,
-                ArchArm64 = svmCheckLoginResult.VpmArchArm64 != null ? (int)svmCheckLoginResult.VpmArchArm64.CheckForIsNullOrEmptyAndReturn() : 0,
-                ArchNeutral = svmCheckLoginResult.VpmArchNeutral != null ? (int)svmCheckLoginResult.VpmArchNeutral.CheckForIsNullOrEmptyAndReturn() : 0,
-                ArchIntel = svmCheckLoginResult.VpmArchIntel != null ? (int)svmCheckLoginResult.VpmArchIntel.CheckForIsNullOrEmptyAndReturn() : 0,
-                ArchAppleSilicon = svmCheckLoginResult.VpmArchAppleSilicon != null ? (int)svmCheckLoginResult.VpmArchAppleSilicon.CheckForIsNullOrEmptyAndReturn() : 0,
-                ArchMacOthers = svmCheckLoginResult.VpmArchMacOthers != null ? (int)svmCheckLoginResult.VpmArchMacOthers.CheckForIsNullOrEmptyAndReturn() : 0
+                DeployTypeExe = svmCheckLoginResult.VpmDeployTypeExe != null ? svmCheckLoginResult.VpmDeployTypeExe.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypeMsi = svmCheckLoginResult.VpmDeployTypeMsi != null ? svmCheckLoginResult.VpmDeployTypeMsi.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypeMsix = svmCheckLoginResult.VpmDeployTypeMsix != null ? svmCheckLoginResult.VpmDeployTypeMsix.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypeMsp = svmCheckLoginResult.VpmDeployTypeMsp != null ? svmCheckLoginResult.VpmDeployTypeMsp.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypeMsu = svmCheckLoginResult.VpmDeployTypeMsu != null ? svmCheckLoginResult.VpmDeployTypeMsu.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypePortable = svmCheckLoginResult.VpmDeployTypePortable != null ? svmCheckLoginResult.VpmDeployTypePortable.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypeWinZipped = svmCheckLoginResult.VpmDeployTypeWinZipped != null ? svmCheckLoginResult.VpmDeployTypeWinZipped.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypeWinOthers = svmCheckLoginResult.VpmDeployTypeWinOthers != null ? svmCheckLoginResult.VpmDeployTypeWinOthers.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypeDmg = svmCheckLoginResult.VpmDeployTypeDmg != null ? svmCheckLoginResult.VpmDeployTypeDmg.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypePkg = svmCheckLoginResult.VpmDeployTypePkg != null ? svmCheckLoginResult.VpmDeployTypePkg.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypeMacZipped = svmCheckLoginResult.VpmDeployTypeMacZipped != null ? svmCheckLoginResult.VpmDeployTypeMacZipped.CheckForIsNullOrEmptyAndReturn() : 0,
+                DeployTypeMacOthers = svmCheckLoginResult.VpmDeployTypeMacOthers != null ? svmCheckLoginResult.VpmDeployTypeMacOthers.CheckForIsNullOrEmptyAndReturn() : 0,
+                ArchWin64 = svmCheckLoginResult.VpmArchWin64 != null ? svmCheckLoginResult.VpmArchWin64.CheckForIsNullOrEmptyAndReturn() : 0,
+                ArchWin32 = svmCheckLoginResult.VpmArchWin32 != null ? svmCheckLoginResult.VpmArchWin32.CheckForIsNullOrEmptyAndReturn() : 0,
+                ArchArm = svmCheckLoginResult.VpmArchArm != null ? svmCheckLoginResult.VpmArchArm.CheckForIsNullOrEmptyAndReturn() : 0,
+                ArchArm64 = svmCheckLoginResult.VpmArchArm64 != null ? svmCheckLoginResult.VpmArchArm64.CheckForIsNullOrEmptyAndReturn() : 0,
+                ArchNeutral = svmCheckLoginResult.VpmArchNeutral != null ? svmCheckLoginResult.VpmArchNeutral.CheckForIsNullOrEmptyAndReturn() : 0,
+                ArchIntel = svmCheckLoginResult.VpmArchIntel != null ? svmCheckLoginResult.VpmArchIntel.CheckForIsNullOrEmptyAndReturn() : 0,
+                ArchAppleSilicon = svmCheckLoginResult.VpmArchAppleSilicon != null ? svmCheckLoginResult.VpmArchAppleSilicon.CheckForIsNullOrEmptyAndReturn() : 0,
+                ArchMacOthers = svmCheckLoginResult.VpmArchMacOthers != null ? svmCheckLoginResult.VpmArchMacOthers.CheckForIsNullOrEmptyAndReturn() : 0
             };
         }
 
@@ -259,12 +259,12 @@ namespace Welrotec.PatchPublisher.Extensions
         {
             return new SpsPatchViewRequestContext(smartGroupId, productSps)
             {
-                ShowOnlyEolOrInsecure = svmCheckLoginResult.SpsShowOnlyEolOrInsecure != null ? (int)svmCheckLoginResult.SpsShowOnlyEolOrInsecure.CheckForIsNullOrEmptyAndReturn() : 0,
-                OnlyUpdatable = svmCheckLoginResult.SpsOnlyUpdatable != null ? (int)svmCheckLoginResult.SpsOnlyUpdatable.CheckForIsNullOrEmptyAndReturn() : 0,
-                HideMicrosoftProducts = svmCheckLoginResult.SpsHideMicrosoftProducts != null ? (int)svmCheckLoginResult.SpsHideMicrosoftProducts.CheckForIsNullOrEmptyAndReturn() : 0,
-                ShowSolutions = svmCheckLoginResult.SpsViewSolutions != null ? (int)svmCheckLoginResult.SpsViewSolutions.CheckForIsNullOrEmptyAndReturn() : 0,
-                HighlightNonExisting = svmCheckLoginResult.SpsHighlightNonExisting != null ? (int)svmCheckLoginResult.SpsHighlightNonExisting.CheckForIsNullOrEmptyAndReturn() : 0,
-                SpsLitePage = svmCheckLoginResult.SpsLitePage != null ? (int)svmCheckLoginResult.SpsLitePage.CheckForIsNullOrEmptyAndReturn() : 0
+                ShowOnlyEolOrInsecure = svmCheckLoginResult.SpsShowOnlyEolOrInsecure != null ? svmCheckLoginResult.SpsShowOnlyEolOrInsecure.CheckForIsNullOrEmptyAndReturn() : 0,
+                OnlyUpdatable = svmCheckLoginResult.SpsOnlyUpdatable != null ? svmCheckLoginResult.SpsOnlyUpdatable.CheckForIsNullOrEmptyAndReturn() : 0,
+                HideMicrosoftProducts = svmCheckLoginResult.SpsHideMicrosoftProducts != null ? svmCheckLoginResult.SpsHideMicrosoftProducts.CheckForIsNullOrEmptyAndReturn() : 0,
+                ShowSolutions = svmCheckLoginResult.SpsViewSolutions != null ? svmCheckLoginResult.SpsViewSolutions.CheckForIsNullOrEmptyAndReturn() : 0,
+                HighlightNonExisting = svmCheckLoginResult.SpsHighlightNonExisting != null ? svmCheckLoginResult.SpsHighlightNonExisting.CheckForIsNullOrEmptyAndReturn() : 0,
+                SpsLitePage = svmCheckLoginResult.SpsLitePage != null ? svmCheckLoginResult.SpsLitePage.CheckForIsNullOrEmptyAndReturn() : 0
             };
         }
 

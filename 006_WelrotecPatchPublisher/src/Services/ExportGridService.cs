@@ -11,12 +11,12 @@ namespace Welrotec.PatchPublisher.Services
     {
         public static void ExportGridData(ASGridControl gridControl, string fileName)
         {
-            FolderBrowserDialog oOpenFileDialog = new FolderBrowserDialog();
-            if (oOpenFileDialog.ShowDialog() == DialogResult.OK)
+            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {
                 // The folder and file name are joined with no separator, so fileName must begin
                 // with a path separator or the file lands beside the folder.
-                var filePath = $"{oOpenFileDialog.SelectedPath}{fileName}";
+                var filePath = $"{folderBrowserDialog.SelectedPath}{fileName}";
                 // Nothing is written when the dialog is cancelled.
                 gridControl.ExportToCsv(filePath);
             }
@@ -26,13 +26,13 @@ namespace Welrotec.PatchPublisher.Services
         /// <summary>
         /// Same as ExportGridData but for a bare GridView.
         /// </summary>
-        public static void ExportGridViewData(GridView gridControl, string fileName)
+        public static void ExportGridViewData(GridView gridView, string fileName)
         {
-            FolderBrowserDialog oOpenFileDialog = new FolderBrowserDialog();
-            if (oOpenFileDialog.ShowDialog() == DialogResult.OK)
+            FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
             {
-                var filePath = $"{oOpenFileDialog.SelectedPath}{fileName}";
-                gridControl.ExportToCsv(filePath);
+                var filePath = $"{folderBrowserDialog.SelectedPath}{fileName}";
+                gridView.ExportToCsv(filePath);
             }
         }
     }

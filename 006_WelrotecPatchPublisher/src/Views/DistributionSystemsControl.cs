@@ -184,7 +184,7 @@ namespace Welrotec.PatchPublisher.Views
         private void SetDistributionTreeData()
         {
             var distributionSystemsTreeView = new DistributionSystemsTreeView();
-            var dependencyViewList = distributionSystemsTreeView.GetDistributionRoot();
+            var treeNodes = distributionSystemsTreeView.GetDistributionRoot();
 
             if (toolSettings.DistributionSystems?.Count > 0)
             {
@@ -194,7 +194,7 @@ namespace Welrotec.PatchPublisher.Views
                 var distributionSystems = toolSettings.DistributionSystems.OrderBy(x => x.DistributionType);
                 foreach (var distributionSystem in distributionSystems)
                 {
-                    dependencyViewList.Add(new ASTreeListView(child++, 0, distributionSystem.ConnectionName, distributionSystem, true));
+                    treeNodes.Add(new ASTreeListView(child++, 0, distributionSystem.ConnectionName, distributionSystem, true));
                 }
             }
             else
@@ -206,7 +206,7 @@ namespace Welrotec.PatchPublisher.Views
             }
 
             // Attached List As TreeList DataSource to bind treelist Data
-            distributionSystemTreeList.DataSource = dependencyViewList;
+            distributionSystemTreeList.DataSource = treeNodes;
 
             // SolutionsTreeList Property
             distributionSystemTreeList.Columns["Checked"].Visible = false;

@@ -329,11 +329,11 @@ namespace Welrotec.PatchPublisher.Views
             }
 
             logger.Info("Test AdminStudio Connection");
-            var progressData = new Progress<ProgressData>(messagePublisher.ReportProgress);
+            var progress = new Progress<ProgressData>(messagePublisher.ReportProgress);
             var context = CreateConnectionContext();
             // The connection is saved and the tree rebuilt only when the test reports success. On
             // failure the editors keep the unsaved input.
-            var result = await svmService.TestServiceConnection(toolSettings, context, progressData);
+            var result = await svmService.TestServiceConnection(toolSettings, context, progress);
 
             if (result.Data)
             {
@@ -569,7 +569,7 @@ namespace Welrotec.PatchPublisher.Views
                 var monitoredDirectoryContext = CreateMonitoredDirectoryContext();
                 
                 // Create or update the monitored directory
-                var progressData = new Progress<ProgressData>(messagePublisher.ReportProgress);
+                var progress = new Progress<ProgressData>(messagePublisher.ReportProgress);
                 MonitoredDirectoryResponse response = null;
                 
                 // Create versus update is decided only by whether the stored settings held an id,
@@ -580,12 +580,12 @@ namespace Welrotec.PatchPublisher.Views
                 if (isUpdate)
                 {
                     messagePublisher.ReportProgress("Updating monitored directory...");
-                    response = await svmService.UpdateMonitoredDirectoryAsync(monitoredDirectoryContext, toolSettings, progressData);
+                    response = await svmService.UpdateMonitoredDirectoryAsync(monitoredDirectoryContext, toolSettings, progress);
                 }
                 else
                 {
                     messagePublisher.ReportProgress("Creating monitored directory...");
-                    response = await svmService.CreateMonitoredDirectoryAsync(monitoredDirectoryContext, toolSettings, progressData);
+                    response = await svmService.CreateMonitoredDirectoryAsync(monitoredDirectoryContext, toolSettings, progress);
                 }
 
                 // A null response and a response with Success false are both reported as failure.

@@ -40,7 +40,7 @@ namespace Welrotec.PatchPublisher.Views
         private const string ConnectionInactive = "Connection Inactive";
         private const string ConnectionActive = "Connection Active";
         private string LoggedInSSOUser = string.Empty;
-        private bool flag = true;
+        private bool lastSignInSucceeded = true;
 
         // Logger, Services & Views
         private readonly ILog logger;
@@ -207,7 +207,7 @@ namespace Welrotec.PatchPublisher.Views
                 toolSettings.SsoEmail = textEditEmail.Text;
 
                 ViewModelExtensions.LogError(loginResult.Error);
-                flag = false;
+                lastSignInSucceeded = false;
                 pictureEditConnectionActive.Visible = false;
                 pictureEditConnectionInactive.Visible = true;
                 labelControlConnectionStatus.Text = ConnectionInactive;
@@ -227,7 +227,7 @@ namespace Welrotec.PatchPublisher.Views
                 LoggedInSSOUser = textEditEmail.Text;
                 toolSettings.SsoEmail = textEditEmail.Text;
                 toolSettings.IsSsoLogin = true;
-                flag = true;
+                lastSignInSucceeded = true;
                 pictureEditConnectionActive.Visible = true;
                 pictureEditConnectionInactive.Visible = false;
                 labelControlConnectionStatus.Text = ConnectionActive;
@@ -312,9 +312,9 @@ namespace Welrotec.PatchPublisher.Views
             {
                 textEditPassword.Text = toolSettings.SvmPassword;
             }
-            // The shared flag field is passed in, so a failed test or login earlier in this
+            // The shared lastSignInSucceeded field is passed in, so a failed test or login earlier in this
             // session keeps the status inactive even when the token check succeeds.
-            await ValidateSvmToken(flag);
+            await ValidateSvmToken(lastSignInSucceeded);
        
             textEditProxyHost.Text = toolSettings.ProxyHost;
             textEditProxyPort.Text = toolSettings.ProxyPort <= 0 ? "" : toolSettings.ProxyPort.ToString();
@@ -326,7 +326,7 @@ namespace Welrotec.PatchPublisher.Views
             rbStandardConnection.Checked = !toolSettings.IsSsoLogin;
         }
 
-        private async Task ValidateSvmToken(bool flag)
+        private async Task ValidateSvmToken(bool lastSignInSucceeded)
         {
             // If the SVM token is empty, or null, stop the authentication checks and wait for the user to enter information.
             if (string.IsNullOrEmpty(toolSettings.SvmToken))
@@ -340,7 +340,7 @@ namespace Welrotec.PatchPublisher.Views
 
             var progress = new Progress<ProgressData>(messagePublisher.ReportProgress);
             var tokenStatus = await svmService.CheckSvmTokenStatus(toolSettings, progress);
-            if (tokenStatus.Data && flag)
+            if (tokenStatus.Data && lastSignInSucceeded)
             {
                 pictureEditConnectionActive.Visible = true;
                 pictureEditConnectionInactive.Visible = false;
@@ -495,7 +495,7 @@ namespace Welrotec.PatchPublisher.Views
                 toolSettings.SvmToken = validateResult.Data;
                 toolSettings.IsSsoLogin = false;
                 textEditPassword.Text = MaskedPassword;
-                flag = true;
+                lastSignInSucceeded = true;
                 pictureEditConnectionActive.Visible = true;
                 pictureEditConnectionInactive.Visible = false;
                 labelControlConnectionStatus.Text = ConnectionActive;
@@ -525,7 +525,7 @@ namespace Welrotec.PatchPublisher.Views
 
                 ViewModelExtensions.LogError(validateResult.Error);
                 textEditPassword.Text = string.Empty;
-                flag = false;
+                lastSignInSucceeded = false;
                 pictureEditConnectionActive.Visible = false;
                 pictureEditConnectionInactive.Visible = true;
                 labelControlConnectionStatus.Text = ConnectionInactive;

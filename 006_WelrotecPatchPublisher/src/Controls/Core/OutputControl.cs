@@ -73,25 +73,25 @@ namespace Welrotec.PatchPublisher.Controls.Core
 
     /// <summary>
     /// Shows the wait cursor until disposed. block: the whole application shows it (not only the
-    /// current control); changeNow: at once; progress: the main window whose ribbon buttons are
+    /// current control); changeNow: at once; toolView: the main window whose ribbon buttons are
     /// disabled meanwhile.
     /// </summary>
     public sealed class CursorWait : IDisposable
     {
         private readonly Cursor previous;
         private readonly bool block;
-        private readonly Welrotec.PatchPublisher.ViewModels.IPatchPublisherToolView progress;
+        private readonly Welrotec.PatchPublisher.ViewModels.IPatchPublisherToolView toolView;
 
-        public CursorWait(bool block = false, bool changeNow = true, Welrotec.PatchPublisher.ViewModels.IPatchPublisherToolView progress = null)
+        public CursorWait(bool block = false, bool changeNow = true, Welrotec.PatchPublisher.ViewModels.IPatchPublisherToolView toolView = null)
         {
             this.block = block;
-            this.progress = progress;
+            this.toolView = toolView;
             previous = Cursor.Current;
             if (block)
                 Application.UseWaitCursor = true;
             if (changeNow)
                 Cursor.Current = Cursors.WaitCursor;
-            progress?.HandleButtonStatus(Welrotec.PatchPublisher.Commands.ViewStatus.InProgress);
+            toolView?.HandleButtonStatus(Welrotec.PatchPublisher.Commands.ViewStatus.InProgress);
         }
 
         public void Dispose()
@@ -99,7 +99,7 @@ namespace Welrotec.PatchPublisher.Controls.Core
             if (block)
                 Application.UseWaitCursor = false;
             Cursor.Current = previous ?? Cursors.Default;
-            progress?.HandleButtonStatus(Welrotec.PatchPublisher.Commands.ViewStatus.Completed);
+            toolView?.HandleButtonStatus(Welrotec.PatchPublisher.Commands.ViewStatus.Completed);
         }
     }
 }

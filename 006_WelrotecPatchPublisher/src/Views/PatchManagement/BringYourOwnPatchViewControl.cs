@@ -316,11 +316,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                             // CVSSBaseScore is expected as "label:value"; the text after the first
                             // colon is the score. For "CVSS3:7.5" the parts are ["CVSS3", "7.5"]
                             // and 7.5 picks the colour. Text without a colon is left uncoloured.
-                            string[] cvs3push = rowProp.CVSSBaseScore.Split(':');
-                            if (cvs3push != null && cvs3push.Length > 1)
+                            string[] scoreParts = rowProp.CVSSBaseScore.Split(':');
+                            if (scoreParts != null && scoreParts.Length > 1)
                             {
-                                double ss = Convert.ToDouble(cvs3push[1]);
-                                e.Appearance.ForeColor = ss.GetCvssForeColorByValue();
+                                double score = Convert.ToDouble(scoreParts[1]);
+                                e.Appearance.ForeColor = score.GetCvssForeColorByValue();
                             }
                         }
                         break;

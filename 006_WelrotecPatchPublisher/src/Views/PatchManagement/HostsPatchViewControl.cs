@@ -155,8 +155,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     {
                         // The count request and the page request get the same filters, so the
                         // total matches the rows being paged through.
-                        var context = new Core.Contexts.Svm.Patch.HostPatchViewRequestContext(smartGroupId, siteGroupId, softwareInspectorId, currentPage, startIndex, productHost);
-                        TotalHosts = await this.patchUiHelper.GetHostViewDataCount<ProductHost>(context);
+                        var countRequestContext = new Core.Contexts.Svm.Patch.HostPatchViewRequestContext(smartGroupId, siteGroupId, softwareInspectorId, currentPage, startIndex, productHost);
+                        TotalHosts = await this.patchUiHelper.GetHostViewDataCount<ProductHost>(countRequestContext);
                     }
                     if (this.gridControlHostPatches.DataSource != null)
                     {
@@ -164,8 +164,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                         // jump the user back to the top.
                         row = gridViewHost.FocusedRowHandle;
                     }
-                    var context1 = new Core.Contexts.Svm.Patch.HostPatchViewRequestContext(smartGroupId, siteGroupId, softwareInspectorId, currentPage, startIndex, productHost);
-                    var result = await this.patchUiHelper.LoadViewData<ProductHost>(context1);
+                    var pageRequestContext = new Core.Contexts.Svm.Patch.HostPatchViewRequestContext(smartGroupId, siteGroupId, softwareInspectorId, currentPage, startIndex, productHost);
+                    var result = await this.patchUiHelper.LoadViewData<ProductHost>(pageRequestContext);
                     if (generation != loadGeneration)
                         return;
                     if (result != null)

@@ -94,15 +94,15 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
         private string GetApplicationUrl(string absoluteUri)
         {                        
-            var matches = Regex.Match(absoluteUri, Constants.Constants.GetApplicationUriPattern);
-            if(!matches.Success)
+            var match = Regex.Match(absoluteUri, Constants.Constants.GetApplicationUriPattern);
+            if(!match.Success)
             {
                 // When the pattern does not match, the configured server URL is used as the base
                 // instead.
                 return toolSettings.SvmServer.AbsoluteUri;
             }
             // Group 0 is the whole match, not a capture group.
-            return matches.Groups[0].Value;
+            return match.Groups[0].Value;
         }
     }
 }

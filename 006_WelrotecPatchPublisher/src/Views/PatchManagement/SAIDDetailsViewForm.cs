@@ -47,7 +47,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         private const int incrementLocationCoordinateByTwelve = 12;
         private const int eachKeyValueLabelCount = 2;
         private const int skipInitialLabelsCount = 3;
-        private const string Format = "https://www.cve.org/CVERecord?id={0}";
+        private const string CveRecordUrlFormat = "https://www.cve.org/CVERecord?id={0}";
         private const int CveMaxLimit = 6;
         private const int decrementByFifty = 50;
         private const int incrementByTen = 10;
@@ -56,7 +56,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         private const int divideByTen = 10;
         private PatchUIHelper uiHelper = null;
         private readonly IPatchPublisherSettings toolSettings;
-        private int languageSAID = 1;
+        private int languageSAID = englishLanguageValue;
         private int cveIterationCount = 0;
         private AdvisoryInformation advisoryInformation = new AdvisoryInformation();
         private readonly IPatchView parent;
@@ -365,7 +365,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
             var appendText = new StringBuilder();
 
-            var maxLength = (this.ClientSize.Width / 10); // approximate characters per line based on form width and average character width
+            var maxLength = (this.ClientSize.Width / divideByTen); // approximate characters per line based on form width and average character width
 
             foreach (var item in partialResult)
             {
@@ -395,14 +395,14 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
             try
             {
-                var getEachText = Regex.Replace(
+                var textParts = Regex.Replace(
                     lblSAOtherReferencesKeyValue.Text.Replace("<br />", Environment.NewLine)
                         .Replace("\r\n", " ").Replace("&quot;", "\""), "<.*?>",
                     string.Empty).Split(
                     new[] { "\r\n", "\r", "\n", colonConstant },
                     StringSplitOptions.None);
 
-                foreach (var item in getEachText)
+                foreach (var item in textParts)
                 {
                     MatchCollection matches = Regex.Matches(item, saPattern);
                     foreach (Match match in matches)
@@ -432,23 +432,23 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     {
                         if (Tag.Equals("SPS"))
                         {
-                            using (var sPS = new SpsPatchViewControl(svmService, cacheService, messagePublisher, messageBoxService, logger, patchPublisherToolView))
+                            using (var spsView = new SpsPatchViewControl(svmService, cacheService, messagePublisher, messageBoxService, logger, patchPublisherToolView))
                             {
-                                sPS.hyperLinkSAID_OpenLink(e.Text);
+                                spsView.hyperLinkSAID_OpenLink(e.Text);
                             }
                         }
                         else if(Tag.Equals("VP"))
                         {
-                            using (var vP = new VendorPatchViewControl(messagePublisher, messageBoxService, svmService, cacheService,patchPublisherToolView, logger))
+                            using (var vendorView = new VendorPatchViewControl(messagePublisher, messageBoxService, svmService, cacheService,patchPublisherToolView, logger))
                             {
-                                vP.hyperLinkSAID_OpenLink(e.Text);
+                                vendorView.hyperLinkSAID_OpenLink(e.Text);
                             }
                         }
                         else if (Tag.Equals("BYOP"))
                         {
-                            using (var btP = new BringYourOwnPatchViewControl(svmService, cacheService, messagePublisher, messageBoxService, logger, patchPublisherToolView))
+                            using (var byopView = new BringYourOwnPatchViewControl(svmService, cacheService, messagePublisher, messageBoxService, logger, patchPublisherToolView))
                             {
-                                btP.hyperLinkSAID_OpenLink(e.Text);
+                                byopView.hyperLinkSAID_OpenLink(e.Text);
                             }
                         }
                     }
@@ -468,31 +468,31 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         private void SetHyperTextLinks(LabelControl inputControl)
         {
             var replacedText = new System.Text.StringBuilder();
-            var setVisibleText = string.Empty;
+            var visibleText = string.Empty;
 
             try
             {
-                setVisibleText = inputControl.Text.Replace("<br />", System.Environment.NewLine).Replace("\r\n", " ")
+                visibleText = inputControl.Text.Replace("<br />", System.Environment.NewLine).Replace("\r\n", " ")
                     .Replace("&quot;", "\"");
-                var htmlRemoved = Regex.Replace(setVisibleText, "<.*?>", string.Empty);
+                var htmlRemoved = Regex.Replace(visibleText, "<.*?>", string.Empty);
 
                 //get all links and split value into a List
-                var linkList = ExtractLinks(setVisibleText);
-                var getEachTextWithURL = htmlRemoved.Replace(" ", "")
+                var linkList = ExtractLinks(visibleText);
+                var compactTextParts = htmlRemoved.Replace(" ", "")
                     .Split(linkList.ToArray(), StringSplitOptions.RemoveEmptyEntries);
-                var getEachText = htmlRemoved.Split(linkList.ToArray(),
+                var textParts = htmlRemoved.Split(linkList.ToArray(),
                     StringSplitOptions.RemoveEmptyEntries);
 
-                if (linkList.Count().Equals(0) && !string.IsNullOrEmpty(setVisibleText))
+                if (linkList.Count().Equals(0) && !string.IsNullOrEmpty(visibleText))
                 {
-                    replacedText.AppendLine(setVisibleText);
+                    replacedText.AppendLine(visibleText);
                 }
 
                 for (var iCount = 0; iCount < linkList.Count; iCount++)
                 {
-                    if (iCount < getEachTextWithURL.Length)
+                    if (iCount < compactTextParts.Length)
                     {
-                        replacedText.AppendLine(getEachText[iCount] + "" ?? "");
+                        replacedText.AppendLine(textParts[iCount] + "" ?? "");
                     }
 
                     if (iCount < linkList.Count)
@@ -503,7 +503,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 }
 
                 // set rich text labels
-                ((LabelControl)inputControl).AllowHtmlString = true;
+                inputControl.AllowHtmlString = true;
                 inputControl.Appearance.TextOptions.WordWrap = DevExpress.Utils.WordWrap.Wrap;
                 inputControl.Appearance.Options.UseTextOptions = true;
                 inputControl.Text = replacedText.ToString();
@@ -654,7 +654,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     lblCVEReferenceKey.Visible = true;
                     foreach (var item in this.advisoryInformation.cve)
                     {
-                        cveKeyValue.Add(item.cve_reference, string.Format(Format, item.cve_reference));
+                        cveKeyValue.Add(item.cve_reference, string.Format(CveRecordUrlFormat, item.cve_reference));
                     }
 
                     foreach (var eachRow in cveKeyValue)

@@ -263,7 +263,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             {
                 // The cached CheckLogin result is dropped after the dialog confirms, so the next
                 // CheckLogin reads fresh settings from the server.
-                cacheService.ResetCache("CheckLogin");
+                cacheService.ResetCache(BringYourOwnPatchViewControl.CheckLoginCacheKey);
             }
         }
 
@@ -283,7 +283,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             {
                 // The cache is reset before refreshing so that the reload and ShowHideColumns use
                 // the settings just saved in the configure dialog.
-                cacheService.ResetCache("CheckLogin");
+                cacheService.ResetCache(BringYourOwnPatchViewControl.CheckLoginCacheKey);
                 await RefreshGridFromConfigureView();
             }
         }

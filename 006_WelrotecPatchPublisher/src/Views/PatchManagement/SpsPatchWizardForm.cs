@@ -154,9 +154,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 				SvmCheckLoginResult = await uiHelper.GetConfigureViewData();
 			}
 			helper.SvmCheckLoginResult = SvmCheckLoginResult;
-			var IpackageData = helper.ConstructSpsWizardData(PackageInfo, Product, packageType, publishType);
+			var wizardData = helper.ConstructSpsWizardData(PackageInfo, Product, packageType, publishType);
 
-			if (IpackageData == null)
+			if (wizardData == null)
 			{
 				// On failure the completion page is still released so the user can finish or go
 				// back. 10 is the percentage used for every final message here.
@@ -166,10 +166,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 			}
 			// Call api to save patch wizard data to svm
 			var apiWrapper = new PatchApiWrapper(toolSettings, svmService, cacheService);
-			var response = await apiWrapper.SavePatchWizardToSvm(new SavePatchWizardRequestContext<IPatchWizardData>(publishType, IpackageData), reportProgressMessage);
-			// Compares the enum's name as a string, so renaming the Template member changes which
-			// message is shown.
-			if(!publishType.ToString().Equals("Template"))
+			var response = await apiWrapper.SavePatchWizardToSvm(new SavePatchWizardRequestContext<IPatchWizardData>(publishType, wizardData), reportProgressMessage);
+			if(publishType != PublishType.Template)
 			{
 				reportProgressMessage(new ProgressData { Message = response ? PatchWizardMessageConstants.PublishPackageMessageText : string.Format(PatchWizardMessageConstants.PublishPackageFailedMessageText, ToolConstants.DefaultUiLogFile), CompletedPercentage = 10 });
 			}

@@ -6,6 +6,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid;
+using Welrotec.PatchPublisher.Constants;
 using Welrotec.PatchPublisher.Controls.Core;
 using Welrotec.PatchPublisher.Services;
 using Welrotec.PatchPublisher.API.Svm;
@@ -90,7 +91,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         {
             patchPublisherToolView.SetProcessingStatus();
 
-            using (CursorWait cursorWait = new CursorWait(block: false, changeNow: true, progress: patchPublisherToolView))
+            using (CursorWait cursorWait = new CursorWait(block: false, changeNow: true, toolView: patchPublisherToolView))
             {
                
                 // An empty string is passed as the request context argument.
@@ -334,8 +335,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             });
 
             // The second argument 2 is passed with pause requests; resume requests pass 1.
-            var pauseRequestCtx = new TemplatePackageSubscriptionPauseRequestContext(pauseObj, 2);
-            return pauseRequestCtx;
+            return new TemplatePackageSubscriptionPauseRequestContext(pauseObj, (int)PatchPublisherSubscribeConstants.SubscriptionStatus.Pause);
         }
 
         private TemplatePackageSubscriptionResumeRequestContext GetResumeRequestContext()
@@ -348,8 +348,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             });
 
             // The second argument 1 is passed with resume requests; pause requests pass 2.
-            var resumeRequestCtx = new TemplatePackageSubscriptionResumeRequestContext(resumeObj, 1);
-            return resumeRequestCtx;
+            return new TemplatePackageSubscriptionResumeRequestContext(resumeObj, (int)PatchPublisherSubscribeConstants.SubscriptionStatus.Resume);
         }
        
         #endregion

@@ -333,7 +333,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 LastSavedContext = view.LastSavedContext;
                 // The cache is dropped so the next CheckLogin fetches new data, and the saved
                 // overrides are then reapplied on top of it.
-                cacheService.ResetCache("CheckLogin");
+                cacheService.ResetCache(BringYourOwnPatchViewControl.CheckLoginCacheKey);
                 await RefreshGridFromConfigureView();
             }
         }
@@ -406,7 +406,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             // OK from the details form invalidates the cached CheckLogin data.
             if (form.ShowDialog() == DialogResult.OK)
             {
-                cacheService.ResetCache("CheckLogin");
+                cacheService.ResetCache(BringYourOwnPatchViewControl.CheckLoginCacheKey);
             }
         }
 
@@ -559,8 +559,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         private DXMenuItem CreateMenuItem(GridView view, string menuItem)
         {
             // The item's checked state mirrors the view's AllowCellMerge option.
-            DXMenuCheckItem item = new DXMenuCheckItem(menuItem, view.OptionsView.AllowCellMerge, null, new EventHandler(OnContextMenuItem_Click));
-            return item;
+            return new DXMenuCheckItem(menuItem, view.OptionsView.AllowCellMerge, null, new EventHandler(OnContextMenuItem_Click));
         }
 
         private async void OnContextMenuItem_Click(object sender, EventArgs e)

@@ -50,32 +50,32 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         /// <summary>
         /// Function to build the Package Content VPM Page 0 for Page 
         /// </summary>
-        public VpmPackageContentBuilder BuildForPatchInfo(Core.Model.Patch.Vpm.VpmPackageInfo patchInfo, ProductVpm product)
+        public VpmPackageContentBuilder BuildForPatchInfo(Core.Model.Patch.Vpm.VpmPackageInfo packageInfo, ProductVpm product)
         {
             // first construct a xml consumed by C# wizard form (the vpmPatchWizardData will be transformed into a wizard form data)
             vpmPatchWizardData.PackageType = VpmPackageType.Update;
             vpmPatchWizardData.Architecture = product.Architecture;
             vpmPatchWizardData.Deploy = VpmPackageLaunchContext.IndirectVersionKnowledgeRequired;
-            vpmPatchWizardData.PackageGuid = patchInfo.PackageGuid;
+            vpmPatchWizardData.PackageGuid = packageInfo.PackageGuid;
             vpmPatchWizardData.ProductName = product.ProductName;
             // PatchedVersion, SpecialVersion and Version all take one value, preferring the
             // product's patched version and falling back to the patch info version when it is null
             // or empty.
-            vpmPatchWizardData.PatchedVersion = vpmPatchWizardData.SpecialVersion = vpmPatchWizardData.Version = !string.IsNullOrEmpty(product.PatchedVersion) ? product.PatchedVersion : patchInfo.PatchInfo.Version;
+            vpmPatchWizardData.PatchedVersion = vpmPatchWizardData.SpecialVersion = vpmPatchWizardData.Version = !string.IsNullOrEmpty(product.PatchedVersion) ? product.PatchedVersion : packageInfo.PatchInfo.Version;
             vpmPatchWizardData.VpmId = product.VpmId;
             vpmPatchWizardData.ProductId = product.ProductId;
             vpmPatchWizardData.VendorName = product.VendorName;
-            vpmPatchWizardData.VersionRuleId = patchInfo.PatchInfo.VersionRuleId;
+            vpmPatchWizardData.VersionRuleId = packageInfo.PatchInfo.VersionRuleId;
             // SvmCheckLoginResult is optional; the csiVersion value is null when it is not set.
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "csiVersion", SvmCheckLoginResult?.CsiaVersion);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "packageType", VpmPackageType.Update.ToString());
-            packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "GUID", patchInfo.PackageGuid);
+            packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "GUID", packageInfo.PackageGuid);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "productID", product.ProductId);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "productName", product.ProductName ?? string.Empty);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "vendor", product.VendorName);
             // The XML patchedVersion prefers SecureVersion over Version, which can differ from the
             // value stored in the wizard data just above.
-            packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "patchedVersion", string.IsNullOrEmpty(patchInfo.PatchInfo.SecureVersion) ? patchInfo.PatchInfo.Version : patchInfo.PatchInfo.SecureVersion);
+            packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "patchedVersion", string.IsNullOrEmpty(packageInfo.PatchInfo.SecureVersion) ? packageInfo.PatchInfo.Version : packageInfo.PatchInfo.SecureVersion);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "vulnCriticality", product.VulnerabilityCriticality);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "updatePackageArchitecture", product.Architecture);
             return this;
@@ -120,9 +120,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             if (packageFilesGridControl is not null)
             {
                 var packageFiles = packageFilesGridControl.DefaultView as GridView;
-                var snapPages = packageContent.CreateElement("packageFiles");
-                packageContent.DocumentElement.AppendChild(snapPages);
-                packageContent.CreateElementForPackagePathsGridControlByKey(snapPages, packageFilesGridControl, "packageFile", "Path");
+                var packageFilesElement = packageContent.CreateElement("packageFiles");
+                packageContent.DocumentElement.AppendChild(packageFilesElement);
+                packageContent.CreateElementForPackagePathsGridControlByKey(packageFilesElement, packageFilesGridControl, "packageFile", "Path");
             }
             return this;
         }
@@ -147,8 +147,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             {
                 var grid = applicabilityPaths[0] as GridControl;
                 var view = grid.DefaultView as GridView;
-                var snapPages = packageContent.CreateElement("applicabilityPaths");
-                packageContent.DocumentElement.AppendChild(snapPages);
+                var applicabilityPathsElement = packageContent.CreateElement("applicabilityPaths");
+                packageContent.DocumentElement.AppendChild(applicabilityPathsElement);
 
                 var applicabilityPathsData = new List<KeyValuePair<string, string>>
                 {
@@ -156,12 +156,12 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     new KeyValuePair<string, string>("applicabilityPathOptions", "Csidl")
                 };
 
-                packageContent.CreateElementForApplicabilityPathsGridByKeyValuePair(snapPages, view, applicabilityPathsData);
+                packageContent.CreateElementForApplicabilityPathsGridByKeyValuePair(applicabilityPathsElement, view, applicabilityPathsData);
 
-                packageContent.CreateElementForCheckControlByKey<CheckEdit>(snapPages, controlCollection, "alwaysInstallable");
+                packageContent.CreateElementForCheckControlByKey<CheckEdit>(applicabilityPathsElement, controlCollection, "alwaysInstallable");
 
                 // save the path rules found
-                var fileDefinition = (grid as Control).Tag as FileDefinitionPathResult;
+                var fileDefinition = grid.Tag as FileDefinitionPathResult;
                 // A Tag that is missing or not a FileDefinitionPathResult leaves
                 // SpecialMinimumVersion unchanged; otherwise SpecialMinimumVersion is used with
                 // MinimumVersion as fallback.

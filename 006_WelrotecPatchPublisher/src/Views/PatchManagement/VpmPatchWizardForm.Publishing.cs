@@ -298,9 +298,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                         // For visibility, also check if there are ANY connections of each type available
                         // This ensures Manage Assignments option is visible even if no connections checked yet
                         bool hasAnyIntuneConnections = connections.Any(c => 
-                            c.ConnectionName.Contains("( Intune )"));
+                            c.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection));
                         bool hasAnyConfigMgrConnections = connections.Any(c => 
-                            c.ConnectionName.Contains("( ConfigMgr )"));
+                            c.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection));
 
                         // Show Manage Assignments if connections of either type are available
                         bool showManageOption = hasAnyIntuneConnections || hasAnyConfigMgrConnections;
@@ -419,7 +419,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
                 // Check if any of the selected connections are ConfigMgr
                 bool hasConfigMgr = connections.Any(conn => 
-                    conn.ConnectionName.Contains("( ConfigMgr )") && 
+                    conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection) && 
                     selectedConnections.Contains(conn.ConnectionId));
 
                 Logging.Logging.Logger.Info($"VPM Wizard - Validation: hasConfigMgr = {hasConfigMgr}");
@@ -432,7 +432,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
                 // If ConfigMgr is selected, check if any other connection types are also selected
                 bool hasOtherConnections = connections.Any(conn => 
-                    !conn.ConnectionName.Contains("( ConfigMgr )") && 
+                    !conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection) && 
                     selectedConnections.Contains(conn.ConnectionId));
 
                 Logging.Logging.Logger.Info($"VPM Wizard - Validation: hasOtherConnections = {hasOtherConnections}");
@@ -475,11 +475,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                                 var connection = connections.FirstOrDefault(c => c.ConnectionId == connectionId);
                                 if (connection != null)
                                 {
-                                    if (connection.ConnectionName.Contains("( ConfigMgr )"))
+                                    if (connection.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection))
                                     {
                                         if (firstConfigMgrIndex == -1) firstConfigMgrIndex = i;
                                     }
-                                    else if (connection.ConnectionName.Contains("( Intune )"))
+                                    else if (connection.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection))
                                     {
                                         if (firstIntuneIndex == -1) firstIntuneIndex = i;
                                     }
@@ -518,8 +518,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                                 var connection = connections.FirstOrDefault(c => c.ConnectionId == connectionId);
                                 if (connection != null)
                                 {
-                                    bool isConfigMgr = connection.ConnectionName.Contains("( ConfigMgr )");
-                                    bool isIntune = connection.ConnectionName.Contains("( Intune )");
+                                    bool isConfigMgr = connection.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection);
+                                    bool isIntune = connection.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection);
 
                                     // Uncheck if it's the conflicting type
                                     if ((keepConfigMgr && isIntune) || (!keepConfigMgr && isConfigMgr))
@@ -575,11 +575,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                             var connection = connections.FirstOrDefault(c => c.ConnectionId == connectionId);
                             if (connection != null)
                             {
-                                if (connection.ConnectionName.Contains("( ConfigMgr )"))
+                                if (connection.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection))
                                 {
                                     if (firstConfigMgrIndex == -1) firstConfigMgrIndex = i;
                                 }
-                                else if (connection.ConnectionName.Contains("( Intune )"))
+                                else if (connection.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection))
                                 {
                                     if (firstIntuneIndex == -1) firstIntuneIndex = i;
                                 }
@@ -607,8 +607,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                             var connection = connections.FirstOrDefault(c => c.ConnectionId == connectionId);
                             if (connection != null)
                             {
-                                bool isConfigMgr = connection.ConnectionName.Contains("( ConfigMgr )");
-                                bool isIntune = connection.ConnectionName.Contains("( Intune )");
+                                bool isConfigMgr = connection.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection);
+                                bool isIntune = connection.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection);
 
                                 // Uncheck if it's the conflicting type
                                 if ((keepConfigMgr && isIntune) || (!keepConfigMgr && isConfigMgr))

@@ -348,11 +348,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 // A criticality of "-" means none is shown. Otherwise it is appended after a
                 // comma. For example, product "Foo", version "2.0" and criticality "High" give
                 // "<type description> Foo, version 2.0, High".
-                var cvsText = Product.CriticalityText.Equals("-") ? string.Empty : ", " + Product.CriticalityText;
+                var criticalitySuffix = Product.CriticalityText.Equals("-") ? string.Empty : ", " + Product.CriticalityText;
 
                 packageName.Text = $"{patchWizardType.GetEnumDescription()}" +
                                            $" {Product.ProductName}" +
-                                           $", version {Product.PatchedVersion}{cvsText}";
+                                           $", version {Product.PatchedVersion}{criticalitySuffix}";
                 wizardPageConfiguration.AllowNext = true;
             }
         }

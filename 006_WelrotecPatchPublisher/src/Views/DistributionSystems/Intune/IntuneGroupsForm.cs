@@ -107,7 +107,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.Intune
             prevButton.Enabled = false;
             // Runs an initial search with no filter so the grid is filled as soon as the form
             // opens.
-            this.simpleButtonSearch_Click("");
+            this.SearchGroups("");
         }
 
         private void TextEditSearchText_EditValueChanged(object sender, EventArgs e)
@@ -238,10 +238,10 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.Intune
 
         private void simpleButtonSearch_ClickAsync(object sender, EventArgs e)
         {
-            simpleButtonSearch_Click(this.groupName);
+            SearchGroups(this.groupName);
         }
 
-        private async void simpleButtonSearch_Click(string searchText)
+        private async void SearchGroups(string searchText)
         {
             // A new search resets the paging state, because cached pages and page counts belong
             // only to the previous term.

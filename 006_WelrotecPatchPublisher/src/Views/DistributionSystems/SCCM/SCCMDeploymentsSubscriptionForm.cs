@@ -1,5 +1,6 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
+using Welrotec.PatchPublisher.Constants;
 using Welrotec.PatchPublisher.Core.Model;
 using Welrotec.PatchPublisher.Core.Model.Patch;
 using Welrotec.PatchPublisher.Core.Model.SCCM;
@@ -126,7 +127,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.SCCM
             foreach (var connection in _configMgrConnections)
             {
                 // Remove "( ConfigMgr )" suffix from connection name for better display
-                string friendlyConnectionName = connection.ConnectionName.Replace("( ConfigMgr )", "").Trim();
+                string friendlyConnectionName = connection.ConnectionName.Replace(PatchPublisherSubscribeConstants.ConfigMgrConnection, "").Trim();
                 _connectionComboBox.Properties.Items.Add(friendlyConnectionName);
             }
             

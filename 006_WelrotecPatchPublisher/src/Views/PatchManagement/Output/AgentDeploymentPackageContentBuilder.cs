@@ -85,7 +85,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "csiVersion",
                 SvmCheckLoginResult?.CsiaVersion);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "packageType", packageType.GetEnumDescription());
-            packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "GUID", (object)packageInfo.PackageGuid);
+            packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "GUID", packageInfo.PackageGuid);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "productID", PatchWizardAgentDeploymentConstants.ADProductId);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "productName", PatchWizardAgentDeploymentConstants.ADProductName);
             packageContent.CreateElementByKeyValue(packageContent.DocumentElement, "vendor", PatchWizardAgentDeploymentConstants.ADVendorName);
@@ -260,13 +260,12 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
         }
 
         // Step 6
-        public IPackageContentBuilder BuildForPage6(WizardPage wizardPage5)
+        public IPackageContentBuilder BuildForPage6(WizardPage wizardPage6)
         {
-            // The parameter name is misleading: this receives the sixth page. The first control is
-            // expected to be a group that hosts the assignment user control.
-            if (wizardPage5?.Controls?.Count > 0)
+            // The first control is expected to be a group that hosts the assignment user control.
+            if (wizardPage6?.Controls?.Count > 0)
             {
-                Control group = wizardPage5.Controls[0];
+                Control group = wizardPage6.Controls[0];
                 if (group?.Controls?.Count > 0)
                 {
                     if (group.Controls[0] is IntuneAssignmentsUserControl intuneUserControl)
@@ -275,16 +274,16 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
                     }
                     else if (group.Controls[0] is SCCMDeploymentsUserControl)
                     {
-                        if (spsPatchWizardData is SpsPatchWizardPackageData sender)
+                        if (spsPatchWizardData is SpsPatchWizardPackageData packageData)
                         {
                             // Deployments come from a shared static list rather than from the
                             // control itself.
-                            sender.SCCMDeployments = ManageSCCMDeploymentsList.GetAllDeployments();
+                            packageData.SCCMDeployments = ManageSCCMDeploymentsList.GetAllDeployments();
                             
-                            Logging.Logging.Logger.Info($"AgentDeploymentPackageContentBuilder - Saved {sender.SCCMDeployments?.Count ?? 0} SCCM deployment(s)");
-                            if (sender.SCCMDeployments != null && sender.SCCMDeployments.Count > 0)
+                            Logging.Logging.Logger.Info($"AgentDeploymentPackageContentBuilder - Saved {packageData.SCCMDeployments?.Count ?? 0} SCCM deployment(s)");
+                            if (packageData.SCCMDeployments != null && packageData.SCCMDeployments.Count > 0)
                             {
-                                foreach (var deployment in sender.SCCMDeployments)
+                                foreach (var deployment in packageData.SCCMDeployments)
                                 {
                                     Logging.Logging.Logger.Info($"  SCCM Deployment Data: collection_id={deployment.CollectionId}, action={deployment.Action}, purpose={deployment.Purpose}");
                                 }

@@ -290,24 +290,24 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
         /// The distribution user control is expected as the first child of the page's first
         /// control, and any other layout leaves the data unchanged. Only SPS packages read it here.
         /// </summary>
-        public IPackageContentBuilder BuildForPage6(WizardPage wizardPage5)
+        public IPackageContentBuilder BuildForPage6(WizardPage wizardPage6)
         {
-            if (wizardPage5?.Controls == null || wizardPage5.Controls.Count == 0)
+            if (wizardPage6?.Controls == null || wizardPage6.Controls.Count == 0)
                 return this;
 
-            var controls = wizardPage5.Controls[0];
+            var hostControl = wizardPage6.Controls[0];
 
-            if (controls?.Controls == null || controls.Controls.Count <= 0)
+            if (hostControl?.Controls == null || hostControl.Controls.Count <= 0)
                 return this;
 
             switch (publishType)
             {
                 case PublishType.Package:
-                    if (controls.Controls[0] is DistributionSystems.Intune.IntuneAssignmentsUserControl intuneControl)
+                    if (hostControl.Controls[0] is DistributionSystems.Intune.IntuneAssignmentsUserControl intuneControl)
                     {
                         spsPatchWizardData.AssignmentConnections = PackageConfigurationsHelper.GetIntuneAssignmentsDetails(intuneControl);
                     }
-                    else if (controls.Controls[0] is DistributionSystems.SCCM.SCCMDeploymentsUserControl)
+                    else if (hostControl.Controls[0] is DistributionSystems.SCCM.SCCMDeploymentsUserControl)
                     {
                         // For SPS packages, save SCCM deployments
                         if (spsPatchWizardData is SpsPatchWizardPackageData packageData)

@@ -56,9 +56,9 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
         /// <summary>
         /// BuildForPage6
         /// </summary>
-        /// <param name="wizardPage5">WizardPage</param>
+        /// <param name="wizardPage6">WizardPage</param>
         /// <returns>IPackageContentBuilder</returns>
-        IPackageContentBuilder BuildForPage6(DevExpress.XtraWizard.WizardPage wizardPage5);
+        IPackageContentBuilder BuildForPage6(DevExpress.XtraWizard.WizardPage wizardPage6);
 
         /// <summary>
         /// GetResult

@@ -43,7 +43,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
                 var contentBuilder = packageType.GetPackageContentBuilder(packageInfo, product, publishType, PublishMessage);
                 // Template publishing suppresses the progress messages, but failures are still
                 // reported.
-                if (!publishType.ToString().Equals("Template"))
+                if (publishType != PublishType.Template)
                 {
                     PublishMessage(PatchWizardMessageConstants.PreparePackageMessageText, 1);
                 }
@@ -67,7 +67,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
                     PublishMessage(PatchWizardMessageConstants.PreparePackageFailedMessageText, 100);
                     return null;
                 }
-                if (!publishType.ToString().Equals("Template"))
+                if (publishType != PublishType.Template)
                 {
                     PublishMessage(PatchWizardMessageConstants.CreatePackageMessageText, 2);
                 }
@@ -126,20 +126,18 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
 
         public VpmPatchWizardData MacPackageBuild(VpmPackageInfo packageInfo, ProductVpm product, VpmPackageContentBuilder builder)
         {
-            var results = builder
+            return builder
                 .BuildForPatchInfo(packageInfo, product)
                 .BuildForPage1((WizardPage)wizardControl.Pages[0])        //Name and description
                 .BuildForPage2((WizardPage)wizardControl.Pages[1], packageInfo)        //Package payload
                 .BuildForPage5((WizardPage)wizardControl.Pages[4])
                 .BuildForPage6((WizardPage)wizardControl.Pages[5])    
                 .GetXmlResult();
-
-            return results;
         }
 
         public VpmPatchWizardData PackageBuild(VpmPackageInfo packageInfo, ProductVpm product, VpmPackageContentBuilder builder)
         {
-            var results = builder
+            return builder
                 .BuildForPatchInfo(packageInfo, product)
                 .BuildForPage1((WizardPage)wizardControl.Pages[0])       //Name and description
                 .BuildForPage2((WizardPage)wizardControl.Pages[1], packageInfo)       //Package payload
@@ -148,8 +146,6 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
                 .BuildForPage5((WizardPage)wizardControl.Pages[4])
                 .BuildForPage6((WizardPage)wizardControl.Pages[5])    
                 .GetXmlResult();
-
-            return results;
         }
     }
 }

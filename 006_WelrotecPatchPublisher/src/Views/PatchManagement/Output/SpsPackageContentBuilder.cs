@@ -119,25 +119,25 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
 
             // First() throws when no control named "optionalParameters" exists on the page; the
             // type test only handles a control that exists but is of another type.
-            if (!(controls.Find("optionalParameters", true).First() is SpsInstallerParamControl oskControl))
+            if (!(controls.Find("optionalParameters", true).First() is SpsInstallerParamControl installerParamControl))
             {
                 return this;
             }
 
             if (publishType == PublishType.Template)
             {
-                var oskValue          = oskControl.GetSelectedCommandlines();
+                var selectedCommandLines          = installerParamControl.GetSelectedCommandlines();
                 // Template publishing stores the selected command lines with spaces turned into
                 // semicolons, e.g. "/S /norestart" becomes "/S;/norestart". File publishing keeps
                 // the SpsParams set in BuildForPatchInfo.
-                spsPatchWizardData.SpsParams = oskValue?.Replace(' ', ';');
+                spsPatchWizardData.SpsParams = selectedCommandLines?.Replace(' ', ';');
             }
 
             var optionalParameters = packageContent.CreateElement("optionalParameters");
             packageContent.DocumentElement.AppendChild(optionalParameters);
             // Only the direct children of the control's first child are read, and only radio
             // groups and checked lists turn into parameter groups; anything else there is skipped.
-            foreach (var control in oskControl.Controls[0].Controls)
+            foreach (var control in installerParamControl.Controls[0].Controls)
             {
                 switch (control)
                 {
@@ -264,13 +264,13 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.Output
             return this;
         }
 
-        public IPackageContentBuilder BuildForPage6(WizardPage wizardPage5)
+        public IPackageContentBuilder BuildForPage6(WizardPage wizardPage6)
         {
             // Only the page's first control is looked at, and only its first child decides between
             // Intune and SCCM handling; template publishing adds nothing on this page.
-            if (wizardPage5?.Controls != null && wizardPage5.Controls.Count > 0)
+            if (wizardPage6?.Controls != null && wizardPage6.Controls.Count > 0)
             {
-                var control = wizardPage5.Controls[0];
+                var control = wizardPage6.Controls[0];
                 switch (publishType)
                 {
                     case PublishType.Package:

@@ -335,33 +335,33 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
 
         public List<SvmConnection> GetSelectedIntuneConnections()
         {
-            List<SvmConnection> connections1 = new List<SvmConnection>();
+            List<SvmConnection> selectedIntuneConnections = new List<SvmConnection>();
             List<object> selectedConnections = checkedComboBoxConnections.Properties.Items.GetCheckedValues();
             // This has a side effect: selectedConnectionsCount is updated to the count of all
             // checked items, of any type.
-            selectedConnectionsCount = (checkedComboBoxConnections.Properties.Items.GetCheckedValues() as List<object>).Count();
+            selectedConnectionsCount = checkedComboBoxConnections.Properties.Items.GetCheckedValues().Count();
             if (this.connections != null)
             {
                 // A connection's type is recognised only by the "( Intune )" marker in its name.
                 // Selection is matched against ConnectionId, which is the combo's ValueMember.
-                connections1 = this.connections.Cast<SvmConnection>().Where(conn => conn.ConnectionName.Contains("( Intune )") && selectedConnections.Contains(conn.ConnectionId)).ToList();
+                selectedIntuneConnections = this.connections.Cast<SvmConnection>().Where(conn => conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection) && selectedConnections.Contains(conn.ConnectionId)).ToList();
             }
 
-            return connections1;
+            return selectedIntuneConnections;
         }
 
         public List<SvmConnection> GetSelectedConfigMgrConnections()
         {
-            List<SvmConnection> connections1 = new List<SvmConnection>();
+            List<SvmConnection> selectedConfigMgrConnections = new List<SvmConnection>();
             List<object> selectedConnections = checkedComboBoxConnections.Properties.Items.GetCheckedValues();
-            selectedConnectionsCount = (checkedComboBoxConnections.Properties.Items.GetCheckedValues() as List<object>).Count();
+            selectedConnectionsCount = checkedComboBoxConnections.Properties.Items.GetCheckedValues().Count();
             if (this.connections != null)
             {
                 // Same rule as the Intune lookup, but using the "( ConfigMgr )" name marker.
-                connections1 = this.connections.Cast<SvmConnection>().Where(conn => conn.ConnectionName.Contains("( ConfigMgr )") && selectedConnections.Contains(conn.ConnectionId)).ToList();
+                selectedConfigMgrConnections = this.connections.Cast<SvmConnection>().Where(conn => conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection) && selectedConnections.Contains(conn.ConnectionId)).ToList();
             }
 
-            return connections1;
+            return selectedConfigMgrConnections;
         }
        
         private void checkedComboBoxConnections_EditValueChanged(object sender, EventArgs e)
@@ -430,12 +430,12 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
             foreach (var conn in connections)
             {
                 Logging.Logging.Logger.Info($"  - Connection: ID={conn.ConnectionId}, Name='{conn.ConnectionName}'");
-                Logging.Logging.Logger.Info($"    - Contains '( Intune )': {conn.ConnectionName.Contains("( Intune )")}");
-                Logging.Logging.Logger.Info($"    - Contains '( ConfigMgr )': {conn.ConnectionName.Contains("( ConfigMgr )")}");
+                Logging.Logging.Logger.Info($"    - Contains '( Intune )': {conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection)}");
+                Logging.Logging.Logger.Info($"    - Contains '( ConfigMgr )': {conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection)}");
             }
 
-            var hasIntuneConnections = connections.Any(c => c.ConnectionName.Contains("( Intune )"));
-            var hasConfigMgrConnections = connections.Any(c => c.ConnectionName.Contains("( ConfigMgr )"));
+            var hasIntuneConnections = connections.Any(c => c.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection));
+            var hasConfigMgrConnections = connections.Any(c => c.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection));
             var shouldShowOption = hasIntuneConnections || hasConfigMgrConnections;
 
             Logging.Logging.Logger.Info($"UpdateManageAssignmentVisibility - Has Intune connections: {hasIntuneConnections}");
@@ -470,7 +470,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                 
                 var hasSelectedIntuneOrConfigMgr = connections.Any(c => 
                     selectedConnectionIds.Contains(c.ConnectionId) && 
-                    (c.ConnectionName.Contains("( Intune )") || c.ConnectionName.Contains("( ConfigMgr )")));
+                    (c.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection) || c.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection)));
 
                 // Show controls if Intune or ConfigMgr connections are selected
                 stackPanel1.Visible = hasSelectedIntuneOrConfigMgr;
@@ -556,7 +556,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
 
                 // Check if any ConfigMgr connection is selected
                 var hasConfigMgrConnection = connections.Any(conn => 
-                    conn.ConnectionName.Contains("( ConfigMgr )") && 
+                    conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection) && 
                     selectedConnections.Contains(conn.ConnectionId));
 
                 // If ConfigMgr is not selected, validation passes
@@ -567,7 +567,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
 
                 // If ConfigMgr is selected, ensure no other connection types are selected
                 var hasNonConfigMgrConnection = connections.Any(conn => 
-                    !conn.ConnectionName.Contains("( ConfigMgr )") && 
+                    !conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection) && 
                     selectedConnections.Contains(conn.ConnectionId));
 
                 if (hasNonConfigMgrConnection)
@@ -612,14 +612,14 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                                 var conn = connections.FirstOrDefault(c => c.ConnectionId == connectionId);
                                 if (conn != null)
                                 {
-                                    if (conn.ConnectionName.Contains("( ConfigMgr )"))
+                                    if (conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection))
                                     {
                                         if (firstCheckedConfigMgrIndex == -1)
                                         {
                                             firstCheckedConfigMgrIndex = i;
                                         }
                                     }
-                                    else if (conn.ConnectionName.Contains("( Intune )") && firstCheckedIntuneIndex == -1)
+                                    else if (conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection) && firstCheckedIntuneIndex == -1)
                                     {
                                         firstCheckedIntuneIndex = i;
                                     }
@@ -657,8 +657,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                                 var conn = connections.FirstOrDefault(c => c.ConnectionId == connectionId);
                                 if (conn != null)
                                 {
-                                    var isConfigMgr = conn.ConnectionName.Contains("( ConfigMgr )");
-                                    var isIntune = conn.ConnectionName.Contains("( Intune )");
+                                    var isConfigMgr = conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection);
+                                    var isIntune = conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection);
                                     
                                     // Uncheck the conflicting one based on which is listed first
                                     if ((shouldKeepConfigMgr && isIntune) || (!shouldKeepConfigMgr && isConfigMgr))
@@ -724,14 +724,14 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                             var conn = connections.FirstOrDefault(c => c.ConnectionId == connectionId);
                             if (conn != null)
                             {
-                                if (conn.ConnectionName.Contains("( ConfigMgr )"))
+                                if (conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection))
                                 {
                                     if (firstCheckedConfigMgrIndex == -1)
                                     {
                                         firstCheckedConfigMgrIndex = i;
                                     }
                                 }
-                                else if (conn.ConnectionName.Contains("( Intune )") && firstCheckedIntuneIndex == -1)
+                                else if (conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection) && firstCheckedIntuneIndex == -1)
                                 {
                                     firstCheckedIntuneIndex = i;
                                 }
@@ -764,8 +764,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                             var conn = connections.FirstOrDefault(c => c.ConnectionId == connectionId);
                             if (conn != null)
                             {
-                                var isConfigMgr = conn.ConnectionName.Contains("( ConfigMgr )");
-                                var isIntune = conn.ConnectionName.Contains("( Intune )");
+                                var isConfigMgr = conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.ConfigMgrConnection);
+                                var isIntune = conn.ConnectionName.Contains(PatchPublisherSubscribeConstants.IntuneConnection);
 
                                 // Uncheck the conflicting one based on which is listed first
                                 if ((shouldKeepConfigMgr && isIntune) || (!shouldKeepConfigMgr && isConfigMgr))

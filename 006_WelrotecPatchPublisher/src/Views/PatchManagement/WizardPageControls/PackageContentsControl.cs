@@ -307,8 +307,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                     // First() throws if the previous page has no "optionalParameters" control. A
                     // control of a different type gives null, and the parameter text then formats
                     // as empty.
-                    var selectedCommand = controls.Find("optionalParameters", true).First() as SpsInstallerParamControl;
-                    string optionalParamsText = selectedCommand?.GetSelectedCommandlines();
+                    var installerParamControl = controls.Find("optionalParameters", true).First() as SpsInstallerParamControl;
+                    string optionalParamsText = installerParamControl?.GetSelectedCommandlines();
                     if (scriptText.Contains(PatchWizardScriptConstants.JsOptionalParamsText))
                     {
                         // The rendered optional-parameters line is remembered so that a later
@@ -357,8 +357,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                     else
                     if (scriptText.Contains(PatchWizardScriptConstants.JsUnInstallSilentParamsText))
                     {
-                        var productRegexpString = GetSilentParamArray();
-                        scriptText = scriptText.Replace(PatchWizardScriptConstants.JsUnInstallSilentParamsText, string.Format(PatchWizardScriptConstants.JsUnInstallSilentParamsTextReplace, string.Join(",", productRegexpString.Select(param => string.Format(PatchWizardScriptConstants.JsUnInstallSilentParamTextReplace, param)))));
+                        var silentParams = GetSilentParamArray();
+                        scriptText = scriptText.Replace(PatchWizardScriptConstants.JsUnInstallSilentParamsText, string.Format(PatchWizardScriptConstants.JsUnInstallSilentParamsTextReplace, string.Join(",", silentParams.Select(param => string.Format(PatchWizardScriptConstants.JsUnInstallSilentParamTextReplace, param)))));
                     }
 
                     return;
@@ -420,8 +420,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                 case SpsPackageType.Install:
                 case SpsPackageType.Template:
                     scriptText = scriptText.Replace(PatchWizardScriptConstants.Ps1SilentParamsText, string.Format(PatchWizardScriptConstants.Ps1SilentParamsTextReplace, PackageInfo.PatchInfo.SilentInstallParameters));
-                    var selectedCommand = controls.Find("optionalParameters", true).First() as SpsInstallerParamControl;
-                    string optionalParamsText = selectedCommand?.GetSelectedCommandlines();
+                    var installerParamControl = controls.Find("optionalParameters", true).First() as SpsInstallerParamControl;
+                    string optionalParamsText = installerParamControl?.GetSelectedCommandlines();
                     if (scriptText.Contains(PatchWizardScriptConstants.Ps1OptionalParamsText))
                     {
                         Ps1ScriptOptionalParamLine = string.Format(PatchWizardScriptConstants.Ps1OptionalTextReplace, optionalParamsText);
@@ -457,8 +457,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                     else
                     if (scriptText.Contains(PatchWizardScriptConstants.Ps1UnInstallSilentParamsText))
                     {
-                        var productRegexpString = GetSilentParamArray();
-                        scriptText = scriptText.Replace(PatchWizardScriptConstants.Ps1UnInstallSilentParamsText, string.Format(PatchWizardScriptConstants.Ps1UnInstallSilentParamsTextReplace, string.Join(",", productRegexpString.Select(param => string.Format(PatchWizardScriptConstants.Ps1UnInstallSilentParamTextReplace, param)))));
+                        var silentParams = GetSilentParamArray();
+                        scriptText = scriptText.Replace(PatchWizardScriptConstants.Ps1UnInstallSilentParamsText, string.Format(PatchWizardScriptConstants.Ps1UnInstallSilentParamsTextReplace, string.Join(",", silentParams.Select(param => string.Format(PatchWizardScriptConstants.Ps1UnInstallSilentParamTextReplace, param)))));
                     }
 
                     return;
@@ -516,8 +516,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                 case SpsPackageType.Install:
                 case SpsPackageType.Template:
                     scriptText = scriptText.Replace(PatchWizardScriptConstants.VbsSilentParamsText, string.Format(PatchWizardScriptConstants.VbsSilentParamsTextReplace, PackageInfo.PatchInfo.SilentInstallParameters));
-                    var selectedCommand = controls.Find("optionalParameters", true).First() as SpsInstallerParamControl;
-                    string optionalParamsText = selectedCommand?.GetSelectedCommandlines();
+                    var installerParamControl = controls.Find("optionalParameters", true).First() as SpsInstallerParamControl;
+                    string optionalParamsText = installerParamControl?.GetSelectedCommandlines();
                     if (scriptText.Contains(PatchWizardScriptConstants.VbsOptionalParamsText))
                     {
                         VbsScriptOptionalParamLine = string.Format(PatchWizardScriptConstants.VbsOptionalTextReplace, optionalParamsText);
@@ -553,8 +553,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
                     else
                     if (scriptText.Contains(PatchWizardScriptConstants.VbsUnInstallSilentParamsText))
                     {
-                        var productRegexpString = GetSilentParamArray();
-                        scriptText = scriptText.Replace(PatchWizardScriptConstants.VbsUnInstallSilentParamsText, string.Format(PatchWizardScriptConstants.VbsUnInstallSilentParamsTextReplace, string.Join(",", productRegexpString.Select(param => string.Format(PatchWizardScriptConstants.VbsUnInstallSilentParamTextReplace, param)))));
+                        var silentParams = GetSilentParamArray();
+                        scriptText = scriptText.Replace(PatchWizardScriptConstants.VbsUnInstallSilentParamsText, string.Format(PatchWizardScriptConstants.VbsUnInstallSilentParamsTextReplace, string.Join(",", silentParams.Select(param => string.Format(PatchWizardScriptConstants.VbsUnInstallSilentParamTextReplace, param)))));
                     }
 
                     return;
@@ -649,11 +649,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
         /// A null or empty cached script is left alone, so the text is substituted only where it
         /// has already been loaded.
         /// </summary>
-        private void ScriptReplaceText(ref string inputScriptText, string textTobeReplaced, string textTobeReplacedFrom)
+        private void ScriptReplaceText(ref string inputScriptText, string textTobeReplaced, string replacement)
         {
             if (!string.IsNullOrEmpty(inputScriptText))
             {
-                inputScriptText = inputScriptText.Replace(textTobeReplaced, textTobeReplacedFrom);
+                inputScriptText = inputScriptText.Replace(textTobeReplaced, replacement);
             }
         }
         private void SetScriptText(string scriptText)
@@ -890,14 +890,14 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
         /// </summary>
         private List<string> GetSilentParamArray()
         {
-            var temp = new List<string>();
-            temp.Add(PackageInfo.PatchInfo.SilentInstallParameters);
+            var silentParams = new List<string>();
+            silentParams.Add(PackageInfo.PatchInfo.SilentInstallParameters);
             for (int i = 1; i < PackageInfo.PatchInfo.ProductNameRegexp.Count; i++)
             {
-                temp.Add("");
+                silentParams.Add("");
             }
 
-            return temp;
+            return silentParams;
         }
 
         public KeyValuePair<bool, string> ValidateControl()
@@ -1370,20 +1370,20 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement.WizardPageControls
         /// replacement URL is expected to already contain a query string. Every ".exe" in the path
         /// is replaced, not only the extension.
         /// </summary>
-        public string GetUriValueEnhanced(string rowSelected, string SvmToken, int CstId)
+        public string GetUriValueEnhanced(string downloadPath, string SvmToken, int CstId)
         {
             return string.Format("{0}&token={1}&cstid={2}",
-                    rowSelected.Replace("http://dl.galmevik.com/SPS/", PatchWizardAgentDeploymentConstants.ADReplaceUrl).Replace(".exe", "-enhanced.exe"),
+                    downloadPath.Replace("http://dl.galmevik.com/SPS/", PatchWizardAgentDeploymentConstants.ADReplaceUrl).Replace(".exe", "-enhanced.exe"),
                     SvmToken,
                     CstId);
         }
         /// <summary>
         /// The same as GetUriValueEnhanced, but without the "-enhanced" rename.
         /// </summary>
-        public string GetUriValue(string rowSelected, string SvmToken, int CstId)
+        public string GetUriValue(string downloadPath, string SvmToken, int CstId)
         {
             return string.Format("{0}&token={1}&cstid={2}",
-                    rowSelected.Replace("http://dl.galmevik.com/SPS/", PatchWizardAgentDeploymentConstants.ADReplaceUrl),
+                    downloadPath.Replace("http://dl.galmevik.com/SPS/", PatchWizardAgentDeploymentConstants.ADReplaceUrl),
                     SvmToken,
                     CstId);
         }
