@@ -131,10 +131,10 @@ namespace WorkspaceOnePlugin
                 {
                     Name = distributionName,
                     Description = string.Empty,
-                    AppDeliveryMethod = "Auto",
+                    AppDeliveryMethod = Constants.AssignmentConstants.AppDeliveryMethod,
                     AppTrackId = string.Empty,
                     EffectiveDate = DateTime.UtcNow.ToString("s"),
-                    InstallerDeferralInterval = 2,
+                    InstallerDeferralInterval = Constants.AssignmentConstants.InstallerDefaultDeferralInterval,
                     InstallerDeferralExitCode = string.Empty,
                     SmartGroupIds = connectionData.SmartGroupIds.Split(',').ToList(),
                     SmartGroupNames = connectionData.SmartGroups.Split(',').ToList(),

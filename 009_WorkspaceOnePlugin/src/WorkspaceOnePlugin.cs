@@ -43,11 +43,11 @@ namespace WorkspaceOnePlugin
 		/// <returns>A Response containing the results of the test</returns>
 		public async Task<Response<bool>> TestConnection(IDistributionSystemDataManaged data, IPatchPublisherSettings settings, Action<string> reportMessage)
 		{
-			var actionData = data.ToWorkSpaceOneConnectionData();
+			var connectionData = data.ToWorkSpaceOneConnectionData();
 			reportMessage.Invoke("Creating Workspace One authentication context.");
 			try
 			{
-				var workspaceOnePublishHelper = new WorkSpaceOnePublishHelper(actionData);
+				var workspaceOnePublishHelper = new WorkSpaceOnePublishHelper(connectionData);
 				reportMessage.Invoke("Invoking Workspace API call.");
 				var response = await Task.Run(() => workspaceOnePublishHelper.GetSystemInfo(settings));
 				// Error is always filled in, even on success, where its message and exception are
@@ -81,10 +81,10 @@ namespace WorkspaceOnePlugin
 
 		public async Task<IEnumerable<ITargetGroup>> GetOrganizationGroups(IDistributionSystemData data, IPatchPublisherSettings settings, Action<string> reportMessage)
 		{
-			var actionData = data.ToWorkSpaceOneConnectionData();
+			var connectionData = data.ToWorkSpaceOneConnectionData();
 			try
 			{
-				return await GetLocationGroups(actionData, settings, reportMessage);
+				return await GetLocationGroups(connectionData, settings, reportMessage);
 			}
 			catch (Exception ex)
 			{
@@ -96,10 +96,10 @@ namespace WorkspaceOnePlugin
 
 		public async Task<IEnumerable<ITargetGroup>> GetAssignmentGroups(IDistributionSystemData data, IPatchPublisherSettings settings, Action<string> reportMessage, string groupName = null, bool newRequest = true)
 		{
-			var actionData = data.ToWorkSpaceOneConnectionData();
+			var connectionData = data.ToWorkSpaceOneConnectionData();
 			try
 			{
-				return await GetAssignmentGroups(actionData, settings, reportMessage, groupName);
+				return await GetAssignmentGroups(connectionData, settings, reportMessage, groupName);
 			}
 			catch (Exception ex)
 			{
@@ -246,7 +246,7 @@ namespace WorkspaceOnePlugin
 
 				Logging.Logger.Info("Adding assignment groups to application in Workspace ONE. (Uuid: '" + packageId + "', Groups: '" + connectionData.SmartGroups + "')");
 				var publisher = new WorkSpaceOnePublisher(null);
-				var smartGroupName = connectionData.SmartGroups.Replace(",", "-") + "_SVM Assignment";
+				var smartGroupName = connectionData.SmartGroups.Replace(",", "-") + "_" + Constants.AssignmentConstants.DistributionName;
 				var response = await Task.Run(() => publisher.UpdateApplicationAssignment(connectionData, packageId.ToString(), smartGroupName, settings));
 				// As in Publish, only 202 Accepted counts as success.
 				if (response.StatusCode != HttpStatusCode.Accepted)
@@ -393,7 +393,7 @@ namespace WorkspaceOnePlugin
 				string smartGroupUuid = completionSuccess.Uuid;
 				// Commas in the group list become dashes in the assignment name. For example,
 				// "Sales,QA" gives "Sales-QA_SVM Assignment".
-				var smartGroupName = connectionData.SmartGroups.Replace(",", "-") + "_SVM Assignment";
+				var smartGroupName = connectionData.SmartGroups.Replace(",", "-") + "_" + Constants.AssignmentConstants.DistributionName;
 				var assignmentResponse = publisher.UpdateApplicationAssignment(connectionData, smartGroupUuid, smartGroupName, settings);
 				// Only 202 Accepted counts as success here. Any other status, including 200, is
 				// logged as a failure.

@@ -81,8 +81,7 @@ namespace ConfigManagerPlugin
             if (svmData.IsSpsPackage)
             {
                 // SPS packages use a universal sps.exe wrapper that needs to be called with Protocol install command
-                var spsInstallCommand = $"sps.exe {svmData.InstallCommandLine}";
-                return spsInstallCommand;
+                return $"sps.exe {svmData.InstallCommandLine}";
             }
 
             // Handle 7z packages that had their executable extracted - use the extracted executable path
@@ -533,8 +532,7 @@ namespace ConfigManagerPlugin
             var scriptType = DetermineScriptType(paths, svmData);
 
             // Generate script using the determined type
-            var script = GenerateScriptFromTemplate(scriptType, svmData, paths, minimumVersion, maximumVersion);
-            return script;
+            return GenerateScriptFromTemplate(scriptType, svmData, paths, minimumVersion, maximumVersion);
         }
         /// <summary>
         /// Determines the detection script type based on package data conditions
@@ -1263,11 +1261,11 @@ namespace ConfigManagerPlugin
             script.AppendLine();
         }
 
-        private static void BuildSpsRegistryCondition(StringBuilder script, Guid registryId1)
+        private static void BuildSpsRegistryCondition(StringBuilder script, Guid packageGuid)
         {
             // The [bool] cast applies only to the first Test-Path. The -or then combines the
             // native and Wow6432Node markers for the package GUID.
-            script.AppendLine($"$RegistryCondition = [bool](Test-Path 'HKLM:\\Software\\Secunia\\Updates\\Installed\\{registryId1}') -or (Test-Path 'HKLM:\\SOFTWARE\\Wow6432Node\\Secunia\\Updates\\Installed\\{registryId1}')");
+            script.AppendLine($"$RegistryCondition = [bool](Test-Path 'HKLM:\\Software\\Secunia\\Updates\\Installed\\{packageGuid}') -or (Test-Path 'HKLM:\\SOFTWARE\\Wow6432Node\\Secunia\\Updates\\Installed\\{packageGuid}')");
             script.AppendLine();
         }
 

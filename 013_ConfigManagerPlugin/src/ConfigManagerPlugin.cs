@@ -1,4 +1,5 @@
 using ConfigManagerPlugin.AdminService;
+using ConfigManagerPlugin.AdminService.Constants;
 using ConfigManagerPlugin.AdminService.Models;
 using ConfigManagerPlugin.Converter;
 using ConfigManagerPlugin.Extensions;
@@ -440,7 +441,7 @@ namespace ConfigManagerPlugin
                         AssignmentName = $"{application.LocalizedDisplayName}_Deployment_{startTime:yyyyMMddHHmmss}",
                         CollectionName = deploymentConfig.SelectedCollectionName,
                         TargetCollectionID = deploymentConfig.SelectedCollectionId,
-                        OfferTypeID = isRequiredDeployment ? 0 : 2, // 0=Required, 2=Available
+                        OfferTypeID = isRequiredDeployment ? AdminServiceConstants.RequiredOfferType : AdminServiceConstants.AvailableOfferType, // 0=Required, 2=Available
                         DesiredConfigType = deploymentConfig.Action == "Install" ? 1 : 2, // 1=Install, 2=Uninstall
                         OfferFlags = 0,
                         RequireApproval = false,
@@ -549,8 +550,8 @@ namespace ConfigManagerPlugin
                 }
 
                 // Test AdminService connection
-                var adminServiceClient = new AdminServiceAuthClient(reportMessage);
-                var isConnected = await adminServiceClient.TestConnectionAsync(authContext);
+                var authClient = new AdminServiceAuthClient(reportMessage);
+                var isConnected = await authClient.TestConnectionAsync(authContext);
 
                 if (isConnected)
                 {

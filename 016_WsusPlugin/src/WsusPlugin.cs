@@ -72,11 +72,11 @@ namespace WsusPlugin
         /// the local instance is used. Both calls run on a worker thread so the caller is not
         /// blocked while the server is contacted.
         /// </summary>
-        private async Task<IUpdateServer> GetUpdateServer(WsusDistributionSystem actionData, bool bUseRemote = true)
+        private async Task<IUpdateServer> GetUpdateServer(WsusDistributionSystem connectionData, bool bUseRemote = true)
         {
             var wsusAdminProxy = new AdminProxy();
             if (bUseRemote)
-                return await Task.Run(() => wsusAdminProxy.GetRemoteUpdateServerInstance(actionData.Server, actionData.UseSecureConnection, actionData.Port));
+                return await Task.Run(() => wsusAdminProxy.GetRemoteUpdateServerInstance(connectionData.Server, connectionData.UseSecureConnection, connectionData.Port));
             return await Task.Run(() => wsusAdminProxy.GetUpdateServerInstance());
              
         }

@@ -93,8 +93,8 @@ namespace BigFixPlugin
 
             // The download size starts as the package length and grows by the check script's
             // length for non-VPM packages, e.g. 1,048,576 + 2,048 = 1,050,624 bytes.
-            var fi = new FileInfo(pkgFilePath);
-            var iDownloadSize = fi.Length;
+            var packageFileInfo = new FileInfo(pkgFilePath);
+            var iDownloadSize = packageFileInfo.Length;
             var prefetchPkgCmd = FixletHelper.GenerateUploadFilePrefetchCmd(resUploadPkgFile.XmlData);
 
             string actionScript, fixletXmlData; IBigFixPluginResponse resCreateFixlet; string fixletID;
@@ -113,8 +113,8 @@ namespace BigFixPlugin
                 Logging.Logger.Info("Uploaded file to BigFix successfully: '" + ApplicabilityCheckVbs + "'");
                 Logging.Logger.Debug("Data returned from BigFix is:\n" + resUploadCheckFile.XmlData?.ToString());
 
-                FileInfo fi2 = new FileInfo(ApplicabilityCheckVbs);
-                iDownloadSize += fi2.Length;
+                FileInfo checkScriptFileInfo = new FileInfo(ApplicabilityCheckVbs);
+                iDownloadSize += checkScriptFileInfo.Length;
                 var prefetchCheckCmd = FixletHelper.GenerateUploadFilePrefetchCmd(resUploadCheckFile.XmlData);
                 actionScript = FixletHelper.GenerateSpsActionScript(
                             svmTaskData,

@@ -4,7 +4,7 @@ namespace BigFixPlugin
     {
         internal static class UriConstants
         {
-            internal const string TypeApplicatioJson = "application/json";
+            internal const string TypeApplicationJson = "application/json";
             internal const string TypeApplicationXml = "application/xml";
             internal const string TypeApplicationStream = "application/octet-stream";
             internal const string TypeAttachment = "attachment; filename=\"{0}\"";

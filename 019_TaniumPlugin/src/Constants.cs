@@ -87,7 +87,7 @@ namespace TaniumPlugin
             /// </summary>
             internal const string ContentSetException = "Unable to find and create Content Set \"" + DefaultContentSetText + "\"";
             internal const string InvalidVendor = "unknown";
-            internal const string DefaulSource = "Welrotec SVM Patch Publisher";
+            internal const string DefaultSource = "Welrotec SVM Patch Publisher";
             internal const string DistributionName = "SVM Assignment";
             internal const string FilterValueForAgentDeployment = "^Welrotec Software Corporate Software Inspector Agent$";
             /// <summary>

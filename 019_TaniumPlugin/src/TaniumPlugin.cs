@@ -144,9 +144,9 @@ namespace TaniumPlugin
             }
             
             // A null or empty JsonData deserializes to null, and the null-conditional chain then
-            // leaves id as null, so the upload is treated as failed.
+            // leaves uploadProgress as null, so the upload is treated as failed.
             var fileUploadResultData = JsonConvert.DeserializeObject<dynamic>(fileUploadResult.JsonData);
-            var id = fileUploadResultData?.data?.uploadProgress;
+            var uploadProgress = fileUploadResultData?.data?.uploadProgress;
 
             var taniumAppData = data.GetAppData();
             var taniumServerResponse = new Response();
@@ -155,7 +155,7 @@ namespace TaniumPlugin
             // The upload only counts as complete when data.uploadProgress equals 1. Any other
             // value, including a missing one, goes to the upload failure branch even if the HTTP
             // call succeeded.
-            if (fileUploadResult.IsSuccess && id == 1)
+            if (fileUploadResult.IsSuccess && uploadProgress == 1)
             {
                 Logging.Logger.Info("File Upload successful. ");
                 Logging.Logger.Response((int)fileUploadResult.StatusCode,
@@ -207,10 +207,10 @@ namespace TaniumPlugin
 
                     if (isReadyToDeploy)
                     {
-                        var id_ = taniumServerData?.data?.id;
+                        var softwarePackageId = taniumServerData?.data?.id;
                         Logging.Logger.Info("Started deploying application : " + taniumAppData.ProductName +
                                             " to Tanium.");
-                        var deploymentData = SvmDataExtensions.GetTaniumDeployData(taniumAppData, taniumData.ComputerGroups, id_);
+                        var deploymentData = SvmDataExtensions.GetTaniumDeployData(taniumAppData, taniumData.ComputerGroups, softwarePackageId);
 
                         // A deployment failure is only logged at this point. The error response is
                         // built below, after the result, so the caller still receives the result
@@ -294,14 +294,14 @@ namespace TaniumPlugin
         /// and int. If either value is missing, the null result cannot convert and the conversion
         /// throws at runtime.
         /// </summary>
-        private async Task<bool> IsPackageReadyToDeploy(dynamic connectionSettingsTest,
+        private async Task<bool> IsPackageReadyToDeploy(dynamic createPackageResponse,
             TaniumPublishHelper helper, IPatchPublisherSettings settings)
         {
-            bool allFilesCached = connectionSettingsTest?.data?.allFilesCachedOnTaniumServer;
+            bool allFilesCached = createPackageResponse?.data?.allFilesCachedOnTaniumServer;
             if (allFilesCached)
                 return true;
-            int productTestId = connectionSettingsTest?.data?.id;
-            return await Task.Run(() => helper.GetSoftwarePackageDetails(productTestId, new CancellationToken(false), settings));
+            int softwarePackageId = createPackageResponse?.data?.id;
+            return await Task.Run(() => helper.GetSoftwarePackageDetails(softwarePackageId, new CancellationToken(false), settings));
         }
         
         /// <summary>

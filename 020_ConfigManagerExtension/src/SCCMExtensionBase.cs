@@ -188,11 +188,11 @@ namespace ConfigManagerExtension
             bool isRunning = false;
             try
             {
-                using (ServiceController csv = new ServiceController())
+                using (ServiceController wmiService = new ServiceController())
                 {
-                    csv.ServiceName = "Winmgmt"; //want to check wmi is running!
-                    isRunning = csv.Status == ServiceControllerStatus.Running;
-                    Logging.Logger.Info($"WMI service status: {csv.Status.ToString()}");
+                    wmiService.ServiceName = "Winmgmt"; //want to check wmi is running!
+                    isRunning = wmiService.Status == ServiceControllerStatus.Running;
+                    Logging.Logger.Info($"WMI service status: {wmiService.Status.ToString()}");
                 }
 
             }
@@ -215,11 +215,11 @@ namespace ConfigManagerExtension
                 build_minor = 0;
             try
             {
-                string soft = string.Empty;
+                string siteVersion = string.Empty;
                 string key = $"{Server};{SiteName}";
                 // Only a matching site is cached, so a missing site is queried again on every
                 // call.
-                if (!SccmVersion.TryGetValue(key, out soft))
+                if (!SccmVersion.TryGetValue(key, out siteVersion))
                 {
                     using (var enumerator = ExecuteQuery("SELECT Version, SiteCode FROM SMS_Site"))
                     {
@@ -227,16 +227,16 @@ namespace ConfigManagerExtension
                         {
                             if (o["SiteCode"].ToString().Trim().EqualsIgnoreCase(SiteName))
                             {
-                                soft = o["Version"].ToString().Trim();
-                                SccmVersion[key] = soft;
+                                siteVersion = o["Version"].ToString().Trim();
+                                SccmVersion[key] = siteVersion;
                                 break;
                             }
                         }
                     }
                 }
                 // A version such as "5.0.8968.1000" gives 5, 0, 8968 and 1000; if no site matched,
-                // soft is empty and ver[1] throws, which returns false.
-                var ver = soft.Split('.');
+                // siteVersion is empty and ver[1] throws, which returns false.
+                var ver = siteVersion.Split('.');
                 version = Convert.ToInt32(ver[0].Trim());
                 revision = Convert.ToInt32(ver[1].Trim());
                 build_major = Convert.ToInt32(ver[2].Trim());

@@ -53,9 +53,9 @@ namespace IntuneMacPlugin
                     lock (_tempFolders)
                     {
                         var dirList = new List<string> {directory};
-                        while (_tempFolders.TryDequeue(out var egacyDir))
+                        while (_tempFolders.TryDequeue(out var legacyDir))
                         {
-                            dirList.Add(egacyDir);
+                            dirList.Add(legacyDir);
                         }
 
                         Reset(dirList);
@@ -69,10 +69,10 @@ namespace IntuneMacPlugin
                 {
                     directory = Path.Combine(tempLocation, Path.GetRandomFileName());
                     Directory.CreateDirectory(directory);
-                    var capio = new FileIOPermission(FileIOPermissionAccess.Read | FileIOPermissionAccess.Write, directory);
+                    var folderPermission = new FileIOPermission(FileIOPermissionAccess.Read | FileIOPermissionAccess.Write, directory);
                     // Demand throws when the caller lacks read and write access; the catch then
                     // returns the path already created.
-                    capio.Demand();
+                    folderPermission.Demand();
                     _paths.Add(directory);
                 }
             }

@@ -7,7 +7,7 @@ using Welrotec.PatchPublisher.Plugin.Core.DistributionSystem.Intune;
 namespace IntunePlugin
 {
     /// <summary>
-    /// The Graph assignments of an app from the assignment rows as 005 IntuneAssignments describes
+    /// The Graph assignments of an app from the assignment rows as Plugin.Core's IntuneAssignments describes
     /// them: the intent (Available, Required, Uninstall), an included or excluded group, or the
     /// group categories All Devices (1) and All Users (2), which are always included.
     /// </summary>

@@ -12,7 +12,7 @@ namespace IntunePlugin
 {
     /// <summary>
     /// A signed-in Graph client for one Intune connection: the connection's app registration signs
-    /// in through 021's GraphApiAuthClient (client credentials); the Graph client is 021's
+    /// in through IntuneMacPlugin's GraphApiAuthClient (client credentials); the Graph client is IntuneMacPlugin's
     /// BetaGraphApiClient's (GraphEndpoints address, bearer token).
     /// </summary>
     public class IntuneConnection

@@ -27,7 +27,7 @@ namespace IntunePlugin
     /// <summary>
     /// The Intune (Windows) plug-in: tests a connection (sign-in and read access to the apps),
     /// lists the Azure AD groups page by page, publishes a setup file as a Win32 app (made into a
-    /// .intunewin by 008, then created, uploaded and committed through Graph) and assigns a
+    /// .intunewin by IntuneWinConverter, then created, uploaded and committed through Graph) and assigns a
     /// published app to groups. Its id is the one IntuneDistributionSystem carries.
     /// </summary>
     public class IntunePlugin : BasePlugin, IDistributionPlugin, ISupportAssignmentGroups
@@ -122,7 +122,7 @@ namespace IntunePlugin
                     Directory.Delete(work, true);
                 if (intunewin != null && File.Exists(intunewin))
                 {
-                    // The package and the Output folder that 008 made for it beside the setup file.
+                    // The package and the Output folder that IntuneWinConverter made for it beside the setup file.
                     File.Delete(intunewin);
                     var output = Path.GetDirectoryName(intunewin);
                     if (!Directory.EnumerateFileSystemEntries(output).Any())

@@ -9,7 +9,7 @@ using Directory = System.IO.Directory;
 namespace IntunePlugin
 {
     /// <summary>
-    /// A .intunewin as 008 IntuneWinConverter makes it: a zip whose Metadata/Detection.xml names the
+    /// A .intunewin as IntuneWinConverter makes it: a zip whose Metadata/Detection.xml names the
     /// setup file, the content size and the encryption of Contents/*.intunewin, the encrypted
     /// content that is uploaded as it is.
     /// </summary>

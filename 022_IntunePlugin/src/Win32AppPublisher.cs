@@ -55,7 +55,7 @@ namespace IntunePlugin
                 await upload(entry.AzureStorageUri, package.EncryptedContentFile);
 
                 log("Committing the content.");
-                // Posted to .../files/{id}/commit as 021 does (the SDK's builder names the action
+                // Posted to .../files/{id}/commit as IntuneMacPlugin does (the SDK's builder names the action
                 // microsoft.graph.commit).
                 await client.PostByteAsync<Entity>(file.RequestUrl + "/commit",
                     new MobileAppContentFileCommitRequestBody { FileEncryptionInfo = package.EncryptionInfo });

@@ -30,7 +30,7 @@ namespace WorkspaceOnePlugin.Extensions
 			using (Stream dataStream = httpWebResponse.GetResponseStream())
 			{
 				// stores the response obtained in the stream in XDocument type variable
-				if (httpWebResponse.ContentType.StartsWith("application/xml"))
+				if (httpWebResponse.ContentType.StartsWith(Constants.UriConstants.AcceptTypeXml))
 				{
 					response.SetResponse(XDocument.Load(dataStream), httpWebResponse.StatusCode);
 				}

@@ -37,10 +37,10 @@ namespace WorkspaceOnePlugin.Helpers
             try
             {
                 var httpMethod = HttpMethod.Post;
-                var request = CreateNewWebRequest(url, httpMethod, settings, "application/json");
+                var request = CreateNewWebRequest(url, httpMethod, settings, Constants.UriConstants.AcceptTypeJson);
                 if (fileData != null && fileData.Length > 0)
                 {
-                    request.ContentType = "application/json";
+                    request.ContentType = Constants.UriConstants.AcceptTypeJson;
                     request.ContentLength = fileData.Length;
                     // Large bodies use no keep-alive, no timeout and HTTP/1.0, so long transfers
                     // are not cut off.
@@ -77,11 +77,11 @@ namespace WorkspaceOnePlugin.Helpers
             var httpResponse = new Response();
             try
             {
-                var request = CreateNewWebRequest(url, httpMethod, settings, "application/json");
+                var request = CreateNewWebRequest(url, httpMethod, settings, Constants.UriConstants.AcceptTypeJson);
                 if (!string.IsNullOrEmpty(jsonData))
                 {
                     WorkspaceOneSystemLogger.Log.HttpContent?.Invoke(Utilities.FormatJsonString(jsonData), httpMethod);
-                    request.ContentType = "application/json";
+                    request.ContentType = Constants.UriConstants.AcceptTypeJson;
                     // Content length is the UTF-8 byte count, not the character count, so
                     // non-ASCII text gets the right length.
                     request.ContentLength = new UTF8Encoding().GetBytes(jsonData).Length;

@@ -157,8 +157,7 @@ namespace ConfigManagerPlugin.AdminService
             else
             {
                 Logger.Log.Info("Configuring server authentication (UseDefaultCredentials=false)");
-                var credentials = CreateNetworkCredentials(context);
-                handler.Credentials = credentials;
+                handler.Credentials = CreateNetworkCredentials(context);
                 handler.PreAuthenticate = true;
                 handler.UseDefaultCredentials = false;
             }

@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Welrotec.PatchPublisher.Logging;
 using ConfigManagerPlugin.AdminService.Models;
+using ConfigManagerPlugin.AdminService.Constants;
 
 namespace ConfigManagerPlugin.AdminService
 {
@@ -49,7 +50,7 @@ namespace ConfigManagerPlugin.AdminService
             {
                 Logger.Log.Info("Retrieving SCCM Site ID via AdminService...");
                 
-                var response = await _httpClient.GetAsync("/AdminService/wmi/SMS_Identification.GetSiteID");
+                var response = await _httpClient.GetAsync(AdminServiceConstants.SiteIdEndpoint);
                 
                 if (!response.IsSuccessStatusCode)
                 {
@@ -268,7 +269,7 @@ namespace ConfigManagerPlugin.AdminService
                 Logger.Log.Info("=== End JSON ===");
                 
                 var content = new StringContent(jsonContent, Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync("/AdminService/wmi/SMS_Application", content);
+                var response = await _httpClient.PostAsync(AdminServiceConstants.ApplicationEndpoint, content);
                 
                 if (!response.IsSuccessStatusCode)
                 {
@@ -306,7 +307,7 @@ namespace ConfigManagerPlugin.AdminService
         /// Collection type defaults to 2. Each element of "value" is converted into a loose
         /// key/value dictionary. A body without a "value" array yields an empty list, not null.
         /// </summary>
-        public async Task<System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>> GetCollectionsAsync(int collectionType = 2)
+        public async Task<System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>> GetCollectionsAsync(int collectionType = AdminServiceConstants.DeviceCollectionType)
         {
             try
             {
@@ -359,7 +360,7 @@ namespace ConfigManagerPlugin.AdminService
                 Logger.Log.Info("Creating deployment via AdminService");
                 
                 var content = new StringContent(JsonConvert.SerializeObject(deployment), Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync("/AdminService/wmi/SMS_ApplicationAssignment", content);
+                var response = await _httpClient.PostAsync(AdminServiceConstants.AssignmentEndpoint, content);
                 
                 if (!response.IsSuccessStatusCode)
                 {
@@ -432,7 +433,7 @@ namespace ConfigManagerPlugin.AdminService
         /// 20 with limit 10 returns items 21 to 30. TotalCount comes from $count and lets the
         /// caller compute the page count.
         /// </summary>
-        public async Task<PaginatedCollectionsResult> GetCollectionsTypedAsync(int collectionType = 2, string searchFilter = null, int offset = 0, int limit = 10)
+        public async Task<PaginatedCollectionsResult> GetCollectionsTypedAsync(int collectionType = AdminServiceConstants.DeviceCollectionType, string searchFilter = null, int offset = 0, int limit = 10)
         {
             try
             {
@@ -546,7 +547,7 @@ namespace ConfigManagerPlugin.AdminService
             {
                 Logger.Log.Info("Retrieving distribution points");
                 
-                var requestUrl = "/AdminService/wmi/SMS_DistributionPointInfo";
+                var requestUrl = AdminServiceConstants.DistributionPointEndpoint;
                 if (!string.IsNullOrEmpty(searchFilter))
                 {
                     requestUrl += $"?$filter=contains(NALPath, '{EscapeODataString(searchFilter)}')";
@@ -583,7 +584,7 @@ namespace ConfigManagerPlugin.AdminService
             {
                 Logger.Log.Info("Retrieving distribution point groups");
                 
-                var requestUrl = "/AdminService/wmi/SMS_DistributionPointGroup";
+                var requestUrl = AdminServiceConstants.DistributionPointGroupEndpoint;
                 if (!string.IsNullOrEmpty(searchFilter))
                 {
                     requestUrl += $"?$filter=contains(Name, '{EscapeODataString(searchFilter)}')";
@@ -625,7 +626,7 @@ namespace ConfigManagerPlugin.AdminService
             {
                 Logger.Log.Info($"Retrieving distribution points with pagination: Offset: {offset}, Limit: {limit}");
                 
-                var requestUrl = "/AdminService/wmi/SMS_DistributionPointInfo";
+                var requestUrl = AdminServiceConstants.DistributionPointEndpoint;
                 if (!string.IsNullOrEmpty(searchFilter))
                 {
                     requestUrl += $"?$filter=contains(NALPath, '{EscapeODataString(searchFilter)}')";
@@ -684,7 +685,7 @@ namespace ConfigManagerPlugin.AdminService
             {
                 Logger.Log.Info($"Retrieving distribution point groups with pagination: Offset: {offset}, Limit: {limit}");
                 
-                var requestUrl = "/AdminService/wmi/SMS_DistributionPointGroup";
+                var requestUrl = AdminServiceConstants.DistributionPointGroupEndpoint;
                 if (!string.IsNullOrEmpty(searchFilter))
                 {
                     requestUrl += $"?$filter=contains(Name, '{EscapeODataString(searchFilter)}')";
@@ -947,7 +948,7 @@ namespace ConfigManagerPlugin.AdminService
                 Logger.Log.Info(jsonPayload);
                 
                 var content = new StringContent(jsonPayload, Encoding.UTF8, "application/json");
-                var response = await _httpClient.PostAsync("/AdminService/wmi/SMS_ApplicationAssignment", content);
+                var response = await _httpClient.PostAsync(AdminServiceConstants.AssignmentEndpoint, content);
                 
                 if (!response.IsSuccessStatusCode)
                 {

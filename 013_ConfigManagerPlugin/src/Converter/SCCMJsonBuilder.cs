@@ -343,7 +343,7 @@ namespace ConfigManagerPlugin.Converter
     /// </summary>
     internal CMApplication GetConfigManagerPublishData(SvmData svmData, string sourceFile, string extension)
     {
-      var configManagerData = new CMApplication
+      return new CMApplication
       {
         CI_ID = int.TryParse(svmData.ProductId, out int parsedId) ? parsedId : new Random().Next(10000, 99999),
         CI_UniqueID = svmData.ProductCode ?? Guid.NewGuid().ToString(),
@@ -355,8 +355,6 @@ namespace ConfigManagerPlugin.Converter
         IsSuperseded = false,
         IsExpired = false
       };
-
-      return configManagerData;
     }
 
     /// <summary>
@@ -367,13 +365,13 @@ namespace ConfigManagerPlugin.Converter
       switch (architecture)
       {
         case "only64":
-          return "x64";
+          return SCCMConstants.x64Architecture;
         case "only32":
-          return "x86";
+          return SCCMConstants.x86Architecture;
         case "both32and64":
-          return "x86,x64";
+          return SCCMConstants.AllArchitectures;
         default:
-          return "x64";
+          return SCCMConstants.x64Architecture;
       }
     }
 
@@ -454,7 +452,7 @@ namespace ConfigManagerPlugin.Converter
         case Exe:
           return $@"""{Path.GetFileName(svmData.ApplicationName)}"" /S";
         default:
-          return svmData.SCCMInstallProgram ?? "setup.exe /S";
+          return svmData.SCCMInstallProgram ?? Constants.DefaultInstallProgram;
       }
     }
 
@@ -463,7 +461,7 @@ namespace ConfigManagerPlugin.Converter
       if (!string.IsNullOrEmpty(svmData.UninstallCommandLine))
         return svmData.UninstallCommandLine;
 
-      return svmData.SCCMUninstallProgram ?? "uninstall.exe /S";
+      return svmData.SCCMUninstallProgram ?? Constants.DefaultUninstallProgram;
     }
 
     /// <summary>
@@ -517,11 +515,11 @@ namespace ConfigManagerPlugin.Converter
     {
       return new Dictionary<int, string>
       {
-        { 0, "Success" },
+        { SCCMConstants.SuccessReturnCode, "Success" },
         { 1707, "Success" },
-        { 3010, "Soft Reboot" },
-        { 1641, "Hard Reboot" },
-        { 1618, "Retry" },
+        { SCCMConstants.SuccessRebootReturnCode, "Soft Reboot" },
+        { SCCMConstants.HardRebootReturnCode, "Hard Reboot" },
+        { SCCMConstants.RetryReturnCode, "Retry" },
         { 1602, "User Cancelled" },
         { 1603, "Fatal Error" },
         { 1619, "Package could not be opened" },

@@ -74,7 +74,7 @@ namespace ConfigManagerPlugin.Extensions
 
       // Any auth type other than 0 is treated as server auth, so an unexpected value also goes
       // down this path.
-      if (connectionData.DistributionAuthType != 0)
+      if (connectionData.DistributionAuthType != ServerPlatformAuthenticationType.Default)
       {
         // Server auth
         username = connectionData.DistributionAuthCredentialsValue?.Username;

@@ -31,12 +31,11 @@ namespace ConfigManagerPlugin.Extensions
         {
             // Joins the whole inner-exception chain; ErrorCode stays "".
             var errorMessage = GetAllMessages(e);
-            var response = new T
+            return new T
             {
                 Success = false,
                 ErrorMessage = errorMessage
             };
-            return response;
         }
 
         /// <summary>
@@ -52,13 +51,12 @@ namespace ConfigManagerPlugin.Extensions
             string statusCode = ExtractHttpErrorCode(e);
             string displayMessage = GetHttpErrorDisplayMessage(statusCode, e.Message);
 
-            var response = new T
+            return new T
             {
                 Success = false,
                 ErrorMessage = displayMessage,
                 ErrorCode = statusCode
             };
-            return response;
         }
 
         /// <summary>

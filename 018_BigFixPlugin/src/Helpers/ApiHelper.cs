@@ -48,7 +48,7 @@ namespace BigFixPlugin.Helpers
             var result = new BigFixPluginResponse();
             try
             {
-                WebRequest request = CreateNewWebRequest(url, httpMethod, "application/xml");
+                WebRequest request = CreateNewWebRequest(url, httpMethod, Constants.UriConstants.TypeApplicationXml);
                 // Sets a process-wide callback that accepts only certificates without policy
                 // errors, affecting every connection in the process.
                 ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(
@@ -56,7 +56,7 @@ namespace BigFixPlugin.Helpers
 
                 if (!string.IsNullOrEmpty(xmlData))
                 {
-                    request.ContentType = "application/xml";
+                    request.ContentType = Constants.UriConstants.TypeApplicationXml;
                     // Content length is the UTF-8 byte count, which must match what the writer
                     // sends or the request fails.
                     request.ContentLength = new UTF8Encoding().GetBytes(xmlData).Length;
@@ -102,7 +102,7 @@ namespace BigFixPlugin.Helpers
             {
                 var httpMethod = HttpMethod.Post;
                 // Accepts XML back, since the server describes the stored file in XML.
-                WebRequest request = CreateNewWebRequest(url, httpMethod, "application/xml");
+                WebRequest request = CreateNewWebRequest(url, httpMethod, Constants.UriConstants.TypeApplicationXml);
                 ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(
                     (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None);
 
@@ -111,10 +111,10 @@ namespace BigFixPlugin.Helpers
                     // Reads the whole file into memory, so memory use grows with package size.
                     byte[] fileData = GetFileData(filePath);
 
-                    request.ContentType = "application/octet-stream";
+                    request.ContentType = Constants.UriConstants.TypeApplicationStream;
                     request.ContentLength = fileData.Length;
                     // The server takes the stored file name from this header.
-                    request.Headers["Content-Disposition"] = string.Format("attachment; filename=\"{0}\"", Path.GetFileName(filePath));
+                    request.Headers["Content-Disposition"] = string.Format(Constants.UriConstants.TypeAttachment, Path.GetFileName(filePath));
                     PrepareLargeFileRequest(request);
 
                     using (var postStream = request.GetRequestStream())
@@ -183,8 +183,7 @@ namespace BigFixPlugin.Helpers
             // used.
             if (!string.IsNullOrEmpty(username) && !string.IsNullOrEmpty(password))
             {
-                var credentials = new NetworkCredential(username, password);
-                return credentials;
+                return new NetworkCredential(username, password);
             }
 
             return CredentialCache.DefaultCredentials;

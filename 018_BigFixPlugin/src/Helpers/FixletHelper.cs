@@ -50,8 +50,8 @@ namespace BigFixPlugin.Helpers
             return new List<string>()
             {
                 svmTaskData.CreateArchitectureRelevanceRule(),
-                svmTaskData.CreateRelevanceRule1(mainExe),
-                svmTaskData.CreateRelevanceRule2(mainExe),
+                svmTaskData.CreateNotYetPatchedRelevanceRule(mainExe),
+                svmTaskData.CreateOlderVersionPresentRelevanceRule(mainExe),
                 CreateDiskSpaceRelevanceRule(iDownloadSize)
             }.Where(d => !string.IsNullOrEmpty(d)).ToList();
         }
@@ -71,7 +71,7 @@ namespace BigFixPlugin.Helpers
             }
         }
 
-        internal static string CreateRelevanceRule1(this SvmTaskData svmTaskData, string mainExe)
+        internal static string CreateNotYetPatchedRelevanceRule(this SvmTaskData svmTaskData, string mainExe)
         {
             if (svmTaskData.PackageType == SpsPackageType.AgentDeployment)
             {
@@ -109,9 +109,9 @@ namespace BigFixPlugin.Helpers
             return String.Empty;
         }
 
-        internal static string CreateRelevanceRule2(this SvmTaskData svmTaskData, string mainExe)
+        internal static string CreateOlderVersionPresentRelevanceRule(this SvmTaskData svmTaskData, string mainExe)
         {
-            // Always-installable packages get no "older version present" clause, so only rule 1
+            // Always-installable packages get no "older version present" clause, so only the not-yet-patched rule
             // and the other rules gate them.
             if (svmTaskData.PackageType == SpsPackageType.Install && !svmTaskData.IsAlwaysInstallable)
             {
@@ -189,24 +189,24 @@ namespace BigFixPlugin.Helpers
                 }
             }
 
-            string productCreationStr = "";
+            string fileRelevanceRule = "";
 
             foreach (var filePath in targetFiles)
             {
                 // Clauses are joined with OR; an empty set returns an empty string, which callers
                 // treat as "no file rule".
-                if (!string.IsNullOrEmpty(productCreationStr))
-                    productCreationStr += "\n OR \n";
+                if (!string.IsNullOrEmpty(fileRelevanceRule))
+                    fileRelevanceRule += "\n OR \n";
 
                 // Matches files whose version is in the range from MinimumVersion up to, but not
                 // including, PatchedVersion.
-                productCreationStr += "((exists file " + filePath + ") AND \n"
+                fileRelevanceRule += "((exists file " + filePath + ") AND \n"
                     + String.Format("(version of file {0} >= \"{1}\") AND \n", filePath, svmTaskData.MinimumVersion)
                     + "(version of file " + filePath + " < \"" + svmTaskData.PatchedVersion + "\")"
                     + svmTaskData.GetFilePkgArchRule(filePath) + ")";
             }
 
-            return productCreationStr;
+            return fileRelevanceRule;
         }
 
         internal static string GetTargetFileName(this SvmTaskData svmTaskData)
@@ -226,7 +226,7 @@ namespace BigFixPlugin.Helpers
         {
             if (svmTaskData.PackageSystem == "only32" &&
                 svmTaskData.Architecture == "both32and64" &&
-                rulePath.IndexOf("Program Files\\".ToString(), 1, StringComparison.OrdinalIgnoreCase) > 0)
+                rulePath.IndexOf("Program Files\\", 1, StringComparison.OrdinalIgnoreCase) > 0)
             {
                 return " AND (x32 of operating system)";
             }
@@ -350,26 +350,26 @@ namespace BigFixPlugin.Helpers
         }
         internal static string GetFileUploadUrl(this XDocument xmlData)
         {
-            XElement fileNameNode = xmlData?.XPathSelectElement("BESAPI/FileUpload/URL");
-            return fileNameNode?.Value;
+            XElement urlNode = xmlData?.XPathSelectElement("BESAPI/FileUpload/URL");
+            return urlNode?.Value;
         }
 
         internal static string GetFileUploadSize(this XDocument xmlData)
         {
-            XElement fileNameNode = xmlData?.XPathSelectElement("BESAPI/FileUpload/Size");
-            return fileNameNode?.Value;
+            XElement sizeNode = xmlData?.XPathSelectElement("BESAPI/FileUpload/Size");
+            return sizeNode?.Value;
         }
 
         internal static string GetFileUploadSha1(this XDocument xmlData)
         {
-            XElement fileNameNode = xmlData?.XPathSelectElement("BESAPI/FileUpload/SHA1");
-            return fileNameNode?.Value;
+            XElement sha1Node = xmlData?.XPathSelectElement("BESAPI/FileUpload/SHA1");
+            return sha1Node?.Value;
         }
 
         internal static string GetFileUploadSha256(this XDocument xmlData)
         {
-            XElement fileNameNode = xmlData?.XPathSelectElement("BESAPI/FileUpload/SHA256");
-            return fileNameNode?.Value;
+            XElement sha256Node = xmlData?.XPathSelectElement("BESAPI/FileUpload/SHA256");
+            return sha256Node?.Value;
         }
         internal static string GetFixletID(this XDocument xmlData)
         {

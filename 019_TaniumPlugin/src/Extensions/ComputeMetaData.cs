@@ -84,9 +84,9 @@ namespace TaniumPlugin.Extensions
         {
             // bool.Parse throws when SecuniaCustomNaming is not "True" or "False", and ToLower
             // throws when Publisher is null.
-            if (bool.Parse(svmData.SecuniaCustomNaming) || svmData.Publisher.ToLower().Contains("unknown"))
+            if (bool.Parse(svmData.SecuniaCustomNaming) || svmData.Publisher.ToLower().Contains(Constants.AssignmentConstants.InvalidVendor))
             {
-                return "Welrotec";
+                return Constants.AssignmentConstants.DefaultVendorName;
             }
             return svmData.Publisher;
         }
@@ -136,7 +136,7 @@ namespace TaniumPlugin.Extensions
                 OnFail = "exit",
                 CommandUser = "system",
                 CommandTimeoutInMinutes = 15,
-                CommandName = string.Format("Silent Install {0}", svmData.ApplicationName),
+                CommandName = string.Format(Constants.AssignmentConstants.SilentInstall, svmData.ApplicationName),
                 CommandLine = GetInstallCommandLine(svmData),
             });
             return steps;
@@ -151,8 +151,8 @@ namespace TaniumPlugin.Extensions
                 return Path.GetFileName(svmData.PackageFilePath);
             }
             // Empty parts are dropped, so a missing InstallCommandLine leaves no trailing space.
-            var fileName = new[] { GetInstallCommand(svmData), svmData.InstallCommandLine };
-            return string.Join(" ", fileName.Where(e => !string.IsNullOrEmpty(e)));
+            var commandParts = new[] { GetInstallCommand(svmData), svmData.InstallCommandLine };
+            return string.Join(" ", commandParts.Where(e => !string.IsNullOrEmpty(e)));
         }
 
         private static string GetInstallCommand(Converter.SvmData svmData)
@@ -364,15 +364,15 @@ namespace TaniumPlugin.Extensions
 
         private static string GetValueForFilter(Converter.SvmData svmData, object value, Guid PackageGuid, Enum.FilterField field)
         {
-            if (value is string versionType)
+            if (value is string stringValue)
             {
                 // For script packages an installed-application-version filter always targets this
                 // fixed agent name instead of the ARP regex it was given.
                 if (svmData.PackageType.Equals(SpsPackageType.AgentDeployment) && field.Equals(Enum.FilterField.InstalledApplicationVersion))
                 {
-                    return "^Welrotec Software Corporate Software Inspector Agent$";
+                    return Constants.AssignmentConstants.FilterValueForAgentDeployment;
                 }
-                return versionType;
+                return stringValue;
             }
             // Non-string values fall back to the registry key of the installed-updates entry for
             // this package GUID.

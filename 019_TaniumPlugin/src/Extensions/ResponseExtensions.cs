@@ -23,7 +23,7 @@ namespace TaniumPlugin.Extensions
             {
                 // XML bodies are parsed into XmlData; every other content type is kept as raw text
                 // in JsonData. A null ContentType throws here.
-                if (httpWebResponse.ContentType.StartsWith("application/xml"))
+                if (httpWebResponse.ContentType.StartsWith(Constants.UriConstants.AcceptTypeXml))
                 {                    
                     response.SetResponse(XDocument.Load(stream), httpWebResponse.StatusCode);                   
                 }

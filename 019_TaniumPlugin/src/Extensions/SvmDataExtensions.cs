@@ -35,7 +35,7 @@ namespace TaniumPlugin.Extensions
                 // product_version will be PatchedVersion, unless Is multi-platform where we will need ApplicationVersion (like for Java)
                 ProductVersion = svmData.ApplicationVersion == null ? svmData.PatchedVersion : svmData.ApplicationVersion,
                 Platform = "windows",
-                Source = "Welrotec SVM Patch Publisher",
+                Source = Constants.AssignmentConstants.DefaultSource,
                 Description = svmData.Description,
                 InProgress = false,
                 Filename = Path.GetFileName(actionData.File.LocalPath), // file base name of source
@@ -53,13 +53,10 @@ namespace TaniumPlugin.Extensions
         /// <returns>Tanium Content set Json data</returns>
         internal static ContentSetModel GetContentSetData()
         {
-            // The name and description here repeat DefaultContentSetText and
-            // DefaultContentSetDescription in Constants; the two pairs must stay identical or a
-            // lookup by name will not find the content set created from this model.
             return new ContentSetModel
             {
-                Name = "Welrotec SVM",
-                Description = "Patches published by Software Vulnerability Manager"
+                Name = Constants.AssignmentConstants.DefaultContentSetText,
+                Description = Constants.AssignmentConstants.DefaultContentSetDescription
             };
         }
 
@@ -68,9 +65,9 @@ namespace TaniumPlugin.Extensions
         /// </summary>
         /// <param name="TaniumAppData"></param>
         /// <param name="taniumComputerGroups"></param>
-        /// <param name="productTestId"></param>
+        /// <param name="softwarePackageId"></param>
         /// <returns></returns>
-        internal static TaniumDeployData GetTaniumDeployData(TaniumAppData TaniumAppData, string taniumComputerGroups, dynamic productTestId)
+        internal static TaniumDeployData GetTaniumDeployData(TaniumAppData TaniumAppData, string taniumComputerGroups, dynamic softwarePackageId)
         {
             // Computer group ids arrive as one comma-separated string, e.g. "12,40" becomes [12,
             // 40]; a null string gives an empty list, but an empty string, a space or a trailing
@@ -80,7 +77,7 @@ namespace TaniumPlugin.Extensions
                 Name = TaniumAppData.ProductName,
                 Description = TaniumAppData.Description,
                 ContentSetId = TaniumAppData.ContentSetId,
-                SoftwarePackageId = productTestId,
+                SoftwarePackageId = softwarePackageId,
                 DeployedObjectEditId = 1,
                 Operation = ComputeMetaData.GetOperation(),
                 Target = new Target()

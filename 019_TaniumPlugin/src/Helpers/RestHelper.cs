@@ -40,7 +40,7 @@ namespace TaniumPlugin.Helpers
             this.connectionData = connectionData;
         }
 
-        internal async Task<Response> JsonWebRequestCallAsync(Uri url, HttpMethod httpMethod, IPatchPublisherSettings settings, TaniumDistributionSystem action, string jsonData = null)
+        internal async Task<Response> JsonWebRequestCallAsync(Uri url, HttpMethod httpMethod, IPatchPublisherSettings settings, TaniumDistributionSystem connection, string jsonData = null)
         {
             HttpResponseMessage httpResponseMessage = null;
             Response response = new Response();
@@ -48,9 +48,9 @@ namespace TaniumPlugin.Helpers
             try
             {
                 // The jsonData argument is always replaced here, so whatever the caller passes is
-                // never sent. The body is built from action.Token, while the session header below
+                // never sent. The body is built from connection.Token, while the session header below
                 // uses connectionData.Token.
-                jsonData = "{\"session\":\"" + action.Token + "\"}";
+                jsonData = "{\"session\":\"" + connection.Token + "\"}";
                 const string sessionPrefix = "{\"session\":\"";
                 // The mask keeps the 12-character prefix and stars out everything after it,
                 // including the closing quote and brace. A 32-character token gives a 46-character
@@ -65,7 +65,7 @@ namespace TaniumPlugin.Helpers
                     {
                         requestMessage.Headers.TryAddWithoutValidation("session", this.connectionData.Token);
                         requestMessage.Content = new StringContent(jsonData);
-                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse("application/json");
+                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(Constants.UriConstants.AcceptTypeJson);
                         httpResponseMessage = await client.SendAsync(requestMessage);
                         response.SetResponse(httpResponseMessage, httpMethod);
                     }
@@ -154,10 +154,10 @@ namespace TaniumPlugin.Helpers
                                 // TryAddWithoutValidation used elsewhere. An invalid token value
                                 // throws here and ends up in the catch.
                                 requestMessage.Headers.Add("session", this.connectionData.Token);
-                                requestMessage.Content = new StringContent(base64Data, Encoding.UTF8, "application/octet-stream");
+                                requestMessage.Content = new StringContent(base64Data, Encoding.UTF8, Constants.UriConstants.AcceptTypeOctet);
                                 // This replaces the octet-stream type given to StringContent, so
                                 // the server sees text/plain with the base64 body.
-                                requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse("text/plain");
+                                requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(Constants.UriConstants.AcceptTypePlainText);
                                 httpResponseMessage = await client.SendAsync(requestMessage);
                                 // Each chunk overwrites the response, so the caller only sees the
                                 // status of the last chunk sent. A failing chunk stops the
@@ -208,7 +208,7 @@ namespace TaniumPlugin.Helpers
                     {
                         requestMessage.Headers.TryAddWithoutValidation("session", this.connectionData.Token);
                         requestMessage.Content = new StringContent(jsonData);
-                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse("application/json");
+                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(Constants.UriConstants.AcceptTypeJson);
                         httpResponseMessage = await client.SendAsync(requestMessage);
                         response.SetResponse(httpResponseMessage, httpMethod);
                     }
@@ -287,7 +287,7 @@ namespace TaniumPlugin.Helpers
                     {
                         requestMessage.Headers.TryAddWithoutValidation("session", this.connectionData.Token);
                         requestMessage.Content = new StringContent(jsonData);
-                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse("application/json");
+                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(Constants.UriConstants.AcceptTypeJson);
 
                         httpResponseMessage = await client.SendAsync(requestMessage);
                     }
@@ -320,7 +320,7 @@ namespace TaniumPlugin.Helpers
                     {
                         requestMessage.Headers.TryAddWithoutValidation("session", this.connectionData.Token);
                         requestMessage.Content = new StringContent(jsonData);
-                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse("application/json");
+                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(Constants.UriConstants.AcceptTypeJson);
 
                         httpResponseMessage = await client.SendAsync(requestMessage);
                     }
@@ -383,7 +383,7 @@ namespace TaniumPlugin.Helpers
                     {
                         requestMessage.Headers.TryAddWithoutValidation("session", this.connectionData.Token);
                         requestMessage.Content = new StringContent(jsonData);
-                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse("application/json");
+                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(Constants.UriConstants.AcceptTypeJson);
 
                         httpResponseMessage = await client.SendAsync(requestMessage);
                     }
@@ -416,7 +416,7 @@ namespace TaniumPlugin.Helpers
                     {
                         requestMessage.Headers.TryAddWithoutValidation("session", this.connectionData.Token);
                         requestMessage.Content = new StringContent(jsonData);
-                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse("application/json");
+                        requestMessage.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(Constants.UriConstants.AcceptTypeJson);
 
                         httpResponseMessage = await client.SendAsync(requestMessage);
                     }
@@ -445,7 +445,7 @@ namespace TaniumPlugin.Helpers
 
             // The loop makes at most 5 attempts. Failed statuses and exceptions use up attempts
             // too, because the counter only advances in finally.
-            while (!packagePublishCompleted && loopIterationCount < 5) 
+            while (!packagePublishCompleted && loopIterationCount < Constants.AssignmentConstants.MaxLoopIterationCount) 
             { 
                 try
                 {
@@ -482,7 +482,7 @@ namespace TaniumPlugin.Helpers
                             // The loop waits one minute between polls only while the package is
                             // not yet cached. The wait also happens after the fifth attempt, so
                             // the worst case is about five minutes plus request time.
-                            await Task.Delay(1 * 60 * 1000);
+                            await Task.Delay(Constants.AssignmentConstants.GetSoftwarePackageDetailsAPICallInterval);
                         }
                     }
                     else

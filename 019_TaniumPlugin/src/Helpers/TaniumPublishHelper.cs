@@ -30,7 +30,7 @@ namespace TaniumPlugin.Helpers
 
         #region Private constant declarations
 
-        private const string Exception = "Exception";
+        private const string ExceptionMarker = "Exception";
 
         private readonly TaniumDistributionSystem connectionData;
         #endregion
@@ -56,7 +56,7 @@ namespace TaniumPlugin.Helpers
                     if (contentSetId == 0)
                     {
                         var newResponse = new Response();
-                        newResponse.SetError(new ContentSetMissingException("Unable to find and create Content Set \"Welrotec SVM\""));
+                        newResponse.SetError(new ContentSetMissingException(Constants.AssignmentConstants.ContentSetException));
                         return newResponse;
                     }
                 }
@@ -94,7 +94,7 @@ namespace TaniumPlugin.Helpers
                 // With no caller callback every progress message is replaced by the same fixed log
                 // line, whatever text is passed.
                 reportMessage = reportMessage ?? (message => Logging.Logger.Info("Found content set Welrotec SVM."));
-                var response = await restHelper.GetContentSetByName(connectionData.GetContentSetByNameUri("Welrotec SVM"), settings);
+                var response = await restHelper.GetContentSetByName(connectionData.GetContentSetByNameUri(Constants.AssignmentConstants.DefaultContentSetText), settings);
                 if (response.IsSuccess)
                 {
                     reportMessage("Found content set Welrotec SVM.");
@@ -183,7 +183,6 @@ namespace TaniumPlugin.Helpers
         {
             try
             {
-                var response = new Response();
                 var restHelper = new RestHelper(connectionData);
                 // Create deployment
                 return await restHelper.CreateDeployment(connectionData.GetCreateDeploymentUri(), taniumDeployData, settings);
@@ -206,11 +205,8 @@ namespace TaniumPlugin.Helpers
         {
             try
             {
-                var response = new Response();
                 var restHelper = new RestHelper(connectionData);
-                response = await restHelper.GetComputerGroups(connectionData.GetComputerGroupsUri(), settings, reportMessage);
-
-                return response;
+                return await restHelper.GetComputerGroups(connectionData.GetComputerGroupsUri(), settings, reportMessage);
             }
             catch (Exception ex)
             {
@@ -238,7 +234,7 @@ namespace TaniumPlugin.Helpers
 
                 // CreateTempFile may return a message containing "Exception" instead of an id, so
                 // any text that holds that word is treated as a failure.
-                if (data.FileId.IsNullOrEmpty() || data.FileId.Contains(Exception))
+                if (data.FileId.IsNullOrEmpty() || data.FileId.Contains(ExceptionMarker))
                 {
                     // Only the first line of the returned text is kept as the error message; with
                     // no newline the whole text is used, and a null or empty id gives an empty

@@ -53,20 +53,20 @@ namespace IntuneMacPlugin.Extraction
       
         public IEnumerable<string> GetRootAppPlists(string file, string targetDirectory)
         {
-            string archievefileName = string.Empty, payloadFileToExtract = string.Empty;
+            string payloadEntryName = string.Empty, payloadFileToExtract = string.Empty;
             using (ArchiveFile archive = new ArchiveFile(file))
             {
                 // Matches any entry whose name without extension contains "Payload", and the match
                 // is case-sensitive.
-                IEnumerable<KeyValuePair<string, ArchiveEntry>> res = archive.Items.Where(x => Path.GetFileNameWithoutExtension(x.Key).Contains(labelPayload));
+                IEnumerable<KeyValuePair<string, ArchiveEntry>> payloadEntries = archive.Items.Where(x => Path.GetFileNameWithoutExtension(x.Key).Contains(labelPayload));
                 
-                if (res != null && res.Count() > 0)
+                if (payloadEntries != null && payloadEntries.Count() > 0)
                 {
-                    KeyValuePair<string, ArchiveEntry> entry = res.First();
-                    archievefileName = entry.Value.FileName;
+                    KeyValuePair<string, ArchiveEntry> entry = payloadEntries.First();
+                    payloadEntryName = entry.Value.FileName;
                 }
                 // This is to handle the scenario where there is only one concatenated PList in the BOM file
-                if (archive.Items.Count() == 1 && !string.IsNullOrEmpty(archievefileName))
+                if (archive.Items.Count() == 1 && !string.IsNullOrEmpty(payloadEntryName))
                 {
                     payloadFileToExtract = Path.Combine(targetDirectory, labelPList, "1");
                     archive.ExtractAll(payloadFileToExtract);
@@ -89,8 +89,8 @@ namespace IntuneMacPlugin.Extraction
                 }
             }
 
-            if (archievefileName.Length > 0)
-                return GetRootAppPlists(Path.Combine(payloadFileToExtract, archievefileName), payloadFileToExtract);
+            if (payloadEntryName.Length > 0)
+                return GetRootAppPlists(Path.Combine(payloadFileToExtract, payloadEntryName), payloadFileToExtract);
 
             // Returns null when nothing matched, and callers that call ToList on the result will
             // then throw.
@@ -105,9 +105,9 @@ namespace IntuneMacPlugin.Extraction
             PList plist = new PList();
             string bundleId = string.Empty, cfBundleShortVersion = string.Empty;
 
-            foreach (string file1 in files)
+            foreach (string plistFile in files)
                 {
-                plist.ResetToPlist(file1);
+                plist.ResetToPlist(plistFile);
                 if (plist.ValidatePlist(new string[] { "CFBundleIdentifier" }))
                 {
                     if (!string.IsNullOrEmpty(plist.GetValueByKey("CFBundleIdentifier")))

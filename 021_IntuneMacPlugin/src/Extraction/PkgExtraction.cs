@@ -30,7 +30,7 @@ namespace IntuneMacPlugin.Extraction
             {
                 //Read the distribution file if found
                 if (_appHelper.TryGetDistributionFile(targetDirectory, out string distFile))
-                    ReadDistributIonFile(distFile);
+                    ReadDistributionFile(distFile);
                 //Read the PackageInfo file
                 else if (_appHelper.TryGetPackageInfoFile(targetDirectory, out string packageInfoFile))
                     ReadPackageInfoFile(packageInfoFile);
@@ -38,21 +38,21 @@ namespace IntuneMacPlugin.Extraction
                 {
                     //If not mapping file is available - discover with Plist
 
-                    List<string> plistFile = new List<string>();
+                    List<string> plistFiles = new List<string>();
                     // The first plists found here are read for the package details.
                     foreach (string payLoadFile in _appHelper.GetPayloadFiles(targetDirectory))
                     {
-                        plistFile = _appHelper.GetRootAppPlists(payLoadFile, targetDirectory).ToList();
-                        if (plistFile != null && plistFile.Count > 0)
+                        plistFiles = _appHelper.GetRootAppPlists(payLoadFile, targetDirectory).ToList();
+                        if (plistFiles != null && plistFiles.Count > 0)
                             break;
                     }
-                    if (plistFile != null && plistFile.Count > 0)
-                        return _appHelper.GetPlistPackageInformation(plistFile) ?? packageDetails;
+                    if (plistFiles != null && plistFiles.Count > 0)
+                        return _appHelper.GetPlistPackageInformation(plistFiles) ?? packageDetails;
                 }
             }
             return packageDetails;
         }
-        public void ReadDistributIonFile(string distFile)
+        public void ReadDistributionFile(string distFile)
         {
             XDocument doc = XDocument.Load(distFile);
             // When a locator search exists, the bundle ID comes from it first, and the pkg-ref
@@ -102,10 +102,10 @@ namespace IntuneMacPlugin.Extraction
                 }
                 else
                 {
-                    var pkgRefss = doc.Root.Elements("pkg-ref");
-                    if (pkgRefss != null)
+                    var pkgRefElements = doc.Root.Elements("pkg-ref");
+                    if (pkgRefElements != null)
                     {
-                        foreach (var pkgRef in pkgRefss)
+                        foreach (var pkgRef in pkgRefElements)
                         {
                             String CFBundleShortVersionString = pkgRef.Attribute("version")?.Value;
                             // Prefers id, then packageIdentifier, then empty, so a pkg-ref with
@@ -187,20 +187,20 @@ namespace IntuneMacPlugin.Extraction
         /// </summary>
         private void GetPListBundleId(PPTempDirectory targetDirectory, out PackageDetails dataSet)
         {
-            List<string> plistFile = new List<string>();
+            List<string> plistFiles = new List<string>();
             dataSet = null;
 
             foreach (string payLoadFile in _appHelper.GetPayloadFiles(targetDirectory))
             {
-                plistFile = _appHelper.GetRootAppPlists(payLoadFile, targetDirectory).ToList();
-                if (plistFile != null && plistFile.Count > 0)
+                plistFiles = _appHelper.GetRootAppPlists(payLoadFile, targetDirectory).ToList();
+                if (plistFiles != null && plistFiles.Count > 0)
                     break;
             }
 
-            if (plistFile.Count == 0)
+            if (plistFiles.Count == 0)
                 return;
 
-            dataSet = _appHelper.GetPlistPackageInformation(plistFile);
+            dataSet = _appHelper.GetPlistPackageInformation(plistFiles);
         }
     }
 }

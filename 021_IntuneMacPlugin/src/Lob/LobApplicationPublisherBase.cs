@@ -39,7 +39,7 @@ namespace IntuneMacPlugin.Lob
                     await Client.DeviceAppManagement.MobileApps[createdApp.Id].Request().DeleteAsync();
                 }
             }
-            catch (Exception updateApplication)
+            catch (Exception ex)
             {
                 throw;
             }
