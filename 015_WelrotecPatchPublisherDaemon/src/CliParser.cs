@@ -645,8 +645,7 @@ namespace Welrotec.PatchPublisher.Daemon
                 // When there is no managed entry assembly (for example, when the code is hosted),
                 // the fixed file name is used in the usage line.
                 var exePath = Assembly.GetEntryAssembly()?.Location ?? "svmpd.exe";
-                var exeName = Path.GetFileName(exePath);
-                return exeName;
+                return Path.GetFileName(exePath);
             }
         }
 
@@ -663,11 +662,11 @@ namespace Welrotec.PatchPublisher.Daemon
             output.Write(ConsoleColor.White, "\nUsage: " + this.ExeName + " " + this.Name);
             foreach (var param in this.Parameters)
             {
-                var parts = param.HasDefaultValue ? "[]" : "<>";
+                var brackets = param.HasDefaultValue ? "[]" : "<>";
                 // Array parameters show " ..." because they repeat, and optional parameters appear
                 // in [] instead of <>.
-                var var = param.ParameterType.IsArray ? " ..." : "";
-                output.Write(ConsoleColor.White, string.Format(" {0}{1}{2}{3}", parts[0], param.Name, var, parts[1]));
+                var ellipsis = param.ParameterType.IsArray ? " ..." : "";
+                output.Write(ConsoleColor.White, string.Format(" {0}{1}{2}{3}", brackets[0], param.Name, ellipsis, brackets[1]));
             }
 
             output.WriteLine();

@@ -295,7 +295,7 @@ namespace Welrotec.PatchPublisher.Daemon
             if (delayOverride.HasValue)
             {
                 // This needs no Save here because OverrideSvmPoll saves for itself.
-                if (SvmPollOverrideReason == "Server5xx")
+                if (SvmPollOverrideReason == Svm.SvmApi.RetryTag)
                 {
                     OverrideSvmPoll(null, null);
                 }

@@ -16,14 +16,14 @@ namespace Welrotec.PatchPublisher.Daemon
         /// </summary>
         public static X509Certificate2 FindCertificate(string thumbprint)
         {
-            X509Store xSotre = new X509Store(StoreName.My, StoreLocation.LocalMachine);
-            xSotre.Open(OpenFlags.ReadOnly);
+            X509Store store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+            store.Open(OpenFlags.ReadOnly);
 
-            X509Certificate2 certificate = xSotre.Certificates.OfType<X509Certificate2>().FirstOrDefault(x =>
+            X509Certificate2 certificate = store.Certificates.OfType<X509Certificate2>().FirstOrDefault(x =>
                 string.Equals(x.Thumbprint, thumbprint, System.StringComparison.OrdinalIgnoreCase));
 
             // Close runs only if the search does not throw.
-            xSotre.Close();
+            store.Close();
 
             return certificate;
         }

@@ -40,7 +40,7 @@ namespace Welrotec.PatchPublisher.Daemon
 
         public DaemonService()
         {
-            ServiceName = "Welrotec Patch Publisher Daemon";
+            ServiceName = DaemonConstants.ServiceName;
         }
 
         protected override void OnStart(string[] args)

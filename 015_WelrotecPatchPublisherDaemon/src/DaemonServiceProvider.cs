@@ -139,8 +139,7 @@ namespace Welrotec.PatchPublisher.Daemon
             if (OverrideWsusUri == null)
             {
                 var wsus = services.GetService<IPatchPublisherSettings>().GetOfType<Core.Model.WsusDistributionSystem>(Core.Model.DistributionSystemType.Wsus);
-                var uri = new UriBuilder(wsus.UseSecureConnection ? Uri.UriSchemeHttps : Uri.UriSchemeHttp, wsus.Server, wsus.Port);
-                return uri.Uri;
+                return new UriBuilder(wsus.UseSecureConnection ? Uri.UriSchemeHttps : Uri.UriSchemeHttp, wsus.Server, wsus.Port).Uri;
             }
             return OverrideWsusUri;
         }

@@ -48,7 +48,7 @@ namespace Welrotec.PatchPublisher.Daemon
                 {
                     // Settings are saved with camelCase names, so they must load back with a
                     // matching naming strategy.
-                    var json = ((IJsonService)new JsonService()).Serialize(settings, JsonNamingStrategy.CamelCase);
+                    var json = new JsonService().Serialize(settings, JsonNamingStrategy.CamelCase);
                     if (string.IsNullOrEmpty(json))
                         return false;
 

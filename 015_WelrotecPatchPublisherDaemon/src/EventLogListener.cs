@@ -12,10 +12,10 @@ namespace Welrotec.PatchPublisher.Daemon
         {
             // Creating an event source needs administrative rights, so this can throw on the first
             // run under a restricted account.
-            if (!EventLog.Exists("Welrotec SVM Patch") || !EventLog.SourceExists("Welrotec Patch Publisher Daemon"))
-                EventLog.CreateEventSource("Welrotec Patch Publisher Daemon", "Welrotec SVM Patch");
+            if (!EventLog.Exists(DaemonConstants.EventLogName) || !EventLog.SourceExists(DaemonConstants.EventSourceName))
+                EventLog.CreateEventSource(DaemonConstants.EventSourceName, DaemonConstants.EventLogName);
 
-            log = new EventLog("Welrotec SVM Patch") {Source = "Welrotec Patch Publisher Daemon"};
+            log = new EventLog(DaemonConstants.EventLogName) {Source = DaemonConstants.EventSourceName};
         }
 
         protected override void WriteCore(LogEvent eventData, string message)

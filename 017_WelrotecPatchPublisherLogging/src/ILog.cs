@@ -15,6 +15,6 @@ namespace Welrotec.PatchPublisher.Logging
         void Response(int statusCode, string response);
         void Debug(string message);
         void Error(string message);
-        void LogException(Exception message);
+        void LogException(Exception exception);
     }
 }

@@ -154,8 +154,7 @@ namespace Welrotec.PatchPublisher.Logging
                 }
             }
 
-            logFile = Path.Combine(parts);
-            return logFile;
+            return Path.Combine(parts);
         }
 
         /// <summary>

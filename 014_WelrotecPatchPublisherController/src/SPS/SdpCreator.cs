@@ -54,14 +54,14 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             Meta = new SpsMetadata(packageFile, config);
             string product = config.ProductName;
             // A null vendor name falls back to the default vendor.
-            string vendor = config.VendorName ?? "Galmevik";
+            string vendor = config.VendorName ?? Constants.WsusVendorOverride;
 
             // Custom naming replaces both names for every package type except custom packages.
             if (config.UseCustomNaming && Meta.Config.SpsPackageType != SpsPackageType.Custom)
             {
-                vendor = "Galmevik";
+                vendor = Constants.WsusVendorOverride;
                 //Product name would eventually be set by galmevik with the product id.
-                product = "Welrotec Packages";
+                product = Constants.WsusProductOverride;
             }
 
             AndRule packageRules = new AndRule();
@@ -74,7 +74,7 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             {
                 processorRules.Add(new ProcessorRule { Architecture = ProcessorArchitecture.x86 });
             }
-            //Only a few products were previously published for SpsPackageArchitecture.only64 returning false for x64 architecture (ref #373011)
+            //Only a few products were previously published for SpsPackageArchitecture.only64 returning false for x64 architecture
             if (config.PackageSystem == SpsPackageArchitecture.only64 || config.PackageSystem == SpsPackageArchitecture.both32and64 || config.PackageSystem == SpsPackageArchitecture.only32)
             {
                 // x86 also adds the AMD64 rule, so x86 packages apply to 64-bit machines as well;
@@ -96,11 +96,11 @@ namespace Welrotec.PatchPublisher.Controller.SPS
             // would not be written.
             string rulesString = packageRules.ToString();
             // Create the SDP object
-            SdpWriter sdpMan = CreateSdp(taskId : "Sample Task Id", packageId : config.PackageGuid, title : config.PackageName, description : GetPackageDescription(taskId),
+            SdpWriter sdpWriter = CreateSdp(taskId : "Sample Task Id", packageId : config.PackageGuid, title : config.PackageName, description : GetPackageDescription(taskId),
                                vendorName : vendor, productName : product, classification : PackageUpdateClassification.SecurityUpdate, packageType : PackageType.UpdatePackage,
                                securityBulletin : config.PackageRef, // NVT-REF
                                returnCodes: new ReturnCode[]
-                               {   // DI-1304 Mark "reboot required"-status
+                               {   // Mark "reboot required" status
                                    new ReturnCode  {
                                        // 1641 and 3010 are the Windows Installer codes for success
                                        // with a reboot started or required.
@@ -127,7 +127,7 @@ namespace Welrotec.PatchPublisher.Controller.SPS
 
             // The SDP is written to the entry's local path before InitCacheEntry, so the entry
             // describes a file that already exists.
-            sdpMan.Save(outCacheEntry.LocalPath);
+            sdpWriter.Save(outCacheEntry.LocalPath);
 
             outCacheEntry.InitCacheEntry();
 

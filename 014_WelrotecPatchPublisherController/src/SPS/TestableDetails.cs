@@ -21,9 +21,8 @@ namespace Welrotec.PatchPublisher.Controller.SPS
         {
             OrRule orRule = new OrRule();
 
-            foreach (SpsPackagePath spsPath in packagePaths)
+            foreach (SpsPackagePath path in packagePaths)
             {
-                SpsPackagePath path = spsPath;
                 // A path needs at least a file path or a registry key. If both are empty the whole
                 // rule fails, not just this path.
                 if (string.IsNullOrEmpty(path.PathData) && string.IsNullOrEmpty(path.Registry.Key))
@@ -153,9 +152,8 @@ namespace Welrotec.PatchPublisher.Controller.SPS
                 orRule.Add<MsiApplicationSupersededRule>(new MsiApplicationSupersededRule());
             }
 
-            foreach (SpsPackagePath spsPath in packagePaths)
+            foreach (SpsPackagePath path in packagePaths)
             {
-                SpsPackagePath path = spsPath;
                 if (string.IsNullOrEmpty(path.PathData) && string.IsNullOrEmpty(path.Registry.Key))
                 {
                     throw new SdpException("Cannot create superseded rule: invalid path");

@@ -45,7 +45,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
 
             var handler = Services.GetServiceAs<HttpMessageHandler>().GetHttpMessageHandler(_settings);
             Client = handler != null ? new HttpClient(handler) : new HttpClient();
-            Client.DefaultRequestHeaders.Add("User-Agent", "Software Vulnerability Manager Patch Daemon");
+            Client.DefaultRequestHeaders.Add("User-Agent", DaemonConstants.UserAgent);
 
             LoadCache();
         }
@@ -245,7 +245,7 @@ namespace Welrotec.PatchPublisher.Daemon.Cache
                 UtilityFunctions.Catching<IOException>(() => Directory.Delete(parent));
             }
 
-            CachedEntries.Remove(((FileCacheEntry)entry).CacheKey);
+            CachedEntries.Remove(daemonEntry.CacheKey);
             SaveCache();
         }
 

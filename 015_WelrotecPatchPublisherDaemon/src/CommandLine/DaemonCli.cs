@@ -238,10 +238,10 @@ namespace Welrotec.PatchPublisher.Daemon.CommandLine
             config.Save();
         }
 
-        [Verb(null, null, 1), Undocumented, Description("Register the protocol handler, and event source")]
+        [Verb(null, null, (int)Flags.NoServices), Undocumented, Description("Register the protocol handler, and event source")]
         private void Register()
         {
-            using (var rk = Registry.ClassesRoot.CreateSubKey("welrotec-svm-patch-daemon"))
+            using (var rk = Registry.ClassesRoot.CreateSubKey(DaemonConstants.UriScheme))
             {
                 // The default value plus an empty "URL Protocol" value mark this key as a URL
                 // scheme handler. The command below passes the whole URL as the single quoted
@@ -263,13 +263,13 @@ namespace Welrotec.PatchPublisher.Daemon.CommandLine
 
             // A source is created whenever either the log or the source is missing.
             // CreateEventSource creates the log too if it does not exist.
-            if (!EventLog.Exists("Welrotec SVM Patch") || !EventLog.SourceExists("Welrotec Patch Publisher Daemon"))
+            if (!EventLog.Exists(DaemonConstants.EventLogName) || !EventLog.SourceExists(DaemonConstants.EventSourceName))
             {
-                EventLog.CreateEventSource("Welrotec Patch Publisher Daemon", "Welrotec SVM Patch");
+                EventLog.CreateEventSource(DaemonConstants.EventSourceName, DaemonConstants.EventLogName);
             }
         }
 
-        [Verb(null, null, 1), Undocumented, Description("Register the service, protocol handler, and event source")]
+        [Verb(null, null, (int)Flags.NoServices), Undocumented, Description("Register the service, protocol handler, and event source")]
         private void Service()
         {
             Register();
@@ -278,15 +278,15 @@ namespace Welrotec.PatchPublisher.Daemon.CommandLine
             // /Register verb.
         }
 
-        [Verb(null, null, 1), Undocumented, Description("Unregister the protocol handler, service, and event source")]
+        [Verb(null, null, (int)Flags.NoServices), Undocumented, Description("Unregister the protocol handler, service, and event source")]
         private void Unregister()
         {
             // Each removal is attempted on its own, and the expected "not present" exception is
             // swallowed. Unregister can therefore run repeatedly, or after a partial registration.
-            UtilityFunctions.Catching<ArgumentException>(() => Registry.ClassesRoot.DeleteSubKeyTree("welrotec-svm-patch-daemon"));
-            UtilityFunctions.Catching<InvalidOperationException>(() => EventLog.DeleteEventSource("Welrotec Patch Publisher Daemon"));
+            UtilityFunctions.Catching<ArgumentException>(() => Registry.ClassesRoot.DeleteSubKeyTree(DaemonConstants.UriScheme));
+            UtilityFunctions.Catching<InvalidOperationException>(() => EventLog.DeleteEventSource(DaemonConstants.EventSourceName));
             // The source is deleted before its log.
-            UtilityFunctions.Catching<InvalidOperationException>(() => EventLog.Delete("Welrotec SVM Patch"));
+            UtilityFunctions.Catching<InvalidOperationException>(() => EventLog.Delete(DaemonConstants.EventLogName));
         }
 
         [Verb, Undocumented, Description("Create a svmpd.json configuration file, if missing")]
@@ -332,7 +332,7 @@ namespace Welrotec.PatchPublisher.Daemon.CommandLine
             Console.WriteLine($"Metadata for {packageId},{revision} saved to {filename}.");
         }
 
-        [Verb(null, "Version", 1), Description("Show version information")]
+        [Verb(null, "Version", (int)Flags.NoServices), Description("Show version information")]
         private void ShowVersion()
         {
             var asm = GetType().Assembly;
@@ -346,12 +346,12 @@ namespace Welrotec.PatchPublisher.Daemon.CommandLine
             Console.WriteLine(copyright);
         }
 
-        [UrlHandler("welrotec-svm-patch-daemon")]
+        [UrlHandler(DaemonConstants.UriScheme)]
         private void HandleUrl(Uri uri)
         {
             // On a URI with a custom scheme, LocalPath holds whatever follows the scheme. Only
             // "config" is recognised, and every other URI throws NotSupportedException.
-            if (uri.Scheme == "welrotec-svm-patch-daemon" && uri.LocalPath == "config")
+            if (uri.Scheme == DaemonConstants.UriScheme && uri.LocalPath == "config")
             {
                 var query = HttpUtility.ParseQueryString(uri.Query);
                 throw new NotImplementedException();
@@ -415,11 +415,11 @@ namespace Welrotec.PatchPublisher.Daemon.CommandLine
             }
         }
         
-        [Verb(null, null, 1), Description("Send the service a custom command")]
+        [Verb(null, null, (int)Flags.NoServices), Description("Send the service a custom command")]
         private void ServiceCommand([Positional]DaemonService.CustomCommand command)
         {
             // Find the running service
-            var service = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName.Equals("Welrotec Patch Publisher Daemon"));
+            var service = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName.Equals(DaemonConstants.ServiceName));
             if (service == null)
                 throw new NotSupportedException("Welrotec Patch Publisher Daemon is not installed");
 

@@ -52,12 +52,11 @@ namespace Welrotec.PatchPublisher.Daemon.Extensions
         {
             // The handler passed in is never used; a new handler with cookies off and the
             // configured proxy is always returned.
-            var o = new System.Net.Http.WebRequestHandler
+            return new System.Net.Http.WebRequestHandler
             {
                 UseCookies = false,
                 Proxy = PublisherProxy.GetWebProxy(settings)
             };
-            return o;
         }
     }
 }

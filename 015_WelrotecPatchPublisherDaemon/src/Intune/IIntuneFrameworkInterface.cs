@@ -18,6 +18,6 @@ namespace Welrotec.PatchPublisher.Daemon.Intune
     internal interface IIntuneFrameworkInterface
     {
         Task<Model.TaskResult> PublishPackageAsync(IFileCacheEntry file, string data, string connectionName);
-        Task<Model.TaskResult> ApprovePackageAsync(Guid file, List<IntuneAssignmentsModel> data, string connectionName);
+        Task<Model.TaskResult> ApprovePackageAsync(Guid packageId, List<IntuneAssignmentsModel> data, string connectionName);
     }
 }

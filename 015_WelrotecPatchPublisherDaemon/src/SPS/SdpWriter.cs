@@ -72,11 +72,11 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
             // Handle naming
             string productName = config.ProductName;
             // Custom naming replaces both vendor and product, but never for custom package types.
-            string vendorName = config.VendorName ?? "Galmevik";
+            string vendorName = config.VendorName ?? DaemonConstants.WsusVendorOverride;
             if (config.UseCustomNaming && Meta.Config.SpsPackageType != SpsPackageType.Custom)
             {
-                vendorName = "Galmevik";
-                productName = "Welrotec Packages";
+                vendorName = DaemonConstants.WsusVendorOverride;
+                productName = DaemonConstants.WsusProductOverride;
             }
 
             // Package applicability
@@ -217,13 +217,13 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
         /// </summary>
         private string GetPackageDescription(string taskId)
         {
-            var ass = GetType().Assembly;
-            var company = ass.GetCustomAttribute<AssemblyCompanyAttribute>()?.Company;
-            var copyright = ass.GetCustomAttribute<AssemblyDescriptionAttribute>()?.Description;
+            var assembly = GetType().Assembly;
+            var company = assembly.GetCustomAttribute<AssemblyCompanyAttribute>()?.Company;
+            var description = assembly.GetCustomAttribute<AssemblyDescriptionAttribute>()?.Description;
             var desc = new List<string>
                 {
                     Meta.Config.PackageDescription ?? Path.GetFileNameWithoutExtension(Meta.File.OriginalName),
-                    $"Made by {company} {copyright}",
+                    $"Made by {company} {description}",
                     Meta.Config.ProductId != null ? "csi_product_id:" + Meta.Config.ProductId : "No product id- Custom Package"
                 };
             if (!string.IsNullOrEmpty(Meta.Config.WizardId)) desc.Add("csi_wizard_id:" + Meta.Config.WizardId);
@@ -249,7 +249,7 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                 Meta.Config.SpecialHandlerIds = new List<SpecialHandler>();
 
             var item = sdp.InstallableItems[0];
-            var result = item as CommandLineItem;
+            var commandLineItem = item as CommandLineItem;
 
             // Always-installable packages keep the installable rule populated from the file.
             if (!Meta.Config.IsAlwaysInstallable)
@@ -261,9 +261,9 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                 item.IsSupersededApplicabilityRule = CreateSupersededRule().ToString();
 
             // Installation Handling
-            if (result != null)
+            if (commandLineItem != null)
                 // Note that we don't set InstallCommandLine for CommandLineItem on purpose as CommandLine is farther back in the fallback scenarios
-                result.Arguments = Meta.Config.PackageArguments ?? $"/debuglog\"%SystemRoot%\\GalmevikPackage-{sdp.PackageId}.log\"";
+                commandLineItem.Arguments = Meta.Config.PackageArguments ?? $"/debuglog\"%SystemRoot%\\GalmevikPackage-{sdp.PackageId}.log\"";
             else if (item is WindowsInstallerItem && !string.IsNullOrWhiteSpace(Meta.Config.PackageArguments))
                 ((WindowsInstallerItem)item).InstallCommandLine = ConvertMsiExecToPropertyCommandLine(Meta.Config.PackageArguments);
             else if (item is WindowsInstallerPatchItem && !string.IsNullOrWhiteSpace(Meta.Config.PackageArguments))
@@ -276,9 +276,9 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
                                                  "1053");
 
             // Reboot required hack
-            if (Meta.Config.SpecialHandlerIds.Contains(SpecialHandler.RebootRequired) && result != null &&
-                ((IList<ReturnCode>) result?.ReturnCodes)?.Count > 0)
-                ((IList<ReturnCode>) result?.ReturnCodes)[0].IsRebootRequired = true;
+            if (Meta.Config.SpecialHandlerIds.Contains(SpecialHandler.RebootRequired) && commandLineItem != null &&
+                ((IList<ReturnCode>) commandLineItem?.ReturnCodes)?.Count > 0)
+                ((IList<ReturnCode>) commandLineItem?.ReturnCodes)[0].IsRebootRequired = true;
         }
 
         private Rule CreateInstallableRule()

@@ -22,9 +22,8 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
             // Each path adds one or more AND branches to this OR; if no paths are given it ends up
             // with no children.
             var rule = new global::Welrotec.PatchPublisher.Controller.SPS.OrRule();
-            foreach (var pathTemp in packagePaths)
+            foreach (var path in packagePaths)
             {
-                var path = pathTemp;
                 // A path needs a file path or a registry key; with neither no rule can be built,
                 // so the whole call fails.
                 if (string.IsNullOrEmpty(path.PathData) && string.IsNullOrEmpty(path.Registry.Key))
@@ -166,9 +165,8 @@ namespace Welrotec.PatchPublisher.Daemon.SPS
             {
                 rule.Add(new global::Welrotec.PatchPublisher.Controller.SPS.MsiApplicationSupersededRule());
             }
-            foreach (var pathTemp in packagePaths)
+            foreach (var path in packagePaths)
             {
-                var path = pathTemp;
                 // Same path check as the installable rule, so a bad path fails the whole call.
                 if (string.IsNullOrEmpty(path.PathData) && string.IsNullOrEmpty(path.Registry.Key))
                 {

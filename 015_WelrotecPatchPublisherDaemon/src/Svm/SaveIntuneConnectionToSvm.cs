@@ -23,8 +23,8 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
 
         public static async Task PerfromIntuneConnectionMigration(IPatchPublisherSettings toolSettings, IDistributionService distributionService, ISvmApi svm)
         {
-            DaemonLogger.Log.Info("All Local Intune connections migration started");
-            if (toolSettings.IsDBOperationForIntuneDone && (toolSettings.DBOperationForIntuneEncryptionDone == 0))
+            DaemonLogger.Log.Info(DaemonConstants.IntuneMigrationStarted);
+            if (toolSettings.IsDBOperationForIntuneDone && (toolSettings.DBOperationForIntuneEncryptionDone == EncryptionStatus.CompletionInProgress))
             {
                 intuneDBOperationResult = await SaveIntuneConnectionEncryptionFromFile(toolSettings, distributionService, svm);
             }
@@ -33,14 +33,14 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
             }
             if (intuneDBOperationResult)
             {
-                DaemonLogger.Log.Info("All Local Intune connections migrated to server");
+                DaemonLogger.Log.Info(DaemonConstants.IntuneMigrationCompleted);
                 toolSettings.IsDBOperationForIntuneDone = true;
-                toolSettings.DBOperationForIntuneEncryptionDone = 1;
+                toolSettings.DBOperationForIntuneEncryptionDone = EncryptionStatus.Completed;
                 await DaemonSettings.Save(toolSettings);
             }
             else
             {
-                DaemonLogger.Log.Info("Local Intune connections migration failed");
+                DaemonLogger.Log.Info(DaemonConstants.IntuneMigrationFailed);
             }
         }
 
@@ -49,10 +49,10 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
         {
             IEnumerable<ITargetGroup> assignmentGroups = new List<ITargetGroup>();
 
-            foreach (var authServer in toolSettings.DistributionSystems.Where(x => x.DistributionType == DistributionSystemType.Intune))
+            foreach (var intuneSystem in toolSettings.DistributionSystems.Where(x => x.DistributionType == DistributionSystemType.Intune))
             {
 
-                var distributionSystemSettings = (IntuneDistributionSystem)authServer;
+                var distributionSystemSettings = (IntuneDistributionSystem)intuneSystem;
                 assignmentGroups = await GetAssignmentGroups(distributionSystemSettings, toolSettings, distributionService);
 
                 if (assignmentGroups == null || assignmentGroups.Count() == 0)
@@ -73,10 +73,10 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
 
         public static async Task<bool> SaveIntuneConnectionFromFile(IPatchPublisherSettings toolSettings, IDistributionService distributionService, ISvmApi svm)
         {
-            foreach (var authServer in toolSettings.DistributionSystems.Where(x => x.DistributionType == DistributionSystemType.Intune))
+            foreach (var intuneSystem in toolSettings.DistributionSystems.Where(x => x.DistributionType == DistributionSystemType.Intune))
             {
 
-                var distributionSystemSettings = (IntuneDistributionSystem)authServer;
+                var distributionSystemSettings = (IntuneDistributionSystem)intuneSystem;
 
                 //migration start from the file
                 var connectionIdList = distributionSystemSettings.ObjectIds?.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
@@ -111,10 +111,10 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
         public static async Task<bool> SaveIntuneConnectionEncryptionFromFile(IPatchPublisherSettings toolSettings, IDistributionService distributionService, ISvmApi svm)
         {
 
-            foreach (var authServer in toolSettings.DistributionSystems.Where(x => x.DistributionType == DistributionSystemType.Intune))
+            foreach (var intuneSystem in toolSettings.DistributionSystems.Where(x => x.DistributionType == DistributionSystemType.Intune))
             {
                 
-                var distributionSystemSettings = (IntuneDistributionSystem)authServer;
+                var distributionSystemSettings = (IntuneDistributionSystem)intuneSystem;
                 List<IntuneGroup> groups = new List<IntuneGroup>();
   
                 distributionSystemSettings.AssignmentGroupsMaster = groups;
@@ -187,27 +187,27 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                 if (data.DistributionType == DistributionSystemType.Intune)
                 {
 
-                    var clintId = Encryptor.EncryptForServer(((IntuneDistributionSystem)data).ClientId, PassPhrase);
-                    var clintSecret = Encryptor.EncryptForServer(((IntuneDistributionSystem)data).ClientSecret, PassPhrase);
+                    var clientId = Encryptor.EncryptForServer(((IntuneDistributionSystem)data).ClientId, PassPhrase);
+                    var clientSecret = Encryptor.EncryptForServer(((IntuneDistributionSystem)data).ClientSecret, PassPhrase);
                     var tenantId = Encryptor.EncryptForServer(((IntuneDistributionSystem)data).TenantId, PassPhrase);
                     var appCategory = ((IntuneDistributionSystem)data).AppCategory;
                     var assignmentGroups = ((IntuneDistributionSystem)data).AssignmentGroupsMaster?.ToList();
-                    List<IntuneGroup> ag = null;
+                    List<IntuneGroup> intuneGroups = null;
                     if (assignmentGroups != null)
                     {
-                        ag = assignmentGroups.Select(group => new IntuneGroup(group.Id, group.Name, group.Selected)).ToList();
+                        intuneGroups = assignmentGroups.Select(group => new IntuneGroup(group.Id, group.Name, group.Selected)).ToList();
                     }
                     return await svm.AddOrEditConnection(new ConnectionRequestContext
                     {
                         Data = new ConnectionRequestData
                         (
                             data.ConnectionName,
-                            clintId,
+                            clientId,
                             tenantId,
-                            clintSecret,
+                            clientSecret,
                             appCategory,
                             data.DistributionType,
-                            ag,
+                            intuneGroups,
                             data.ConnectionName,
                             0
                         ), 

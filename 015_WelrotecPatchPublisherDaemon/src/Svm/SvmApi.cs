@@ -196,7 +196,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
             _client.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("gzip", 1d));
             _client.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("*", 0.5));
 
-            _client.DefaultRequestHeaders.Add("User-Agent", "Software Vulnerability Manager Patch Daemon");
+            _client.DefaultRequestHeaders.Add("User-Agent", DaemonConstants.UserAgent);
             // This timeout applies to each single send. Retries and back-off delays come on top of
             // it.
             _client.Timeout = TimeSpan.FromSeconds(TimeOut);
@@ -256,8 +256,8 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
             // first. A value of 0 or less skips the loop and returns null.
             for (var tries = 1; tries <= MaxRetryCount; tries++)
             {
-                HttpRequestException last=null;
-                int state=0;
+                HttpRequestException lastException=null;
+                int statusCode=0;
                 try
                 {
                     response = await sendAsync(url);
@@ -298,12 +298,12 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                         await DaemonSettings.Save(_settings);
                     }
 
-                    state = (int)response.StatusCode;
+                    statusCode = (int)response.StatusCode;
 
                     // Any status outside 5xx counts as final and ends the loop, including 4xx
                     // errors. Only 5xx responses and thrown HttpRequestException reach the retry
                     // delay.
-                    if (state < 500 || state >= 600)
+                    if (statusCode < 500 || statusCode >= 600)
                     { 
                         // A success clears the disabled poll override, and any non-5xx response
                         // clears the 5xx override. Both run before the break, so the settings
@@ -320,7 +320,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                 }
                 catch (HttpRequestException e)
                 {
-                    last = e;
+                    lastException = e;
                 }
 
                 // A 504 Gateway Timeout is not retried with a delay; it goes straight to the
@@ -334,12 +334,12 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                     var backoff = _random.Next(MinBackoffMS * retryFactor, MaxBackoffMS * retryFactor);
                     retryFactor *= 2; // on each retry we double the backoff range
                          
-                    DaemonLogger.Log.ApiFailedRetry(response, last, url, backoff);
+                    DaemonLogger.Log.ApiFailedRetry(response, lastException, url, backoff);
                     await Task.Delay(backoff, _cancelToken);
                 }
                 else
                 {
-                    DaemonLogger.Log.ApiFailedLastRetry(response, last, url);
+                    DaemonLogger.Log.ApiFailedLastRetry(response, lastException, url);
                     // After the final try, the next poll is pushed back by the 5xx delay. If no
                     // response was ever received, the last transport error is rethrown, so callers
                     // never get a null response.
@@ -347,7 +347,7 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
 
                     if (response == null)
                     {
-                        throw last;
+                        throw lastException;
                     }
                 }
             }

@@ -239,8 +239,8 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 
             if (!string.IsNullOrWhiteSpace(packageHash) &&
                 !string.Equals(downloadedFileHash, packageHash, StringComparison.OrdinalIgnoreCase) &&
-                !filename.Contains("CSIA") &&
-                uri.Scheme != "file")
+                !filename.Contains(DaemonConstants.Csia) &&
+                uri.Scheme != DaemonConstants.SchemeName)
             {
                 cache.Remove(file);
                 throw new WorkExecutionException("File hash '" + downloadedFileHash +

@@ -45,7 +45,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
             {
                 // The leading and trailing newlines keep the match to whole description lines;
                 // matchVersion ends with a dot so major 7 does not also match 70.
-                var matchProduct = "\ncsi_product_id:29837\n";
+                var matchProduct = "\ncsi_product_id:" + DaemonConstants.AgentProductId + "\n";
                 var matchVersion = $"\ncsi_version:{this.data.AgentVersion.Major}.";
 
                 /* Cleanup any previous Agent SPS packages to not clutter WSUS */
@@ -71,11 +71,11 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 
                 var publishData = new SvmPackagePublishData()
                 {
-                    ProductId = "29837",
+                    ProductId = DaemonConstants.AgentProductId,
                     PackageGuid = agentPackageGuid,
                     VendorName = DaemonConstants.AgentVendor,
-                    PackageName = "Deployment package for Software Vulnerability Manager Scan Agent",
-                    ProductName = "Software Vulnerability Manager Scan Agent",
+                    PackageName = DaemonConstants.AgentPackageName,
+                    ProductName = DaemonConstants.AgentProductName,
                     IsAlwaysInstallable = true,
                     PackagePaths = new List<SpsPackagePath>()
                     {

@@ -183,8 +183,7 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
 			var wsus = services.GetService<IWsusApi>();
 			try
 			{
-				var sdpFile = wsus.CreateSdpFile(file, task, data);
-				return sdpFile;
+				return wsus.CreateSdpFile(file, task, data);
 			}
 			catch (SpsException ex)
 			{

@@ -245,15 +245,15 @@ namespace Welrotec.PatchPublisher.Daemon.Utility
 
             try
             {
-                var archieFile = zipVersion == 0
+                var archiveFile = zipVersion == 0
                                      ? new ArchiveFile(filePath, ExtractMessageCallback)
                                      : new ArchiveFile(filePath, ExtractMessageCallback, zipVersion,
                                                        isSubArchiveExtractionRequired);
-                using (archieFile)
+                using (archiveFile)
                 {
-                    if (archieFile.IsValid)
+                    if (archiveFile.IsValid)
                     {
-                        archieFile.ExtractAll(targetDirectory);
+                        archiveFile.ExtractAll(targetDirectory);
                     }
                 }
                 return true;
@@ -491,14 +491,14 @@ namespace Welrotec.PatchPublisher.Daemon.Utility
             if (trieKeywords == null)
             {
                 trieKeywords = new Trie();
-                trieKeywords.Insert("installshield", "InstallShield Installer");
-                trieKeywords.Insert("installscript", "InstallScript Installer");
-                trieKeywords.Insert("nullsoft install system", "Nullsoft Installer");
-                trieKeywords.Insert("wise0132.dll", "WiseScript Installer");
-                trieKeywords.Insert("wixburn", "WiX Burn Installer");
-                trieKeywords.Insert("inno setup", "Inno Setup Installer");
-                trieKeywords.Insert("installanywhere", "InstallAnywhere Installer");
-                trieKeywords.Insert("http://www.advancedinstaller.com0", "Advanced Installer");
+                trieKeywords.Insert("installshield", DaemonConstants.InstallShieldInstaller);
+                trieKeywords.Insert("installscript", DaemonConstants.InstallScriptInstaller);
+                trieKeywords.Insert("nullsoft install system", DaemonConstants.NullsoftInstaller);
+                trieKeywords.Insert("wise0132.dll", DaemonConstants.WiseScriptInstaller);
+                trieKeywords.Insert("wixburn", DaemonConstants.WiXBurnInstaller);
+                trieKeywords.Insert("inno setup", DaemonConstants.InnoSetupInstaller);
+                trieKeywords.Insert("installanywhere", DaemonConstants.InstallAnywhereInstaller);
+                trieKeywords.Insert("http://www.advancedinstaller.com0", DaemonConstants.Advanced);
             }
             return trieKeywords;
         }

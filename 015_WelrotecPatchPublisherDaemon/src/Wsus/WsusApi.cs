@@ -26,35 +26,35 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
         /// Server connection resolved once from the service provider; every member below relies on
         /// it being non-null.
         /// </summary>
-        private readonly IUpdateServer _wusa;
+        private readonly IUpdateServer _updateServer;
 
         public WsusApi(IServiceProvider services)
         {
             _services = services;
-            _wusa = _services.GetService<IUpdateServer>();
+            _updateServer = _services.GetService<IUpdateServer>();
             // A missing server connection is a configuration error, so construction fails rather
             // than producing an object that would throw on first use.
-            if (_wusa == null)
+            if (_updateServer == null)
             {
                 DaemonLogger.Log.ConfigError("WSUS server URL not provided");
                 throw new NotSupportedException("WsusApi cannot be instantiated");
             }
         }
 
-        public Guid ServerId => _wusa.GetConfiguration().ServerId;
-        public string ServerName => _wusa.Name;
+        public Guid ServerId => _updateServer.GetConfiguration().ServerId;
+        public string ServerName => _updateServer.Name;
         /// <summary>
         /// Reported as CM regardless of the server actually connected.
         /// </summary>
         public ServerType ServerType => ServerType.CM;
-        public Version ServerVersion => _wusa.Version;
+        public Version ServerVersion => _updateServer.Version;
 
         /// <summary>
         /// Each group costs an extra call for its computer count and another for its parent, so
         /// large group lists mean many server round trips.
         /// </summary>
         public IEnumerable<TargetGroup> GetTargetGroupsList()
-            => (from @group in _wusa.GetComputerTargetGroups().AsEnum()
+            => (from @group in _updateServer.GetComputerTargetGroups().AsEnum()
                 select new TargetGroup
                 {
                     Name = @group.Name,
@@ -77,11 +77,11 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
             {
                 IncludeDownstreamComputerTargets = true
             };
-            var computers = _wusa.GetComputerTargets(scope).AsEnum();
+            var computers = _updateServer.GetComputerTargets(scope).AsEnum();
             return from computer in computers
                    select new _TargetComputer(computer);
         }
-        public int GetTargetComputerCount() => _wusa.GetComputerTargetCount();
+        public int GetTargetComputerCount() => _updateServer.GetComputerTargetCount();
 
         public IEnumerable<UpdateData> GetMicrosoftUpdates() => GetUpdates(new UpdateScope { UpdateSources = UpdateSources.MicrosoftUpdate });
 
@@ -95,7 +95,7 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
 
         IEnumerable<UpdateData> GetUpdates(UpdateScope scope)
         {
-            var updateList = (scope != null ? _wusa.GetUpdates(scope) : _wusa.GetUpdates()).AsEnum();
+            var updateList = (scope != null ? _updateServer.GetUpdates(scope) : _updateServer.GetUpdates()).AsEnum();
             return from update in updateList
                    select new _UpdateData(update);
         }
@@ -107,11 +107,11 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
 
         IEnumerable<ComputerUpdateState> GetUpdateInstallationStatesByComputer(UpdateScope scope)
         {
-            var scoper = new ComputerTargetScope
+            var computerScope = new ComputerTargetScope
             {
                 IncludeDownstreamComputerTargets = true
             };
-            var computers = _wusa.GetComputerTargets(scoper).AsEnum();
+            var computers = _updateServer.GetComputerTargets(computerScope).AsEnum();
             return from computer in computers
                    select ComputerUpdateState.FromComputer(computer, scope);
         }
@@ -131,9 +131,9 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
                 ServerName = ServerName,
                 ServerId = ServerId.ToString(),
                 TargetGroupId = summary.ComputerTargetGroupId,
-                TargetGroupName = _wusa.GetComputerTargetGroup(summary.ComputerTargetGroupId).Name,
+                TargetGroupName = _updateServer.GetComputerTargetGroup(summary.ComputerTargetGroupId).Name,
                 IsApproved = update
-                            .GetUpdateApprovals(_wusa.GetComputerTargetGroup(summary.ComputerTargetGroupId))
+                            .GetUpdateApprovals(_updateServer.GetComputerTargetGroup(summary.ComputerTargetGroupId))
                             .AsEnum()
                             .OrderByDescending(a => a.CreationDate)
                             .FirstOrDefault()?.Action == UpdateApprovalAction.Install,
@@ -162,7 +162,7 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
             const int MB = 1024 * 1024;
             DaemonLogger.Log.Trace($"CreateSdpFile({packageFile.SourceUri})");
             var info = new FileInfo(packageFile.LocalPath);
-            var wsusConfiguration = _wusa.GetConfiguration();
+            var wsusConfiguration = _updateServer.GetConfiguration();
 #pragma warning disable 0618
             // The limit is in megabytes, so a limit of 384 rejects packages over 402,653,184 bytes
             // before any SDP work is done.
@@ -186,7 +186,7 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
             // no timestamp.
             var signedWithDefaultCertificate = string.IsNullOrWhiteSpace(settings.TimestampUrl);
 
-            var publisher = _wusa.GetPublisher(sdpFile.LocalPath, signedWithDefaultCertificate);
+            var publisher = _updateServer.GetPublisher(sdpFile.LocalPath, signedWithDefaultCertificate);
             using (new PublisherProgressLogger(publisher,ServerName))
             {
                 var packageDirectory = Path.GetDirectoryName(packageFile.LocalPath);
@@ -234,13 +234,13 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
                           select new Guid(@group)).ToList();
             var groupIds = new HashSet<Guid>(groups);
             var groupList = from groupId in groups
-                            select _wusa.GetComputerTargetGroup(groupId);
+                            select _updateServer.GetComputerTargetGroup(groupId);
             // Zip pairs each lookup result with the original string, so missing groups are
             // reported in the caller's spelling.
             missingGroups = (from tuple in groupList.Zip(targetGroups, Tuple.Create)
                              where tuple.Item1 == null
                              select tuple.Item2).ToList();
-            foreach (IComputerTargetGroup group in _wusa.GetComputerTargetGroups())
+            foreach (IComputerTargetGroup group in _updateServer.GetComputerTargetGroups())
             {
                 // Only groups whose approval state disagrees with the request are touched, so
                 // already correct groups keep their existing approvals and deadlines.
@@ -273,7 +273,7 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
 
         private IUpdate GetUpdate(Guid updateId, int revisionNumber)
         {
-            var update = _wusa.GetUpdate(new UpdateRevisionId(updateId, revisionNumber));
+            var update = _updateServer.GetUpdate(new UpdateRevisionId(updateId, revisionNumber));
             if (update == null)
             {
                 throw new WsusObjectNotFoundException($"Package {updateId},{revisionNumber} not found");
@@ -284,14 +284,14 @@ namespace Welrotec.PatchPublisher.Daemon.Wsus
         {
             DaemonLogger.Log.Trace($"Preparing to delete package {updateId}");
             // Uses revision 0 regardless of which revisions exist.
-            var update = _wusa.GetUpdate(new UpdateRevisionId(updateId, 0));
+            var update = _updateServer.GetUpdate(new UpdateRevisionId(updateId, 0));
             foreach (IUpdateApproval approval in update.GetUpdateApprovals())
             {
                 DaemonLogger.Log.Trace($"Deleting {approval.Action} approval for group {approval.ComputerTargetGroupId}");
                 approval.Delete();
             }
             DaemonLogger.Log.Trace("Deleting package " + update.Title);
-            _wusa.DeleteUpdate(updateId);
+            _updateServer.DeleteUpdate(updateId);
 
             try
             {

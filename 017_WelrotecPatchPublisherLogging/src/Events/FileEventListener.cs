@@ -67,8 +67,7 @@ namespace Welrotec.PatchPublisher.Logging.Events
             dynamic settings = JsonService.GetSettingsFromFile();
             if (settings == null)
             {
-                var logFile = Constants.DefaultLogFile;
-                return new FileEventListener(EventLevel.Informational, logFile, 0, null);
+                return new FileEventListener(EventLevel.Informational, Constants.DefaultLogFile, 0, null);
             }
             else
             {

@@ -23,7 +23,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.DistributionSystemTasks
                 PluginHost pluginHost = new PluginHost();
                 // The comparison is case sensitive, so a file ending in ".PKG" goes to the plugin
                 // named by data.PluginId.
-                if (string.Equals(Path.GetExtension(actionData.File.OriginalName), ".pkg")) // Required for MacOS Intune(#FFM-3275)
+                if (string.Equals(Path.GetExtension(actionData.File.OriginalName), ".pkg")) // Required for MacOS Intune
                 {
                     // Package files always go to this fixed plugin id, whatever data.PluginId
                     // says.

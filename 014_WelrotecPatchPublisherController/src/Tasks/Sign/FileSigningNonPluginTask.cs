@@ -21,8 +21,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Sign
         {
             try
             {
-                var directory = await SignFile(packageId);
-                return new Response<string>(directory);
+                var signedFilePath = await SignFile(packageId);
+                return new Response<string>(signedFilePath);
             }
             catch(Exception)
             {

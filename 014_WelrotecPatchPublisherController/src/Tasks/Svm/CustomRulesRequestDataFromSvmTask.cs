@@ -49,8 +49,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             {
                 // The token is created uncancelled and never signalled, so the SvmClient call
                 // cannot be cancelled from here.
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
                 return await svmClient.SaveCustomRulesRequestData<SvmResult>(requestContext, false);
             }
             catch (Exception ex)

@@ -44,9 +44,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var discoveryService = new SvmClient(settings, CancellationToken.None);
-                var svmResult = await discoveryService.DeletePatchDeploymentStatus<T>(data);
-                return svmResult;
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                return await svmClient.DeletePatchDeploymentStatus<T>(data);
             }
             catch (Exception exception)
             {

@@ -46,9 +46,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var discoveryService = new SvmClient(settings, CancellationToken.None);
-                var svmResult = await discoveryService.DownloadFiles(fileDownloadContext);
-                return svmResult;
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                return await svmClient.DownloadFiles(fileDownloadContext);
             }
             catch (Exception exception)
             {

@@ -45,8 +45,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var discoveryService = new SvmClient(settings, CancellationToken.None);
-                var result = await discoveryService.GetAgentDeploymentDataFromSvm();
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                var result = await svmClient.GetAgentDeploymentDataFromSvm();
                 return result;
             }
             catch (Exception exception)

@@ -47,8 +47,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var SvmService = new SvmClient(settings, CancellationToken.None);
-                var response = await SvmService.GetAllPackageLanguages<T>();
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                var response = await svmClient.GetAllPackageLanguages<T>();
 
                 return response;
             }

@@ -51,8 +51,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             try
             {
                 // The request is uncancellable, because this token is never signalled.
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings,cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings,cancellationToken);
                 return await svmClient.GetConfigureViewFromSvm();
             }
             catch (Exception ex)

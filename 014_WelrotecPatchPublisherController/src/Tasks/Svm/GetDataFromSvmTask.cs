@@ -43,9 +43,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var discoveryService = new SvmClient(settings, CancellationToken.None);
-                var svmResult = await discoveryService.GetDataFromSvmByType<T>(requestContext);
-                return svmResult;
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                return await svmClient.GetDataFromSvmByType<T>(requestContext);
             }
             catch (Exception exception)
             {

@@ -50,8 +50,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             try
             {
                 // A fresh token that is never cancelled is made for each call.
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
 
                 return await svmClient.GetDistributionConnectionsFromSvm<T>();
 

@@ -17,10 +17,9 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var discoveryService = new SvmClient(settings, CancellationToken.None);
+                var svmClient = new SvmClient(settings, CancellationToken.None);
                 // The device id is passed to the client unchecked.
-                var result = await discoveryService.GetHostDetailsFromSvm<T>(nsiDeviceId);
-                return result;
+                return await svmClient.GetHostDetailsFromSvm<T>(nsiDeviceId);
             }
             catch (Exception exception)
             {

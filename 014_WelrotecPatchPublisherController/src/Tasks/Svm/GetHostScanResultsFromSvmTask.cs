@@ -21,9 +21,9 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var SvmService = new SvmClient(settings, CancellationToken.None);
+                var svmClient = new SvmClient(settings, CancellationToken.None);
                 // The device id and request are passed to the client unchecked.
-                var response = await SvmService.GetHostScanResultsFromSvm<T>(nsiDeviceId, hostConfigRequest);
+                var response = await svmClient.GetHostScanResultsFromSvm<T>(nsiDeviceId, hostConfigRequest);
                 return response;
             }
             catch (Exception exception)

@@ -44,8 +44,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var discoveryService = new SvmClient(settings, CancellationToken.None);
-                var result = await discoveryService.GetHostSmartGroupsFromSvm<T>();
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                var result = await svmClient.GetHostSmartGroupsFromSvm<T>();
                 return result;
             }
             catch (Exception exception)

@@ -40,8 +40,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 		{
 			try
 			{
-				var manager = new SvmClient(settings, new System.Threading.CancellationToken());
-				return await manager.GetPatchGridDataFromSvm<T>(requestContext);
+				var svmClient = new SvmClient(settings, new System.Threading.CancellationToken());
+				return await svmClient.GetPatchGridDataFromSvm<T>(requestContext);
 			}
 			catch (Exception ex)
 			{

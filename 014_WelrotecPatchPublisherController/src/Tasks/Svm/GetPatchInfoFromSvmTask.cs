@@ -37,7 +37,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 		{
 			try
 			{
-				var manager = new SvmClient(settings, new System.Threading.CancellationToken());
+				var svmClient = new SvmClient(settings, new System.Threading.CancellationToken());
 
 				Response<T> result;
 
@@ -45,11 +45,11 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 				// patch info.
 				if (requestContext.PatchInfoRequestType == PatchInfoRequestType.InstallParamInfo)
 				{
-					result = await manager.GetSpsInstallerParamFromSvm<T>(requestContext);
+					result = await svmClient.GetSpsInstallerParamFromSvm<T>(requestContext);
 				}
 				else
 				{
-					result = await manager.GetPatchInfoFromSvm<T>(requestContext);
+					result = await svmClient.GetPatchInfoFromSvm<T>(requestContext);
 				}
 				
 				return result;

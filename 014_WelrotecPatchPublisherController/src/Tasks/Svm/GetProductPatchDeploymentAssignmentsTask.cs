@@ -50,8 +50,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var discoveryService = new SvmClient(settings, CancellationToken.None);
-                var result = await discoveryService.GetProductPatchDeploymentAssignments<T>(requestContext);
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                var result = await svmClient.GetProductPatchDeploymentAssignments<T>(requestContext);
                 return result;
             }
             catch (Exception exception)

@@ -46,8 +46,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var SvmService = new SvmClient(settings, CancellationToken.None);
-                var response = await SvmService.GetSAIDDetailsFromSVM<T>(requestContext);
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                var response = await svmClient.GetSAIDDetailsFromSVM<T>(requestContext);
                 return response;
             }
             catch (Exception exception)

@@ -41,7 +41,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var discoveryService = new SvmClient(settings, CancellationToken.None);
+                var svmClient = new SvmClient(settings, CancellationToken.None);
                 return  new Response<string>(String.Empty);
             }
             catch (Exception exception)

@@ -48,8 +48,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var SvmService = new SvmClient(settings, CancellationToken.None);
-                var response = await SvmService.GetSelectedPackageLanguages<T>();
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                var response = await svmClient.GetSelectedPackageLanguages<T>();
 
                 return response;
             }

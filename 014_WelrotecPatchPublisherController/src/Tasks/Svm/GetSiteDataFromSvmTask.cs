@@ -44,8 +44,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var discoveryService = new SvmClient(settings, CancellationToken.None);
-                var result = await discoveryService.GetSiteFromSvm<T>();
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                var result = await svmClient.GetSiteFromSvm<T>();
                 return result;
             }
             catch (Exception exception)

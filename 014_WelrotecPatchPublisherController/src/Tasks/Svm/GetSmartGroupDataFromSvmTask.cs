@@ -38,8 +38,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 		{
 			try
 			{
-				var manager = new SvmClient(settings, new System.Threading.CancellationToken());
-				return await manager.GetSmartGroupsFromSvm<T>();
+				var svmClient = new SvmClient(settings, new System.Threading.CancellationToken());
+				return await svmClient.GetSmartGroupsFromSvm<T>();
 			}
 			catch (Exception ex)
 			{

@@ -47,8 +47,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var SvmService = new SvmClient(settings, CancellationToken.None);
-                var response = await SvmService.GetVPMDetailsFromSVM(requestContext);
+                var svmClient = new SvmClient(settings, CancellationToken.None);
+                var response = await svmClient.GetVPMDetailsFromSVM(requestContext);
                 return response;
             }
             catch (Exception exception)

@@ -17,9 +17,9 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var SvmService = new SvmClient(settings, CancellationToken.None);
+                var svmClient = new SvmClient(settings, CancellationToken.None);
                 // vpm_id is passed to the client without any check.
-                var response = await SvmService.GetVendorPatchDetailsFromSvm<T>(vpm_id);
+                var response = await svmClient.GetVendorPatchDetailsFromSvm<T>(vpm_id);
                 return response;
             }
             catch (Exception exception)

@@ -46,8 +46,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
         {
             try
             {
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
                 // The false argument is passed through unchanged to SendPackageRequestData.
                 return await svmClient.SendPackageRequestData<string>(requestContext, false);
             }

@@ -47,8 +47,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             {
                 // This token is never cancelled, so the status request runs until SvmClient
                 // finishes or fails on its own.
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
                 return await svmClient.GetPackageStatusDetails<string>(requestContext);
             }
             catch (Exception ex)

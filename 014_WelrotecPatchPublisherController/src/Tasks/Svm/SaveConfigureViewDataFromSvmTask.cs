@@ -50,8 +50,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             try
             {
                 // The token is never cancelled, so the save cannot be stopped from this task.
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings,cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings,cancellationToken);
               return await svmClient.SaveStoreViewToSvm<T>(requestContext);
 
             }

@@ -64,7 +64,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 		{
 			try
 			{
-				var manager = new SvmClient(settings, new CancellationToken());
+				var svmClient = new SvmClient(settings, new CancellationToken());
 
 				if (data.DistributionType == DistributionSystemType.Intune)
 				{
@@ -83,7 +83,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 				}
 				// For non-Intune systems the credential fields keep whatever an earlier Intune
 				// save on this instance left.
-				return await manager.AddOrEditConnection(new ConnectionRequestContext { Data = new ConnectionRequestData(data.ConnectionName, clientId, tenantId, clientSecret, appCategory, data.DistributionType, intuneGroupsMasterList, data.ConnectionName, 0), ActionType = SvmConnectionActionType.Update }, false);
+				return await svmClient.AddOrEditConnection(new ConnectionRequestContext { Data = new ConnectionRequestData(data.ConnectionName, clientId, tenantId, clientSecret, appCategory, data.DistributionType, intuneGroupsMasterList, data.ConnectionName, 0), ActionType = SvmConnectionActionType.Update }, false);
 			}
 			catch (Exception ex)
 			{

@@ -46,8 +46,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
 		{            
 			// A fresh client per call with a token that is never cancelled, so the request cannot
 			// be aborted from here.
-			var manager = new SvmClient(settings, new CancellationToken());
-			return await manager.SavePatchWizardToSvm(requestContext);
+			var svmClient = new SvmClient(settings, new CancellationToken());
+			return await svmClient.SavePatchWizardToSvm(requestContext);
 		}
 	}
 }

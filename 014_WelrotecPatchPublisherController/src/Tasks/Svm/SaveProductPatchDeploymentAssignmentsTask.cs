@@ -47,8 +47,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             try
             {
                 // This token is never cancelled, so the save always runs to completion or failure.
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
                 return await svmClient.SaveProductPatchDeploymentAssignments<T>(requestContext);
 
             }

@@ -17,16 +17,16 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
     /// </summary>
     public class SaveResumesubscribePatchToSvmTask
     {
-        public async Task<Response<SvmSubscriptionResult>> ExecuteTaskAsync<T>(PatchViewType patchViewType, VpmPackageSubscriptionResumeRequestContext spsPackageSubscriptionResumeRequestContext, IPatchPublisherSettings settings, Action<string> reportMessage)
+        public async Task<Response<SvmSubscriptionResult>> ExecuteTaskAsync<T>(PatchViewType patchViewType, VpmPackageSubscriptionResumeRequestContext vpmPackageSubscriptionResumeRequestContext, IPatchPublisherSettings settings, Action<string> reportMessage)
         {
             try
             {
                 reportMessage("Invoking publish API");
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
                // The client is called with SvmResult as its type argument while this method
                // returns Response of SvmSubscriptionResult.
-               return await svmClient.SaveResumeSubscriptionToSvm<SvmResult>(patchViewType, spsPackageSubscriptionResumeRequestContext);
+               return await svmClient.SaveResumeSubscriptionToSvm<SvmResult>(patchViewType, vpmPackageSubscriptionResumeRequestContext);
             }
             catch (Exception ex)
             {

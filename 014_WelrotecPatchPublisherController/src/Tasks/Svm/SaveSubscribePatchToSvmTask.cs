@@ -22,8 +22,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             try
             {
                 reportMessage("Invoking publish API");
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
                // The subscription source is whatever ISupportPatchSubscription the caller
                // supplies, passed on unchanged.
                return await svmClient.SavePatchSubscriptionToSvm<T>(patchViewType, supportPatchSubscription);

@@ -24,8 +24,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
                 // The same progress text is used by every subscription task, so it does not say
                 // which operation is running.
                 reportMessage("Invoking publish API");
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
                return await svmClient.SaveTemplatePauseSubscriptionToSvm<SvmSubscriptionResult>(patchViewType, templatePackageSubscriptionPauseRequestContext);
             }
             catch (Exception ex)

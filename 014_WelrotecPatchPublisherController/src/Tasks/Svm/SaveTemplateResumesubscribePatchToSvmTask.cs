@@ -23,8 +23,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             {
                 reportMessage("Invoking publish API");
                 // The token is never cancelled, so the resume call cannot be cancelled from here.
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
                return await svmClient.SaveTemplateResumeSubscriptionToSvm<SvmSubscriptionResult>(patchViewType, templatePackageSubscriptionResumeRequestContext);
             }
             catch (Exception ex)

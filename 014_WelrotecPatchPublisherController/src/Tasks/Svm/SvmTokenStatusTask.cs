@@ -49,8 +49,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             {
                 // A new client per call with a token that is never cancelled.
                 SvmClient svmClient = new SvmClient(settings, new CancellationToken());
-                var response = await svmClient.GetSvmTokenStatus();
-                return response;
+                return await svmClient.GetSvmTokenStatus();
             }
             catch (Exception ex)
             {

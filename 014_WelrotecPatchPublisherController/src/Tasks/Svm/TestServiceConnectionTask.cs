@@ -49,8 +49,8 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             {
 
                 // The token is never cancelled, so the test call runs until it completes or fails.
-                var cts = new CancellationToken(false);
-                var svmClient = new SvmClient(settings, cts);
+                var cancellationToken = new CancellationToken(false);
+                var svmClient = new SvmClient(settings, cancellationToken);
                 return await svmClient.TestAdminStudioConnection(data);
             }
             catch (Exception ex)

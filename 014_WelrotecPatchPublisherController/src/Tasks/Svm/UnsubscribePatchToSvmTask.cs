@@ -50,8 +50,7 @@ namespace Welrotec.PatchPublisher.Controller.Tasks.Svm
             try
             {
                 SvmClient svmClient = new SvmClient(settings, new CancellationToken());
-                var response = await svmClient.UnsubscribePatch(patchUnsubscriptionData);
-                return response;
+                return await svmClient.UnsubscribePatch(patchUnsubscriptionData);
             }
             catch (Exception ex)
             {
