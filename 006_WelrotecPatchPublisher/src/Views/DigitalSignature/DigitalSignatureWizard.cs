@@ -28,7 +28,6 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
         /// SaveConfiguration. The same instance is exposed through Configuration.
         /// </summary>
         private SigningConfiguration _configuration;
-        private bool _saveSucceeded;
         private PfxCertificatePanel _pfxPanel;
         private CertStorePanel _certStorePanel;
         private CustomSigningPanel _customPanel;
@@ -200,11 +199,10 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
         }
 
         /// <summary>
-        /// Saves the configuration.
+        /// Saves the configuration; false when saving failed and the error was shown.
         /// </summary>
-        private void SaveConfiguration()
+        private bool SaveConfiguration()
         {
-            _saveSucceeded = false;
             try
             {
                 Logging.Logger.Info("[DigitalSignatureWizard] Saving configuration");
@@ -261,13 +259,14 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
 
                 Logging.Logger.Info($"[DigitalSignatureWizard] Persisting configuration to: {configPath}");
                 DigitalSignatureSettings.SaveConfiguration(_configuration, configPath);
-                _saveSucceeded = true;
                 Logging.Logger.Info("[DigitalSignatureWizard] Configuration saved successfully");
+                return true;
             }
             catch (Exception ex)
             {
                 Logging.Logger.Error(ex.Message);
                 XtraMessageBox.Show($"Error saving configuration: {ex.Message}", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
         }
 
@@ -393,8 +392,7 @@ namespace Welrotec.PatchPublisher.Views.DigitalSignature
                 return;
             }
 
-            SaveConfiguration();
-            if (!_saveSucceeded)
+            if (!SaveConfiguration())
             {
                 return;
             }
