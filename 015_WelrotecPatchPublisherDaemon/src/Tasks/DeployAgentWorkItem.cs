@@ -49,10 +49,11 @@ namespace Welrotec.PatchPublisher.Daemon.Tasks
                 var matchVersion = $"\ncsi_version:{this.data.AgentVersion.Major}.";
 
                 /* Cleanup any previous Agent SPS packages to not clutter WSUS */
-                var existingSpsPackages = wsus.GetUpdates(UpdateSources.Other)
+                // Only the first pass asks for the old packages: the same update server answers every
+                // pass, and a later one would delete the package just published.
+                var existingSpsPackages = previousPackagesRemoved ? new List<UpdateData>() : wsus.GetUpdates(UpdateSources.Other)
                     .Where(
-                        u => !previousPackagesRemoved
-                        && u.Description.Contains(matchProduct) 
+                        u => u.Description.Contains(matchProduct) 
                         && u.Description.Contains(matchVersion)
                     )
                     .ToList();
