@@ -81,14 +81,7 @@ namespace Welrotec.PatchPublisher.Daemon
                             // backupSuffix is a date format string; with "_yyyyMMdd", "daemon.log"
                             // becomes "daemon_20240305.log".
                             var newFilename = Path.GetFileNameWithoutExtension(logFile) + DateTimeOffset.Now.ToLocalTime().ToString(backupSuffix) + Path.GetExtension(logFile);
-                            var backupFile = Path.Combine(Path.GetDirectoryName(logFile), newFilename);
-                            if (File.Exists(backupFile))
-                            {
-                                File.AppendAllText(backupFile, File.ReadAllText(logFile));
-                                File.Delete(logFile);
-                            }
-                            else
-                                File.Move(logFile, backupFile);
+                            LogFileHelper.MoveToBackup(logFile, Path.Combine(Path.GetDirectoryName(logFile), newFilename));
                         }
                     }
 

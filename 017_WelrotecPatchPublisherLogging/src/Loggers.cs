@@ -302,5 +302,22 @@ namespace Welrotec.PatchPublisher.Logging
                 File.Move(logFile, newLogName);
             }
         }
+
+        /// <summary>
+        /// Moves the log to its backup name; when a backup of that name already exists, the log is
+        /// appended to it instead.
+        /// </summary>
+        public static void MoveToBackup(string logFile, string backupPath)
+        {
+            if (File.Exists(backupPath))
+            {
+                File.AppendAllText(backupPath, File.ReadAllText(logFile));
+                File.Delete(logFile);
+            }
+            else
+            {
+                File.Move(logFile, backupPath);
+            }
+        }
     }
 }

@@ -17,6 +17,17 @@ namespace Welrotec.PatchPublisher.Extensions
     public static class ControlExtensions
     {
         /// <summary>
+        /// The typed server address over https: its host and any port are kept, whatever scheme
+        /// was typed.
+        /// </summary>
+        public static Uri ToHttpsAddress(this TextEdit serverText)
+        {
+            var text = serverText.Text;
+            var entered = new UriBuilder(text.Contains("://") ? text : $"{Uri.UriSchemeHttps}://{text}").Uri;
+            return new UriBuilder(Uri.UriSchemeHttps, entered.Host, entered.IsDefaultPort ? -1 : entered.Port).Uri;
+        }
+
+        /// <summary>
         /// Searches only direct children, not nested ones, comparing names case-insensitively with
         /// the invariant culture. Returns the first match, or null when none matches.
         /// </summary>

@@ -108,18 +108,7 @@ namespace Welrotec.PatchPublisher.Logging.Events
                                 // rename existing log
                                 var timestamp = DateTimeOffset.Now.ToLocalTime().ToString(backupSuffix);
                                 var newName = backupPrefix + timestamp + Path.GetExtension(logFile);
-                                var backupPath = Path.Combine(directory ?? "", newName);
-                                if (File.Exists(backupPath))
-                                {
-                                    // A backup from the same timestamp period already exists, so
-                                    // the current log is appended to it instead of replacing it.
-                                    File.AppendAllText(backupPath, File.ReadAllText(logFile));
-                                    File.Delete(logFile);
-                                }
-                                else
-                                {
-                                    File.Move(logFile, backupPath);
-                                }
+                                LogFileHelper.MoveToBackup(logFile, Path.Combine(directory ?? "", newName));
                             }
                         }
                     }

@@ -227,10 +227,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.Tanium
             // An empty host gives a null URI instead of an exception from UriBuilder.
             if (string.IsNullOrEmpty(textEditUrl.Text)) return null;
 
-            // A typed address keeps its host and port; the scheme stays https.
-            var text = textEditUrl.Text;
-            var entered = new UriBuilder(text.Contains("://") ? text : $"{Uri.UriSchemeHttps}://{text}").Uri;
-            return new UriBuilder(Uri.UriSchemeHttps, entered.Host, entered.IsDefaultPort ? -1 : entered.Port).Uri;
+            return textEditUrl.ToHttpsAddress();
         }
 
         private void LoadComputerGroups(TaniumDistributionSystem settings)

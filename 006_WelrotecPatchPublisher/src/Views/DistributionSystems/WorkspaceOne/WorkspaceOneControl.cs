@@ -168,10 +168,7 @@ namespace Welrotec.PatchPublisher.Views.DistributionSystems.WorkspaceOne
             if (string.IsNullOrEmpty(textEditServer.Text))
                 return null;
 
-            // A typed address keeps its host and port; the scheme stays https.
-            var text = textEditServer.Text;
-            var entered = new UriBuilder(text.Contains("://") ? text : $"{Uri.UriSchemeHttps}://{text}").Uri;
-            return new UriBuilder(Uri.UriSchemeHttps, entered.Host, entered.IsDefaultPort ? -1 : entered.Port).Uri;
+            return textEditServer.ToHttpsAddress();
         }
 
         private void LoadAssignmentGroups(WorkspaceOneDistributionSystem settings)
