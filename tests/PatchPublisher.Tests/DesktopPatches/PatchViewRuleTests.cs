@@ -46,6 +46,14 @@ namespace PatchPublisher.Tests.DesktopPatches
         }
 
         [Fact]
+        public void ATemplateDocumentDecodesItsEscapedXmlOnce()
+        {
+            // Template XML comes back HTML-escaped, so an escaped "<" inside a value stays text.
+            var template = new Welrotec.PatchPublisher.Core.Model.Patch.Template.SpsTemplateInfo { XmlText = "&lt;packageContent&gt;&lt;description&gt;x &amp;lt; y &amp;amp; z&lt;/description&gt;&lt;/packageContent&gt;" };
+            Assert.Equal("x < y & z", template.Document.DocumentElement.InnerText);
+        }
+
+        [Fact]
         public void DevicePagesStartAfterTheRowsOfEarlierPages()
         {
             // The devices view asks page n from row (n - 1) * limit (HostsPatchViewControl.gridViewHost_TopRowChanged).

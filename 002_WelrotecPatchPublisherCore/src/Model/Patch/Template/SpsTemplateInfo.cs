@@ -99,14 +99,14 @@ namespace Welrotec.PatchPublisher.Core.Model.Patch.Template
                 // LoadXml throws XmlException if the text is still not well-formed after
                 // unescaping.
                 var xmlDocument = new XmlDocument();
-                // Replacements run in order. "&amp;" is decoded before "&lt;", so "&amp;lt;" turns
-                // into "<". The first pass has already turned "<br />" into a newline, so the last
-                // Replace finds nothing.
+                // Replacements run in order. "&amp;" is decoded last, so "&amp;lt;" turns into
+                // "&lt;" and stays escaped text. The first pass has already turned "<br />" into a
+                // newline, so the last Replace finds nothing.
                 xmlDocument.LoadXml(XmlText.Replace("<br />", Environment.NewLine)
                     .Replace("&quot;", "\"")
-                    .Replace("&amp;", "&")
                     .Replace("&lt;", "<")
                     .Replace("&gt;", ">")
+                    .Replace("&amp;", "&")
                     .Replace("<br />", ""));
 
                 return xmlDocument;
