@@ -167,6 +167,34 @@ namespace PatchPublisher.Tests.DesktopPatches
         }
 
         [DisplayFact]
+        public void ScrollingASearchedDeviceListFetchesOnlyMatchingDevices()
+        {
+            // 1001 lab devices beside the seed's five, in the stand-in's own list: a search for them fills more than one page.
+            var store = (Welrotec.PatchPublisher.Stubs.Hosts.DataStore)Field(Hosts.Svm, "store");
+            var hosts = store.Array("hosts");
+            foreach (var i in Enumerable.Range(1, 1001))
+            {
+                var host = (JObject)hosts[0].DeepClone();
+                host["nsi_device_id"] = (9000 + i).ToString();
+                host["host_name"] = $"LAB-{i:0000}";
+                host["scan_results"] = new JArray();
+                hosts.Add(host);
+            }
+            var view = (HostsPatchViewControl)Show("HostsPatchViewControl");
+            var grid = Field(view, "gridControlHostPatches");
+            Until(() => Rows(grid) == 1000 && view.TotalHosts == 1006, "the first page of all devices");
+
+            ((TextEdit)Field(view, "textEditDevice")).Text = "LAB";
+            ((SimpleButton)Field(view, "simpleButtonDeviceSearch")).PerformClick();
+            Until(() => Rows(grid) == 1000 && view.TotalHosts == 1001, "the first page of matches");
+            ((DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewHost")).TopRowIndex = 500;
+            Until(() => Rows(grid) > 1000, "the next page");
+            var rows = ((System.Collections.IEnumerable)grid.GetType().GetProperty("DataSource").GetValue(grid)).Cast<ProductHost>().ToList();
+            Assert.Equal(1001, rows.Count);
+            Assert.All(rows, r => Assert.StartsWith("LAB-", r.HostName));
+        }
+
+        [DisplayFact]
         public void CustomScanRulesSaveCheckTheNameAndDelete()
         {
             var view = (CreateCustomRulesViewControl)Show("CreateCustomRulesViewControl");

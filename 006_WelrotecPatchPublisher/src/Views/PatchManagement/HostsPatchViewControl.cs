@@ -90,6 +90,10 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         // Counts first-page loads: the filter handlers each start one (selecting the first smart
         // group, then the site list), so an answer that a newer first-page load has overtaken is dropped.
         private int loadGeneration;
+        // The filter of the first page, which the next pages keep; and whether a next page is
+        // still being fetched.
+        private ProductHost pagedHost = new ProductHost();
+        private bool pageLoading;
 
         #endregion
 
@@ -150,6 +154,8 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 try
                 {
                     var generation = startIndex == 0 ? ++loadGeneration : loadGeneration;
+                    if (startIndex == 0)
+                        pagedHost = productHost;
                     //reset total count for each new data set.
                     if (TotalHosts < 0)
                     {
@@ -388,13 +394,13 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
             // Loads the next page once the top visible row comes within one page (limit rows) of
             // the end of the loaded data. With 1000 rows loaded and limit 1000, any scroll
             // position qualifies, so the first scroll event requests page 2.
-            if (gridViewHost.TopRowIndex >= (data.Count - limit))
+            if (!pageLoading && gridViewHost.TopRowIndex >= (data.Count - limit))
             {
                 currentPage++;
                 // Page numbers start at 1, so the offset is the number of rows on earlier pages:
                 // page 3 with limit 1000 gives startIndex 2000.
                 startIndex = ((currentPage - 1) * limit);
-                ProductHost productHost = new ProductHost();
+                ProductHost productHost = pagedHost;
                 productHostSmartGroup = (comboBoxEditHostSmartGroupList.SelectedItem as ProductSpsSmartGroup);
                 productSiteList = (comboBoxEditSiteList.SelectedItem as ProductHostSiteList);
                 selectedPlatform = comboBoxEditPlatforms.SelectedItem.ToString();
@@ -411,7 +417,10 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                 // then.
                 if (productHostSmartGroup != null && productSiteList != null && data.Count < TotalHosts)
                 {
+                    // LoadDevicesGrid catches its own errors, so the flag is always cleared.
+                    pageLoading = true;
                     await LoadDevicesGrid(productHostSmartGroup.SmartGroupId, productSiteList.GroupId, softwareInspectorId, productHost);
+                    pageLoading = false;
                 }
             }
         }
