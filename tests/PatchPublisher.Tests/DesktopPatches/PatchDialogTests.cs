@@ -117,6 +117,13 @@ namespace PatchPublisher.Tests.DesktopPatches
             Assert.Equal("English,German,French", (string)stored["vpm.langSelected_0"]);
             // The cached login check is dropped, so the reload asks for signed patches only.
             Until(() => Rows(grid) == Server("vpm").Count(v => (string)v["signed"] == "1"), "the signed patches");
+
+            // Without a valid session (and the cached login check dropped) the form says so.
+            ((Welrotec.PatchPublisher.Core.Settings.IPatchPublisherSettings)Field(view, "toolSettings")).SvmToken = "expired";
+            Container.Resolve<Welrotec.PatchPublisher.API.Svm.ISvmApiCacheService>().ResetCache("CheckLogin");
+            On<VpmConfigureViewForm>(f => { Until(() => Messages.Has("Session expired"), "the session message"); f.Close(); });
+            Call(view, "ButtonVpmConfigureView_Click", view, EventArgs.Empty);
+            Assert.True(Messages.Has("Session expired"));
         }
 
         [DisplayFact]

@@ -326,7 +326,7 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
 
         private async void ButtonVpmConfigureView_Click(object sender, EventArgs e)
         {
-            var view = new VpmConfigureViewForm(this, svmService, cacheService, messagePublisher, toolSettings, progress);
+            var view = new VpmConfigureViewForm(this, svmService, cacheService, messagePublisher, messageBoxService, toolSettings, progress);
             view.LoadViewData(toolSettings);
             if (view.ShowDialog() == DialogResult.OK)
             {

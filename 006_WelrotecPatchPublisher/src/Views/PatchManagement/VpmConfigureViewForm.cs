@@ -36,12 +36,14 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
         /// <param name="svmService">Provides access to SVM actions performed on remote VPM API.</param>
         /// <param name="cacheService">Provides access to SVM API cache service.</param>
         /// <param name="messagePublisher">Polling controller for IPC.</param>
-        public VpmConfigureViewForm(VendorPatchViewControl parent, ISvmService svmService, ISvmApiCacheService cacheService, Controls.Core.IMessagePublisher messagePublisher, IPatchPublisherSettings toolSettings, IProgress<ProgressData> progress)
+        /// <param name="messageBoxService">Shows the session-expired message.</param>
+        public VpmConfigureViewForm(VendorPatchViewControl parent, ISvmService svmService, ISvmApiCacheService cacheService, Controls.Core.IMessagePublisher messagePublisher, IMessageBoxService messageBoxService, IPatchPublisherSettings toolSettings, IProgress<ProgressData> progress)
         {
             InitializeComponent();
             this.parent = parent;
             this.logger = Logging.Logging.Logger;
             this.messagePublisher = messagePublisher;
+            this.messageBoxService = messageBoxService;
             this.toolSettings = toolSettings;
             this.svmService = svmService;
             this.cacheService = cacheService;
