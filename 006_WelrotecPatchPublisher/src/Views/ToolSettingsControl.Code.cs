@@ -346,7 +346,7 @@ namespace Welrotec.PatchPublisher.Views
                 pictureEditConnectionInactive.Visible = false;
                 labelControlConnectionStatus.Text = ConnectionActive;
                 // A mask is shown instead of the stored password once the token is confirmed
-                // valid; a test run then sends this mask as the password.
+                // valid; a test run then checks the token again instead of signing in.
                 textEditPassword.Text = MaskedPassword;
             }
             else
@@ -480,6 +480,16 @@ namespace Welrotec.PatchPublisher.Views
             {
                 messagePublisher.ReportProgress("Invalid password!");
                 messagePublisher.ReportProgress("Test svm connection failed!");
+                view.SetReadyStatus();
+                view.HandleButtonStatus(ViewStatus.Completed);
+                return;
+            }
+
+            // The mask stands for the stored token, so the token is checked instead of sending
+            // the mask as the password.
+            if (textEditPassword.Text == MaskedPassword)
+            {
+                await ValidateSvmToken(lastSignInSucceeded);
                 view.SetReadyStatus();
                 view.HandleButtonStatus(ViewStatus.Completed);
                 return;

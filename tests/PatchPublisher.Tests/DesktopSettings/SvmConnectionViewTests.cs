@@ -41,6 +41,14 @@ namespace PatchPublisher.Tests.DesktopSettings
             Assert.False(string.IsNullOrEmpty(Settings.SvmToken));
             Assert.Equal(Settings.SvmToken, SavedSettings.SvmToken);
             Assert.Equal("admin@example.test", SavedSettings.SvmUser);
+
+            // Testing again while the mask stands for the token checks the token instead of signing in with the mask.
+            int Times(string text) => Output.Split(new[] { text }, StringSplitOptions.None).Length - 1;
+            var (checks, failures) = (Times("SVM token status is active"), Times("Test SVM connection failed!"));
+            Assert.Equal("******", Field<TextEdit>(view, "textEditPassword").Text);
+            Click(view, "buttonTest_Click");
+            WaitFor(() => Times("SVM token status is active") > checks || Times("Test SVM connection failed!") > failures, "the second test");
+            Assert.Equal("Connection Active", Field<LabelControl>(view, "labelControlConnectionStatus").Text);
         }
 
         [DisplayFact]
