@@ -1079,7 +1079,7 @@ namespace Welrotec.PatchPublisher.SvmService
                     connectionContext.ActionType = SvmConnectionActionType.AddNew;
                     return await AddOrEditConnection(connectionContext, true);
                 }
-                return new Response<bool>(response.IsSuccessStatusCode);
+                return new Response<bool>(result.Success) { Error = new Error { Message = $"SVM - {result.Message}" } };
             }
         }
 
@@ -1153,7 +1153,7 @@ namespace Welrotec.PatchPublisher.SvmService
         /// </summary>
         private static string FindComputerDistinguishedName(string domainName)
         {
-            using (var context = new PrincipalContext(ContextType.Domain, domainName + ":636", null, ContextOptions.Negotiate))
+            using (var context = new PrincipalContext(ContextType.Domain, domainName + ":389", null, ContextOptions.Negotiate))
             {
                 var computerPrincipal = ComputerPrincipal.FindByIdentity(context, Environment.MachineName);
 

@@ -546,7 +546,13 @@ namespace Welrotec.PatchPublisher.Daemon.Svm
                     return await AddOrEditConnection(connectionContext, retry: true);
                 }
 
-                return new Response<bool>(response.IsSuccessStatusCode);
+                return new Response<bool>(result.Success)
+                {
+                    Error = new Core.Error
+                    {
+                        Message = "SVM - " + result.Message
+                    }
+                };
             }
         }
 
