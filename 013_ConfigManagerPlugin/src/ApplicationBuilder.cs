@@ -55,7 +55,7 @@ namespace ConfigManagerPlugin
                 Manufacturer = svmData.Publisher ?? "Unknown Manufacturer",
                 SoftwareVersion = svmData.ApplicationVersion ?? "1.0.0", // Map ApplicationVersion (SpecialVersion) to SCCM
                 IsEnabled = true,
-                SDMPackageXML = BuildSDMPackageXML(svmData, contentPath)
+                SDMPackageXML = BuildSDMPackageXML(svmData, contentPath, siteId, applicationId)
             };
 
             Logger.Log.Info($"Built application with LocalizedDisplayName: {application.LocalizedDisplayName}");
@@ -249,9 +249,10 @@ namespace ConfigManagerPlugin
         }
 
         /// <summary>
-        /// Builds complete SDM package XML matching the specification format
+        /// Builds complete SDM package XML matching the specification format, under the
+        /// application's own scope and logical name
         /// </summary>
-        private static string BuildSDMPackageXML(SvmData svmData, string contentPath)
+        private static string BuildSDMPackageXML(SvmData svmData, string contentPath, string siteId, string applicationId)
         {
             var installCommandLine = ApplicationBuilder.BuildInstallCommand(svmData, contentPath);
             var uninstallCommandLine = ApplicationBuilder.GetUninstallCommandLine(svmData, contentPath, installCommandLine);
@@ -271,7 +272,7 @@ namespace ConfigManagerPlugin
 
             Logger.Log.Info($"BuildSDMPackageXML - uninstallCmd: {uninstallCommandLine}, Extension: {ext}");
 
-            var appLogicalName = Guid.NewGuid().ToString();
+            var appLogicalName = applicationId;
             var deploymentTypeLogicalName = Guid.NewGuid().ToString();
             var contentId = $"Content_{Guid.NewGuid()}";
             string fileName, location;
@@ -327,7 +328,7 @@ namespace ConfigManagerPlugin
             xml.AppendLine("<AppMgmtDigest xmlns=\"http://schemas.microsoft.com/SystemCenterConfigurationManager/2009/AppMgmtDigest\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\">");
 
             // Application section with DisplayInfo and DeploymentTypes
-            xml.AppendLine($"  <Application AuthoringScopeId=\"ScopeId_PS1\" LogicalName=\"Application_{appLogicalName}\" Version=\"1\">");
+            xml.AppendLine($"  <Application AuthoringScopeId=\"ScopeId_{siteId}\" LogicalName=\"Application_{appLogicalName}\" Version=\"1\">");
             xml.AppendLine("    <DisplayInfo DefaultLanguage=\"en-US\">");
             xml.AppendLine("      <Info Language=\"en-US\">");
             xml.AppendLine($"        <Title>{EscapeXml(svmData.DisplayName)}</Title>");
@@ -338,7 +339,7 @@ namespace ConfigManagerPlugin
             xml.AppendLine("    <DeploymentTypes>");
             // The deployment type's logical name is shared between this reference and the
             // DeploymentType element below, so the two stay linked.
-            xml.AppendLine($"      <DeploymentType AuthoringScopeId=\"ScopeId_PS1\" LogicalName=\"DeploymentType_{deploymentTypeLogicalName}\" Version=\"1\"/>");
+            xml.AppendLine($"      <DeploymentType AuthoringScopeId=\"ScopeId_{siteId}\" LogicalName=\"DeploymentType_{deploymentTypeLogicalName}\" Version=\"1\"/>");
             xml.AppendLine("    </DeploymentTypes>");
             xml.AppendLine($"    <Title ResourceId=\"Res_325572684\">{EscapeXml(svmData.DisplayName)}</Title>");
             xml.AppendLine($"    <Description ResourceId=\"Res_433148528\">{EscapeXml(svmData.DisplayName)} application</Description>");
@@ -354,7 +355,7 @@ namespace ConfigManagerPlugin
             xml.AppendLine("  </Application>");
 
             // DeploymentType section with complete Installer structure
-            xml.AppendLine($"  <DeploymentType AuthoringScopeId=\"ScopeId_PS1\" LogicalName=\"DeploymentType_{deploymentTypeLogicalName}\" Version=\"1\">");
+            xml.AppendLine($"  <DeploymentType AuthoringScopeId=\"ScopeId_{siteId}\" LogicalName=\"DeploymentType_{deploymentTypeLogicalName}\" Version=\"1\">");
             xml.AppendLine($"    <Title ResourceId=\"Res_1350150648\">{EscapeXml(svmData.DisplayName)}</Title>");
             xml.AppendLine("    <Description ResourceId=\"Res_99696661\"/>");
 

@@ -131,6 +131,8 @@ namespace PatchPublisher.Tests.ConfigMgr
             Assert.Equal(created.CI_ID, (int)app["CI_ID"]);
             Assert.Equal("Foo Reader 2.1 (x64)", (string)app["LocalizedDisplayName"]);
             Assert.StartsWith("ScopeId_3F2B9C7E-5A41-4D8E-9B6A-1C0D2E4F6A8B/Application_", created.ModelName);
+            // The package XML names the application by the same scope and logical name.
+            Assert.Contains($"<Application AuthoringScopeId=\"ScopeId_3F2B9C7E-5A41-4D8E-9B6A-1C0D2E4F6A8B\" LogicalName=\"{created.ModelName.Split('/')[1]}\"", (string)app["SDMPackageXML"]);
             // The content went to <share>/Welrotec-SVM/<guid of the cache folder>/ and the package points there.
             var copied = Assert.Single(Directory.GetFiles(Path.Combine(Share, "Welrotec-SVM"), "*", SearchOption.AllDirectories));
             Assert.Equal("FooReader_2.1_setup.exe", Path.GetFileName(copied));
