@@ -83,8 +83,8 @@ namespace Welrotec.PatchPublisher.Daemon
         {
             var handler = new WebRequestHandler { UseCookies = false };
             // The settings object is cast to ISignSettings; a settings type that does not
-            // implement it throws InvalidCastException here.
-            var serverCertFile = ((ISignSettings)this.GetService<IPatchPublisherSettings>()).ServerCertificateFile;
+            // implement it throws InvalidCastException here. Without settings no certificate is set.
+            var serverCertFile = ((ISignSettings)this.GetService<IPatchPublisherSettings>())?.ServerCertificateFile;
             if (!String.IsNullOrWhiteSpace(serverCertFile))
             {
                 var verifier = new AcceptThisCertificate(new System.Security.Cryptography.X509Certificates.X509Certificate(serverCertFile));

@@ -43,12 +43,12 @@ namespace Welrotec.PatchPublisher.Daemon.HttpClientExtensions
 
                 var json = Encoding.UTF8.GetString(buffer.ToArray());
                 // The body is read and logged before the media type is checked, so non-JSON
-                // replies are still visible in the log. A missing Content-Type header throws a
-                // null reference here rather than the NotSupportedException.
-                if (!content.Headers.ContentType.MediaType.Contains("json"))
+                // replies are still visible in the log. A missing Content-Type header is not JSON
+                // either.
+                if (content.Headers.ContentType?.MediaType.Contains("json") != true)
                 {
                     DaemonLogger.Log.HttpContent(json);
-                    throw new System.NotSupportedException("Content type " + content.Headers.ContentType.MediaType + " not supported");
+                    throw new System.NotSupportedException("Content type " + content.Headers.ContentType?.MediaType + " not supported");
                 }
 
                 DaemonLogger.Log.HttpContent(Serialization.JsonUtility.FormatJsonString(json));
@@ -67,17 +67,31 @@ namespace Welrotec.PatchPublisher.Daemon.HttpClientExtensions
             if (!response.IsSuccessStatusCode)
             {
                 // A 410 Gone logs the required version and then still throws SvmApiException
-                // below. Only a 401 throws the authentication exception instead.
+                // below. Only a 401 throws the authentication exception instead. A body that is
+                // empty or not JSON is logged by the read and leaves the status to decide.
                 if (response.StatusCode == HttpStatusCode.Gone)
                 {
-                    var daemonStatus = await response.ReadObjectAsync<GoneResponse>();
+                    GoneResponse daemonStatus = default;
+                    try
+                    {
+                        daemonStatus = await response.ReadObjectAsync<GoneResponse>();
+                    }
+                    catch (System.Exception e) when (e is System.NotSupportedException || e is JsonException)
+                    {
+                    }
 
                     DaemonLogger.Log.DaemonObsolete(daemonStatus.RequiresVersion?.ToString());
                 }
                 else
                 {
                     // The error body is read only so it gets logged; its value is discarded.
-                    _ = await response.ReadObjectAsync<JToken>();
+                    try
+                    {
+                        _ = await response.ReadObjectAsync<JToken>();
+                    }
+                    catch (System.Exception e) when (e is System.NotSupportedException || e is JsonException)
+                    {
+                    }
 
                     if (response.StatusCode == HttpStatusCode.Unauthorized)
                     {

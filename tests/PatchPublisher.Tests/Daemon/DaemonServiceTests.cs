@@ -29,6 +29,22 @@ namespace PatchPublisher.Tests.Daemon
             return task;
         }
 
+        [Fact]
+        public async System.Threading.Tasks.Task AnErrorStatusDecidesTheFailureWhateverItsBody()
+        {
+            // The service signs in again on the authentication failure and logs API failures while polling.
+            foreach (var status in new[] { System.Net.HttpStatusCode.Unauthorized, System.Net.HttpStatusCode.Gone, System.Net.HttpStatusCode.InternalServerError })
+                foreach (var html in new[] { true, false })
+                {
+                    var response = new System.Net.Http.HttpResponseMessage(status)
+                    {
+                        Content = html ? new System.Net.Http.StringContent("<html><body>Error</body></html>", System.Text.Encoding.UTF8, "text/html") : new System.Net.Http.ByteArrayContent(new byte[0])
+                    };
+                    var thrown = await Assert.ThrowsAnyAsync<Exception>(() => Welrotec.PatchPublisher.Daemon.HttpClientExtensions.ExtensionMethods.VerifyStatus(response, "tasks"));
+                    Assert.IsType(status == System.Net.HttpStatusCode.Unauthorized ? typeof(Welrotec.PatchPublisher.Daemon.Model.SvmApiAuthenticationException) : typeof(Welrotec.PatchPublisher.Daemon.Model.SvmApiException), thrown);
+                }
+        }
+
         private static JArray WaitForResults(StubHosts hosts, int count)
         {
             var deadline = DateTime.UtcNow.AddSeconds(60);
