@@ -68,7 +68,7 @@ namespace WorkspaceOneConverter.Builders.WorkFlows
                 ApplicationName = Context.SvmTaskData.ApplicationName,
                 ApplicationIdentifier = Context.ApplicationUuid,
                 PackageIdentifier = Context.SvmTaskData.ApplicationUniqueId,
-                ProductCode = "{832a1a74-2a24-4a2f-b8ce-811cf38aa608}",
+                ProductCode = Context.SvmTaskData.ProductCode,
                 Version = "latest"
             };
         }

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using System.Threading.Tasks;
 
 namespace WorkspaceOneConverter.Models.SVM_Models
 {
@@ -11,10 +10,10 @@ namespace WorkspaceOneConverter.Models.SVM_Models
 	{
 		public VpmProperties()
 		{
-			Tasks = new List<Task>();
+			Tasks = new List<SvmTask>();
 		}
 
 		[JsonProperty("tasks")]
-		public IList<Task> Tasks { get; set; }
+		public IList<SvmTask> Tasks { get; set; }
 	}
 }
