@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
 using System.Net;
@@ -79,10 +80,14 @@ namespace TaniumPlugin.Extensions
             response.Error.Message = exception.Message;
             if (exception.Response != null)
             {
-                // Expects the error body to be JSON with a "message" field; a body that is not
-                // JSON throws from inside this handler.
-                dynamic msg = JsonConvert.DeserializeObject(new StreamReader(exception.Response.GetResponseStream()).ReadToEnd());
-                response.Error.Message += String.Format(" {0}", msg.message);
+                // A JSON object body adds its "message" field; any other body adds nothing.
+                try
+                {
+                    response.Error.Message += String.Format(" {0}", JObject.Parse(new StreamReader(exception.Response.GetResponseStream()).ReadToEnd())["message"]);
+                }
+                catch (JsonReaderException)
+                {
+                }
             }
             response.Error.Data = exception.Data;
             response.Error.Exception = exception.GetBaseException();
