@@ -62,6 +62,22 @@ namespace Welrotec.PatchPublisher.Daemon.HttpClientExtensions
             }
         }
 
+        /// <summary>
+        /// Reads an error reply's body as ReadObjectAsync does, which logs it; a body that is
+        /// empty or not JSON gives default instead of an exception.
+        /// </summary>
+        private static async Task<T> ReadErrorBodyAsync<T>(this HttpResponseMessage response)
+        {
+            try
+            {
+                return await response.ReadObjectAsync<T>();
+            }
+            catch (System.Exception e) when (e is System.NotSupportedException || e is JsonException)
+            {
+                return default;
+            }
+        }
+
         public static async Task VerifyStatus(this HttpResponseMessage response, string message)
         {
             if (!response.IsSuccessStatusCode)
@@ -71,27 +87,14 @@ namespace Welrotec.PatchPublisher.Daemon.HttpClientExtensions
                 // empty or not JSON is logged by the read and leaves the status to decide.
                 if (response.StatusCode == HttpStatusCode.Gone)
                 {
-                    GoneResponse daemonStatus = default;
-                    try
-                    {
-                        daemonStatus = await response.ReadObjectAsync<GoneResponse>();
-                    }
-                    catch (System.Exception e) when (e is System.NotSupportedException || e is JsonException)
-                    {
-                    }
+                    var daemonStatus = await response.ReadErrorBodyAsync<GoneResponse>();
 
                     DaemonLogger.Log.DaemonObsolete(daemonStatus.RequiresVersion?.ToString());
                 }
                 else
                 {
                     // The error body is read only so it gets logged; its value is discarded.
-                    try
-                    {
-                        _ = await response.ReadObjectAsync<JToken>();
-                    }
-                    catch (System.Exception e) when (e is System.NotSupportedException || e is JsonException)
-                    {
-                    }
+                    _ = await response.ReadErrorBodyAsync<JToken>();
 
                     if (response.StatusCode == HttpStatusCode.Unauthorized)
                     {
