@@ -164,6 +164,15 @@ namespace PatchPublisher.Tests.DesktopPatches
             view.ShowViewScanResult();
             Assert.True(results >= 1);
             Assert.False(Messages.Has("No Scan results"));
+
+            // With no device smart group listed, choosing all sites and searching load nothing.
+            ((Welrotec.PatchPublisher.Stubs.Hosts.DataStore)Field(Hosts.Svm, "store")).Object("smart_groups")["host"] = new JArray();
+            var empty = (HostsPatchViewControl)Show("HostsPatchViewControl");
+            Until(() => ((ComboBoxEdit)Field(empty, "comboBoxEditSiteList")).SelectedItem as string == HostsPatchViewControl.AllSites, "all sites chosen");
+            ((TextEdit)Field(empty, "textEditDevice")).Text = "WS";
+            ((SimpleButton)Field(empty, "simpleButtonDeviceSearch")).PerformClick();
+            Until(() => true, "the search");
+            Assert.Equal(0, Rows(Field(empty, "gridControlHostPatches")));
         }
 
         [DisplayFact]
@@ -187,7 +196,13 @@ namespace PatchPublisher.Tests.DesktopPatches
             ((TextEdit)Field(view, "textEditDevice")).Text = "LAB";
             ((SimpleButton)Field(view, "simpleButtonDeviceSearch")).PerformClick();
             Until(() => Rows(grid) == 1000 && view.TotalHosts == 1001, "the first page of matches");
+            // The first request for the next page fails; the next scroll asks for that page again.
+            var svm = Hosts.Servers.Single(s => s.Name == "svm");
+            ((System.Net.HttpListener)Field(svm, "listener")).Stop();
             ((DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewHost")).TopRowIndex = 500;
+            Until(() => !(bool)Field(view, "pageLoading"), "the failed page");
+            svm.Start();
+            ((DevExpress.XtraGrid.Views.Grid.GridView)Field(view, "gridViewHost")).TopRowIndex = 600;
             Until(() => Rows(grid) > 1000, "the next page");
             var rows = ((System.Collections.IEnumerable)grid.GetType().GetProperty("DataSource").GetValue(grid)).Cast<ProductHost>().ToList();
             Assert.Equal(1001, rows.Count);

@@ -421,6 +421,13 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     pageLoading = true;
                     await LoadDevicesGrid(productHostSmartGroup.SmartGroupId, productSiteList.GroupId, softwareInspectorId, productHost);
                     pageLoading = false;
+                    // A page that did not arrive is asked for again on the next scroll; a filter
+                    // change meanwhile has set startIndex back to 0.
+                    if (startIndex > 0 && data.Count <= startIndex)
+                    {
+                        currentPage--;
+                        startIndex -= limit;
+                    }
                 }
             }
         }
@@ -474,9 +481,11 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     productSiteList.GroupId = GroupIdStart;
                 }
 
-                // Unlike the platform handler, this does not check for a selected smart group
-                // before dereferencing it.
-                await LoadDevicesGrid(productHostSmartGroup.SmartGroupId, productSiteList.GroupId, softwareInspectorId, productHost);
+                // As in the platform handler, nothing loads until a smart group is selected.
+                if (productHostSmartGroup != null)
+                {
+                    await LoadDevicesGrid(productHostSmartGroup.SmartGroupId, productSiteList.GroupId, softwareInspectorId, productHost);
+                }
             }
         }
 
@@ -559,7 +568,10 @@ namespace Welrotec.PatchPublisher.Views.PatchManagement
                     productSiteList = new ProductHostSiteList();
                     productSiteList.GroupId = GroupIdStart;
                 }
-                await LoadDevicesGrid(productHostSmartGroup.SmartGroupId, productSiteList.GroupId, softwareInspectorId, productHost);
+                if (productHostSmartGroup != null)
+                {
+                    await LoadDevicesGrid(productHostSmartGroup.SmartGroupId, productSiteList.GroupId, softwareInspectorId, productHost);
+                }
             }
         }
     }
