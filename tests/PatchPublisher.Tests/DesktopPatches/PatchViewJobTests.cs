@@ -171,7 +171,7 @@ namespace PatchPublisher.Tests.DesktopPatches
             Until(() => ((ComboBoxEdit)Field(empty, "comboBoxEditSiteList")).SelectedItem as string == HostsPatchViewControl.AllSites, "all sites chosen");
             ((TextEdit)Field(empty, "textEditDevice")).Text = "WS";
             ((SimpleButton)Field(empty, "simpleButtonDeviceSearch")).PerformClick();
-            Until(() => true, "the search");
+            PumpContext.RunCurrent(); // the click's posted continuations
             Assert.Equal(0, Rows(Field(empty, "gridControlHostPatches")));
         }
 
